@@ -1,0 +1,26 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class closeJournal : MonoBehaviour {
+	
+	private bool over;
+	
+	public virtual void OnMouseEnter()
+	{
+		over = true;
+	}
+	
+	public virtual void OnMouseExit()
+	{
+		over = false;
+	}
+	
+	public virtual void OnMouseDown()
+	{
+		// Tells every object under the grandparent to recheck inventory before the journal is
+		// closed.
+		transform.parent.transform.parent.BroadcastMessage("checkInventoryState", SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("turnOffJournal", SendMessageOptions.DontRequireReceiver);
+	}
+}
