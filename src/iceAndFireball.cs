@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 [System.Serializable]
-public class iceandfireball : MonoBehaviour 
+public class iceAndFireball : MonoBehaviour 
 {
 
 	public Texture[] chargeTextures;

@@ -43,7 +43,7 @@ public class tutorialManager : MonoBehaviour
 		while (true)
 		{
 			string[] controllers = Input.GetJoystickNames();
-			if (((Array)controllers).Length > 0)
+			if (((System.Array)controllers).Length > 0)
 			{
 				connected = true;
 			}
