@@ -43,6 +43,21 @@ public class EngineTests
 	}
 
 	[Fact]
+	public void AFallingMeshBodyPassesThroughTheDeerAfterItsFirstContact()
+	{
+		Host.Reset();
+		Ground(-0.5f);
+		Camera();
+		GameObject deer = Player(new Vector3(0f, 1f, 0.5f));
+		deer.AddComponent<playerControls>();
+		GameObject rock = Scene.Make("rock", typeof(MeshCollider), typeof(Rigidbody));
+		rock.transform.position = new Vector3(0f, 4f, 0.5f);
+		Host.Run(3f);
+		Assert.Equal(0.5f, rock.transform.position.y, 2);
+		Assert.Equal(1f, deer.transform.position.y, 2);
+	}
+
+	[Fact]
 	public void WalkingIntoALifeEssenceAddsOne()
 	{
 		Host.Reset();
