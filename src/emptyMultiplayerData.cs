@@ -35,7 +35,7 @@ public class emptyMultiplayerData : MonoBehaviour
 			XmlDocument xmlDoc = new XmlDocument();
 			// An empty XmlDocument gives an empty file here; it is deleted and rewritten straight
 			// after, so this branch only logs.
-			xmlDoc.Save(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath,"/SaveData"),saveNum),".xml"));
+			System.IO.File.WriteAllText(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath,"/SaveData"),saveNum),".xml"), xmlDoc.OuterXml);
 		}
 		
 		StreamWriter w = null;

@@ -42,7 +42,7 @@ public class multiplayerButton : MonoBehaviour
 			{
 				print("file not found");
 	            XmlDocument transforms = new XmlDocument();
-	            transforms.Save(Application.persistentDataPath + "/SaveData" + save + ".xml");
+	            System.IO.File.WriteAllText(Application.persistentDataPath + "/SaveData" + save + ".xml", transforms.OuterXml);
 			}
             
             StreamWriter sw = null;

@@ -12,7 +12,7 @@ public class multiplayerGameManager : MonoBehaviour
     GameObject targetPlayer;
     GameObject clientPlayer;
     int saveNum;
-    public virtual IEnumerator start()
+    public virtual IEnumerator Start()
     {
         saveNum = PlayerPrefs.GetInt("saveNum");
         yield return new WaitForSeconds(8f);

@@ -48,6 +48,18 @@ namespace UnityEngine
 			if (go == null) return Host.Instantiate(original, Vector3.zero, Quaternion.identity);
 			return Host.Instantiate(original, go.transform.position, go.transform.rotation);
 		}
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = new List<Object>();
+			foreach (GameObject go in Host.Live())
+			{
+				if (!go.activeInHierarchy) continue;
+				if (type.IsInstanceOfType(go)) found.Add(go);
+				foreach (Component c in go.components)
+					if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
+			}
+			return found.ToArray();
+		}
 		public static void Destroy(Object obj) { Host.Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { Host.Destroy(obj, t); }
 		public static void DontDestroyOnLoad(Object target)

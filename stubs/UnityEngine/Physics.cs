@@ -167,10 +167,12 @@ namespace UnityEngine
 		}
 		static long LayerKey(int a, int b) { return a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a; }
 
-		internal static bool Ignored(Collider a, Collider b)
+		// As in the engine, IgnoreCollision pairs still meet as triggers; ignored layers don't.
+		internal static bool Ignored(Collider a, Collider b, bool asTrigger = false)
 		{
 			if (a.gameObject == b.gameObject) return true;
 			if (ignoredLayers.Contains(LayerKey(a.gameObject.layer, b.gameObject.layer))) return true;
+			if (asTrigger) return false;
 			foreach (KeyValuePair<Collider, Collider> p in ignoredPairs)
 				if ((p.Key == a && p.Value == b) || (p.Key == b && p.Value == a)) return true;
 			return false;
@@ -222,7 +224,7 @@ namespace UnityEngine
 		{
 			foreach (Collider other in Host.All<Collider>())
 			{
-				if (other == self || !other.Live || !(self.isTrigger || other.isTrigger) || Ignored(self, other)) continue;
+				if (other == self || !other.Live || !(self.isTrigger || other.isTrigger) || Ignored(self, other, true)) continue;
 				KeyValuePair<Collider, Collider> key = Pair(self, other);
 				bool now = Overlap(self.Min, self.Max, other, 0f);
 				if (now && touching.Add(key)) TriggerMessage("OnTriggerEnter", self, other);
@@ -278,7 +280,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < all.Count; j++)
 				{
 					Collider a = all[i], b = all[j];
-					if (!a.Live || !b.Live || !(a.isTrigger || b.isTrigger) || Ignored(a, b)) continue;
+					if (!a.Live || !b.Live || !(a.isTrigger || b.isTrigger) || Ignored(a, b, true)) continue;
 					if (Overlap(a.Min, a.Max, b, 0f)) now.Add(Pair(a, b));
 				}
 			foreach (KeyValuePair<Collider, Collider> p in new List<KeyValuePair<Collider, Collider>>(touching))
