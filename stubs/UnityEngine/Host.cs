@@ -100,15 +100,7 @@ namespace UnityEngine
 			return live;
 		}
 
-		internal static List<MonoBehaviour> Scripts()
-		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in Live())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is MonoBehaviour && !c.destroyed) list.Add((MonoBehaviour)c);
-			return list;
-		}
+		internal static List<MonoBehaviour> Scripts() { return All<MonoBehaviour>(); }
 
 		internal static List<T> All<T>() where T : Component
 		{
