@@ -770,7 +770,7 @@ public class menuManager : UnityEngine.MonoBehaviour
         string dirData = UnityEngine.Application.persistentDataPath;
         string fileData = ("SaveData" + num) + ".xml";
         // Only the existence check looks at this path; the file is always rewritten below, so the
-        // empty XmlDocument saved in the else branch is replaced straight away.
+        // empty file written in the else branch is replaced straight away.
         if (System.IO.File.Exists((((dirData + "/SaveData") + num) + ".xml")))
         {
             UnityEngine.MonoBehaviour.print("file found");
@@ -780,7 +780,7 @@ public class menuManager : UnityEngine.MonoBehaviour
             UnityEngine.MonoBehaviour.print("file not found");
             // Create a file to write XML data to.
             System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-            doc.Save(((((UnityEngine.Application.persistentDataPath + "/SaveData") + num) + ".xml")));
+            System.IO.File.WriteAllText(((((UnityEngine.Application.persistentDataPath + "/SaveData") + num) + ".xml")), string.Empty);
         }
 
         System.IO.StreamWriter writer = null;
