@@ -16,8 +16,6 @@ internal static class MainMenu
 
 	public static optionsManager Options()
 	{
-		Scene.Make("Main Camera", typeof(Camera), typeof(settingsManager), typeof(DepthOfFieldScatter), typeof(FastBloom),
-			typeof(SunShafts), typeof(ContrastStretchEffect), typeof(ScreenOverlay), typeof(NoiseAndGrain));
 		GameObject panel = Gui.Fader("options", typeof(optionsManager));
 		optionsManager o = panel.GetComponent<optionsManager>();
 		string[] rows = { "sunshaft", "bloom", "vignette", "swipe", "button", "tutorial" };
@@ -41,7 +39,9 @@ internal static class MainMenu
 		GameObject back = Gui.Make("back", 0.5f, 0.1f, typeof(optionsBackMouse));
 		back.transform.parent = panel.transform;
 		o.back = back.GetComponent<GUITexture>();
-		o.cam = GameObject.Find("Main Camera");
+		o.cam = Scene.Make("Main Camera", typeof(Camera), typeof(settingsManager), typeof(DepthOfFieldScatter), typeof(FastBloom),
+			typeof(SunShafts), typeof(ContrastStretchEffect), typeof(ScreenOverlay), typeof(NoiseAndGrain));
+
 		o.checkOn = new Texture();
 		o.checkOff = new Texture();
 		return o;
