@@ -251,6 +251,20 @@ public class SceneFlowTests
 	}
 
 	[Fact]
+	public void TheInterludeIgnoresASkipDuringItsFadeInAndLeavesAfterItsWaitUnskipped()
+	{
+		Host.Reset();
+		List<string> loads = Gui.Loads();
+		Gui.Fader("fader", typeof(deerGodFader));
+		Host.Run(1f);
+		Gui.Tap("p1jump");
+		Host.Run(5.5f);
+		Assert.Empty(loads);
+		Host.Run(0.6f);
+		Assert.Equal(new[] { "mainLevel" }, loads);
+	}
+
+	[Fact]
 	public void TheReturnDeerSceneResetsTheReincarnationTypeAndLoadsMainLevel()
 	{
 		Host.Reset();
