@@ -345,10 +345,10 @@ namespace UnityEngine
 			List<GameObject> made = new List<GameObject>();
 			GameObject clone = CloneTree(source, null, map, made);
 			clone.name = source.name + "(Clone)";
-			clone.transform.localPos = position;
-			clone.transform.localRot = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component) ((Component)pair.Key).CopyTo((Component)pair.Value, map);
+			clone.transform.localPos = position;
+			clone.transform.localRot = rotation;
 			foreach (GameObject go in made)
 			{
 				go.inScene = true;
