@@ -54,6 +54,15 @@ public class achievementManager : MonoBehaviour
 		PlayerPrefs.SetInt("daysWithoutKilling" + saveNum, 0);
 	}
 	
+	public virtual void updateDistanceLeaderboard(float distance)
+	{
+		// Keeps the best distance sent on saving; the platform's leaderboard isn't in the code.
+		if(distance > PlayerPrefs.GetFloat("distanceLeaderboard"))
+		{
+			PlayerPrefs.SetFloat("distanceLeaderboard", distance);
+		}
+	}
+	
 	public virtual void checkReincarnationAchieve(int type)
 	{	
 			var a = PlayerPrefs.GetInt("lastReincarnationType");
