@@ -81,7 +81,9 @@ public class TerrainTests
 		Host.Reset();
 		SaveFile(14);
 		PlayerPrefs.SetInt("playerBlock1", 10);
-		GameObject[] orchard = Orchard();
+		GameObject matches = Scene.Make("matches", typeof(CharacterController), typeof(matchesPickup));
+		matches.transform.position = new Vector3(5, 1, 0);
+		GameObject[] orchard = { Block("orchard-common-large02", matches) };
 		Host.LevelLoader = name => { if (name == "mainLevel") Level(orchard); };
 		Application.LoadLevel("mainLevel");
 		Host.Run(0.3f);
@@ -89,6 +91,64 @@ public class TerrainTests
 		Assert.Equal(new[] { 7, 8, 9, 10, 11, 12, 13 }, blocks.Keys.OrderBy(k => k));
 		Assert.Equal(9 * Len, blocks[9].transform.position.x);
 		Assert.Equal("orchard-common-large02(Clone)", blocks[9].name);
+		// A revisited block is told it was used: its pickup is gone.
+		Assert.Null(blocks[9].transform.Find("matches"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ASavedBlockMissingFromTheFileFallsBackFourBeforeTheNewest()
+	{
+		Host.Reset();
+		SaveFile(10);
+		PlayerPrefs.SetInt("playerBlock1", 20);
+		Level(Orchard());
+		Host.Run(0.3f);
+		Assert.Equal(6, PlayerPrefs.GetInt("playerBlock1"));
+		Assert.Equal(6, PlayerPrefs.GetInt("saveBlock1"));
+		Assert.Equal(new[] { 3, 4, 5, 6, 7, 8, 9 }, Blocks().Keys.OrderBy(k => k));
+		Scene.NoErrors();
+	}
+
+	// The saved world of 14 blocks with the player standing on block 10.
+	static GameObject Loaded(GameObject[] orchard, GameObject[] cliff = null)
+	{
+		SaveFile(14);
+		PlayerPrefs.SetInt("playerBlock1", 10);
+		Level(orchard, cliff);
+		GameObject player = Player(10 * Len + 5);
+		Host.Run(0.3f);
+		return player;
+	}
+
+	static void WalkTo(GameObject player, int block)
+	{
+		player.transform.position = new Vector3(block * Len + 5, 1, 0.5f);
+		Host.Run(0.3f);
+	}
+
+	[Fact]
+	public void WalkingRightSpawnsTheNextBlockAndWalkingBackRestoresTheEarlierOnes()
+	{
+		Host.Reset();
+		GameObject player = Loaded(Orchard());
+		WalkTo(player, 11);
+		Dictionary<int, GameObject> blocks = Blocks();
+		Assert.Equal(new[] { 8, 9, 10, 11, 12, 13, 14 }, blocks.Keys.OrderBy(k => k));
+		Assert.Equal("orchard-entrance01(Clone)", blocks[14].name);
+		Assert.Equal(14 * Len, blocks[14].transform.position.x);
+		Assert.Equal(11, PlayerPrefs.GetInt("playerBlock1"));
+		Assert.Equal(14, PlayerPrefs.GetInt("currentBlock1"));
+		Assert.Equal(15 * Len, PlayerPrefs.GetFloat("lastPosX1"));
+		Assert.Equal(11 * Len + 5, PlayerPrefs.GetFloat("playerX1"));
+		WalkTo(player, 10);
+		WalkTo(player, 9);
+		Assert.Equal(new[] { 6, 7, 8, 9, 10, 11, 12 }, Blocks().Keys.OrderBy(k => k));
+		// Block 14 is in the file's text now, so it comes back where it was.
+		WalkTo(player, 10);
+		WalkTo(player, 11);
+		Assert.Equal(14 * Len, Blocks()[14].transform.position.x);
+		Assert.Equal(14, PlayerPrefs.GetInt("currentBlock1"));
 		Scene.NoErrors();
 	}
 }
