@@ -151,4 +151,63 @@ public class TerrainTests
 		Assert.Equal(14, PlayerPrefs.GetInt("currentBlock1"));
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void WhenABiomesBudgetRunsOutItsExitComesAndTheNextBiomeStarts()
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(3);
+		PlayerPrefs.SetInt("biomeCount1", 1);
+		PlayerPrefs.SetString("currentBiome1", "orchard");
+		GameObject[] cliff = { Block("cliff-entrance01"), Block("cliff-common-large01"), Block("cliff-exit01") };
+		GameObject player = Loaded(Orchard(), cliff);
+		WalkTo(player, 11);
+		Assert.Equal("orchard-exit01(Clone)", Blocks()[14].name);
+		Host.Run(1f);
+		Assert.Equal("cliff", PlayerPrefs.GetString("currentBiome1"));
+		Assert.InRange(PlayerPrefs.GetInt("biomeCount1"), 18, 23);
+		WalkTo(player, 12);
+		Assert.Equal("cliff-entrance01(Clone)", Blocks()[15].name);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void SavingRewritesTheFileAndInGameMode1TheSavePosition()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("gameMode1", 1);
+		PlayerPrefs.SetInt("saveBlock1", 10);
+		GameObject player = Loaded(Orchard());
+		WalkTo(player, 11);
+		GameObject.Find("Generators").BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
+		string text = File.ReadAllText(Application.persistentDataPath + "/SaveData1.xml");
+		Assert.Contains("<14><type>orchard-entrance01(Clone)</type><x>" + 14 * Len + "</x><y>0</y><z>0</z></14>", text);
+		Assert.Contains("<lastEndPosition><x>" + 15 * Len + "</x><y>0</y></lastEndPosition>", text);
+		Assert.Equal(11, PlayerPrefs.GetInt("saveBlock1"));
+		Assert.Equal(11 * Len + 5, PlayerPrefs.GetFloat("saveX1"));
+		Assert.Equal(1f, PlayerPrefs.GetFloat("saveY1"));
+		Assert.Equal(11 * Len + 5, PlayerPrefs.GetFloat("distanceLeaderboard"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AHardcoreGameOverWipesTheSlotBackToItsStartingBlocks()
+	{
+		Host.Reset();
+		string path = SaveFile(14);
+		Level(Orchard());
+		GameObject fader = Scene.Make("Fader", typeof(GUITexture), typeof(sceneFader));
+		PlayerPrefs.SetInt("questNum1", 5);
+		PlayerPrefs.SetInt("bloomSet", 1);
+		Host.Frame();
+		fader.SendMessage("doDeleteFade");
+		Host.Frame();
+		Assert.Equal(3, File.ReadAllLines(path).Length);
+		Assert.StartsWith("<0><type>orchard-elder01(Clone)</type>", File.ReadAllText(path));
+		Assert.Equal(-1, PlayerPrefs.GetInt("playerBlock1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("questNum1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("bloomSet"));
+		Assert.Equal(1, PlayerPrefs.GetInt("firstTimeLoaded"));
+		Assert.Equal("mainMenu", Application.loadedLevelName);
+	}
 }
