@@ -210,4 +210,21 @@ public class TerrainTests
 		Assert.Equal(1, PlayerPrefs.GetInt("firstTimeLoaded"));
 		Assert.Equal("mainMenu", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void FallingOutOfTheWorldPutsThePlayerBackOnTheSavedBlock()
+	{
+		Host.Reset();
+		GameObject player = Loaded(Orchard());
+		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera");
+		player.AddComponent<CharacterController>();
+		player.AddComponent<AudioSource>();
+		player.AddComponent<playerControls>();
+		player.transform.position = new Vector3(10 * Len + 5, -50, 0.5f);
+		Host.Run(1.2f);
+		// Put 2 right of block 10's origin and 6 up, it has landed on that block's ground.
+		Assert.Equal(10 * Len + 2, player.transform.position.x);
+		Assert.Equal(1f, player.transform.position.y);
+		Scene.NoErrors();
+	}
 }
