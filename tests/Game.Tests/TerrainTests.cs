@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -225,6 +224,122 @@ public class TerrainTests
 		// Put 2 right of block 10's origin and 6 up, it has landed on that block's ground.
 		Assert.Equal(10 * Len + 2, player.transform.position.x);
 		Assert.Equal(1f, player.transform.position.y);
+		Scene.NoErrors();
+	}
+
+	static GameObject Marker(GameObject parent, string name, float x)
+	{
+		GameObject m = Scene.Child(parent, name);
+		m.transform.localPosition = new Vector3(x, 1, 0);
+		return m;
+	}
+
+	static GameObject Clone(string prefab)
+	{
+		return GameObject.Find(prefab + "(Clone)");
+	}
+
+	[Fact]
+	public void ABlocksMarkersTurnIntoRandomFoodEnemiesAndLootByTheirChance()
+	{
+		Host.Reset();
+		GameObject block = Scene.Make("orchard-common-large02", typeof(contentSpawner));
+		block.transform.position = new Vector3(100, 0, 0);
+		contentSpawner spawner = block.GetComponent<contentSpawner>();
+		spawner.food = new[] { Host.Prefab(new GameObject("apple")) };
+		spawner.enemies = new[] { Host.Prefab(new GameObject("fox")) };
+		spawner.lootContainers = new[] { Host.Prefab(new GameObject("chest")) };
+		spawner.food2 = spawner.enemies2 = new GameObject[0];
+		spawner.foodChance = spawner.enemyChance = 100;
+		spawner.containerChance = 0;
+		GameObject food = Marker(block, "Food", 3), enemy = Marker(block, "Enemy", 9), loot = Marker(block, "LootContainer", 20);
+		Host.Run(0.2f);
+		Assert.Equal(new Vector3(103, 1, 0), Clone("apple").transform.position);
+		Assert.Equal(new Vector3(109, 1, 0), Clone("fox").transform.position);
+		Assert.Null(Clone("chest"));
+		Assert.False(food.activeSelf || enemy.activeSelf || loot.activeSelf);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheElderForTheSavedQuestStageAppearsAtItsSpawnPoint()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("questNum1", 6);
+		PlayerPrefs.SetInt("questStage1", 3);
+		elderManager elders = Scene.Make("elderSpawner", typeof(elderManager)).GetComponent<elderManager>();
+		elders.elders = new[] { "elder-a", "elder-b", "elder-c", "elder-d" }.Select(n => Host.Prefab(new GameObject(n))).ToArray();
+		elders.spawnPoint = Marker(elders.gameObject, "spawn", 4);
+		Host.Frame();
+		Assert.Equal(new Vector3(4, 1, 0), Clone("elder-b").transform.position);
+		Assert.Null(Clone("elder-a"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void StartAreaObjectsHideOnceThePlayerIsPastAndShowWhenBack()
+	{
+		Host.Reset();
+		GameObject player = Player(0);
+		firstTerrain start = Scene.Make("firstTerrain", typeof(firstTerrain)).GetComponent<firstTerrain>();
+		start.transform.position = new Vector3(50, 0, 0);
+		start.first = new GameObject("first");
+		start.second = new GameObject("second");
+		Host.Run(0.5f);
+		Assert.True(start.first.activeSelf);
+		player.transform.position = new Vector3(60, 1, 0);
+		Host.Run(5.1f);
+		Assert.False(start.first.activeSelf || start.second.activeSelf);
+		player.transform.position = new Vector3(40, 1, 0);
+		Host.Run(5.1f);
+		Assert.True(start.first.activeSelf && start.second.activeSelf);
+	}
+
+	[Fact]
+	public void ObjectsAboveThePlayersAgeGo()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("deerType1", 1);
+		GameObject grown = Scene.Make("wolf", typeof(enemyLimiter)), young = Scene.Make("rabbit", typeof(enemyLimiter));
+		grown.GetComponent<enemyLimiter>().growthLimit = 2;
+		young.GetComponent<enemyLimiter>().growthLimit = 1;
+		Host.Frame();
+		Assert.True(grown == null);
+		Assert.True(young != null);
+	}
+
+	[Fact]
+	public void ObjectsLeftHangingWithNoGroundGoAfterThreeSeconds()
+	{
+		Host.Reset();
+		Object.Instantiate(Block("orchard-common-large02"), Vector3.zero, Quaternion.identity);
+		GameObject standing = Scene.Make("bush", typeof(checkForDestroy));
+		standing.transform.position = new Vector3(10, 2, 0);
+		GameObject holder = Scene.Make("cart");
+		GameObject hanging = Scene.Child(holder, "wheel", typeof(checkForDestroy));
+		hanging.GetComponent<checkForDestroy>().destroyParent = true;
+		holder.transform.position = new Vector3(50, 2, 0);
+		Host.Run(2.9f);
+		Assert.True(holder != null);
+		Host.Run(0.2f);
+		Assert.True(holder == null && hanging == null);
+		Assert.True(standing != null);
+	}
+
+	[Fact]
+	public void TravellingFarSetsLongJohnSilver()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		Object.Instantiate(Block("orchard-common-large02"), new Vector3(50000, 0, 0), Quaternion.identity);
+		GameObject player = Player(50010);
+		Host.Run(0.2f);
+		Assert.Equal(0, PlayerPrefs.GetInt("longJohnSilver"));
+		player.transform.position = new Vector3(50021, 1, 0.5f);
+		Host.Run(0.2f);
+		Assert.Equal(1, PlayerPrefs.GetInt("longJohnSilver"));
 		Scene.NoErrors();
 	}
 }
