@@ -24,14 +24,14 @@ public class TerrainTests
 		return Host.Prefab(b);
 	}
 
-	static GameObject[] Orchard()
+	internal static GameObject[] Orchard()
 	{
 		return new[] { Block("orchard-entrance01"), Block("orchard-common-large02"), Block("orchard-exit01") };
 	}
 
 	// mainLevel as the scene holds it: Generators/MainTerrain with mainTerrain and xmlManager,
 	// Terrain, GUI/Inventory and achievementManager.
-	static mainTerrain Level(GameObject[] orchard, GameObject[] cliff = null)
+	internal static mainTerrain Level(GameObject[] orchard, GameObject[] cliff = null)
 	{
 		GameObject main = Scene.Child(Scene.Make("Generators"), "MainTerrain", typeof(xmlManager), typeof(mainTerrain));
 		mainTerrain mt = main.GetComponent<mainTerrain>();
@@ -55,7 +55,7 @@ public class TerrainTests
 	}
 
 	// Slot 1's save file with blocks 0..count-1 laid end to end, as spawnNewBlock records them.
-	static string SaveFile(int count, string type = "orchard-common-large02")
+	internal static string SaveFile(int count, string type = "orchard-common-large02")
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("terrain").FullName;
 		PlayerPrefs.SetInt("saveNum", 1);
