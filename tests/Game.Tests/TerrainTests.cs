@@ -342,4 +342,80 @@ public class TerrainTests
 		Assert.Equal(1, PlayerPrefs.GetInt("longJohnSilver"));
 		Scene.NoErrors();
 	}
+
+	// ---- the rules that spawning new blocks rests on ----
+
+	// Asks for count new blocks after the saved 14, as xmlManager.checkBlock does, and gives the
+	// names of the new blocks.
+	static List<string> Spawn(int count)
+	{
+		GameObject main = GameObject.Find("Generators/MainTerrain");
+		for (int id = 14; id < 14 + count; id++)
+		{
+			main.BroadcastMessage("spawnNewBlock", id, SendMessageOptions.DontRequireReceiver);
+			Host.Frame();
+		}
+		return Blocks().Where(b => b.Key >= 14).Select(b => b.Value.name.Replace("(Clone)", "")).ToList();
+	}
+
+	static GameObject[] Pool(params string[] names)
+	{
+		return names.Select(n => Block(n)).ToArray();
+	}
+
+	[Theory]
+	[InlineData(0, 0)]
+	[InlineData(1, 1)]
+	public void DashBlocksNeedTheDashPowerAndTheTrainAndIcebergFollowTheMatches(int dash, int matches)
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(5);
+		PlayerPrefs.SetInt("biomeCount1", 200);
+		PlayerPrefs.SetString("currentBiome1", "orchard");
+		PlayerPrefs.SetInt("dashPower1", dash);
+		PlayerPrefs.SetInt("matchesPickup1", matches);
+		Loaded(Pool("orchard-entrance01", "orchard-common-large02", "orchard-common-dash01",
+			"desert-uncommon-large06train", "snow-uncommon-iceberg-large05", "orchard-exit01"));
+		List<string> names = Spawn(60);
+		Assert.Equal(dash == 1, names.Contains("orchard-common-dash01"));
+		Assert.Equal(matches == 0, names.Contains("desert-uncommon-large06train"));
+		Assert.Equal(matches == 1, names.Contains("snow-uncommon-iceberg-large05"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void LightKarmaBringsTheLightStatueOfItsRankOncePerBiome()
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(7);
+		PlayerPrefs.SetInt("biomeCount1", 1);
+		PlayerPrefs.SetString("currentBiome1", "orchard");
+		PlayerPrefs.SetFloat("lightKarma1", 5);
+		PlayerPrefs.SetInt("lightPowerRank1", 1);
+		Loaded(Orchard(), Pool("cliff-entrance01", "cliff-common-large01", "jungle-statue-vine", "cave-statue-fire", "cliff-statue-light", "cliff-exit01"));
+		Host.Run(1f);
+		List<string> names = Spawn(17);
+		Assert.Equal(1, names.Count(n => n == "jungle-statue-vine"));
+		Assert.DoesNotContain("cave-statue-fire", names);
+		Assert.DoesNotContain("cliff-statue-light", names);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AQuestLongOverdueForcesItsBiomeAndItsBlockComes()
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(9);
+		PlayerPrefs.SetInt("biomeCount1", 1);
+		PlayerPrefs.SetString("currentBiome1", "orchard");
+		PlayerPrefs.SetInt("questCount1", -40);
+		PlayerPrefs.SetInt("questNum1", 1);
+		PlayerPrefs.SetInt("questStage1", 2);
+		Loaded(Orchard(), Pool("cliff-entrance01", "cliff-common-large01", "cliff-hermit01", "cliff-exit01"));
+		Spawn(1);
+		Host.Frame();
+		Assert.Equal("cliff", PlayerPrefs.GetString("currentBiome1"));
+		Assert.Contains("cliff-hermit01", Spawn(17));
+		Scene.NoErrors();
+	}
 }
