@@ -9,14 +9,15 @@ using Xunit;
 public class TerrainTests
 {
 	const float Len = 37f;
+	const float Lead = 1f;
 
 	// A block prefab as the game's are made: blockId on the root, "Start Point" and "End Point"
-	// children, and the ground that playerLocation's ray meets.
+	// children (the start a little in), and the ground that playerLocation's ray meets.
 	static GameObject Block(string name, params GameObject[] children)
 	{
 		GameObject b = Scene.Make(name, typeof(blockId));
-		Scene.Child(b, "Start Point");
-		Scene.Child(b, "End Point").transform.localPosition = new Vector3(Len, 0, 0);
+		Scene.Child(b, "Start Point").transform.localPosition = new Vector3(Lead, 0, 0);
+		Scene.Child(b, "End Point").transform.localPosition = new Vector3(Len + Lead, 0, 0);
 		Collider ground = Scene.Child(b, "Ground", typeof(MeshCollider)).GetComponent<Collider>();
 		ground.size = new Vector3(Len, 1, 4);
 		ground.center = new Vector3(Len / 2, -0.5f, 0);
@@ -55,12 +56,12 @@ public class TerrainTests
 	}
 
 	// Slot 1's save file with blocks 0..count-1 laid end to end, as spawnNewBlock records them.
-	internal static string SaveFile(int count, string type = "orchard-common-large02")
+	internal static string SaveFile(int count)
 	{
 		Application.persistentDataPath = Directory.CreateTempSubdirectory("terrain").FullName;
 		PlayerPrefs.SetInt("saveNum", 1);
 		string text = string.Concat(Enumerable.Range(0, count).Select(i =>
-			"<" + i + "><type>" + type + "(Clone)</type><x>" + i * Len + "</x><y>0</y><z>0</z></" + i + ">\n"));
+			"<" + i + "><type>orchard-common-large02(Clone)</type><x>" + i * Len + "</x><y>0</y><z>0</z></" + i + ">\n"));
 		string path = Application.persistentDataPath + "/SaveData1.xml";
 		File.WriteAllText(path, text);
 		return path;
@@ -135,10 +136,11 @@ public class TerrainTests
 		Dictionary<int, GameObject> blocks = Blocks();
 		Assert.Equal(new[] { 8, 9, 10, 11, 12, 13, 14 }, blocks.Keys.OrderBy(k => k));
 		Assert.Equal("orchard-entrance01(Clone)", blocks[14].name);
-		Assert.Equal(14 * Len, blocks[14].transform.position.x);
+		// Its Start Point sits on block 13's End Point.
+		Assert.Equal(14 * Len + Lead, blocks[14].transform.Find("Start Point").position.x);
 		Assert.Equal(11, PlayerPrefs.GetInt("playerBlock1"));
 		Assert.Equal(14, PlayerPrefs.GetInt("currentBlock1"));
-		Assert.Equal(15 * Len, PlayerPrefs.GetFloat("lastPosX1"));
+		Assert.Equal(15 * Len + Lead, PlayerPrefs.GetFloat("lastPosX1"));
 		Assert.Equal(11 * Len + 5, PlayerPrefs.GetFloat("playerX1"));
 		WalkTo(player, 10);
 		WalkTo(player, 9);
@@ -181,7 +183,7 @@ public class TerrainTests
 		GameObject.Find("Generators").BroadcastMessage("saveTerrainData", true, SendMessageOptions.DontRequireReceiver);
 		string text = File.ReadAllText(Application.persistentDataPath + "/SaveData1.xml");
 		Assert.Contains("<14><type>orchard-entrance01(Clone)</type><x>" + 14 * Len + "</x><y>0</y><z>0</z></14>", text);
-		Assert.Contains("<lastEndPosition><x>" + 15 * Len + "</x><y>0</y></lastEndPosition>", text);
+		Assert.Contains("<lastEndPosition><x>" + (15 * Len + Lead) + "</x><y>0</y></lastEndPosition>", text);
 		Assert.Equal(11, PlayerPrefs.GetInt("saveBlock1"));
 		Assert.Equal(11 * Len + 5, PlayerPrefs.GetFloat("saveX1"));
 		Assert.Equal(1f, PlayerPrefs.GetFloat("saveY1"));
