@@ -357,11 +357,11 @@ public class dialogueManager : MonoBehaviour
 	{
 		char[] letters = txt.ToCharArray();
 		int index = 0;
+		// Each page is typed into an empty text, letter by letter.
+		dialogueText.text = null;
 		while (index < letters.Length)
 		{
 			char letter = letters[index];
-			// The text is appended to, so it must be empty before a page starts; proceed alone
-			// does not clear it.
 			dialogueText.text += letter.ToString();
 			GetComponent<AudioSource>().PlayOneShot(dialogueSound);
 			yield return new WaitForSeconds(0.2f);
