@@ -270,4 +270,228 @@ public class DialogueTests
 		Assert.True(key == null);
 		Scene.NoErrors();
 	}
+
+	// ---- the journal ----
+
+	static T Gui<T>(GameObject parent, string name, float x, float y) where T : Component
+	{
+		GameObject go = Scene.Child(parent, name, typeof(T));
+		go.transform.localPosition = new Vector3(x, y, 0f);
+		GUIElement e = go.GetComponent<GUIElement>();
+		if (e != null) e.pixelInset = new Rect(0f, 0f, 200f, 20f);
+		return go.GetComponent<T>();
+	}
+
+	static journalManager Journal()
+	{
+		GameObject inventory = Scene.Make("Inventory", typeof(Heard));
+		GameObject page = Scene.Child(inventory, "journal", typeof(GUITexture));
+		journalManager j = page.AddComponent<journalManager>();
+		j.titles = new GUIText[14];
+		for (int i = 0; i < 14; i++)
+		{
+			j.titles[i] = Gui<GUIText>(page, "title" + i, 0.2f, 0.8f - i * 0.05f);
+			j.titles[i].gameObject.AddComponent<journalInfo>();
+		}
+		j.info = new[] { Gui<GUIText>(page, "info0", 0.5f, 0.5f), Gui<GUIText>(page, "info1", 0.5f, 0.4f), Gui<GUIText>(page, "info2", 0.5f, 0.3f) };
+		j.darken = Gui<GUITexture>(page, "darken", 0f, 0f);
+		j.closeButton = Gui<GUITexture>(page, "close", 0.9f, 0.9f);
+		j.closeButton.gameObject.AddComponent<closeJournal>();
+		j.itemIcon = Gui<GUITexture>(page, "icon", 0.7f, 0.1f);
+		j.itemInfo = Gui<GUIText>(page, "iconText", 0.7f, 0.05f);
+		j.itemTextures = new Texture[11];
+		j.selector = Gui<GUITexture>(page, "selector", 0.2f, 0.8f);
+		Gui<GUITexture>(inventory, "journalButton", 0.05f, 0.95f).gameObject.AddComponent<journalButton>().journal = page;
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("questNum1", 3);
+		Host.Frame();
+		return j;
+	}
+
+	static void Click(float x, float y)
+	{
+		Input.SetMouse(new Vector3(x * Screen.width + 5f, y * Screen.height + 5f, 0f));
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
+	}
+
+	[Fact]
+	public void TheJournalOpensOnlyWhilePausedAndListsTheQuestsReached()
+	{
+		Host.Reset();
+		journalManager j = Journal();
+		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
+		Click(0.05f, 0.95f);
+		Assert.False(j.titles[0].enabled);
+		Time.timeScale = 0f;
+		Click(0.05f, 0.95f);
+		Assert.True(j.titles[0].enabled && j.closeButton.enabled);
+		Assert.Equal(new[] { "风之长老", "隐居老人", "敏捷长老", null }, new[] { j.titles[0].text, j.titles[1].text, j.titles[2].text, j.titles[3].text });
+		Assert.StartsWith("我见过了风之长老", j.info[0].text);
+		Assert.Null(j.info[1].text);
+		Assert.Equal(0f, Time.timeScale);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheJournalIsBrowsedByKeysAndByHoveringATitle()
+	{
+		Host.Reset();
+		journalManager j = Journal();
+		Time.timeScale = 0f;
+		j.SendMessage("turnOnJournal");
+		Press("key1down");
+		Assert.Equal(0.75f - 0.008f, j.selector.transform.localPosition.y, 4);
+		Assert.True(j.selector.enabled);
+		Assert.StartsWith("他告诉我", j.info[0].text);
+		Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1f), j.info[0].color);
+		Input.SetMouse(new Vector3(0.2f * Screen.width + 5f, 0.7f * Screen.height + 5f, 0f));
+		Host.Frame();
+		Assert.StartsWith("敏捷长老教给我", j.info[0].text);
+		Assert.StartsWith("发生什么事了", j.info[1].text);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheJournalClosesByItsButtonOrByKeyAndAsksTheInventoryToRecheck()
+	{
+		Host.Reset();
+		journalManager j = Journal();
+		Heard inventory = GameObject.Find("Inventory").GetComponent<Heard>();
+		Time.timeScale = 0f;
+		j.SendMessage("turnOnJournal");
+		Click(0.9f, 0.9f);
+		Assert.False(j.titles[0].enabled || j.closeButton.enabled || j.GetComponent<GUITexture>().enabled);
+		Assert.Null(j.titles[0].text);
+		j.SendMessage("turnOnJournal");
+		Press("p1power");
+		Assert.False(j.titles[0].enabled);
+		Assert.Equal(2, inventory.Count("checkInventoryState"));
+		Scene.NoErrors();
+	}
+
+	// ---- tutorial hints ----
+
+	[Fact]
+	public void AHintShowsFromItsTriggerZoneAndFadesAway()
+	{
+		Host.Reset();
+		tutorialManager box = HintBox();
+		GameObject zone = Trigger("hintZone", Vector3.zero, 4f, typeof(tutorialTrigger));
+		zone.GetComponent<tutorialTrigger>().tutorialType = 3;
+		Heard player = Player(new Vector3(20f, 0f, 0f));
+		Host.Run(0.1f);
+		player.transform.position = Vector3.zero;
+		Host.Run(0.5f);
+		Assert.Equal("点击屏幕中央", box.line1.text);
+		Assert.Equal("获取食物补充体力", box.line2.text);
+		Assert.True(box.GetComponent<GUITexture>().color.a >= 0.5f);
+		Assert.True(zone == null);
+		Host.Run(6f);
+		Assert.True(box.GetComponent<GUITexture>().color.a <= 0f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AHintShowsAtSceneStartWithTheControllerWording()
+	{
+		Host.Reset();
+		Input.SetJoystickNames("pad");
+		tutorialManager box = HintBox();
+		Scene.Make("hintAtStart", typeof(sendTutorial)).GetComponent<sendTutorial>().tutorialType = 4;
+		Host.Run(0.5f);
+		Assert.Equal("按下控制器来", box.line1.text);
+		Assert.Equal("与别人交流", box.line2.text);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AHintByMessageChainsToTheNextAndFlashesThePowerButton()
+	{
+		Host.Reset();
+		tutorialManager box = HintBox();
+		GameObject gui = new GameObject("GUI");
+		buttonFader power = Scene.Child(gui, "power-mobile", typeof(GUITexture), typeof(buttonFader)).GetComponent<buttonFader>();
+		power.tutTexture = new Texture2D();
+		Host.Frame();
+		box.SendMessage("setTutorial", new Vector2(5f, 0f));
+		Host.Run(0.5f);
+		Assert.Equal("在菜单的1-6个槽里分配", box.line1.text);
+		Host.Run(6f);
+		Assert.Equal("按1-6来选择物品和", box.line1.text);
+		Assert.Same(power.tutTexture, power.GetComponent<GUITexture>().texture);
+		Host.Run(1.1f);
+		Assert.True(power.GetComponent<GUITexture>().color.a > 0.5f);
+		Host.Run(5f);
+		Assert.Null(power.GetComponent<GUITexture>().texture);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void WithHintsOffNoHintShows()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("tutorialSet", 1);
+		tutorialManager box = HintBox();
+		Host.Frame();
+		Scene.Make("hintAtStart", typeof(sendTutorial)).GetComponent<sendTutorial>().tutorialType = 4;
+		Host.Run(1f);
+		Assert.False(box.gameObject.activeSelf);
+		Assert.Equal("", box.line1.text);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheSkillButtonFlashesForTheAttackHintOrHidesWhenButtonsAreOff()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("buttonSet", 1);
+		tutorialManager box = HintBox();
+		GameObject gui = new GameObject("GUI");
+		buttonFader skill = Scene.Child(gui, "skill-mobile", typeof(GUITexture), typeof(buttonFader)).GetComponent<buttonFader>();
+		skill.skillButton = true;
+		Host.Frame();
+		Assert.True(skill.gameObject.activeSelf);
+		box.SendMessage("setTutorial", new Vector2(2f, 0f));
+		Host.Run(1.05f);
+		Assert.Equal("朝敌人移动，按s键", box.line1.text);
+		Assert.True(skill.GetComponent<GUITexture>().color.a > 0.7f);
+		Host.Run(5f);
+		Assert.Equal(skill.minimum, skill.GetComponent<GUITexture>().color.a);
+		PlayerPrefs.SetInt("buttonSet", 0);
+		GameObject hidden = Scene.Child(gui, "skill-mobile2", typeof(GUITexture), typeof(buttonFader));
+		hidden.GetComponent<buttonFader>().skillButton = true;
+		Host.Frame();
+		Assert.False(hidden.activeSelf);
+		Scene.NoErrors();
+	}
+
+	// ---- level triggers ----
+
+	[Fact]
+	public void LevelTriggersSendTheirMessageOrSwitchTheirTarget()
+	{
+		Host.Reset();
+		Heard target = Scene.Make("target", typeof(Heard)).GetComponent<Heard>();
+		GameObject door = new GameObject("door");
+		messageTrigger m = Trigger("messageZone", Vector3.zero, 4f, typeof(messageTrigger)).GetComponent<messageTrigger>();
+		m.message = "ping";
+		m.targetObject = target.gameObject;
+		activateTrigger a = Trigger("doorZone", Vector3.zero, 4f, typeof(activateTrigger)).GetComponent<activateTrigger>();
+		a.target = door;
+		a.deactivateOnEnter = true;
+		messageSender s = Scene.Make("sender", typeof(messageSender)).GetComponent<messageSender>();
+		s.message = "ping";
+		s.targetObject = target.gameObject;
+		Player(Vector3.zero);
+		Host.Run(0.1f);
+		Assert.Equal(1, target.Count("ping"));
+		Assert.False(m.enabled);
+		Assert.False(door.activeSelf);
+		s.SendMessage("sendTheMessage");
+		Assert.Equal(2, target.Count("ping"));
+		Scene.NoErrors();
+	}
 }
