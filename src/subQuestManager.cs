@@ -59,8 +59,7 @@ public class subQuestManager : MonoBehaviour
 	{
 		// Progress is keyed by save slot, e.g. "questNum" + 2 for slot 2.
 		PlayerPrefs.SetInt("questNum" + saveNum, questId);
-		// Both keys are written with questId here.
-		PlayerPrefs.SetInt("questStage" + saveNum, questId);
+		PlayerPrefs.SetInt("questStage" + saveNum, questStage);
 		PlayerPrefs.SetInt(requiredItem + saveNum, 1);
 		bubbles.SetActive(true);
 		// The bubbles show for 1.5 seconds before the sub starts its animation.
