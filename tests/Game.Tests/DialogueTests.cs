@@ -221,6 +221,26 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void AnNpcWhoseQuestIsPastOnlyGivesItsPostDialogue()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("questNum1", 3);
+		dialogueManager box = Box();
+		Heard player = Player(Vector3.zero);
+		npcManager npc = FetchNpc(null, Host.Prefab(new GameObject("reward")));
+		npc.postDialogue = new[] { "hello again" };
+		Host.Run(0.1f);
+		Press("key1down");
+		Host.Run(0.8f);
+		Assert.StartsWith("he", box.dialogueText.text);
+		ReadThrough(player);
+		Assert.Null(GameObject.Find("reward(Clone)"));
+		Assert.True(GameObject.Find("hermit/key") != null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void AStoryCharacterTalkedToByTouchSetsItsStageAndHandsOnItsItemAndMessage()
 	{
 		Host.Reset();
@@ -351,6 +371,27 @@ public class DialogueTests
 		Host.Frame();
 		Assert.StartsWith("敏捷长老教给我", j.info[0].text);
 		Assert.StartsWith("发生什么事了", j.info[1].text);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheJournalShowsTheItemOfTheCurrentStageAndOfFinishedQuests()
+	{
+		Host.Reset();
+		journalManager j = Journal();
+		PlayerPrefs.SetInt("questNum1", 6);
+		PlayerPrefs.SetInt("questStage1", 2);
+		for (int i = 0; i < 11; i++) j.itemTextures[i] = new Texture2D();
+		Time.timeScale = 0f;
+		j.SendMessage("turnOnJournal");
+		Assert.Equal("全家福", j.itemInfo.text);
+		Assert.Same(j.itemTextures[3], j.itemIcon.texture);
+		Assert.Equal(" ", j.info[0].text);
+		Press("key1down");
+		Assert.Equal("牧师的十字架", j.itemInfo.text);
+		Assert.Same(j.itemTextures[2], j.itemIcon.texture);
+		Press("key1down");
+		Assert.Equal("圣髑1", j.itemInfo.text);
 		Scene.NoErrors();
 	}
 
