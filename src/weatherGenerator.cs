@@ -43,6 +43,17 @@ public class weatherGenerator : MonoBehaviour
 			PlayerPrefs.SetString("lastWeatherUsed" + saveNum, lastWeatherUsed);
 		}
 		target = GameObject.FindGameObjectWithTag("Player");
+		// Single player applies the saved area locally, before the dice, so that weather begun at
+		// once has its area. The host pushes it to everyone, which means clients adopt the host's
+		// area, not their own saved one.
+		if (!Network.isServer && !Network.isClient)
+		{
+			setSavedWeather();
+		}
+		else if (Network.isServer)
+		{
+			GetComponent<NetworkView>().RPC("setSavedWeather", RPCMode.All, new object[0]);
+		}
 		// Only the host or a single-player game rolls the dice. Roughly a third of starts (a roll
 		// below 33) begin weather at once; the rest wait through startWeather's delay.
 		if (!Network.isClient)
@@ -56,16 +67,6 @@ public class weatherGenerator : MonoBehaviour
 			{
 				StartCoroutine(startWeather());
 			}
-		}
-		// Single player applies the saved area locally. The host pushes it to everyone, which
-		// means clients adopt the host's area, not their own saved one.
-		if (!Network.isServer && !Network.isClient)
-		{
-			setSavedWeather();
-		}
-		else if (Network.isServer)
-		{
-			GetComponent<NetworkView>().RPC("setSavedWeather", RPCMode.All, new object[0]);
 		}
 	}
 

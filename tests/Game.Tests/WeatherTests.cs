@@ -1,0 +1,213 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// Weather and day/night: the biome weather, the random storms with wind and thunder, indoors and
+/// outdoors, and the day/night clock turning the sky, laid out as mainLevel holds them.
+public class WeatherTests
+{
+	// "Generators" with weatherGenerator and its five effects; thunder flashes "thunderLight".
+	static weatherGenerator Weather(string savedArea, int seed)
+	{
+		UnityEngine.Random.InitState(seed);
+		if (savedArea != null) PlayerPrefs.SetString("lastWeatherUsed0", savedArea);
+		GameObject gen = Scene.Make("Generators", typeof(weatherGenerator));
+		weatherGenerator w = gen.GetComponent<weatherGenerator>();
+		w.rain = Effect(gen, "rain", typeof(AudioSource));
+		w.heavyRain = Effect(gen, "heavyRain");
+		w.wind = Effect(gen, "wind");
+		w.snow = Effect(gen, "snow");
+		w.thunder = Scene.Child(gen, "thunder", typeof(AudioSource), typeof(thunderManager));
+		w.thunder.GetComponent<thunderManager>().thunderLight = Scene.Make("thunderLight", typeof(Light));
+		w.thunder.GetComponent<thunderManager>().thunderSound = new AudioClip { name = "thunder" };
+		return w;
+	}
+
+	static GameObject Effect(GameObject gen, string name, params Type[] more)
+	{
+		GameObject go = Scene.Child(gen, name, typeof(ParticleSystem), typeof(particleManager));
+		foreach (Type t in more) go.AddComponent(t);
+		return go;
+	}
+
+	static bool Playing(GameObject effect) { return effect.GetComponent<ParticleSystem>().isPlaying; }
+
+	static GameObject Player(float x)
+	{
+		GameObject p = Scene.Make("Player", typeof(Collider));
+		p.tag = "Player";
+		p.transform.position = new Vector3(x, 0f, 0f);
+		return p;
+	}
+
+	[Fact]
+	public void EnteringABiomeVolumeSetsItsWeather()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather(null, 1);
+		GameObject player = Player(0f);
+		GameObject volume = Scene.Make("snowVolume", typeof(Collider), typeof(weatherTrigger));
+		volume.GetComponent<Collider>().isTrigger = true;
+		volume.GetComponent<weatherTrigger>().snowWeather = true;
+		volume.transform.position = new Vector3(10f, 0f, 0f);
+		Host.Run(1f);
+		Assert.True(Playing(w.rain));
+		player.transform.position = new Vector3(10f, 0f, 0f);
+		Host.Run(0.1f);
+		Assert.True(Playing(w.snow));
+		Assert.False(Playing(w.rain));
+		Assert.Equal("snow", PlayerPrefs.GetString("lastWeatherUsed0"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AStormFromTheSavedAreaComesWithWindAndThunderAndStops()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather("cliff", 1);
+		Host.Frame();
+		Assert.True(Playing(w.rain) && Playing(w.wind));
+		Host.Run(17.5f);
+		Assert.Equal("thunder", Assert.Single(w.thunder.GetComponent<AudioSource>().oneShots).name);
+		Assert.True(w.rain.GetComponent<AudioSource>().volume >= 1f);
+		Host.Run(65f);
+		Assert.False(Playing(w.rain) || Playing(w.wind));
+		Assert.True(w.rain.GetComponent<AudioSource>().volume <= 0f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void WithoutAnEarlyStormTheFirstWaitsTwoToThreeMinutes()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather("orchard", 0);
+		Host.Run(119f);
+		Assert.False(Playing(w.rain));
+		Host.Run(61f);
+		Assert.True(Playing(w.rain));
+	}
+
+	[Fact]
+	public void GoingIndoorsStopsTheWeatherAndOutdoorsBringsItBack()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather("snow", 1);
+		Host.Frame();
+		w.SendMessage("wentIndoors");
+		Assert.False(Playing(w.snow));
+		w.SendMessage("wentOutdoors");
+		Assert.True(Playing(w.snow));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AnUnknownSavedAreaBringsNoWeather()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather("beach", 1);
+		Host.Run(1f);
+		foreach (GameObject e in new[] { w.rain, w.heavyRain, w.snow, w.wind }) Assert.False(Playing(e));
+		Scene.NoErrors();
+	}
+
+	// The clock on "Generators", the sky objects it turns and the "Day n" text on "GUI".
+	static GameObject[] Sky(int slot, float hour)
+	{
+		PlayerPrefs.SetInt("saveNum", slot);
+		PlayerPrefs.SetFloat("startTime" + slot, hour);
+		QualitySettings.level = 2;
+		GameObject sky = Scene.Make("Sky");
+		GameObject sunObj = Scene.Child(sky, "sun", typeof(sun));
+		GameObject moon = Scene.Child(sky, "moon", typeof(sun));
+		moon.GetComponent<sun>().invert = true;
+		sunObj.transform.localPosition = new Vector3(0f, hour / 24 > 0.55f ? -20f : 20f, 0f);
+		moon.transform.localPosition = -sunObj.transform.localPosition;
+		GameObject stars = Scene.Child(sky, "stars", typeof(Renderer), typeof(stars));
+		stars.GetComponent<Renderer>().material.color = new Color(1f, 1f, 1f, 0f);
+		GameObject shadow = Scene.Child(sky, "shadow", typeof(Light), typeof(shadowAnimator));
+		GameObject sunLight = Scene.Child(sky, "sunLight", typeof(Light), typeof(skyLightsAnimator));
+		GameObject moonLight = Scene.Child(sky, "moonLight", typeof(Light), typeof(skyLightsAnimator));
+		sunLight.GetComponent<skyLightsAnimator>().sun = true;
+		moonLight.GetComponent<skyLightsAnimator>().moon = true;
+		Scene.Child(sky, "fog", typeof(morningFog));
+		GameObject text = Scene.Child(Scene.Make("GUI"), "dayText", typeof(GUIText), typeof(dayGUIFader));
+		text.GetComponent<dayGUIFader>().blackText = Scene.Child(text, "shadowText", typeof(GUIText)).GetComponent<GUIText>();
+		Scene.Make("achievementManager", typeof(achievementManager));
+		dayNightManager clock = Scene.Make("Generators", typeof(dayNightManager)).GetComponent<dayNightManager>();
+		clock.dayLength = 240f;
+		clock.skyObjects = new[] { sky };
+		clock.dayCounter = text.GetComponent<dayGUIFader>();
+		return new[] { sunObj, moon, stars, shadow, sunLight, moonLight, text };
+	}
+
+	[Fact]
+	public void NightFallsAfterFiftyFivePercentOfTheDayAndIsSavedPerSlot()
+	{
+		Host.Reset();
+		GameObject[] sky = Sky(2, 13f);
+		Host.Run(1.9f);
+		Assert.Equal(0.25f, sky[3].GetComponent<Light>().intensity, 3);
+		Host.Run(45f);
+		Assert.True(sky[0].transform.localPosition.y < -19f && sky[1].transform.localPosition.y > 15f);
+		Assert.True(sky[2].GetComponent<Renderer>().material.color.a >= 0.5f);
+		Assert.Equal(0.4f, sky[3].GetComponent<Light>().intensity, 3);
+		Assert.Equal(0.43f, sky[3].GetComponent<Light>().color.r, 3);
+		Assert.Equal(0f, sky[3].transform.eulerAngles.x, 1);
+		Assert.Equal(0f, sky[4].GetComponent<Light>().intensity, 3);
+		Assert.Equal(1.5f, sky[5].GetComponent<Light>().intensity, 3);
+		Assert.Equal("True", PlayerPrefs.GetString("sunNight2"));
+		Assert.Equal("True", PlayerPrefs.GetString("moonDay2"));
+		Assert.Equal(13f + 46.9f * 0.1f, PlayerPrefs.GetFloat("startTime2"), 1);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ANewDayRaisesTheSunClearsTheFogAndShowsTheDayCount()
+	{
+		Host.Reset();
+		PlayerPrefs.SetString("sunNight0", "True");
+		GameObject[] sky = Sky(0, 23.9f);
+		Host.Run(1.1f);
+		Assert.Equal("Day 1", sky[6].GetComponent<GUIText>().text);
+		Assert.Equal(1, PlayerPrefs.GetInt("days0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("daysWithoutKilling0"));
+		Assert.True(PlayerPrefs.GetFloat("startTime0") < 1f);
+		Host.Run(16f);
+		Assert.True(RenderSettings.fogEndDistance < 45f);
+		Assert.True(sky[6].GetComponent<GUIText>().color.a <= 0f);
+		Host.Run(35f);
+		Assert.True(sky[0].transform.localPosition.y > 19f && sky[1].transform.localPosition.y < -19f);
+		Assert.True(RenderSettings.fogEndDistance >= 120f);
+		Assert.Equal(2.5f, sky[4].GetComponent<Light>().intensity, 3);
+		Assert.Equal("True", PlayerPrefs.GetString("sunDay0"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ALoadedSkyTakesItsPoseFromTheSavedHourWithoutTurning()
+	{
+		Host.Reset();
+		GameObject[] sky = Sky(0, 20f);
+		Host.Run(5f);
+		Assert.Equal(0.4f, sky[3].GetComponent<Light>().intensity, 3);
+		Assert.Equal(0.43f, sky[3].GetComponent<Light>().color.r, 3);
+		Assert.Equal(0f, sky[4].GetComponent<Light>().intensity, 3);
+		Assert.Equal(1.5f, sky[5].GetComponent<Light>().intensity, 3);
+		Assert.Equal(-20f, sky[0].transform.localPosition.y, 3);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheSurvivalistNeedsFiftyDaysInTheFirstGameMode()
+	{
+		for (int mode = 1; mode >= 0; mode--)
+		{
+			Host.Reset();
+			PlayerPrefs.SetInt("days0", 49);
+			PlayerPrefs.SetInt("gameMode0", mode);
+			Sky(0, 23.95f);
+			Host.Run(3f);
+			Assert.Equal(1 - mode, PlayerPrefs.GetInt("survivalist"));
+		}
+	}
+}
