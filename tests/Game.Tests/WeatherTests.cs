@@ -92,10 +92,16 @@ public class WeatherTests
 	{
 		Host.Reset();
 		weatherGenerator w = Weather("snow", 1);
-		Host.Frame();
-		w.SendMessage("wentIndoors");
+		doorTeleporter[] doors = WorldObjectTests.Doors();
+		GameObject player = WorldObjectTests.Player(Vector3.zero);
+		Host.Run(1f);
+		Assert.True(Playing(w.snow));
+		WorldObjectTests.PressUp();
 		Assert.False(Playing(w.snow));
-		w.SendMessage("wentOutdoors");
+		Host.Run(1f);
+		player.transform.position = doors[1].transform.position;
+		Host.Run(1f);
+		WorldObjectTests.PressUp();
 		Assert.True(Playing(w.snow));
 		Scene.NoErrors();
 	}
