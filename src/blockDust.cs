@@ -74,7 +74,7 @@ public class blockDust : MonoBehaviour
 		// of 3.
 		if (((Component) other).tag == "antlerlight")
 		{
-			if (((Component) other).transform.position.x < ((Component) this).transform.position.x)
+			if (((Component) other).transform.position.x > ((Component) this).transform.position.x)
 			{
 				Vector3 velocity = GetComponent<Rigidbody>().velocity;
 				velocity.x = -3f;
