@@ -32,20 +32,12 @@ public class WeatherTests
 
 	static bool Playing(GameObject effect) { return effect.GetComponent<ParticleSystem>().isPlaying; }
 
-	static GameObject Player(float x)
-	{
-		GameObject p = Scene.Make("Player", typeof(Collider));
-		p.tag = "Player";
-		p.transform.position = new Vector3(x, 0f, 0f);
-		return p;
-	}
-
 	[Fact]
 	public void EnteringABiomeVolumeSetsItsWeather()
 	{
 		Host.Reset();
 		weatherGenerator w = Weather(null, 1);
-		GameObject player = Player(0f);
+		GameObject player = WorldObjectTests.Player(Vector3.zero);
 		GameObject volume = Scene.Make("snowVolume", typeof(Collider), typeof(weatherTrigger));
 		volume.GetComponent<Collider>().isTrigger = true;
 		volume.GetComponent<weatherTrigger>().snowWeather = true;
@@ -67,7 +59,9 @@ public class WeatherTests
 		weatherGenerator w = Weather("cliff", 1);
 		Host.Frame();
 		Assert.True(Playing(w.rain) && Playing(w.wind));
-		Host.Run(17.5f);
+		float flash = 0f;
+		for (int i = 0; i < 1050; i++, Host.Frame()) flash = Math.Max(flash, w.thunder.GetComponent<thunderManager>().thunderLight.GetComponent<Light>().intensity);
+		Assert.True(flash >= 0.3f);
 		Assert.Equal("thunder", Assert.Single(w.thunder.GetComponent<AudioSource>().oneShots).name);
 		Assert.True(w.rain.GetComponent<AudioSource>().volume >= 1f);
 		Host.Run(65f);
