@@ -17,7 +17,7 @@ public class achievementManager : MonoBehaviour
 	{
 	}
 	
-	public virtual void checkBossesAchieve()
+	public virtual void checkBossAchieve()
 	{
 		// Each boss flag is expected to hold 0 or 1, so a sum of 5 means all five are set.
 		var a = PlayerPrefs.GetInt("turtleDefeated") + PlayerPrefs.GetInt("cobraDefeated") + PlayerPrefs.GetInt("wolverineDefeated") + PlayerPrefs.GetInt("toadDefeated") + PlayerPrefs.GetInt("eagleEye");
@@ -30,6 +30,16 @@ public class achievementManager : MonoBehaviour
 				// The flag keys carry no saveNum, so they are shared across every save slot.
 				PlayerPrefs.SetInt("deerBoss", 1);
 			}
+		}
+	}
+	
+	public virtual void completedAchievement(string id)
+	{
+		var a = PlayerPrefs.GetInt(id);
+		if(a == 0)
+		{
+			StartCoroutine(checkCompletedAllAchievements());
+			PlayerPrefs.SetInt(id, 1);
 		}
 	}
 	
@@ -60,6 +70,7 @@ public class achievementManager : MonoBehaviour
 			// Only a change from the last type counts toward the three needed.
 			if(a != type)
 			{
+				PlayerPrefs.SetInt("lastReincarnationType", type);
 				var b = PlayerPrefs.GetInt("reincarnationCount")+1;
 				PlayerPrefs.SetInt("reincarnationCount", b);
 				if(b >= 3)

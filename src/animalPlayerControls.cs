@@ -94,16 +94,15 @@ public class animalPlayerControls : MonoBehaviour {
 			usingSwipe = false;
 			usingButton = true;
 		}
+		saveNum = PlayerPrefs.GetInt("saveNum");
 		PlayerPrefs.SetInt("luck"+saveNum, 0);
 		joyOut = GameObject.Find("GUI/joystickouter");
 		joyIn = GameObject.Find("GUI/joystickinner");
 		jumpButton = GameObject.Find("GUI/jump-mobile");
 		skillButton = GameObject.Find("GUI/skill-mobile");
-		// saveNum is still its default here because it is only read from PlayerPrefs two lines
-		// later, so both the luck key above and this key use the default slot suffix.
+		StartCoroutine(CheckForControllers());
 		int chk = PlayerPrefs.GetInt("reincarnationType"+saveNum);
 		StartCoroutine(checkReincarnationAchievement(chk));
-		saveNum = PlayerPrefs.GetInt("saveNum");
 		GameObject cam = GameObject.Find("001 - Camera/Gameplay Camera");
 		cam.SendMessage("getTarget", transform, SendMessageOptions.DontRequireReceiver);
 		origSpeed = runSpeed;

@@ -5,7 +5,7 @@ public class trainAchievement : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start () {
 		// A stored 1 marks this achievement as already earned.
-		achieved = PlayerPrefs.GetInt("rideTrainAchievement");
+		achieved = PlayerPrefs.GetInt("trainRider");
 		if(achieved == 1){
 			enabled = false;
 		}
