@@ -4,23 +4,6 @@ using Xunit;
 /// The doe, the heart and the fawn, laid out as mainLevel holds them (slot 1).
 public class FamilyTests
 {
-	static Texture[] Tex(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture();
-		return t;
-	}
-
-	static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger, string tag = "Untagged")
-	{
-		GameObject go = Scene.Make(name, typeof(Collider));
-		go.tag = tag;
-		go.transform.position = at;
-		go.GetComponent<Collider>().size = size;
-		go.GetComponent<Collider>().isTrigger = trigger;
-		return go;
-	}
-
 	/// "GUI", "achievementManager", "tutorialBox", the ground and the player, a grown deer
 	/// with a trigger a fawn notices it by.
 	static GameObject Level(Vector3 player)
@@ -30,12 +13,10 @@ public class FamilyTests
 		Random.InitState(3);
 		Scene.Make("GUI");
 		Scene.Make("achievementManager", typeof(achievementManager));
-		GameObject box = Scene.Make("tutorialBox", typeof(GUITexture), typeof(tutorialManager));
-		box.GetComponent<tutorialManager>().line1 = Scene.Child(box, "line1", typeof(GUIText)).GetComponent<GUIText>();
-		box.GetComponent<tutorialManager>().line2 = Scene.Child(box, "line2", typeof(GUIText)).GetComponent<GUIText>();
-		Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
-		GameObject deer = Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
-		Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
+		KarmaTests.TutorialBox();
+		KarmaTests.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
+		GameObject deer = KarmaTests.Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
+		KarmaTests.Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
 		return deer;
 	}
 
@@ -50,11 +31,11 @@ public class FamilyTests
 		f.AddComponent<Renderer>();
 		f.AddComponent<babyDeer>().splash = splash;
 		babyAnimator an = f.AddComponent<babyAnimator>();
-		an.idleTextures = an.idleTextures2 = Tex(2);
-		an.walkTextures = an.walkTextures2 = an.runTextures = an.runTextures2 = Tex(4);
-		an.jumpTextures = an.jumpTextures2 = Tex(4);
-		an.sitTextures = Tex(5);
-		an.eatTextures = Tex(5);
+		an.idleTextures = an.idleTextures2 = KarmaTests.Tex(2);
+		an.walkTextures = an.walkTextures2 = an.runTextures = an.runTextures2 = KarmaTests.Tex(4);
+		an.jumpTextures = an.jumpTextures2 = KarmaTests.Tex(4);
+		an.sitTextures = KarmaTests.Tex(5);
+		an.eatTextures = KarmaTests.Tex(5);
 		an.growParticle = Host.Prefab(new GameObject("growRay"));
 		f.AddComponent<babyHealth>().deathAnimation = Host.Prefab(new GameObject("fawnDeath"));
 		return f;
@@ -71,14 +52,14 @@ public class FamilyTests
 		GameObject d = Scene.Make("DeerFriendlyFemale", typeof(CharacterController), typeof(Renderer));
 		d.transform.position = at;
 		deerAnimator an = d.AddComponent<deerAnimator>();
-		an.idleTextures = Tex(3);
-		an.walkTextures = Tex(4);
+		an.idleTextures = KarmaTests.Tex(3);
+		an.walkTextures = KarmaTests.Tex(4);
 		femaleDeer doe = d.AddComponent<femaleDeer>();
 		doe.startingDeer = starting;
 		GameObject h = Scene.Child(d, "heart", typeof(Renderer), typeof(ParticleSystem), typeof(AudioSource), typeof(heart));
 		h.transform.localPosition = new Vector3(0f, 1f, 0f);
 		heart hr = h.GetComponent<heart>();
-		hr.textures = Tex(5);
+		hr.textures = KarmaTests.Tex(5);
 		GameObject ray = new GameObject("lightRay");
 		Light light = Scene.Child(ray, "x", typeof(Light)).GetComponent<Light>();
 		ray.AddComponent<Renderer>();
@@ -157,7 +138,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(14f, 0.5f, 0.5f));
-		Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
+		KarmaTests.Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 180; i++)
@@ -175,7 +156,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(2f, 0.5f, 0.5f));
-		Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
+		KarmaTests.Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 60; i++)
@@ -217,7 +198,7 @@ public class FamilyTests
 		fawn.SendMessage("OnDamage", 1);
 		for (int i = 0; i < 5; i++)
 		{
-			Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
+			KarmaTests.Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
 			Host.Run(0.3f);
 		}
 		Assert.Equal(5, fawn.GetComponent<babyHealth>().health);

@@ -7,14 +7,14 @@ using Xunit;
 /// laid out as mainLevel holds them (slot 1).
 public class KarmaTests
 {
-	static Texture[] Tex(int n)
+	internal static Texture[] Tex(int n)
 	{
 		Texture[] t = new Texture[n];
 		for (int i = 0; i < n; i++) t[i] = new Texture();
 		return t;
 	}
 
-	static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger, string tag = "Untagged")
+	internal static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger, string tag = "Untagged")
 	{
 		GameObject go = Scene.Make(name, typeof(Collider));
 		go.tag = tag;
@@ -22,6 +22,14 @@ public class KarmaTests
 		go.GetComponent<Collider>().size = size;
 		go.GetComponent<Collider>().isTrigger = trigger;
 		return go;
+	}
+
+	/// "tutorialBox", the hint box, with its two lines.
+	internal static void TutorialBox()
+	{
+		GameObject box = Scene.Make("tutorialBox", typeof(GUITexture), typeof(tutorialManager));
+		box.GetComponent<tutorialManager>().line1 = Scene.Child(box, "line1", typeof(GUIText)).GetComponent<GUIText>();
+		box.GetComponent<tutorialManager>().line2 = Scene.Child(box, "line2", typeof(GUIText)).GetComponent<GUIText>();
 	}
 
 	/// "GUI" with karmaManager, the fader and the touch controls; "achievementManager";
@@ -38,9 +46,7 @@ public class KarmaTests
 		foreach (string n in new[] { "joystickouter", "joystickinner", "jump-mobile", "skill-mobile" })
 			Scene.Child(gui, n, typeof(GUITexture));
 		Scene.Make("achievementManager", typeof(achievementManager));
-		GameObject box = Scene.Make("tutorialBox", typeof(GUITexture), typeof(tutorialManager));
-		box.GetComponent<tutorialManager>().line1 = Scene.Child(box, "line1", typeof(GUIText)).GetComponent<GUIText>();
-		box.GetComponent<tutorialManager>().line2 = Scene.Child(box, "line2", typeof(GUIText)).GetComponent<GUIText>();
+		TutorialBox();
 		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
 		Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
 		return karma;
@@ -273,6 +279,15 @@ public class KarmaTests
 		Scene.NoErrors();
 	}
 
+	static obeliskManager Obelisk(Vector3 at)
+	{
+		GameObject obelisk = Box("obelisk", at, new Vector3(2f, 4f, 2f), true);
+		obeliskManager om = obelisk.AddComponent<obeliskManager>();
+		om.particleLight = Scene.Child(obelisk, "light", typeof(Light));
+		om.particles = Scene.Child(obelisk, "particles");
+		return om;
+	}
+
 	[Fact]
 	public void AnObeliskReturnsTheAnimalToDeerForm()
 	{
@@ -287,10 +302,8 @@ public class KarmaTests
 		PlayerPrefs.SetFloat("darkKarma1", 40f);
 		PlayerPrefs.SetFloat("lightKarma1", 7f);
 		GameObject animal = Reincarnate(10f, 0.5f);
-		GameObject obelisk = Box("obelisk", new Vector3(30f, 1f, 0.5f), new Vector3(2f, 4f, 2f), true);
-		obeliskManager om = obelisk.AddComponent<obeliskManager>();
-		om.particleLight = Scene.Child(obelisk, "light", typeof(Light));
-		om.particles = Scene.Child(obelisk, "particles");
+		obeliskManager om = Obelisk(new Vector3(30f, 1f, 0.5f));
+		GameObject obelisk = om.gameObject;
 		Host.Run(4.5f);
 		obelisk.transform.position = animal.transform.position;
 		Input.SetAxis("p1horizontal", 1f);
@@ -314,10 +327,7 @@ public class KarmaTests
 		List<string> loaded = new List<string>();
 		Host.LevelLoader = loaded.Add;
 		PlayerPrefs.SetFloat("darkKarma1", 40f);
-		GameObject obelisk = Box("obelisk", new Vector3(5f, 1f, 0.5f), new Vector3(2f, 4f, 2f), true);
-		obeliskManager om = obelisk.AddComponent<obeliskManager>();
-		om.particleLight = Scene.Child(obelisk, "light", typeof(Light));
-		om.particles = Scene.Child(obelisk, "particles");
+		obeliskManager om = Obelisk(new Vector3(5f, 1f, 0.5f));
 		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(7f);
 		Assert.Empty(loaded);
