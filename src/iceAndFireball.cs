@@ -229,7 +229,7 @@ public class iceAndFireball : MonoBehaviour
 				}
 				else
 				{
-					other.BroadcastMessage("gotFrozen", damageAmount * 3, SendMessageOptions.DontRequireReceiver);
+					other.BroadcastMessage("gotFrozen", (float)(damageAmount * 3), SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			

@@ -604,9 +604,7 @@ public class playerPowers : UnityEngine.MonoBehaviour
         if (gotAchieve == 0)
         {
             int falkNum = PlayerPrefs.GetInt("falconNumber" + this.saveNum);
-            // Reads "falconNumber" but writes "totalFalcons", so the value read here does not
-            // change from one use to the next.
-            PlayerPrefs.SetInt("totalFalcons" + this.saveNum, (falkNum + 1));
+            PlayerPrefs.SetInt("falconNumber" + this.saveNum, (falkNum + 1));
             if ((falkNum + 1) >= 3)
             {
                 GameObject ourAchieve = UnityEngine.GameObject.Find("achievementManager");
@@ -626,42 +624,42 @@ public class playerPowers : UnityEngine.MonoBehaviour
         this.BroadcastMessage("usedHoneycomb", SendMessageOptions.DontRequireReceiver);
         // The item code is passed as the buff id, so the GUI's buff handling has to recognise
         // these same codes.
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doFeather( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedFeather", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doCoffeebean( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedCoffeebean", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doLotus( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedLotus", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doWitchHazel( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedHazel", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doLuck( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedLuck", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
@@ -674,14 +672,14 @@ public class playerPowers : UnityEngine.MonoBehaviour
     public virtual void  doPinecone( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedPinecone", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
     public virtual void  doVenom( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedVenom", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
@@ -772,7 +770,7 @@ public class playerPowers : UnityEngine.MonoBehaviour
     public virtual void  doMoonflower( UnityEngine.Vector2 info  )
     {
         this.BroadcastMessage("usedMoonflower", SendMessageOptions.DontRequireReceiver);
-        this.inv.BroadcastMessage("addBuff", info.y, SendMessageOptions.DontRequireReceiver);
+        this.inv.BroadcastMessage("addBuff", (int)info.y, SendMessageOptions.DontRequireReceiver);
         this.updateItem(info);
     }
 
