@@ -14,12 +14,11 @@ public class Probe : MonoBehaviour
 	void gotHit(int amount) { got.Add("gotHit " + amount); }
 	void gotFrozen(float amount) { got.Add("gotFrozen " + amount); }
 	void hitWithFire() { got.Add("hitWithFire"); }
-	void scaredAway() { got.Add("scaredAway"); }
-	void gotTamed() { got.Add("gotTamed"); }
 	void gotHealed() { got.Add("gotHealed"); }
-	void doEnergy(float amount) { got.Add("doEnergy " + amount); }
-	void returnEnergy() { SendMessage("powerWithEnergy", energy); }
-	public float energy = 20f;
+	void gotTamed() { got.Add("gotTamed"); }
+	void updateEnergy(float amount) { got.Add("updateEnergy " + amount); }
+	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
+	void scaredAway() { got.Add("scaredAway"); }
 }
 
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.
