@@ -17,6 +17,7 @@ public class Probe : MonoBehaviour
 	void gotHealed() { got.Add("gotHealed"); }
 	void gotTamed() { got.Add("gotTamed"); }
 	void updateEnergy(float amount) { got.Add("updateEnergy " + amount); }
+	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
 	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
 	void scaredAway() { got.Add("scaredAway"); }
 }
@@ -29,7 +30,13 @@ public static class Inventory
 	public static inventoryManager Layout()
 	{
 		PlayerPrefs.SetInt("saveNum", Save);
-		GameObject gui = Scene.Make("GUI");
+		inventoryManager m = Manager(Scene.Make("GUI"));
+		Scene.Make("Player", typeof(Collider), typeof(Probe)).tag = "Player";
+		return m;
+	}
+
+	public static inventoryManager Manager(GameObject gui)
+	{
 		GameObject inv = Scene.Child(gui, "Inventory", typeof(inventoryManager));
 		inventoryManager m = inv.GetComponent<inventoryManager>();
 		m.slots = new GUITexture[15];
@@ -48,7 +55,6 @@ public static class Inventory
 		m.skillInfo = new[] { "high jump" };
 		m.infoText = Scene.Child(inv, "info", typeof(GUIText)).GetComponent<GUIText>();
 		m.itemBar = Bar(gui);
-		Scene.Make("Player", typeof(Collider), typeof(Probe)).tag = "Player";
 		return m;
 	}
 
