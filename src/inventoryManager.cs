@@ -10,17 +10,16 @@ using System.Collections;
 [System.Serializable]
 public class inventoryManager : MonoBehaviour {
 
-	public GUITexture[] slots;
-	public GUITexture[] assignSlots;
-	public GUITexture[] skills;
-	public Texture[] itemTextures;
-	public Texture[] powerTextures;
-	public string[] itemNames;
-	public string[] itemInfo;
-	public string[] powerInfo;
-	public string[] skillInfo;
+	public GUITexture[] slots = new GUITexture[0];
+	public GUITexture[] assignSlots = new GUITexture[0];
+	public GUITexture[] skills = new GUITexture[0];
+	public Texture[] itemTextures = new Texture[0];
+	public Texture[] powerTextures = new Texture[0];
+	public string[] itemNames = new string[0];
+	public string[] itemInfo = new string[0];
+	public string[] powerInfo = new string[0];
+	public string[] skillInfo = new string[0];
 	public GUIText infoText;
-	public GameObject itemBar;
 
 	private int saveNum;
 	private bool inventoryOn;
@@ -227,7 +226,7 @@ return PlayerPrefs.GetFloat("playerX" + PlayerPrefs.GetInt("saveNum"));
 		updateSlots();
 	}
 
-	// Shows each slot's icon and hands the bar its six slots.
+	// Shows each slot's icon and hands the bar, beside the inventory under "GUI", its six slots.
 	private void updateSlots() {
 		for (int i = 0; i < slots.Length; i++) {
 			slots[i].texture = icon(PlayerPrefs.GetInt("slot" + (i + 1) + "Id" + saveNum));
@@ -237,7 +236,7 @@ return PlayerPrefs.GetFloat("playerX" + PlayerPrefs.GetInt("saveNum"));
 			if (i < assignSlots.Length) {
 				assignSlots[i].texture = icon(id);
 			}
-			itemBar.SendMessage("updateSlotId", new Vector3(i, id, PlayerPrefs.GetInt("assign" + (i + 1) + "Amount" + saveNum)), SendMessageOptions.DontRequireReceiver);
+			transform.parent.BroadcastMessage("updateSlotId", new Vector3(i, id, PlayerPrefs.GetInt("assign" + (i + 1) + "Amount" + saveNum)), SendMessageOptions.DontRequireReceiver);
 		}
 	}
 

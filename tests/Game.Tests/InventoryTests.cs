@@ -54,7 +54,7 @@ public static class Inventory
 		m.powerInfo[0] = "fireball";
 		m.skillInfo = new[] { "high jump" };
 		m.infoText = Scene.Child(inv, "info", typeof(GUIText)).GetComponent<GUIText>();
-		m.itemBar = Bar(gui);
+		Bar(gui);
 		return m;
 	}
 
