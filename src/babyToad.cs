@@ -140,7 +140,7 @@ public class babyToad : MonoBehaviour {
 				// Damage is sent to all peers along with the local ownership flag of the touched
 				// object. The death itself only runs on the server, and a client forwards its
 				// request there.
-				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All,other.GetComponent<NetworkView>().isMine);
+				other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All,other.GetComponent<NetworkView>().isMine, 1);
 				if (Network.isServer) {
 					doDeath();
 				}

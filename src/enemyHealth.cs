@@ -322,7 +322,7 @@ public class enemyHealth : MonoBehaviour
 	public virtual void  eatMeat ( GameObject other  ){
 		if(canBeEaten){
 			//add food to hunger meter
-			other.BroadcastMessage("gotFood", 6f, SendMessageOptions.DontRequireReceiver);
+			other.BroadcastMessage("gotFood", 6, SendMessageOptions.DontRequireReceiver);
 			
 			//blood animation
 			if(Network.isServer || Network.isClient){

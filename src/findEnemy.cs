@@ -13,9 +13,10 @@ public class findEnemy : MonoBehaviour
 	}
 	
 	public virtual void  OnTriggerEnter ( Collider other  ){
-		// Reports any enemy entering this trigger to the parents, which may ignore it.
+		// Reports any enemy entering this trigger to the parents as their new target; parents
+		// without newTarget ignore it.
 		if(other.tag == "Enemy"){
-			SendMessageUpwards("attackEnemy",other.gameObject, SendMessageOptions.DontRequireReceiver);
+			SendMessageUpwards("newTarget",other.gameObject, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 }

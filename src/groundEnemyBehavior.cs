@@ -520,8 +520,7 @@ public class groundEnemyBehavior : UnityEngine.MonoBehaviour
     {
         if (isRiding)
         {
-            // This reads "rideATortoise" but sets "tortoiseMaster". The check therefore keeps
-            // passing, and the achievement can be sent on every call.
+            // "rideATortoise" records the "tortoiseMaster" achievement, so it is sent only once.
             int dispCheck = UnityEngine.PlayerPrefs.GetInt("rideATortoise");
             if (dispCheck == 0)
             {
@@ -530,7 +529,7 @@ public class groundEnemyBehavior : UnityEngine.MonoBehaviour
                 {
                     achievementManager.SendMessage("completedAchievement", "tortoiseMaster");
                 }
-                UnityEngine.PlayerPrefs.SetInt("tortoiseMaster", 1);
+                UnityEngine.PlayerPrefs.SetInt("rideATortoise", 1);
             }
         }
     }

@@ -438,6 +438,12 @@ public class toadBehavior : MonoBehaviour
 		}
 	}
 
+	[RPC]
+	public virtual void doDestroy()
+	{
+		UnityEngine.Object.Destroy(base.gameObject);
+	}
+
 	public virtual void Main()
 	{
 	}

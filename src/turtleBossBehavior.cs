@@ -191,6 +191,7 @@ public class turtleBossBehavior : MonoBehaviour {
 		canDamage = true;
 	}
 
+    [RPC]
     public IEnumerator takeHealth(int amount){
         // Hits taken while hiding are ignored, so the hide window gives invulnerability.
         if (isHiding == false){
