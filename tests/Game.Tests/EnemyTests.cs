@@ -112,4 +112,173 @@ public class EnemyTests
 		Assert.Equal(2, Level.Got(player).FindAll(s => s == "OnDamage 1").Count);
 		Scene.NoErrors();
 	}
+
+	static GameObject Managers()
+	{
+		Scene.Make("GUI", typeof(Heard));
+		return Scene.Make("achievementManager", typeof(achievementManager));
+	}
+
+	static enemyHealth Health(GameObject animal, int amount)
+	{
+		enemyHealth h = animal.GetComponent<enemyHealth>();
+		h.healthAmount = amount;
+		h.canHurt = true;
+		h.reincarnationType = 4;
+		h.healthBar = Scene.Child(animal, "bar", typeof(Renderer));
+		h.barTextures = new Texture[] { new Texture(), new Texture(), new Texture() };
+		return h;
+	}
+
+	[Fact]
+	public void KillingACowCountsTheKillKarmaAndTheCowAchievement()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 2);
+		PlayerPrefs.SetInt("cowsKilled2", 9);
+		PlayerPrefs.SetInt("daysWithoutKilling2", 6);
+		Managers();
+		Level.Ground();
+		GameObject cow = Animal("Cow2(Clone)", new Vector3(0f, 0.5f, 0f));
+		enemyHealth h = Health(cow, 3);
+		GameObject player = Level.Player(new Vector3(30f, 0.5f, 0f));
+		Host.Frame();
+		cow.SendMessage("hitByTarget", player);
+		cow.SendMessage("gotHit", 1);
+		Assert.Same(h.barTextures[1], h.healthBar.GetComponent<Renderer>().material.mainTexture);
+		cow.SendMessage("gotHit", 1);
+		Assert.Equal(2, h.healthAmount);
+		Host.Run(0.6f);
+		cow.SendMessage("gotHit", 2);
+		Host.Frame();
+		Assert.True(cow == null);
+		Assert.NotNull(GameObject.Find("death(Clone)"));
+		Assert.Equal(4, PlayerPrefs.GetInt("lastKill2"));
+		Assert.Equal(10, PlayerPrefs.GetInt("cowsKilled2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("cowTipper"));
+		Assert.Equal(1, PlayerPrefs.GetInt("enemyCount0"));
+		Assert.Equal(0, PlayerPrefs.GetInt("daysWithoutKilling2"));
+		Assert.Contains("addLightKarma 0.5", Level.Got(GameObject.Find("GUI")));
+		Level.NoErrorsBut("completedAchievement");
+	}
+
+	[Fact]
+	public void AnElderTouchingAFriendlyDeerSavesItOnce()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("deerType1", 5);
+		Level.Ground();
+		GameObject deer = Animal("DeerFriendly(Clone)", new Vector3(0f, 0.5f, 0f));
+		deer.GetComponent<groundEnemyBehavior>().isFriendly = true;
+		enemyHealth h = Health(deer, 3);
+		h.saveParticle = Scene.Child(deer, "saved", typeof(ParticleSystem));
+		GameObject player = Level.Player(new Vector3(20f, 0.5f, 0f));
+		Host.Frame();
+		for (int i = 0; i < 2; i++)
+		{
+			player.transform.position = new Vector3(deer.transform.position.x, 0.5f, 0f);
+			Host.Run(0.1f);
+			player.transform.position = new Vector3(30f, 0.5f, 0f);
+			Host.Run(0.1f);
+		}
+		Assert.Equal(1, PlayerPrefs.GetInt("deerSaved1"));
+		Assert.True(h.saveParticle.GetComponent<ParticleSystem>().isPlaying);
+		h.gotHit(5);
+		Assert.True(deer != null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ACarnivoreEatingACarcassFillsItsHunger()
+	{
+		Host.Reset();
+		PlayerPrefs.SetFloat("hunger0", 2f);
+		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Heard));
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f), typeof(playerHealth));
+		GameObject carcass = Animal("Rabbit(Clone)", new Vector3(1f, 0.5f, 0f));
+		carcass.GetComponent<enemyHealth>().canBeEaten = true;
+		Host.Frame();
+		carcass.BroadcastMessage("eatMeat", player, SendMessageOptions.DontRequireReceiver);
+		Host.Frame();
+		Assert.Equal(8f, player.GetComponent<playerHealth>().hunger);
+		Assert.Contains("updateHunger 8", Level.Got(GameObject.Find("GUI/Bars")));
+		Assert.True(carcass == null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ATortoiseRiddenOverSpikesGrantsTheRideOnce()
+	{
+		Host.Reset();
+		Managers();
+		Level.Ground();
+		Level.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
+		GameObject tortoise = Animal("Tortoise(Clone)", new Vector3(4f, 0.5f, 0f));
+		tortoise.GetComponent<enemyHealth>().spikesDontHurt = true;
+		tortoise.GetComponent<groundEnemyBehavior>().isTortoise = true;
+		GameObject rider = Level.Player(new Vector3(4f, 2f, 0f));
+		GameObject fox = Animal("Fox(Clone)", new Vector3(10f, 0.5f, 0f));
+		Host.Frame();
+		tortoise.SendMessage("gotRide", rider);
+		Host.Run(1.5f);
+		Assert.True(tortoise.transform.position.x > 9f);
+		Assert.True(tortoise != null);
+		Assert.True(fox == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("rideATortoise"));
+		Assert.Single(Host.Errors);
+		tortoise.transform.position = new Vector3(4f, 0.5f, 0f);
+		Host.Run(1.5f);
+		Level.NoErrorsBut("completedAchievement");
+		Assert.Single(Host.Errors);
+	}
+
+	[Fact]
+	public void AHunterShootsBulletsThatFallAndCountsItsFirstFreeze()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("hunterFreezeCount1", 4);
+		Managers();
+		Level.Ground();
+		GameObject hunter = Scene.Make("HunterBlue(Clone)", typeof(CharacterController), typeof(Renderer), typeof(enemyHealth), typeof(hunterBehavior));
+		hunter.transform.position = new Vector3(0f, 0.5f, 0f);
+		hunterBehavior hb = hunter.GetComponent<hunterBehavior>();
+		hb.firePosition = Scene.Child(hunter, "gun");
+		hb.bullet = Level.Prefab("shot", typeof(Rigidbody), typeof(bullet));
+		hb.bullet.GetComponent<Rigidbody>().useGravity = false;
+		GameObject player = Level.Player(new Vector3(6f, 0.5f, 0f));
+		Host.Frame();
+		hunter.SendMessage("newTarget", player);
+		Host.Run(2.7f);
+		GameObject shot = GameObject.Find("shot(Clone)");
+		Assert.NotNull(shot);
+		Assert.Equal(40f, shot.GetComponent<Rigidbody>().velocity.x);
+		Host.Run(0.3f);
+		Assert.True(shot.GetComponent<Rigidbody>().useGravity);
+		hunter.SendMessage("gotFrozen", 5f);
+		hunter.SendMessage("gotFrozen", 5f);
+		Assert.Equal(5, PlayerPrefs.GetInt("hunterFreezeCount1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("putEmOnIce"));
+		Level.NoErrorsBut("completedAchievement");
+	}
+
+	[Fact]
+	public void AnEnemyEnteringTheBirdsWatchBecomesItsTarget()
+	{
+		Host.Reset();
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
+		GameObject bird = Scene.Make("Cardinal(Clone)", typeof(CharacterController), typeof(AudioSource), typeof(cardinalBehavior));
+		bird.transform.position = new Vector3(0f, 3f, 0f);
+		bird.GetComponent<cardinalBehavior>().canAttack = true;
+		bird.GetComponent<cardinalBehavior>().atkSound = new AudioClip();
+		Level.Trigger(bird, "watch", 10f, typeof(findEnemy));
+		Host.Frame();
+		Level.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
+		Host.Run(1f);
+		Scene.NoErrors();
+		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
+		Assert.True(bird.transform.position.x > 1f);
+		Scene.NoErrors();
+	}
 }
