@@ -2,23 +2,30 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using Random = UnityEngine.Random;
 
 public class BossTests
 {
 	// The boss bar prefab: the bar script and the fill it scales.
 	static GameObject Bar()
 	{
-		GameObject bar = Scene.Make("bossBar", typeof(bossHealthBar));
+		GameObject bar = Scene.Make("bossBar", typeof(NetworkView), typeof(bossHealthBar));
 		bar.GetComponent<bossHealthBar>().healthBar = Scene.Child(bar, "fill");
 		return Host.Prefab(bar);
 	}
 
 	static float Fill() { return GameObject.Find("bossBar(Clone)/fill").transform.localScale.x; }
 
+	static GameObject Arena()
+	{
+		Scene.Make("Music", typeof(NetworkView), typeof(Heard));
+		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Heard));
+		return Level.Ground();
+	}
+
 	// The turtle as its boss block holds it: aggro trigger, hit box and bite.
 	static GameObject Turtle(out GameObject player)
 	{
-		Scene.Make("Music", typeof(Heard));
 		Level.Ground();
 		GameObject t = Scene.Make("turtleBoss", typeof(CharacterController), typeof(Renderer), typeof(NetworkView), typeof(turtleBossBehavior));
 		t.transform.position = new Vector3(0f, 0.5f, 0f);
@@ -40,6 +47,7 @@ public class BossTests
 	{
 		Host.Reset();
 		GameObject player;
+		Arena();
 		Turtle(out player);
 		player.transform.position = new Vector3(10f, 0.5f, 0f);
 		Host.Run(0.5f);
@@ -55,6 +63,7 @@ public class BossTests
 	{
 		Host.Reset();
 		GameObject player;
+		Arena();
 		GameObject turtle = Turtle(out player);
 		turtle.SendMessage("newTarget", player);
 		GameObject hitbox = GameObject.Find("turtleBoss/hitbox");
@@ -81,6 +90,7 @@ public class BossTests
 	{
 		Host.Reset();
 		GameObject player;
+		Arena();
 		GameObject turtle = Turtle(out player);
 		Network.InitializeServer(4, 25000, false);
 		turtle.SendMessage("newTarget", player);
@@ -95,6 +105,7 @@ public class BossTests
 	{
 		Host.Reset();
 		GameObject player;
+		Arena();
 		GameObject turtle = Turtle(out player);
 		turtle.SendMessage("newTarget", player);
 		GameObject.Find("turtleBoss/hitbox").SendMessage("gotHit", 10);
@@ -105,6 +116,79 @@ public class BossTests
 		Assert.Null(GameObject.Find("bossBar(Clone)"));
 		Assert.Equal(40, turtle.GetComponent<turtleBossBehavior>().health);
 		Assert.Equal("stopBossSong", Level.Got(GameObject.Find("Music"))[1]);
+		Scene.NoErrors();
+	}
+
+	internal static GameObject BabyToad()
+	{
+		GameObject baby = Level.Prefab("babyToad", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(NetworkView), typeof(babyToad));
+		baby.tag = "Enemy";
+		baby.GetComponent<babyToad>().textures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
+		baby.GetComponent<babyToad>().deathAnimation = Level.Prefab("babyDeath");
+		return baby;
+	}
+
+	static GameObject Toad(GameObject player)
+	{
+		GameObject t = Scene.Make("toadBoss", typeof(Renderer), typeof(AudioSource), typeof(NetworkView), typeof(toadBehavior));
+		t.transform.position = new Vector3(0f, 1f, 0f);
+		toadBehavior b = t.GetComponent<toadBehavior>();
+		b.healthBar = Bar();
+		b.deathAnimation = Level.Prefab("toadDeath");
+		b.reward = new GameObject[] { Level.Prefab("relic") };
+		b.tonguePoint = Scene.Child(t, "tonguePoint");
+		b.tongue = Scene.Child(b.tonguePoint, "tongue");
+		b.tongueTip = Scene.Child(b.tongue, "tip");
+		b.toadParticle = Scene.Child(t, "spray", typeof(ParticleSystem));
+		b.babyToad = BabyToad();
+		Level.Trigger(t, "hitbox", 2f, typeof(NetworkView), typeof(bossHitBox));
+		Host.Frame();
+		t.SendMessage("newTarget", player);
+		return t;
+	}
+
+	[Fact]
+	public void OnlineTheToadSpawnsItsBabiesAndGoesWhenHitWithItsMouthOpen()
+	{
+		Host.Reset();
+		Random.InitState(1);
+		Arena();
+		Network.InitializeServer(4, 25000, false);
+		GameObject toad = Toad(Level.Player(new Vector3(8f, 0.5f, 0f)));
+		GameObject hitbox = GameObject.Find("toadBoss/hitbox");
+		hitbox.SendMessage("gotHit", 10);
+		Host.Run(3.1f);
+		Assert.Contains("startShaking", Level.Got(GameObject.Find("001 - Camera/Gameplay Camera")));
+		Host.Run(0.3f);
+		hitbox.SendMessage("gotHit", 10);
+		Host.Run(3.2f);
+		Assert.Equal(6, GameObject.FindGameObjectsWithTag("Enemy").Length);
+		Host.Run(3.3f);
+		hitbox.SendMessage("gotHit", 20);
+		Host.Frame();
+		Assert.True(toad == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("toadDefeated"));
+		Host.Run(1.1f);
+		Assert.Null(GameObject.Find("bossBar(Clone)"));
+		Assert.Equal(new[] { "startBossSong", "stopBossSong" }, Level.Got(GameObject.Find("Music")).ToArray());
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void OnlineABabyToadHurtsThePlayerByOneAndDies()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("health0", 10);
+		Arena();
+		Scene.Child(Scene.Make("GUI"), "Bars");
+		Network.InitializeServer(4, 25000, false);
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f), typeof(NetworkView), typeof(playerHealth));
+		player.GetComponent<Collider>().isTrigger = true;
+		Host.Run(5.2f);
+		Network.Instantiate(BabyToad(), new Vector3(0f, 0.5f, 0f), Quaternion.identity, 0);
+		Host.Run(0.1f);
+		Assert.Equal(9, player.GetComponent<playerHealth>().health);
+		Assert.Null(GameObject.Find("babyToad(Clone)"));
 		Scene.NoErrors();
 	}
 }

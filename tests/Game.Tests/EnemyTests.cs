@@ -15,8 +15,8 @@ public class Heard : MonoBehaviour
 	void caughtInWeb() { got.Add("caughtInWeb"); }
 	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
 	void stoleFood() { got.Add("stoleFood"); }
-	void startBossSong() { got.Add("startBossSong"); }
-	void stopBossSong() { got.Add("stopBossSong"); }
+	[RPC] void startBossSong() { got.Add("startBossSong"); }
+	[RPC] void stopBossSong() { got.Add("stopBossSong"); }
 	void knockbackLeft() { got.Add("knockbackLeft"); }
 	void knockbackRight() { got.Add("knockbackRight"); }
 	void startShaking(float t) { got.Add("startShaking"); }
