@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class HazardTests
+{
+	static GameObject Camera()
+	{
+		return Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Heard));
+	}
+
+	[Fact]
+	public void SpikesKillTheAnimalsAndBabyToadsThatFallInButNotThePlayer()
+	{
+		Host.Reset();
+		Level.Box("spikes", new Vector3(0f, 0f, 0f), new Vector3(6f, 1f, 2f), true, "spikes", typeof(spikes));
+		GameObject fox = Level.Box("Fox(Clone)", new Vector3(-2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
+		fox.GetComponent<enemyHealth>().deathAnimation = Level.Prefab("foxDeath");
+		GameObject baby = (GameObject)UnityEngine.Object.Instantiate(BossTests.BabyToad(), new Vector3(2f, 0f, 0f), Quaternion.identity);
+		GameObject player = Level.Player(new Vector3(0f, 0f, 0f));
+		Host.Run(0.1f);
+		Assert.True(fox == null);
+		Assert.True(baby == null);
+		Assert.NotNull(GameObject.Find("foxDeath(Clone)"));
+		Assert.NotNull(GameObject.Find("babyDeath(Clone)"));
+		Assert.True(player != null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ThornsHurtThePlayerEveryHalfSecondAndAnimalsToo()
+	{
+		Host.Reset();
+		GameObject cam = Camera();
+		Level.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Level.Prefab("blood");
+		GameObject player = Level.Player(new Vector3(-2f, 0f, 0f));
+		Host.Run(1.1f);
+		Assert.Equal(new[] { "OnDamage 1", "OnDamage 1", "OnDamage 1" }, Level.Got(player).ToArray());
+		Assert.Equal(3, Level.Got(cam).Count);
+		player.transform.position = new Vector3(20f, 0f, 0f);
+		GameObject elk = Level.Box("Elk(Clone)", new Vector3(2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
+		elk.GetComponent<enemyHealth>().canHurt = true;
+		elk.GetComponent<enemyHealth>().healthAmount = 5;
+		Host.Run(0.6f);
+		Assert.Equal(4, elk.GetComponent<enemyHealth>().healthAmount);
+		Scene.NoErrors();
+	}
+
+	static objectHealth Crate(string name)
+	{
+		objectHealth crate = Level.Box(name, new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Untagged", typeof(Renderer), typeof(objectHealth)).GetComponent<objectHealth>();
+		crate.useDropLimit = false;
+		crate.itemDrop = new GameObject[] { Level.Prefab("acorn"), Level.Prefab("acorn") };
+		crate.deathPrefab = Level.Prefab("splinters");
+		crate.useCameraShake = true;
+		return crate;
+	}
+
+	[Fact]
+	public void ACrateBreaksOnlyToTheDashAndDropsItsItems()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		GameObject cam = Camera();
+		objectHealth crate = Crate("crate");
+		Host.Frame();
+		crate.SendMessage("gotHit", 1);
+		Host.Frame();
+		Assert.True(crate != null);
+		PlayerPrefs.SetInt("dashPower1", 1);
+		crate.SendMessage("gotHit", 1);
+		Host.Frame();
+		Assert.True(crate == null);
+		Assert.NotNull(GameObject.Find("splinters(Clone)"));
+		Assert.NotNull(GameObject.Find("acorn(Clone)"));
+		Assert.Equal(new[] { "startShaking" }, Level.Got(cam).ToArray());
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ATreasureBlockBrokenByAProjectileCountsTowardTheTreasureHunter()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 2);
+		PlayerPrefs.SetInt("treasureCount2", 9);
+		Camera();
+		Scene.Make("achievementManager", typeof(achievementManager));
+		objectHealth block = Crate("treasure-block(Clone)");
+		Host.Frame();
+		block.SendMessage("projectileHit", 1);
+		Host.Frame();
+		Assert.True(block == null);
+		Assert.Equal(10, PlayerPrefs.GetInt("treasureCount2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("treasureHunter"));
+		Level.NoErrorsBut("completedAchievement");
+	}
+
+	[Fact]
+	public void RainDousesAForestFireForLightKarma()
+	{
+		Host.Reset();
+		Scene.Make("GUI", typeof(Heard));
+		Level.Ground();
+		GameObject flame = Level.Box("forestfireSingle(Clone)", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(fire));
+		Host.Frame();
+		Level.Box("drops", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "rain");
+		Host.Run(1f);
+		Assert.True(flame.transform.localScale.x < 1f);
+		Host.Run(1.2f);
+		Assert.True(flame == null);
+		Assert.Equal(new[] { "addLightKarma 0.25" }, Level.Got(GameObject.Find("GUI")).ToArray());
+		Scene.NoErrors();
+	}
+}
