@@ -112,4 +112,34 @@ public class HazardTests
 		Assert.Equal(new[] { "addLightKarma 0.25" }, Level.Got(GameObject.Find("GUI")).ToArray());
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void AStepOnThePressurePlateShootsArrowsBothWaysAndTheTrapReArms()
+	{
+		Host.Reset();
+		GameObject shooter = Scene.Make("arrowTrap", typeof(AudioSource), typeof(arrowShot));
+		shooter.transform.position = new Vector3(0f, 5f, 0f);
+		GameObject arrow = Level.Prefab("arrow", typeof(Rigidbody));
+		arrow.GetComponent<Rigidbody>().useGravity = false;
+		arrow.tag = "arrow";
+		shooter.GetComponent<arrowShot>().arrow = arrow;
+		GameObject plate = Level.Box("plate", Vector3.zero, new Vector3(2f, 1f, 2f), true, "Untagged", typeof(AudioSource), typeof(pressurePlate));
+		plate.GetComponent<pressurePlate>().targets = new GameObject[] { shooter };
+		GameObject player = Level.Player(new Vector3(10f, 0f, 0f));
+		Host.Frame();
+		player.transform.position = Vector3.zero;
+		Host.Run(0.2f);
+		GameObject[] arrows = GameObject.FindGameObjectsWithTag("arrow");
+		Assert.Equal(2, arrows.Length);
+		Assert.True(arrows[0].transform.position.x * arrows[1].transform.position.x < -1f);
+		Assert.True(plate.transform.position.y < -0.3f);
+		Host.Run(0.1f);
+		player.transform.position = new Vector3(10f, 0f, 0f);
+		Host.Run(2.5f);
+		Assert.Equal(0f, plate.transform.position.y);
+		player.transform.position = Vector3.zero;
+		Host.Run(0.1f);
+		Assert.Equal(2, plate.GetComponent<AudioSource>().oneShots.Count);
+		Scene.NoErrors();
+	}
 }
