@@ -13,6 +13,7 @@ public class Heard : MonoBehaviour
 	void addLightKarma(float amount) { got.Add("addLightKarma " + amount); }
 	void addDarkKarma(float amount) { got.Add("addDarkKarma " + amount); }
 	void caughtInWeb() { got.Add("caughtInWeb"); }
+	void breakFromWeb() { got.Add("breakFromWeb"); }
 	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
 	void stoleFood() { got.Add("stoleFood"); }
 	[RPC] void startBossSong() { got.Add("startBossSong"); }
@@ -279,6 +280,23 @@ public class EnemyTests
 		Scene.NoErrors();
 		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
 		Assert.True(bird.transform.position.x > 1f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ASpidersSpitHoldsThePlayerInItsWebForAWhile()
+	{
+		Host.Reset();
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
+		GameObject spit = Level.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
+		spit.GetComponent<Rigidbody>().useGravity = false;
+		spit.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
+		Host.Run(0.3f);
+		Assert.Same(player.transform, spit.transform.parent);
+		Assert.Equal(new[] { "caughtInWeb" }, Level.Got(player).ToArray());
+		Host.Run(2.5f);
+		Assert.Equal(new[] { "caughtInWeb", "breakFromWeb" }, Level.Got(player).ToArray());
+		Assert.True(spit == null);
 		Scene.NoErrors();
 	}
 }
