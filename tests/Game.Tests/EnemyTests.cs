@@ -1,0 +1,302 @@
+using System;
+using Random = UnityEngine.Random;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// Records the messages that other parts of the game (the player, the GUI) receive from enemies.
+public class Heard : MonoBehaviour
+{
+	public List<string> got = new List<string>();
+	void OnDamage(int amount) { got.Add("OnDamage " + amount); }
+	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
+	void addLightKarma(float amount) { got.Add("addLightKarma " + amount); }
+	void addDarkKarma(float amount) { got.Add("addDarkKarma " + amount); }
+	void caughtInWeb() { got.Add("caughtInWeb"); }
+	void breakFromWeb() { got.Add("breakFromWeb"); }
+	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
+	void stoleFood() { got.Add("stoleFood"); }
+	[RPC] void startBossSong() { got.Add("startBossSong"); }
+	[RPC] void stopBossSong() { got.Add("stopBossSong"); }
+	void knockbackLeft() { got.Add("knockbackLeft"); }
+	void knockbackRight() { got.Add("knockbackRight"); }
+	void startShaking(float t) { got.Add("startShaking"); }
+	void addHealth(int amount) { got.Add("addHealth " + amount); }
+}
+
+/// Lays out the mainLevel objects that enemies, bosses and hazards look up.
+public static class Level
+{
+	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false, string tag = "Untagged", params Type[] components)
+	{
+		GameObject go = Scene.Make(name, components);
+		Collider c = go.AddComponent<Collider>();
+		c.size = size;
+		c.isTrigger = trigger;
+		go.tag = tag;
+		go.transform.position = at;
+		return go;
+	}
+
+	public static GameObject Ground() { return Box("ground", new Vector3(0f, -1f, 0f), new Vector3(400f, 1f, 4f), false, "terrain"); }
+
+	public static GameObject Player(Vector3 at, params Type[] components)
+	{
+		GameObject p = Box("Player", at, new Vector3(1f, 1f, 1f), false, "Player", components);
+		p.AddComponent<Heard>();
+		return p;
+	}
+
+	public static GameObject Prefab(string name, params Type[] components) { return Host.Prefab(Scene.Make(name, components)); }
+
+	public static GameObject Trigger(GameObject parent, string name, float size, params Type[] components)
+	{
+		GameObject go = Scene.Child(parent, name, components);
+		Collider c = go.AddComponent<Collider>();
+		c.size = new Vector3(size, size, 2f);
+		c.isTrigger = true;
+		return go;
+	}
+
+	public static List<string> Got(GameObject go) { return go.GetComponent<Heard>().got; }
+
+	/// Fails with what the engine logged, except the achievements sent before their receiver exists.
+	public static void NoErrorsBut(string message)
+	{
+		Assert.True(Host.Errors.TrueForAll(e => e.Contains(message)), string.Join("\n", Host.Errors));
+	}
+}
+
+public class EnemyTests
+{
+	// A ground animal as its prefab holds it: controller, health, behaviour, an aggro trigger and a bite.
+	static GameObject Animal(string name, Vector3 at)
+	{
+		GameObject a = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(enemyHealth), typeof(groundEnemyBehavior));
+		a.tag = "Enemy";
+		a.transform.position = at;
+		a.GetComponent<enemyHealth>().deathAnimation = Level.Prefab("death");
+		a.GetComponent<enemyHealth>().bloodAnimation = Level.Prefab("blood");
+		Level.Trigger(a, "aggroCollider", 20f, typeof(aggroTarget)).GetComponent<aggroTarget>().player = true;
+		Level.Trigger(a, "bite", 2f, typeof(attackScript));
+		return a;
+	}
+
+	[Fact]
+	public void AnAnimalNoticesThePlayerAfterItsFirstSecondsAndChases()
+	{
+		Host.Reset();
+		Random.InitState(3);
+		Level.Ground();
+		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
+		GameObject player = Level.Player(new Vector3(40f, 0.5f, 0f));
+		Host.Run(4.2f);
+		float x = fox.transform.position.x;
+		player.transform.position = new Vector3(x + 9f, 0.5f, 0f);
+		Host.Run(1.2f);
+		Assert.True(fox.transform.position.x > x + 5f, "fox at " + fox.transform.position.x + " from " + x);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ABiteHurtsItsTargetOncePerHalfSecond()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject wolf = Animal("Wolf(Clone)", new Vector3(0f, 0.5f, 0f));
+		GameObject player = Level.Player(new Vector3(0.5f, 0.5f, 0f));
+		Host.Frame();
+		wolf.SendMessage("newTarget", player);
+		Host.Run(0.4f);
+		Assert.Equal(new[] { "OnDamage 1", "enemyHit 1" }, Level.Got(player).ToArray());
+		Host.Run(0.2f);
+		Assert.Equal(2, Level.Got(player).FindAll(s => s == "OnDamage 1").Count);
+		Scene.NoErrors();
+	}
+
+	static GameObject Managers()
+	{
+		Scene.Make("GUI", typeof(Heard));
+		return Scene.Make("achievementManager", typeof(achievementManager));
+	}
+
+	static enemyHealth Health(GameObject animal, int amount)
+	{
+		enemyHealth h = animal.GetComponent<enemyHealth>();
+		h.healthAmount = amount;
+		h.canHurt = true;
+		h.reincarnationType = 4;
+		h.healthBar = Scene.Child(animal, "bar", typeof(Renderer));
+		h.barTextures = new Texture[] { new Texture(), new Texture(), new Texture() };
+		return h;
+	}
+
+	[Fact]
+	public void KillingACowCountsTheKillKarmaAndTheCowAchievement()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 2);
+		PlayerPrefs.SetInt("cowsKilled2", 9);
+		PlayerPrefs.SetInt("daysWithoutKilling2", 6);
+		Managers();
+		Level.Ground();
+		GameObject cow = Animal("Cow2(Clone)", new Vector3(0f, 0.5f, 0f));
+		enemyHealth h = Health(cow, 3);
+		GameObject player = Level.Player(new Vector3(30f, 0.5f, 0f));
+		Host.Frame();
+		cow.SendMessage("hitByTarget", player);
+		cow.SendMessage("gotHit", 1);
+		Assert.Same(h.barTextures[1], h.healthBar.GetComponent<Renderer>().material.mainTexture);
+		cow.SendMessage("gotHit", 1);
+		Assert.Equal(2, h.healthAmount);
+		Host.Run(0.6f);
+		cow.SendMessage("gotHit", 2);
+		Host.Frame();
+		Assert.True(cow == null);
+		Assert.NotNull(GameObject.Find("death(Clone)"));
+		Assert.Equal(4, PlayerPrefs.GetInt("lastKill2"));
+		Assert.Equal(10, PlayerPrefs.GetInt("cowsKilled2"));
+		Assert.Equal(1, PlayerPrefs.GetInt("cowTipper"));
+		Assert.Equal(1, PlayerPrefs.GetInt("enemyCount0"));
+		Assert.Equal(0, PlayerPrefs.GetInt("daysWithoutKilling2"));
+		Assert.Contains("addLightKarma 0.5", Level.Got(GameObject.Find("GUI")));
+		Level.NoErrorsBut("completedAchievement");
+	}
+
+	[Fact]
+	public void AnElderTouchingAFriendlyDeerSavesItOnce()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("deerType1", 5);
+		Level.Ground();
+		GameObject deer = Animal("DeerFriendly(Clone)", new Vector3(0f, 0.5f, 0f));
+		deer.GetComponent<groundEnemyBehavior>().isFriendly = true;
+		enemyHealth h = Health(deer, 3);
+		h.saveParticle = Scene.Child(deer, "saved", typeof(ParticleSystem));
+		GameObject player = Level.Player(new Vector3(20f, 0.5f, 0f));
+		Host.Frame();
+		for (int i = 0; i < 2; i++)
+		{
+			player.transform.position = new Vector3(deer.transform.position.x, 0.5f, 0f);
+			Host.Run(0.1f);
+			player.transform.position = new Vector3(30f, 0.5f, 0f);
+			Host.Run(0.1f);
+		}
+		Assert.Equal(1, PlayerPrefs.GetInt("deerSaved1"));
+		Assert.True(h.saveParticle.GetComponent<ParticleSystem>().isPlaying);
+		h.gotHit(5);
+		Assert.True(deer != null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ACarnivoreEatingACarcassFillsItsHunger()
+	{
+		Host.Reset();
+		PlayerPrefs.SetFloat("hunger0", 2f);
+		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Heard));
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f), typeof(playerHealth));
+		GameObject carcass = Animal("Rabbit(Clone)", new Vector3(1f, 0.5f, 0f));
+		carcass.GetComponent<enemyHealth>().canBeEaten = true;
+		Host.Frame();
+		carcass.BroadcastMessage("eatMeat", player, SendMessageOptions.DontRequireReceiver);
+		Host.Frame();
+		Assert.Equal(8f, player.GetComponent<playerHealth>().hunger);
+		Assert.Contains("updateHunger 8", Level.Got(GameObject.Find("GUI/Bars")));
+		Assert.True(carcass == null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ATortoiseRiddenOverSpikesGrantsTheRideOnce()
+	{
+		Host.Reset();
+		Managers();
+		Level.Ground();
+		Level.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
+		GameObject tortoise = Animal("Tortoise(Clone)", new Vector3(4f, 0.5f, 0f));
+		tortoise.GetComponent<enemyHealth>().spikesDontHurt = true;
+		tortoise.GetComponent<groundEnemyBehavior>().isTortoise = true;
+		GameObject rider = Level.Player(new Vector3(4f, 2f, 0f));
+		GameObject fox = Animal("Fox(Clone)", new Vector3(10f, 0.5f, 0f));
+		Host.Frame();
+		tortoise.SendMessage("gotRide", rider);
+		Host.Run(1.5f);
+		Assert.True(tortoise.transform.position.x > 9f);
+		Assert.True(tortoise != null);
+		Assert.True(fox == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("rideATortoise"));
+		Assert.Single(Host.Errors);
+		tortoise.transform.position = new Vector3(4f, 0.5f, 0f);
+		Host.Run(1.5f);
+		Level.NoErrorsBut("completedAchievement");
+		Assert.Single(Host.Errors);
+	}
+
+	[Fact]
+	public void AHunterShootsBulletsThatFallAndCountsItsFirstFreeze()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("hunterFreezeCount1", 4);
+		Managers();
+		Level.Ground();
+		GameObject hunter = Scene.Make("HunterBlue(Clone)", typeof(CharacterController), typeof(Renderer), typeof(enemyHealth), typeof(hunterBehavior));
+		hunter.transform.position = new Vector3(0f, 0.5f, 0f);
+		hunterBehavior hb = hunter.GetComponent<hunterBehavior>();
+		hb.firePosition = Scene.Child(hunter, "gun");
+		hb.bullet = Level.Prefab("shot", typeof(Rigidbody), typeof(bullet));
+		hb.bullet.GetComponent<Rigidbody>().useGravity = false;
+		GameObject player = Level.Player(new Vector3(6f, 0.5f, 0f));
+		Host.Frame();
+		hunter.SendMessage("newTarget", player);
+		Host.Run(2.7f);
+		GameObject shot = GameObject.Find("shot(Clone)");
+		Assert.NotNull(shot);
+		Assert.Equal(40f, shot.GetComponent<Rigidbody>().velocity.x);
+		Host.Run(0.3f);
+		Assert.True(shot.GetComponent<Rigidbody>().useGravity);
+		hunter.SendMessage("gotFrozen", 5f);
+		hunter.SendMessage("gotFrozen", 5f);
+		Assert.Equal(5, PlayerPrefs.GetInt("hunterFreezeCount1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("putEmOnIce"));
+		Level.NoErrorsBut("completedAchievement");
+	}
+
+	[Fact]
+	public void AnEnemyEnteringTheBirdsWatchBecomesItsTarget()
+	{
+		Host.Reset();
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
+		GameObject bird = Scene.Make("Cardinal(Clone)", typeof(CharacterController), typeof(AudioSource), typeof(cardinalBehavior));
+		bird.transform.position = new Vector3(0f, 3f, 0f);
+		bird.GetComponent<cardinalBehavior>().canAttack = true;
+		bird.GetComponent<cardinalBehavior>().atkSound = new AudioClip();
+		Level.Trigger(bird, "watch", 10f, typeof(findEnemy));
+		Host.Frame();
+		Level.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
+		Host.Run(1f);
+		Scene.NoErrors();
+		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
+		Assert.True(bird.transform.position.x > 1f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ASpidersSpitHoldsThePlayerInItsWebForAWhile()
+	{
+		Host.Reset();
+		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
+		GameObject spit = Level.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
+		spit.GetComponent<Rigidbody>().useGravity = false;
+		spit.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
+		Host.Run(0.3f);
+		Assert.Same(player.transform, spit.transform.parent);
+		Assert.Equal(new[] { "caughtInWeb" }, Level.Got(player).ToArray());
+		Host.Run(2.5f);
+		Assert.Equal(new[] { "caughtInWeb", "breakFromWeb" }, Level.Got(player).ToArray());
+		Assert.True(spit == null);
+		Scene.NoErrors();
+	}
+}
