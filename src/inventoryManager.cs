@@ -36,10 +36,10 @@ public class inventoryManager : MonoBehaviour {
 		updateSlots();
 	}
 
-// The distance is the player's saved x in this slot, which playerLocation keeps while over terrain.
-public float getDistanceTraveled() {
-return PlayerPrefs.GetFloat("playerX" + PlayerPrefs.GetInt("saveNum"));
-}
+	// The distance is the player's saved x in this slot, which playerLocation keeps while over terrain.
+	public virtual float getDistanceTraveled() {
+		return PlayerPrefs.GetFloat("playerX" + saveNum);
+	}
 
 	// A picked-up item stacks on the slot holding its id, else takes the first free slot; with all
 	// fifteen slots full it is lost.

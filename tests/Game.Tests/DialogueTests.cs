@@ -2,28 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Stands in for the scene objects that only listen (the player, "GUI", "Generators", the item
-/// bar): it notes the messages the game's scripts send them.
-public class Heard : MonoBehaviour
-{
-	public List<string> got = new List<string>();
-	public int Count(string message) { return got.FindAll(m => m == message).Count; }
-	void startedTalking() { got.Add("startedTalking"); }
-	void stoppedTalking() { got.Add("stoppedTalking"); }
-	void dropItemBar() { got.Add("dropItemBar"); }
-	void recoverItemBar() { got.Add("recoverItemBar"); }
-	void savedGameFade() { got.Add("savedGameFade"); }
-	void saveTerrainData(bool full) { got.Add("saveTerrainData " + full); }
-	void checkInventoryState() { got.Add("checkInventoryState"); }
-	void addPower() { got.Add("addPower"); }
-	void updateSkills() { got.Add("updateSkills"); }
-	void turnToToad() { got.Add("turnToToad"); }
-	void knockbackUp() { got.Add("knockbackUp"); }
-	void wentOutdoors() { got.Add("wentOutdoors"); }
-	void addLightKarma(float amount) { got.Add("addLightKarma " + amount); }
-	void ping() { got.Add("ping"); }
-}
-
 /// Dialogue, the journal, tutorial hints and the level triggers, laid out as mainLevel holds them.
 public class DialogueTests
 {

@@ -4,26 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Records the messages that other parts of the game (the player, the GUI) receive from enemies.
-public class Heard : MonoBehaviour
-{
-	public List<string> got = new List<string>();
-	void OnDamage(int amount) { got.Add("OnDamage " + amount); }
-	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
-	void addLightKarma(float amount) { got.Add("addLightKarma " + amount); }
-	void addDarkKarma(float amount) { got.Add("addDarkKarma " + amount); }
-	void caughtInWeb() { got.Add("caughtInWeb"); }
-	void breakFromWeb() { got.Add("breakFromWeb"); }
-	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
-	void stoleFood() { got.Add("stoleFood"); }
-	[RPC] void startBossSong() { got.Add("startBossSong"); }
-	[RPC] void stopBossSong() { got.Add("stopBossSong"); }
-	void knockbackLeft() { got.Add("knockbackLeft"); }
-	void knockbackRight() { got.Add("knockbackRight"); }
-	void startShaking(float t) { got.Add("startShaking"); }
-	void addHealth(int amount) { got.Add("addHealth " + amount); }
-}
-
 /// Lays out the mainLevel objects that enemies, bosses and hazards look up.
 public static class Level
 {
@@ -61,10 +41,6 @@ public static class Level
 	public static List<string> Got(GameObject go) { return go.GetComponent<Heard>().got; }
 
 	/// Fails with what the engine logged, except the achievements sent before their receiver exists.
-	public static void NoErrorsBut(string message)
-	{
-		Assert.True(Host.Errors.TrueForAll(e => e.Contains(message)), string.Join("\n", Host.Errors));
-	}
 }
 
 public class EnemyTests
@@ -160,7 +136,7 @@ public class EnemyTests
 		Assert.Equal(1, PlayerPrefs.GetInt("enemyCount0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("daysWithoutKilling2"));
 		Assert.Contains("addLightKarma 0.5", Level.Got(GameObject.Find("GUI")));
-		Level.NoErrorsBut("completedAchievement");
+		Scene.NoErrors();
 	}
 
 	[Fact]
@@ -227,11 +203,10 @@ public class EnemyTests
 		Assert.True(tortoise != null);
 		Assert.True(fox == null);
 		Assert.Equal(1, PlayerPrefs.GetInt("rideATortoise"));
-		Assert.Single(Host.Errors);
+		Assert.Equal(1, PlayerPrefs.GetInt("tortoiseMaster"));
 		tortoise.transform.position = new Vector3(4f, 0.5f, 0f);
 		Host.Run(1.5f);
-		Level.NoErrorsBut("completedAchievement");
-		Assert.Single(Host.Errors);
+		Scene.NoErrors();
 	}
 
 	[Fact]
@@ -261,7 +236,7 @@ public class EnemyTests
 		hunter.SendMessage("gotFrozen", 5f);
 		Assert.Equal(5, PlayerPrefs.GetInt("hunterFreezeCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("putEmOnIce"));
-		Level.NoErrorsBut("completedAchievement");
+		Scene.NoErrors();
 	}
 
 	[Fact]

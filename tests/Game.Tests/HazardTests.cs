@@ -93,7 +93,7 @@ public class HazardTests
 		Assert.True(block == null);
 		Assert.Equal(10, PlayerPrefs.GetInt("treasureCount2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("treasureHunter"));
-		Level.NoErrorsBut("completedAchievement");
+		Scene.NoErrors();
 	}
 
 	[Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using UnityEngine;
 using Xunit;
@@ -27,4 +28,39 @@ public static class Scene
 	{
 		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 	}
+}
+
+/// Stands in for the scene objects that only listen (the player, "GUI", "Music", the camera):
+/// it notes the messages the game's scripts send them.
+public class Heard : MonoBehaviour
+{
+	public List<string> got = new List<string>();
+	public int Count(string message) { return got.FindAll(m => m == message).Count; }
+	void startedTalking() { got.Add("startedTalking"); }
+	void stoppedTalking() { got.Add("stoppedTalking"); }
+	void dropItemBar() { got.Add("dropItemBar"); }
+	void recoverItemBar() { got.Add("recoverItemBar"); }
+	void savedGameFade() { got.Add("savedGameFade"); }
+	void saveTerrainData(bool full) { got.Add("saveTerrainData " + full); }
+	void checkInventoryState() { got.Add("checkInventoryState"); }
+	void addPower() { got.Add("addPower"); }
+	void updateSkills() { got.Add("updateSkills"); }
+	void turnToToad() { got.Add("turnToToad"); }
+	void knockbackUp() { got.Add("knockbackUp"); }
+	void wentOutdoors() { got.Add("wentOutdoors"); }
+	void addLightKarma(float amount) { got.Add("addLightKarma " + amount); }
+	void ping() { got.Add("ping"); }
+	void OnDamage(int amount) { got.Add("OnDamage " + amount); }
+	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
+	void addDarkKarma(float amount) { got.Add("addDarkKarma " + amount); }
+	void caughtInWeb() { got.Add("caughtInWeb"); }
+	void breakFromWeb() { got.Add("breakFromWeb"); }
+	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
+	void stoleFood() { got.Add("stoleFood"); }
+	[RPC] void startBossSong() { got.Add("startBossSong"); }
+	[RPC] void stopBossSong() { got.Add("stopBossSong"); }
+	void knockbackLeft() { got.Add("knockbackLeft"); }
+	void knockbackRight() { got.Add("knockbackRight"); }
+	void startShaking(float t) { got.Add("startShaking"); }
+	void addHealth(int amount) { got.Add("addHealth " + amount); }
 }
