@@ -39,8 +39,6 @@ public static class Level
 	}
 
 	public static List<string> Got(GameObject go) { return go.GetComponent<Heard>().got; }
-
-	/// Fails with what the engine logged, except the achievements sent before their receiver exists.
 }
 
 public class EnemyTests
