@@ -355,7 +355,7 @@ public class cardinalBehavior : MonoBehaviour {
 				}
 				if (other.tag == "invisible") {
 					if (other.gameObject.layer == 13) {
-						other.BroadcastMessage("invisDamage",1,SendMessageOptions.DontRequireReceiver);
+						other.BroadcastMessage("OnDamage",1,SendMessageOptions.DontRequireReceiver);
 						newVel = new Vector3(0,0,0);
 						canDamage = false;
 						isAggro = false;
