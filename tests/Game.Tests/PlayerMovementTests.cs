@@ -1,0 +1,192 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// mainLevel as the player's scripts find it: GUI with its bars and faders, the gameplay camera,
+/// Generators, Music, achievementManager, a floor, and the deer with its scripts.
+internal static class Deer
+{
+	public static GameObject Player, Cam, Gui;
+
+	public static Texture[] Frames(int n)
+	{
+		Texture[] t = new Texture[n];
+		for (int i = 0; i < n; i++) t[i] = new Texture { name = "frame" + i };
+		return t;
+	}
+
+	public static GameObject Prefab(string name, params System.Type[] components)
+	{
+		return Host.Prefab(Scene.Make(name, components));
+	}
+
+	static GameObject Part(GameObject parent, string name, params System.Type[] components)
+	{
+		return Scene.Child(parent, name, components);
+	}
+
+	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false)
+	{
+		GameObject go = Scene.Make(name, typeof(Collider));
+		go.transform.position = at;
+		go.GetComponent<Collider>().size = size;
+		go.GetComponent<Collider>().isTrigger = trigger;
+		return go;
+	}
+
+	/// The level without the deer; slot 1 holds full stats of the given stage.
+	public static void Level(int deerType = 3)
+	{
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("deerType1", deerType);
+		PlayerPrefs.SetInt("health1", 10);
+		PlayerPrefs.SetFloat("hunger1", 10f);
+		PlayerPrefs.SetFloat("energy1", 10f);
+		Gui = Scene.Make("GUI");
+		GameObject bars = Part(Gui, "Bars", typeof(GUITexture), typeof(deerGuiManager));
+		deerGuiManager g = bars.GetComponent<deerGuiManager>();
+		g.healthBar = Part(bars, "health", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBar = Part(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.energyBar = Part(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBg = Part(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.invTextures = Frames(10);
+		Part(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
+		Part(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
+		foreach (string n in new[] { "joystickouter", "joystickinner", "power-mobile", "jump-mobile", "skill-mobile" })
+			Part(Gui, n, typeof(GUITexture));
+		Cam = Part(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera), typeof(camerashake), typeof(gameplayCamera));
+		Cam.transform.position = new Vector3(0f, 0f, -20f);
+		Scene.Make("Generators");
+		Scene.Make("Music", typeof(AudioSource), typeof(musicSceneFade));
+		Scene.Make("achievementManager");
+		Box("ground", new Vector3(0f, -0.5f, 0.5f), new Vector3(400f, 1f, 10f));
+	}
+
+	/// The deer standing on the floor at x, with the scripts the player prefab carries.
+	public static GameObject Make(float x = 0f)
+	{
+		Player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(Renderer));
+		Player.tag = "Player";
+		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
+		playerControls c = Player.AddComponent<playerControls>();
+		c.dust = Prefab("dust");
+		c.featherParticle = Part(Player, "feather", typeof(ParticleSystem));
+		c.lotusParticle = Part(Player, "lotus", typeof(ParticleSystem));
+		c.coffeeParticle = Part(Player, "coffee", typeof(ParticleSystem));
+		c.bubbleParticle = Part(Player, "bubbles", typeof(ParticleSystem));
+		c.iceSound = Part(Player, "iceSound", typeof(AudioSource));
+		playerAnimator a = Player.AddComponent<playerAnimator>();
+		foreach (System.Reflection.FieldInfo f in typeof(playerAnimator).GetFields())
+			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Frames(8));
+		a.waterSplash = Part(Player, "waterSplash", typeof(ParticleSystem));
+		a.sandSplash = Part(Player, "sandSplash", typeof(ParticleSystem));
+		a.movableObjects = Part(Player, "movable");
+		a.halo = Part(Player, "halo", typeof(Renderer));
+		a.growParticle = Prefab("growRay");
+		a.razorParticle = Prefab("razorHit");
+		a.polymorphParticle = Prefab("poof");
+		a.normalMat = new Material { name = "normal" };
+		a.moonMat = new Material { name = "moon" };
+		Player.AddComponent<playerHealth>().deathParticle = Prefab("deathParticle");
+		Player.AddComponent<objectPusher>();
+		return Player;
+	}
+
+	/// Lays out the level and the deer and lets it stand up and take control.
+	public static GameObject Awake(int deerType = 3, float x = 0f)
+	{
+		Level(deerType);
+		Make(x);
+		Host.Run(4.5f);
+		return Player;
+	}
+
+	public static float X { get { return Player.transform.position.x; } }
+	public static float Y { get { return Player.transform.position.y; } }
+
+	/// Holds a button for the given time, then lets go.
+	public static void Hold(string button, float seconds)
+	{
+		Input.SetButton(button, true);
+		Host.Run(seconds);
+		Input.SetButton(button, false);
+		Host.Frame();
+	}
+}
+
+/// Moving, animation and the camera, each job through playerControls, playerAnimator and the
+/// scripts around them.
+public class PlayerMovementTests
+{
+	[Fact]
+	public void TheDeerLiesDownThenStandsAndGetsControlAndTheCameraFollowsIt()
+	{
+		Host.Reset();
+		Deer.Level(3);
+		Deer.Make(30f);
+		Renderer body = Deer.Player.GetComponent<Renderer>();
+		Host.Frame();
+		Assert.Equal("frame3", body.material.mainTexture.name);
+		Input.SetJoystickNames("pad");
+		Input.SetAxis("p1horizontal", 1f);
+		Host.Run(4f);
+		Assert.Equal(30f, Deer.X, 3);
+		Assert.Equal(0, PlayerPrefs.GetInt("isCarnivore1"));
+		Host.Run(1.5f);
+		Assert.True(Deer.X > 40f);
+		Assert.Equal(4, PlayerPrefs.GetInt("powerLimit1"));
+		Assert.Equal("Player", Deer.Player.tag);
+		Assert.True(Deer.Cam.transform.position.x > 20f);
+		Assert.Equal(-20f, Deer.Cam.transform.position.z, 3);
+		Scene.NoErrors();
+	}
+
+	static objectHealth Crate(float x, float y, string tag = "triggerobject")
+	{
+		GameObject crate = Deer.Box("crate", new Vector3(x, y, 0.5f), new Vector3(1f, 1f, 1f), true);
+		crate.tag = tag;
+		objectHealth h = crate.AddComponent<objectHealth>();
+		h.health = 10;
+		h.needsDash = false;
+		return h;
+	}
+
+	static float Energy { get { return Deer.Player.GetComponent<playerHealth>().energy; } }
+
+	[Fact]
+	public void TheTouchJoystickRunsTheDeerAndLettingGoStopsIt()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Input.SetTouches(new Touch(new Vector2(100f, 100f), TouchPhase.Began));
+		Host.Frame();
+		Input.SetTouches(new Touch(new Vector2(60f, 100f), TouchPhase.Moved));
+		Host.Run(1f);
+		Assert.True(Deer.X < -10f);
+		Input.SetTouches();
+		Host.Run(0.5f);
+		float x = Deer.X;
+		Host.Run(0.5f);
+		Assert.Equal(x, Deer.X, 3);
+		Assert.Equal(0f, GameObject.Find("GUI/joystickinner").GetComponent<GUITexture>().color.a);
+	}
+
+	[Fact]
+	public void AJumpRisesAndEarnsExperienceAndTheSecondJumpNeedsJumpPower()
+	{
+		for (int power = 0; power < 2; power++)
+		{
+			Host.Reset();
+			PlayerPrefs.SetInt("jumpPower1", power);
+			Deer.Awake();
+			Deer.Hold("p1jump", 0.2f);
+			Assert.True(Deer.Y > 4f);
+			Deer.Hold("p1jump", 0.1f);
+			Assert.Equal(1 + power, PlayerPrefs.GetInt("experience1"));
+			Assert.NotNull(GameObject.Find("dust(Clone)"));
+			Host.Run(2f);
+			Assert.Equal(2.5f, Deer.Y, 1);
+			Scene.NoErrors();
+		}
+	}
+}
