@@ -189,4 +189,81 @@ public class PlayerMovementTests
 			Scene.NoErrors();
 		}
 	}
+
+	/// Runs right by the stick for the given time, a pad connected.
+	static void RunRight(float seconds)
+	{
+		Input.SetJoystickNames("pad");
+		Input.SetAxis("p1horizontal", 1f);
+		Host.Run(seconds);
+	}
+
+	[Fact]
+	public void UnderWaterTheDeerSwimsWithUnlimitedJumps()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Box("underwater", new Vector3(0f, 10f, 0.5f), new Vector3(20f, 20f, 10f), true);
+		Host.Frame();
+		Assert.True(Deer.Player.transform.Find("bubbles").GetComponent<ParticleSystem>().isPlaying);
+		for (int i = 0; i < 3; i++) Deer.Hold("p1jump", 0.1f);
+		Assert.True(PlayerPrefs.GetInt("experience1") >= 3);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheDashSpendsThreeEnergyHitsWhatItTouches()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("dashPower1", 1);
+		Deer.Awake();
+		objectHealth crate = Crate(6f, 1.5f);
+		RunRight(0.3f);
+		Deer.Hold("p1skill", 0.25f);
+		Assert.Equal(7f, Energy);
+		Assert.True(crate.health < 10);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void WithoutDashPowerASmallAttackHopsForTwoEnergy()
+	{
+		Host.Reset();
+		Deer.Awake();
+		objectHealth crate = Crate(2.5f, 1.5f, "Enemy");
+		RunRight(0.2f);
+		float y = Deer.Y;
+		Deer.Hold("p1skill", 0.1f);
+		Assert.Equal(8f, Energy);
+		Assert.True(Deer.Y > y + 0.3f);
+		Assert.True(crate.health < 10);
+	}
+
+	[Fact]
+	public void TheRazorHoofStompsFromTheAirAndBurstsOnLanding()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("razorPower1", 1);
+		Deer.Awake();
+		objectHealth crate = Crate(0f, 0.5f);
+		Deer.Hold("p1jump", 0.2f);
+		Deer.Hold("p1skill", 0.3f);
+		Assert.Equal(8f, Energy);
+		Assert.True(crate.health < 10);
+		Assert.NotNull(GameObject.Find("razorHit(Clone)"));
+	}
+
+	[Fact]
+	public void WithTooLittleEnergyTheSkillDoesNothing()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("dashPower1", 1);
+		Deer.Awake();
+		objectHealth crate = Crate(4f, 1.5f);
+		Deer.Player.SendMessage("doEnergy", 9f);
+		RunRight(0.1f);
+		Deer.Hold("p1skill", 0.1f);
+		Assert.Equal(1f, Energy);
+		Assert.Equal(10, crate.health);
+	}
 }
