@@ -92,9 +92,10 @@ internal static class Deer
 		return Player;
 	}
 
-	/// Lays out the level and the deer and lets it stand up and take control.
+	/// Lays out the level and the deer, a pad connected, and lets it stand up and take control.
 	public static GameObject Awake(int deerType = 3, float x = 0f)
 	{
+		Input.SetJoystickNames("pad");
 		Level(deerType);
 		Make(x);
 		Host.Run(4.5f);
@@ -190,10 +191,9 @@ public class PlayerMovementTests
 		}
 	}
 
-	/// Runs right by the stick for the given time, a pad connected.
+	/// Runs right by the stick for the given time (Awake connects a pad).
 	static void RunRight(float seconds)
 	{
-		Input.SetJoystickNames("pad");
 		Input.SetAxis("p1horizontal", 1f);
 		Host.Run(seconds);
 	}
@@ -265,5 +265,140 @@ public class PlayerMovementTests
 		Deer.Hold("p1skill", 0.1f);
 		Assert.Equal(1f, Energy);
 		Assert.Equal(10, crate.health);
+	}
+
+	[Fact]
+	public void QuicksandSlowsTheRunAndABouncyPadThrowsTheDeerUp()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Box("sand", new Vector3(0f, 1f, 0.5f), new Vector3(100f, 6f, 10f), true).tag = "quicksand";
+		RunRight(1f);
+		Assert.InRange(Deer.X, 1f, 5f);
+		Host.Reset();
+		Deer.Awake();
+		Deer.Box("pad", new Vector3(0f, 0.75f, 0.5f), new Vector3(2f, 1.5f, 10f), true).tag = "bouncy";
+		Deer.Hold("p1jump", 0.1f);
+		float top = 0f;
+		for (int i = 0; i < 90; i++) { Host.Frame(); top = Mathf.Max(top, Deer.Y); }
+		Assert.True(top > 9f);
+	}
+
+	[Fact]
+	public void OnIceTheDeerSlidesOnAfterTheStickIsLetGo()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Box("ice", new Vector3(0f, 0f, 0.5f), new Vector3(200f, 1f, 10f), true);
+		RunRight(2.5f);
+		Input.SetAxis("p1horizontal", 0f);
+		Host.Run(0.1f);
+		float x = Deer.X;
+		Host.Run(0.5f);
+		Assert.True(Deer.X > x + 2f);
+	}
+
+	[Fact]
+	public void ItemsChangeTheMovementForTheirTime()
+	{
+		Host.Reset();
+		Deer.Awake();
+		foreach (string item in new[] { "usedCoffeebean", "usedLuck", "usedMoonflower" })
+			Deer.Player.BroadcastMessage(item);
+		Assert.Equal(3, PlayerPrefs.GetInt("luck1"));
+		Assert.Equal("invisible", Deer.Player.tag);
+		RunRight(1f);
+		Assert.True(Deer.X > 17f);
+		Input.SetAxis("p1horizontal", 0f);
+		Host.Run(60f);
+		Assert.Equal(0, PlayerPrefs.GetInt("luck1"));
+		Assert.Equal("Player", Deer.Player.tag);
+		float x = Deer.X;
+		RunRight(1f);
+		Assert.InRange(Deer.X - x, 11f, 13f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheToadCurseSlowsTheDeerForTenSeconds()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Player.SendMessage("turnToToad");
+		Assert.Equal("frame0", Deer.Player.GetComponent<playerAnimator>().toadTextures[0].name);
+		RunRight(1.5f);
+		float x = Deer.X;
+		Host.Run(1f);
+		Assert.InRange(Deer.X - x, 8f, 11f);
+		Host.Run(9f);
+		x = Deer.X;
+		Host.Run(1f);
+		Assert.InRange(Deer.X - x, 13f, 15f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AWebAndTalkingTakeControlAwayUntilTheyEnd()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Player.SendMessage("caughtInWeb");
+		RunRight(2.5f);
+		Assert.Equal(0f, Deer.X, 3);
+		Host.Run(0.5f);
+		Assert.True(Deer.X > 1f);
+		Deer.Player.SendMessage("startedTalking");
+		float x = Deer.X;
+		Host.Run(1f);
+		Assert.Equal(x, Deer.X, 3);
+		Deer.Player.SendMessage("stoppedTalking");
+		Host.Run(0.5f);
+		Assert.True(Deer.X > x + 1f);
+	}
+
+	[Fact]
+	public void GrowingUpSwapsTheSpritesAndSpeedAndSavesTheStage()
+	{
+		Host.Reset();
+		Deer.Awake(0);
+		Deer.Player.SendMessage("gotExp", 100);
+		Assert.Equal(1, PlayerPrefs.GetInt("deerType1"));
+		Assert.NotNull(GameObject.Find("Player/growRay(Clone)"));
+		Host.Run(1.5f);
+		Assert.Equal(2.2f, Deer.Player.transform.localScale.y, 3);
+		Assert.Equal(2, PlayerPrefs.GetInt("powerLimit1"));
+		Assert.Same(Deer.Player.GetComponent<playerAnimator>().teenIdle[0], Deer.Player.GetComponent<Renderer>().material.mainTexture);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void DarkKarmaTintsTheDeerAndLightKarmaLightsTheHalo()
+	{
+		Host.Reset();
+		Deer.Awake();
+		PlayerPrefs.SetFloat("darkKarma1", 60f);
+		PlayerPrefs.SetFloat("lightKarma1", 20f);
+		Host.Run(1.1f);
+		Assert.Equal(0.7f, Deer.Player.GetComponent<Renderer>().material.color.g, 3);
+		PlayerPrefs.SetFloat("lightKarma1", 135f);
+		Host.Run(1.1f);
+		Assert.Equal(1f, Deer.Player.GetComponent<Renderer>().material.color.b, 3);
+		Assert.Equal(0.5f, GameObject.Find("Player/halo").GetComponent<Renderer>().material.color.a, 3);
+	}
+
+	[Fact]
+	public void TheCheatKeysWorkOnlyWithUseCheats()
+	{
+		for (int on = 0; on < 2; on++)
+		{
+			Host.Reset();
+			Deer.Awake();
+			Deer.Player.GetComponent<playerControls>().useCheats = on == 1;
+			Input.SetKey("h", true);
+			Input.SetKey("p", true);
+			Host.Frame();
+			Assert.Equal(on, PlayerPrefs.GetInt("razorPower1"));
+			Assert.Equal(on * 5, PlayerPrefs.GetInt("lightPowerRank1"));
+		}
 	}
 }
