@@ -100,15 +100,7 @@ namespace UnityEngine
 			return live;
 		}
 
-		internal static List<MonoBehaviour> Scripts()
-		{
-			List<MonoBehaviour> list = new List<MonoBehaviour>();
-			foreach (GameObject go in Live())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (c is MonoBehaviour && !c.destroyed) list.Add((MonoBehaviour)c);
-			return list;
-		}
+		internal static List<MonoBehaviour> Scripts() { return All<MonoBehaviour>(); }
 
 		internal static List<T> All<T>() where T : Component
 		{
@@ -345,10 +337,10 @@ namespace UnityEngine
 			List<GameObject> made = new List<GameObject>();
 			GameObject clone = CloneTree(source, null, map, made);
 			clone.name = source.name + "(Clone)";
-			clone.transform.localPos = position;
-			clone.transform.localRot = rotation;
 			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component) ((Component)pair.Key).CopyTo((Component)pair.Value, map);
+			clone.transform.localPos = position;
+			clone.transform.localRot = rotation;
 			foreach (GameObject go in made)
 			{
 				go.inScene = true;
