@@ -401,4 +401,80 @@ public class PlayerMovementTests
 			Assert.Equal(on * 5, PlayerPrefs.GetInt("lightPowerRank1"));
 		}
 	}
+
+	[Fact]
+	public void AZoomZoneOffsetsAndPullsBackTheCameraUntilTheDeerLeaves()
+	{
+		Host.Reset();
+		Deer.Awake();
+		Deer.Box("zone", new Vector3(6f, 2f, 0.5f), new Vector3(4f, 6f, 10f), true).AddComponent<zoomtrigger>().yOffset = 5f;
+		Host.Frame();
+		RunRight(0.5f);
+		Input.SetAxis("p1horizontal", 0f);
+		Host.Run(3f);
+		Assert.InRange(Deer.X, 4f, 8f);
+		Assert.Equal(-40f, Deer.Cam.transform.position.z, 0);
+		Assert.Equal(Deer.Y + 5f, Deer.Cam.transform.position.y, 1);
+		RunRight(1f);
+		Input.SetAxis("p1horizontal", 0f);
+		Host.Run(3f);
+		Assert.Equal(-20f, Deer.Cam.transform.position.z, 0);
+		Assert.Equal(Deer.X, Deer.Cam.transform.position.x, 1);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void LayersFollowTheCameraAndParallaxLayersDriftAndWrap()
+	{
+		Host.Reset();
+		Deer.Awake();
+		GameObject sky = Scene.Make("sky", typeof(cameraFollow));
+		parallax hills = Scene.Make("hills", typeof(Renderer), typeof(parallax)).GetComponent<parallax>();
+		hills.randomTextures = Deer.Frames(2);
+		hills.canScroll = true;
+		hills.transform.position = new Vector3(-399.8f, 3f, 50f);
+		Host.Run(1f);
+		Assert.Equal(Deer.Cam.transform.position.x, sky.transform.position.x, 3);
+		Assert.Equal(Deer.Cam.transform.position.y + 3f, hills.transform.position.y, 3);
+		Assert.True(hills.transform.position.x > 399f);
+		Assert.NotNull(hills.GetComponent<Renderer>().material.mainTexture);
+	}
+
+	[Fact]
+	public void APlatformCarriesTheDeerThatLandsOnItAndPlatformFollowMovesItsObject()
+	{
+		Host.Reset();
+		Deer.Awake();
+		GameObject lift = Deer.Box("lift", new Vector3(0f, 1f, 0.5f), new Vector3(3f, 0.5f, 10f));
+		Deer.Box("top", new Vector3(0f, 1.5f, 0.5f), new Vector3(3f, 1f, 10f), true).transform.parent = lift.transform;
+		lift.transform.Find("top").gameObject.AddComponent<platformMover>();
+		GameObject rail = Scene.Make("rail", typeof(platformFollow));
+		rail.GetComponent<platformFollow>().@object = lift;
+		rail.GetComponent<platformFollow>().yOffset = 1f;
+		Deer.Player.transform.position = new Vector3(0f, 12f, 0.5f);
+		Host.Run(1f);
+		Assert.Same(lift.transform.Find("top"), Deer.Player.transform.parent);
+		rail.transform.position = new Vector3(10f, 0f, 0f);
+		Host.Run(0.5f);
+		Assert.Equal(10f, Deer.X, 1);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheDeerPushesARigidbodyItWalksIntoAndLayerCollisionsAreIgnoredAsSet()
+	{
+		Host.Reset();
+		Deer.Awake();
+		GameObject rock = Deer.Box("rock", new Vector3(3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		rock.AddComponent<Rigidbody>();
+		GameObject log = Deer.Box("log", new Vector3(-3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		log.layer = 9;
+		Scene.Make("layers", typeof(ignoreLayerCollision)).GetComponent<ignoreLayerCollision>().secondLayer = 9;
+		RunRight(1f);
+		Assert.True(rock.transform.position.x > 3.5f);
+		Input.SetAxis("p1horizontal", -1f);
+		Host.Run(1.5f);
+		Assert.True(Deer.X < -4f);
+		Scene.NoErrors();
+	}
 }
