@@ -34,9 +34,10 @@ internal static class Deer
 		return go;
 	}
 
-	/// The level without the deer; slot 1 holds full stats of the given stage.
+	/// The level without the deer, a pad connected; slot 1 holds full stats of the given stage.
 	public static void Level(int deerType = 3)
 	{
+		Input.SetJoystickNames("pad");
 		PlayerPrefs.SetInt("saveNum", 1);
 		PlayerPrefs.SetInt("deerType1", deerType);
 		PlayerPrefs.SetInt("health1", 10);
@@ -65,7 +66,7 @@ internal static class Deer
 	/// The deer standing on the floor at x, with the scripts the player prefab carries.
 	public static GameObject Make(float x = 0f)
 	{
-		Player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(Renderer));
+		Player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(Renderer), typeof(NetworkView));
 		Player.tag = "Player";
 		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
 		playerControls c = Player.AddComponent<playerControls>();
@@ -92,10 +93,9 @@ internal static class Deer
 		return Player;
 	}
 
-	/// Lays out the level and the deer, a pad connected, and lets it stand up and take control.
+	/// Lays out the level and the deer and lets it stand up and take control.
 	public static GameObject Awake(int deerType = 3, float x = 0f)
 	{
-		Input.SetJoystickNames("pad");
 		Level(deerType);
 		Make(x);
 		Host.Run(4.5f);
