@@ -272,4 +272,84 @@ public class EnemyTests
 		Assert.True(spit == null);
 		Scene.NoErrors();
 	}
+
+	// A creature as its prefab holds it: a controller, its scripts, and a bite that takes its target from startAggro.
+	static GameObject Creature(string name, Vector3 at, params Type[] scripts)
+	{
+		GameObject c = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource));
+		foreach (Type t in scripts) c.AddComponent(t);
+		c.tag = "Enemy";
+		c.transform.position = at;
+		Level.Trigger(c, "bite", 2f, typeof(attackScript));
+		return c;
+	}
+
+	static Texture Shown(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture; }
+
+	[Fact]
+	public void AGhostClosesToRangeAndItsGrowingFireballHomesOnThePlayer()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject ghost = Creature("Ghost1(Clone)", new Vector3(0f, 3f, 0.5f), typeof(projectileEnemyBehavior), typeof(projectileEnemyAnimator));
+		projectileEnemyBehavior b = ghost.GetComponent<projectileEnemyBehavior>();
+		b.floatingEnemy = b.isGhost = true;
+		b.xVelocity = b.yVelocity = 0f;
+		b.projectilePosition = Scene.Child(ghost, "mouth");
+		b.projectile = Level.Prefab("fireball", typeof(CharacterController), typeof(ghostFireball));
+		b.projectile.AddComponent<SphereCollider>().isTrigger = true;
+		b.projectile.GetComponent<SphereCollider>().radius = 1f;
+		b.projectile.GetComponent<ghostFireball>().impactParticle = Level.Prefab("impact");
+		projectileEnemyAnimator a = ghost.GetComponent<projectileEnemyAnimator>();
+		a.floatingEnemy = true;
+		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
+		a.attackTextures = Deer.Frames(3);
+		GameObject player = Level.Player(new Vector3(16f, 2f, 0.5f));
+		Host.Frame();
+		ghost.SendMessage("newTarget", player);
+		Host.Run(1f);
+		Assert.True(ghost.transform.position.x > 3f, "ghost at " + ghost.transform.position.x);
+		Host.Run(0.8f);
+		Assert.Contains(Shown(ghost), a.attackTextures);
+		Assert.NotNull(GameObject.Find("Ghost1(Clone)/fireball(Clone)"));
+		Host.Run(1.5f);
+		Assert.Equal("OnDamage 4", Level.Got(player)[0]);
+		Assert.NotNull(GameObject.Find("impact(Clone)"));
+		Assert.Null(GameObject.Find("fireball(Clone)"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ABaboonThrowsACoconutEveryFewSecondsThatBreaksOnTheGround()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject baboon = Creature("Baboon(Clone)", new Vector3(0f, 0.5f, 0f), typeof(baboonBehavior), typeof(baboonAnimator));
+		baboonBehavior b = baboon.GetComponent<baboonBehavior>();
+		b.projectilePoint = Scene.Child(baboon, "hand");
+		b.projectile = Level.Prefab("coconut", typeof(CharacterController), typeof(coconutBehavior));
+		b.projectile.GetComponent<coconutBehavior>().breakParticle = Level.Prefab("shell");
+		b.projectile.GetComponent<CharacterController>().height = 0.5f;
+		b.projectilePoint.transform.localPosition = new Vector3(0f, 1f, 0f);
+		b.idleSound = new AudioClip();
+		baboonAnimator a = baboon.GetComponent<baboonAnimator>();
+		a.idleTextures = Deer.Frames(2);
+		a.throwTextures = Deer.Frames(4);
+		GameObject player = Level.Player(new Vector3(-8f, 2f, 0f));
+		Host.Frame();
+		baboon.SendMessage("newTarget", player);
+		Host.Frame();
+		Assert.Equal(-1f, baboon.transform.localScale.x);
+		Host.Run(2.6f);
+		Assert.Contains(Shown(baboon), a.throwTextures);
+		Host.Run(0.5f);
+		GameObject coconut = GameObject.Find("coconut(Clone)");
+		Assert.NotNull(coconut);
+		Host.Frame();
+		Assert.True(coconut.transform.position.x < -0.2f);
+		Host.Run(1f);
+		Assert.True(coconut == null);
+		Assert.NotNull(GameObject.Find("shell(Clone)"));
+		Scene.NoErrors();
+	}
 }
