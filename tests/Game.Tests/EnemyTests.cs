@@ -352,4 +352,82 @@ public class EnemyTests
 		Assert.NotNull(GameObject.Find("shell(Clone)"));
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void ABatSwoopsFromItsCeilingABabyEagleLungesAndAFrogHops()
+	{
+		Host.Reset();
+		Random.InitState(2);
+		Level.Ground();
+		Level.Box("ceiling", new Vector3(0f, 7f, 0f), new Vector3(40f, 1f, 4f));
+		GameObject player = Level.Player(new Vector3(3f, 0f, 0.5f));
+		GameObject bat = Creature("Bat(Clone)", new Vector3(0f, 5f, 0.5f), typeof(batBehavior));
+		GameObject eagle = Creature("BabyEagle(Clone)", new Vector3(-6f, 0.5f, 0f), typeof(babyEagleBehavior));
+		eagle.GetComponent<babyEagleBehavior>().speed = 5f;
+		GameObject frog = Creature("Frog(Clone)", new Vector3(-15f, 0.5f, 0f), typeof(poisonFrog));
+		frog.GetComponent<poisonFrog>().jumpTextures = Deer.Frames(4);
+		frog.GetComponent<poisonFrog>().jumpSound = new AudioClip();
+		Host.Frame();
+		bat.SendMessage("newTarget", player);
+		eagle.SendMessage("newTarget", player);
+		float top = 0f, low = 9f;
+		for (int i = 0; i < 240; i++)
+		{
+			Host.Frame();
+			top = Math.Max(top, frog.transform.position.y);
+			low = Math.Min(low, bat.transform.position.y);
+		}
+		Assert.True(low < 4.5f, "bat down to " + low);
+		Assert.True(top > 2f, "frog up to " + top);
+		Assert.Contains(Shown(frog), frog.GetComponent<poisonFrog>().jumpTextures);
+		Assert.True(eagle.transform.position.x > 0f);
+		Assert.Contains("OnDamage 1", Level.Got(player));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AnOwlAttacksOnlyInTheHoursItHunts()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetFloat("startTime1", 20f);
+		Level.Ground();
+		GameObject player = Level.Player(new Vector3(2f, 0f, 0f));
+		GameObject owl = Creature("Owl(Clone)", new Vector3(0f, 6f, 0f), typeof(owlBehavior), typeof(owlAnimator));
+		owl.AddComponent<SphereCollider>().isTrigger = true;
+		owl.GetComponent<owlBehavior>().attackDay = true;
+		owl.GetComponent<owlBehavior>().bloodAnimation = Level.Prefab("feathers");
+		owl.GetComponent<owlAnimator>().textures = Deer.Frames(7);
+		Host.Run(3f);
+		Assert.Equal(new Vector3(0f, 6f, 0f), owl.transform.position);
+		PlayerPrefs.SetFloat("startTime1", 10f);
+		Host.Run(7.6f);
+		Assert.Equal(new[] { "OnDamage 1" }, Level.Got(player).ToArray());
+		Assert.NotNull(GameObject.Find("feathers(Clone)"));
+		Assert.NotNull(Shown(owl));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void APiranhaLungesAtThePlayerOnlyWhileItSwims()
+	{
+		Host.Reset();
+		Random.InitState(4);
+		Level.Ground();
+		Level.Box("underwater", new Vector3(0f, 2f, 0f), new Vector3(20f, 5f, 4f), true, "water");
+		GameObject player = Level.Player(new Vector3(4f, 1f, 0f));
+		GameObject fish = Creature("Piranha(Clone)", new Vector3(-15f, 8f, 0f), typeof(piranhaBehavior), typeof(piranhaAnimator));
+		fish.GetComponent<CharacterController>().height = 1f;
+		fish.GetComponent<piranhaAnimator>().swim = Deer.Frames(2);
+		fish.GetComponent<piranhaAnimator>().attack = fish.GetComponent<piranhaAnimator>().attackUp = Deer.Frames(3);
+		Host.Frame();
+		fish.SendMessage("newTarget", player);
+		Host.Run(1f);
+		Assert.True(fish.transform.position.y < 1f && fish.transform.position.x < -12f);
+		Assert.Empty(Level.Got(player));
+		fish.transform.position = new Vector3(0f, 2f, 0f);
+		Host.Run(2f);
+		Assert.Contains("OnDamage 1", Level.Got(player));
+		Scene.NoErrors();
+	}
 }
