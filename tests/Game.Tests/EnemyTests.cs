@@ -430,4 +430,106 @@ public class EnemyTests
 		Assert.Contains("OnDamage 1", Level.Got(player));
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void AGroundAnimalPatrolsWithItsWalkFramesAndFacing()
+	{
+		Host.Reset();
+		Random.InitState(7);
+		Level.Ground();
+		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
+		groundEnemyAnimator a = fox.AddComponent<groundEnemyAnimator>();
+		a.idleTextures = a.runTextures = a.jumpTextures = a.attackTextures = Deer.Frames(2);
+		a.walkTextures = Deer.Frames(4);
+		HashSet<float> xs = new HashSet<float>();
+		bool walked = false, faced = false;
+		for (int i = 0; i < 600; i++)
+		{
+			Host.Frame();
+			xs.Add((float)Math.Round(fox.transform.position.x));
+			walked |= Array.IndexOf(a.walkTextures, Shown(fox)) >= 0;
+			faced |= fox.transform.localScale.x < 0f;
+		}
+		Assert.True(xs.Count > 3 && walked && faced);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AChasingAnimalJumpsAGapInTheGround()
+	{
+		Host.Reset();
+		Level.Box("bank", new Vector3(-10f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Level.Box("far bank", new Vector3(16f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Level.Box("river bed", new Vector3(0f, -20f, 0f), new Vector3(100f, 1f, 4f), false, "terrain");
+		GameObject wolf = Animal("Wolf(Clone)", new Vector3(-4f, 0.5f, 0f));
+		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
+		Host.Frame();
+		wolf.SendMessage("newTarget", player);
+		Host.Run(2f);
+		Assert.True(wolf.transform.position.x > 6f && wolf.transform.position.y > 0f, "wolf at " + wolf.transform.position);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AnAnimalThatEatsStealsTheFoodItRunsInto()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject bear = Animal("Bear(Clone)", new Vector3(0f, 0.5f, 0f));
+		bear.GetComponent<groundEnemyBehavior>().canEat = true;
+		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
+		GameObject berries = Level.Box("berries", new Vector3(5f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Food", typeof(Heard));
+		Host.Frame();
+		bear.SendMessage("newTarget", player);
+		Host.Run(1.5f);
+		Assert.Contains("stoleFood", Level.Got(berries));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void SkunkCabbageScaresAChaserOffForFiveSeconds()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
+		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
+		Level.Box("cabbage", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(skunkcabbage));
+		Host.Frame();
+		fox.SendMessage("newTarget", player);
+		Host.Run(3f);
+		float fled = fox.transform.position.x;
+		Assert.True(fled < -10f);
+		Host.Run(4f);
+		Assert.True(fox.transform.position.x < fled - 20f);
+		fled = fox.transform.position.x;
+		Host.Run(1f);
+		Assert.True(fox.transform.position.x > fled - 1f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ATamedAnimalTurnsFriendlyAndABlowKnocksItBack()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject wolf = Animal("Wolf(Clone)", new Vector3(0f, 0.5f, 0f));
+		groundEnemyBehavior b = wolf.GetComponent<groundEnemyBehavior>();
+		b.biteObject = GameObject.Find("Wolf(Clone)/bite");
+		b.tameParticle = Scene.Child(wolf, "hearts");
+		b.tameParticle.SetActive(false);
+		GameObject player = Level.Player(new Vector3(8f, 0.5f, 0f));
+		Host.Frame();
+		wolf.SendMessage("newTarget", player);
+		Level.Box("tame", new Vector3(0f, 0.5f, 0f), new Vector3(3f, 3f, 2f), true, "Untagged", typeof(tameAnimal));
+		Host.Run(0.6f);
+		Assert.Equal("Friendly", wolf.tag);
+		Assert.True(b.tameParticle.activeSelf && !b.biteObject.activeSelf);
+		Vector3 at = wolf.transform.position;
+		wolf.SendMessage("hitFromLeft");
+		Host.Run(0.2f);
+		Assert.True(wolf.transform.position.x < at.x - 1f && wolf.transform.position.y > at.y);
+		Host.Run(2f);
+		Assert.Empty(Level.Got(player));
+		Scene.NoErrors();
+	}
 }
