@@ -356,6 +356,11 @@ public class wolverineBehavior : MonoBehaviour {
 				bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			}
 			if(health <= 0){
+				PlayerPrefs.SetInt("wolverineDefeated", 1);
+				GameObject thisManager = GameObject.Find("achievementManager");
+				if(thisManager != null){
+					thisManager.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
+				}
 				if(!Network.isServer && !Network.isClient){
 					doDeath();
 				}

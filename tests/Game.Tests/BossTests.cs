@@ -191,4 +191,96 @@ public class BossTests
 		Assert.Null(GameObject.Find("babyToad(Clone)"));
 		Scene.NoErrors();
 	}
+
+	static GameObject Boss(string name, params Type[] scripts)
+	{
+		GameObject b = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(NetworkView));
+		foreach (Type t in scripts) b.AddComponent(t);
+		b.transform.position = new Vector3(0f, 0.5f, 0f);
+		Scene.Make("achievementManager", typeof(achievementManager));
+		return b;
+	}
+
+	[Fact]
+	public void AStalactiteOnTheCobrasHeadDazesItForTheHitsThatDefeatIt()
+	{
+		Host.Reset();
+		Arena();
+		GameObject cobra = Boss("cobraBoss", typeof(cobraBehavior), typeof(cobraAnimator));
+		cobraBehavior b = cobra.GetComponent<cobraBehavior>();
+		b.health = 20;
+		b.healthBar = Bar();
+		b.blood = Level.Prefab("blood");
+		b.deathAnimation = Level.Prefab("cobraDeath");
+		b.reward = new GameObject[] { Level.Prefab("relic") };
+		b.hurtSound = new AudioClip();
+		b.bite = Level.Trigger(cobra, "bite", 3f);
+		b.headTrigger = Level.Trigger(cobra, "headTrigger", 6f);
+		b.headCollider = Level.Trigger(cobra, "head", 1f);
+		b.starParticle = Scene.Child(cobra, "stars");
+		cobraAnimator a = cobra.GetComponent<cobraAnimator>();
+		a.walkTextures = a.attackTextures = Deer.Frames(2);
+		a.dazedTextures = Deer.Frames(10);
+		GameObject hitbox = Level.Trigger(cobra, "hitbox", 2f, typeof(NetworkView), typeof(bossHitBox));
+		GameObject spawner = Scene.Make("stalactites", typeof(stalactiteSpawner));
+		spawner.transform.position = new Vector3(0f, 10f, 0f);
+		GameObject rock = Level.Prefab("stalactite", typeof(CharacterController), typeof(stalactite));
+		rock.GetComponent<stalactite>().breakParticle = Level.Prefab("rubble");
+		spawner.GetComponent<stalactiteSpawner>().stalactite = rock;
+		GameObject player = Level.Player(new Vector3(3f, 0.5f, 0f));
+		Host.Frame();
+		cobra.SendMessage("newTarget", player);
+		hitbox.SendMessage("gotHit", 10);
+		Host.Run(1f);
+		Assert.Equal(0.9375f, Fill(), 3);
+		GameObject.Find("stalactite(Clone)").SendMessage("gotHit", 1);
+		Host.Run(2.8f);
+		Assert.NotNull(GameObject.Find("rubble(Clone)"));
+		Assert.Contains(Shown(cobra), a.dazedTextures);
+		Assert.Contains("startShaking", Level.Got(GameObject.Find("001 - Camera/Gameplay Camera")));
+		hitbox.SendMessage("gotHit", 10);
+		Host.Run(0.3f);
+		hitbox.SendMessage("gotHit", 10);
+		Host.Frame();
+		Assert.True(cobra == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("cobraDefeated"));
+		Assert.NotNull(GameObject.Find("relic(Clone)"));
+		Assert.Equal(new[] { "startBossSong", "stopBossSong" }, Level.Got(GameObject.Find("Music")).ToArray());
+		Host.Run(3.1f);
+		Assert.NotNull(GameObject.Find("stalactite(Clone)"));
+		Scene.NoErrors();
+	}
+
+	static Texture Shown(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture; }
+
+	[Fact]
+	public void TheWolverineLuredIntoThornsIsKnockedBackHurtAndDefeated()
+	{
+		Host.Reset();
+		Random.InitState(1);
+		Arena();
+		GameObject wolverine = Boss("wolverine-boss(Clone)", typeof(wolverineBehavior), typeof(wolverineAnimator));
+		wolverine.tag = "Enemy";
+		wolverineBehavior b = wolverine.GetComponent<wolverineBehavior>();
+		b.health = 16;
+		b.healthBar = Bar();
+		b.blood = Level.Prefab("blood");
+		b.deathAnimation = Level.Prefab("wolverineDeath");
+		b.reward = new GameObject[0];
+		wolverineAnimator a = wolverine.GetComponent<wolverineAnimator>();
+		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
+		Level.Box("thorns", new Vector3(6f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(hurtTrigger));
+		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
+		Host.Frame();
+		wolverine.SendMessage("newTarget", player);
+		Host.Run(1.9f);
+		Assert.True(wolverine.transform.position.x < 5f);
+		Assert.Equal(0.9375f / 2f, Fill(), 3);
+		Host.Run(3f);
+		Assert.True(wolverine == null);
+		Assert.Equal(1, PlayerPrefs.GetInt("wolverineDefeated"));
+		Assert.NotNull(GameObject.Find("wolverineDeath(Clone)"));
+		Assert.Equal(new[] { "startBossSong", "stopBossSong" }, Level.Got(GameObject.Find("Music")).ToArray());
+		Scene.NoErrors();
+	}
 }
