@@ -254,12 +254,6 @@ public class eagleBehavior : MonoBehaviour
 			bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 
 			if (health <= 0) {
-				//check achievements
-				GameObject achManager = GameObject.Find ("achievementManager");
-				if(achManager != null){
-					achManager.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
-				}
-
 				//destroy boss bar
 				bossBar.BroadcastMessage ("deleteBar", SendMessageOptions.DontRequireReceiver);
 				music.SendMessage("stopBossSong", SendMessageOptions.DontRequireReceiver);
@@ -310,6 +304,12 @@ public class eagleBehavior : MonoBehaviour
 				achObj.SendMessage ("completedAchievement", "eagleEye");
 			}
 			PlayerPrefs.SetInt ("eagleEye", 1);
+		}
+
+		//check achievements, once the eagle's own flag is set
+		GameObject achManager = GameObject.Find ("achievementManager");
+		if(achManager != null){
+			achManager.SendMessage("checkBossAchieve", SendMessageOptions.DontRequireReceiver);
 		}
 		
 		//kill self

@@ -283,4 +283,60 @@ public class BossTests
 		Assert.Equal(new[] { "startBossSong", "stopBossSong" }, Level.Got(GameObject.Find("Music")).ToArray());
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void TheEagleCarriesThePlayerToItsNestsDivesOnceItsBabiesDieAndItsDefeatCompletesTheBosses()
+	{
+		Host.Reset();
+		Random.InitState(1);
+		foreach (string boss in new[] { "turtle", "cobra", "wolverine", "toad" }) PlayerPrefs.SetInt(boss + "Defeated", 1);
+		Arena();
+		GameObject eagle = Boss("eagleBoss", typeof(eagleBehavior), typeof(eagleAnimator));
+		eagle.transform.position = new Vector3(0f, 10f, 0f);
+		eagle.AddComponent<SphereCollider>().isTrigger = true;
+		eagle.GetComponent<SphereCollider>().radius = 1.5f;
+		eagleBehavior b = eagle.GetComponent<eagleBehavior>();
+		b.nestPointOne = Scene.Make("nest1").transform;
+		b.nestPointOne.position = new Vector3(6f, 14f, 0f);
+		b.nestPointTwo = Scene.Make("nest2").transform;
+		b.nestPointTwo.position = new Vector3(12f, 14f, 0f);
+		b.healthBar = Bar();
+		b.rewardItem = Level.Prefab("feather");
+		b.deathAnim = Level.Prefab("eagleDeath");
+		b.hurtMaterial = new Material();
+		eagle.GetComponent<eagleAnimator>().textures = Deer.Frames(3);
+		GameObject player = Level.Player(new Vector3(-4f, 0.5f, 0f));
+		Level.Box("grab", new Vector3(3f, 0.5f, 0f), new Vector3(2f, 2f, 2f), true, "Untagged", typeof(eagleGrabTrigger)).GetComponent<eagleGrabTrigger>().eagle = eagle;
+		babyManager babies = Scene.Make("babies", typeof(babyManager)).GetComponent<babyManager>();
+		babies.baby1 = Scene.Make("baby1");
+		babies.baby2 = Scene.Make("baby2");
+		babies.baby3 = Scene.Make("baby3");
+		babies.waterBlocker1 = Scene.Make("blocker1");
+		babies.waterBlocker2 = Scene.Make("blocker2");
+		babies.eagleBoss = eagle;
+		Host.Frame();
+		eagle.SendMessage("newTarget", player);
+		player.transform.position = new Vector3(3f, 0.5f, 0f);
+		Host.Run(2f);
+		Assert.Same(eagle.transform, player.transform.parent);
+		Host.Run(3f);
+		Assert.Null(player.transform.parent);
+		Assert.True(player.transform.position.x > 10f);
+		player.transform.position = new Vector3(12f, 0.5f, 0f);
+		foreach (GameObject baby in new[] { babies.baby1, babies.baby2, babies.baby3 }) UnityEngine.Object.Destroy(baby);
+		Host.Run(0.1f);
+		Assert.Null(GameObject.Find("blocker1"));
+		Host.Run(9f);
+		Assert.Contains("OnDamage 3", Level.Got(player));
+		eagle.SendMessage("gotHit", 10);
+		Host.Run(0.3f);
+		eagle.SendMessage("gotHit", 10);
+		Host.Run(2.5f);
+		Assert.True(eagle == null);
+		Assert.NotNull(GameObject.Find("feather(Clone)"));
+		Assert.Equal(1, PlayerPrefs.GetInt("eagleEye"));
+		Assert.Equal(1, PlayerPrefs.GetInt("deerBoss"));
+		Assert.Equal(new[] { "startBossSong", "stopBossSong" }, Level.Got(GameObject.Find("Music")).ToArray());
+		Scene.NoErrors();
+	}
 }
