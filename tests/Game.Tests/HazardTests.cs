@@ -142,4 +142,25 @@ public class HazardTests
 		Assert.Equal(2, plate.GetComponent<AudioSource>().oneShots.Count);
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void ARollingBoulderHurtsAndBreaksOnWhatItHitsAndLeftoversGoInTime()
+	{
+		Host.Reset();
+		GameObject boulder = Level.Box("boulder", new Vector3(-4f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(Rigidbody), typeof(objectDamage));
+		boulder.GetComponent<Rigidbody>().useGravity = false;
+		boulder.GetComponent<Rigidbody>().velocity = new Vector3(10f, 0f, 0f);
+		boulder.GetComponent<objectDamage>().bloodAnimation = Level.Prefab("blood");
+		GameObject fox = Level.Box("Fox(Clone)", Vector3.zero, new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Heard));
+		GameObject dust = Scene.Make("dust", typeof(objectLife));
+		GameObject rubble = Scene.Make("rubble", typeof(objectLife));
+		dust.GetComponent<objectLife>().lifeTime = rubble.GetComponent<objectLife>().lifeTime = 0.3f;
+		rubble.GetComponent<objectLife>().completeDestroy = true;
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "OnDamage 1", "enemyHit 1" }, Level.Got(fox).ToArray());
+		Assert.True(boulder == null);
+		Assert.NotNull(GameObject.Find("blood(Clone)"));
+		Assert.True(dust != null && !dust.activeSelf && rubble == null);
+		Scene.NoErrors();
+	}
 }
