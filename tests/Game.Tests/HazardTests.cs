@@ -163,4 +163,23 @@ public class HazardTests
 		Assert.True(dust != null && !dust.activeSelf && rubble == null);
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void APlayerRevivedInsideSpikesIsTeleportedOutOfThem()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("lifeEssence1", 1);
+		Deer.Level();
+		Deer.Make().GetComponent<CharacterController>().height = 1f;
+		Scene.Make("deerskull(Clone)");
+		Scene.Child(Deer.Player, "teleport", typeof(teleportRaycast)).GetComponent<teleportRaycast>().teleportParticle = Level.Prefab("sparkle");
+		Level.Box("spikes", new Vector3(0f, 0.5f, 0.5f), new Vector3(4f, 2f, 2f), true, "spikes");
+		Host.Run(5.5f);
+		Deer.Player.SendMessage("OnDamage", 10);
+		Host.Run(5f);
+		Assert.NotNull(GameObject.Find("Player/sparkle(Clone)"));
+		Assert.True(Deer.Player.transform.position.x > 4f);
+		Assert.Equal("Player", Deer.Player.tag);
+		Scene.NoErrors();
+	}
 }
