@@ -20,6 +20,7 @@ public class Probe : MonoBehaviour
 	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
 	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
 	void scaredAway() { got.Add("scaredAway"); }
+	void removeMoonflower() { got.Add("removeMoonflower"); }
 }
 
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.

@@ -43,6 +43,27 @@ public class ItemsTests
 
 	static GUITexture Icon(int i) { return GameObject.Find("GUI/Buffs/buff" + i).GetComponent<GUITexture>(); }
 
+	/// The player that also moves by playerControls with a pad, with its effect particles, once it has control.
+	static playerControls Deer()
+	{
+		PlayerPrefs.SetFloat("hunger1", 10);
+		GameObject player = Player();
+		player.AddComponent<Probe>();
+		Scene.Child(GameObject.Find("GUI"), "joystickinner");
+		Scene.Child(GameObject.Find("GUI"), "joystickouter");
+		playerControls pc = player.AddComponent<playerControls>();
+		pc.featherParticle = Scene.Child(player, "feather", typeof(ParticleSystem));
+		pc.lotusParticle = Scene.Child(player, "lotus", typeof(ParticleSystem));
+		pc.coffeeParticle = Scene.Child(player, "coffee", typeof(ParticleSystem));
+		pc.dust = PowersTests.Prefab("dust");
+		pc.iceSound = Scene.Child(player, "ice", typeof(AudioSource));
+		Input.SetJoystickNames(new[] { "pad" });
+		Host.Run(4.3f);
+		return pc;
+	}
+
+	static bool Playing(GameObject particle) { return particle.GetComponent<ParticleSystem>().isPlaying; }
+
 	[Fact]
 	public void UsingAnItemFromTheBarAppliesItsEffectAndLeavesOneFewer()
 	{
@@ -125,6 +146,79 @@ public class ItemsTests
 		Assert.Equal(1, PlayerPrefs.GetInt("mushroomCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("foodAchieve1"));
 		Assert.Contains("updateHunger 2", GameObject.Find("GUI/Bars").GetComponent<Probe>().got);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void LuckCoffeeFeatherAndLotusLastTheirTimeThenEnd()
+	{
+		Host.Reset();
+		playerControls pc = Deer();
+		CharacterController c = pc.GetComponent<CharacterController>();
+		Use(1, 2, 1);
+		Use(2, 3, 1);
+		Use(3, 4, 1);
+		Use(4, 6, 1);
+		Assert.Equal(3, PlayerPrefs.GetInt("luck1"));
+		Input.SetAxis("p1horizontal", 1);
+		Host.Run(0.5f);
+		Assert.Equal(16.5f, c.velocity.x, 1);
+		Input.SetAxis("p1horizontal", 0);
+		pc.transform.position += new Vector3(0, 30, 0);
+		Host.Run(1f);
+		Assert.Equal(-4f, c.velocity.y, 1);
+		Assert.True(Playing(pc.featherParticle) && Playing(pc.lotusParticle) && Playing(pc.coffeeParticle));
+		Host.Run(30f);
+		Assert.Equal(0, PlayerPrefs.GetInt("luck1"));
+		Assert.False(Playing(pc.featherParticle) || Playing(pc.lotusParticle) || Playing(pc.coffeeParticle));
+		Input.SetAxis("p1horizontal", 1);
+		Host.Run(0.5f);
+		Assert.Equal(11f, c.velocity.x, 1);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void WingsGiveAJumpInTheAirAndTheMoonflowerWearsOffAfterAMinute()
+	{
+		Host.Reset();
+		playerControls pc = Deer();
+		Use(1, 14, 1);
+		Use(2, 17, 1);
+		Inventory.Press("key1jump");
+		Host.Run(0.3f);
+		Assert.True(pc.GetComponent<CharacterController>().velocity.y < 0);
+		Inventory.Press("key1jump");
+		Assert.True(pc.GetComponent<CharacterController>().velocity.y > 0);
+		Assert.DoesNotContain("removeMoonflower", Inventory.PlayerGot());
+		Host.Run(60f);
+		Assert.Contains("removeMoonflower", Inventory.PlayerGot());
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void VenomHitsHarderWitchHazelSparesHealthAndPineconeBlocksSomeHits()
+	{
+		Host.Reset();
+		Random.InitState(1);
+		playerControls pc = Deer();
+		Probe enemy = PowersTests.Target("Enemy", 3);
+		Use(1, 18, 1);
+		Use(2, 11, 1);
+		Use(3, 7, 1);
+		Input.SetAxis("p1horizontal", 1);
+		Host.Frame();
+		Inventory.Press("key1skill");
+		Input.SetAxis("p1horizontal", 0);
+		Host.Run(0.5f);
+		Assert.Equal("gotHit 8", enemy.got[0]);
+		playerHealth health = pc.GetComponent<playerHealth>();
+		int before = health.health;
+		pc.SendMessage("OnDamage", 4);
+		Assert.Equal(before, health.health);
+		Host.Run(20.5f);
+		int taken = 0;
+		for (int i = 0; i < 8; i++) { before = health.health; pc.SendMessage("OnDamage", 1); taken += before - health.health; Host.Run(0.15f); }
+		Assert.InRange(taken, 1, 7);
 		Scene.NoErrors();
 	}
 }
