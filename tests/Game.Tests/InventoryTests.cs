@@ -21,6 +21,7 @@ public class Probe : MonoBehaviour
 	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
 	void scaredAway() { got.Add("scaredAway"); }
 	void removeMoonflower() { got.Add("removeMoonflower"); }
+	void birdTame() { got.Add("birdTame"); }
 }
 
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.
