@@ -22,6 +22,10 @@ public class Probe : MonoBehaviour
 	void scaredAway() { got.Add("scaredAway"); }
 	void removeMoonflower() { got.Add("removeMoonflower"); }
 	void birdTame() { got.Add("birdTame"); }
+	void turtleBite() { got.Add("turtleBite"); }
+	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
+	void gotRide(GameObject rider) { got.Add("gotRide " + rider.name); }
+	void lostRide() { got.Add("lostRide"); }
 }
 
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.
@@ -391,5 +395,53 @@ public class InventoryTests
 		Assert.Equal(1f, Time.timeScale);
 		inv.SendMessage("turnOnInventory");
 		Assert.True(inv.slots[0].enabled);
+	}
+
+	[Fact]
+	public void ADroppedItemFliesOutOfItsDropperSpinning()
+	{
+		Host.Reset();
+		Random.InitState(3);
+		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
+		GameObject item = Host.Prefab(Scene.Make("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner)));
+		itemDropper dropper = Scene.Make("fox", typeof(itemDropper)).GetComponent<itemDropper>();
+		dropper.items = new[] { item };
+		dropper.transform.position = new Vector3(0, 3, 0);
+		dropper.SendMessage("dropItem", (object)0);
+		dropper.SendMessage("dropItem", 1);
+		Host.Frame();
+		GameObject drop = GameObject.Find("itemClover(Clone)");
+		float yaw = drop.transform.eulerAngles.y;
+		Host.Run(0.25f);
+		Assert.Equal(1.5f, drop.transform.position.x, 1);
+		Assert.Equal(4.2f, drop.transform.position.y, 1);
+		Assert.Equal(yaw + 45f, drop.transform.eulerAngles.y, 1);
+		Assert.Single(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "itemClover(Clone)"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheNewItemAndPowerIconsFadeTowardTheCornerAndGoAndAPauseTakesThemAtOnce()
+	{
+		Host.Reset();
+		GameObject item = Scene.Make("addItem", typeof(GUITexture), typeof(addItemGUI));
+		item.GetComponent<GUITexture>().color = new Color(1, 1, 1, 1);
+		GameObject power = Scene.Make("addPower", typeof(GUITexture), typeof(addPowerGUI));
+		item.transform.position = power.transform.position = new Vector3(0.5f, 0.5f, 0);
+		Host.Run(1f);
+		Assert.True(item.transform.position.x < 0.4f && item.transform.position.y > 0.6f);
+		Assert.Equal(0.67f, item.GetComponent<GUITexture>().color.a, 1);
+		Assert.Equal(0.33f, power.GetComponent<GUITexture>().color.a, 1);
+		Host.Run(2.5f);
+		Assert.True(item == null);
+		Assert.Equal(0.5f, power.GetComponent<GUITexture>().color.a, 1);
+		Assert.Equal(0.5f, power.transform.position.x);
+		Host.Run(3f);
+		Assert.True(power == null);
+		power = Scene.Make("addPower", typeof(GUITexture), typeof(addPowerGUI));
+		Time.timeScale = 0;
+		Host.Frame();
+		Assert.True(power == null);
+		Scene.NoErrors();
 	}
 }

@@ -221,4 +221,68 @@ public class ItemsTests
 		Assert.InRange(taken, 1, 7);
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void PlacedPlantsGrowOnlyOverGroundAndTheSkunkCabbageScaresEnemies()
+	{
+		Host.Reset();
+		GameObject[] items = Items(9, "cabbage", 10, "pinkPlant", 15, "toadstool");
+		items[8].AddComponent<skunkcabbage>();
+		items[8].AddComponent<Collider>().isTrigger = true;
+		items[9].AddComponent<growingPlant>().platform = PowersTests.Prefab("platform");
+		items[14].AddComponent<growingToadstool>();
+		Player(items);
+		GameObject rock = Scene.Make("rock", typeof(Collider));
+		rock.transform.position = new Vector3(0, -10, 0);
+		Use(1, 10, 1);
+		Use(2, 15, 1);
+		Use(3, 9, 1);
+		Probe enemy = PowersTests.Target("Enemy", 0);
+		Host.Run(5f);
+		Object.Destroy(rock);
+		Use(1, 10, 1);
+		Host.Frame();
+		Assert.Single(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "pinkPlant(Clone)"));
+		GameObject plant = GameObject.Find("pinkPlant(Clone)");
+		Assert.Equal(new Vector3(2, 2, 2), plant.transform.localScale);
+		Assert.Equal(-1.25f, plant.transform.position.y, 2);
+		Assert.Equal(-0.25f, GameObject.Find("platform(Clone)").transform.position.y, 2);
+		Assert.Equal(new Vector3(2, 2, 2), GameObject.Find("toadstool(Clone)").transform.localScale);
+		Assert.Contains("scaredAway", enemy.got);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void TheTortoiseBitesEnemiesAndCarriesARider()
+	{
+		Host.Reset();
+		GameObject tortoise = Scene.Make("tortoise", typeof(Collider), typeof(turtlePlatform), typeof(Probe));
+		tortoise.GetComponent<Collider>().isTrigger = true;
+		GameObject shell = Scene.Child(tortoise, "shell", typeof(Collider));
+		tortoise.GetComponent<turtlePlatform>().platform = shell;
+		GameObject mouth = Scene.Child(tortoise, "mouth", typeof(Collider), typeof(AudioSource), typeof(turtleBite));
+		mouth.GetComponent<Collider>().isTrigger = true;
+		mouth.transform.localPosition = new Vector3(1.5f, 0, 0);
+		mouth.GetComponent<turtleBite>().bloodAnimation = PowersTests.Prefab("blood");
+		Probe enemy = PowersTests.Target("Enemy", 8.4f, 0);
+		GameObject rider = Scene.Make("Player", typeof(Collider));
+		rider.tag = "Player";
+		rider.transform.position = new Vector3(0, 5, 0);
+		Host.Frame();
+		tortoise.transform.position = new Vector3(6, 0, 0);
+		Host.Run(0.1f);
+		Assert.Equal(new[] { "enemyHit 1", "turtleBite" }, enemy.got.ToArray());
+		Assert.Equal(7.2f, GameObject.Find("blood(Clone)").transform.position.x, 3);
+		Assert.Equal(tortoise.transform.position, shell.transform.position);
+		rider.transform.parent = shell.transform;
+		rider.transform.position = tortoise.transform.position;
+		Host.Run(0.1f);
+		rider.transform.parent = null;
+		rider.transform.position = new Vector3(0, 5, 0);
+		Host.Run(0.1f);
+		rider.transform.position = tortoise.transform.position;
+		Host.Run(0.1f);
+		Assert.Equal(new[] { "gotRide Player", "lostRide" }, tortoise.GetComponent<Probe>().got.ToArray());
+		Scene.NoErrors();
+	}
 }

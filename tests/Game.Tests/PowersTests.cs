@@ -243,4 +243,18 @@ public class PowersTests
 		Assert.Contains("updateEnergy 13", Bars());
 		Scene.NoErrors();
 	}
+
+	[Fact]
+	public void ASummonBringsItsAnimalAfterAMoment()
+	{
+		Host.Reset();
+		GameObject summon = Scene.Make("summon", typeof(spawnAnimal));
+		summon.GetComponent<spawnAnimal>().animal = Prefab("Fox");
+		summon.transform.position = new Vector3(4, 2, 0);
+		Host.Run(0.5f);
+		Assert.Null(GameObject.Find("Fox(Clone)"));
+		Host.Run(0.2f);
+		Assert.Equal(summon.transform.position, GameObject.Find("Fox(Clone)").transform.position);
+		Scene.NoErrors();
+	}
 }
