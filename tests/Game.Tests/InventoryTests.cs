@@ -136,6 +136,9 @@ public static class Inventory
 		PlayerPrefs.SetInt(slot + "Amount" + Save, amount);
 	}
 
+	/// How many untagged objects of that name are in the scene.
+	public static int Count(string name) { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length; }
+
 	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Probe>().got; }
 
 	public static void Press(string button)
@@ -416,7 +419,7 @@ public class InventoryTests
 		Assert.Equal(1.5f, drop.transform.position.x, 1);
 		Assert.Equal(4.2f, drop.transform.position.y, 1);
 		Assert.Equal(yaw + 45f, drop.transform.eulerAngles.y, 1);
-		Assert.Single(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "itemClover(Clone)"));
+		Assert.Equal(1, Inventory.Count("itemClover(Clone)"));
 		Scene.NoErrors();
 	}
 

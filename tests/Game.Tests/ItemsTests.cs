@@ -95,7 +95,7 @@ public class ItemsTests
 		Use(5, 16, 1);
 		Assert.Equal(0f, GameObject.Find("plant(Clone)").transform.position.x);
 		Assert.Equal(4f, GameObject.Find("beehive(Clone)").transform.position.x);
-		Assert.Equal(3, System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "falcon(Clone)").Length);
+		Assert.Equal(3, Inventory.Count("falcon(Clone)"));
 		Assert.NotNull(GameObject.Find("tortoise(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("falconer"));
 		Assert.Equal(3, PlayerPrefs.GetInt("falconNumber1"));
@@ -242,7 +242,7 @@ public class ItemsTests
 		Object.Destroy(rock);
 		Use(1, 10, 1);
 		Host.Frame();
-		Assert.Single(System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == "pinkPlant(Clone)"));
+		Assert.Equal(1, Inventory.Count("pinkPlant(Clone)"));
 		GameObject plant = GameObject.Find("pinkPlant(Clone)");
 		Assert.Equal(new Vector3(2, 2, 2), plant.transform.localScale);
 		Assert.Equal(-1.25f, plant.transform.position.y, 2);
