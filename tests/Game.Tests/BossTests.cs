@@ -236,7 +236,7 @@ public class BossTests
 		GameObject.Find("stalactite(Clone)").SendMessage("gotHit", 1);
 		Host.Run(2.8f);
 		Assert.NotNull(GameObject.Find("rubble(Clone)"));
-		Assert.Contains(Shown(cobra), a.dazedTextures);
+		Assert.Contains(EnemyTests.Shown(cobra), a.dazedTextures);
 		Assert.Contains("startShaking", Level.Got(GameObject.Find("001 - Camera/Gameplay Camera")));
 		hitbox.SendMessage("gotHit", 10);
 		Host.Run(0.3f);
@@ -250,8 +250,6 @@ public class BossTests
 		Assert.NotNull(GameObject.Find("stalactite(Clone)"));
 		Scene.NoErrors();
 	}
-
-	static Texture Shown(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture; }
 
 	[Fact]
 	public void TheWolverineLuredIntoThornsIsKnockedBackHurtAndDefeated()

@@ -284,7 +284,7 @@ public class EnemyTests
 		return c;
 	}
 
-	static Texture Shown(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture; }
+	internal static Texture Shown(GameObject go) { return go.GetComponent<Renderer>().material.mainTexture; }
 
 	[Fact]
 	public void AGhostClosesToRangeAndItsGrowingFireballHomesOnThePlayer()
