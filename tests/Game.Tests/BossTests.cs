@@ -31,9 +31,9 @@ public class BossTests
 		t.transform.position = new Vector3(0f, 0.5f, 0f);
 		turtleBossBehavior b = t.GetComponent<turtleBossBehavior>();
 		b.healthBar = Bar();
-		b.deathAnimation = Level.Prefab("turtleDeath");
-		b.reward = Level.Prefab("relic");
-		b.blood = Level.Prefab("blood");
+		b.deathAnimation = Scene.Prefab("turtleDeath");
+		b.reward = Scene.Prefab("relic");
+		b.blood = Scene.Prefab("blood");
 		b.bite = Level.Trigger(t, "bite", 3f);
 		Level.Trigger(t, "aggro", 30f, typeof(bossAggro));
 		Level.Trigger(t, "hitbox", 2f, typeof(NetworkView), typeof(bossHitBox));
@@ -121,10 +121,10 @@ public class BossTests
 
 	internal static GameObject BabyToad()
 	{
-		GameObject baby = Level.Prefab("babyToad", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(NetworkView), typeof(babyToad));
+		GameObject baby = Scene.Prefab("babyToad", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(NetworkView), typeof(babyToad));
 		baby.tag = "Enemy";
 		baby.GetComponent<babyToad>().textures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
-		baby.GetComponent<babyToad>().deathAnimation = Level.Prefab("babyDeath");
+		baby.GetComponent<babyToad>().deathAnimation = Scene.Prefab("babyDeath");
 		return baby;
 	}
 
@@ -134,8 +134,8 @@ public class BossTests
 		t.transform.position = new Vector3(0f, 1f, 0f);
 		toadBehavior b = t.GetComponent<toadBehavior>();
 		b.healthBar = Bar();
-		b.deathAnimation = Level.Prefab("toadDeath");
-		b.reward = new GameObject[] { Level.Prefab("relic") };
+		b.deathAnimation = Scene.Prefab("toadDeath");
+		b.reward = new GameObject[] { Scene.Prefab("relic") };
 		b.tonguePoint = Scene.Child(t, "tonguePoint");
 		b.tongue = Scene.Child(b.tonguePoint, "tongue");
 		b.tongueTip = Scene.Child(b.tongue, "tip");
@@ -210,9 +210,9 @@ public class BossTests
 		cobraBehavior b = cobra.GetComponent<cobraBehavior>();
 		b.health = 20;
 		b.healthBar = Bar();
-		b.blood = Level.Prefab("blood");
-		b.deathAnimation = Level.Prefab("cobraDeath");
-		b.reward = new GameObject[] { Level.Prefab("relic") };
+		b.blood = Scene.Prefab("blood");
+		b.deathAnimation = Scene.Prefab("cobraDeath");
+		b.reward = new GameObject[] { Scene.Prefab("relic") };
 		b.hurtSound = new AudioClip();
 		b.bite = Level.Trigger(cobra, "bite", 3f);
 		b.headTrigger = Level.Trigger(cobra, "headTrigger", 6f);
@@ -224,8 +224,8 @@ public class BossTests
 		GameObject hitbox = Level.Trigger(cobra, "hitbox", 2f, typeof(NetworkView), typeof(bossHitBox));
 		GameObject spawner = Scene.Make("stalactites", typeof(stalactiteSpawner));
 		spawner.transform.position = new Vector3(0f, 10f, 0f);
-		GameObject rock = Level.Prefab("stalactite", typeof(CharacterController), typeof(stalactite));
-		rock.GetComponent<stalactite>().breakParticle = Level.Prefab("rubble");
+		GameObject rock = Scene.Prefab("stalactite", typeof(CharacterController), typeof(stalactite));
+		rock.GetComponent<stalactite>().breakParticle = Scene.Prefab("rubble");
 		spawner.GetComponent<stalactiteSpawner>().stalactite = rock;
 		GameObject player = Level.Player(new Vector3(3f, 0.5f, 0f));
 		Host.Frame();
@@ -262,8 +262,8 @@ public class BossTests
 		wolverineBehavior b = wolverine.GetComponent<wolverineBehavior>();
 		b.health = 16;
 		b.healthBar = Bar();
-		b.blood = Level.Prefab("blood");
-		b.deathAnimation = Level.Prefab("wolverineDeath");
+		b.blood = Scene.Prefab("blood");
+		b.deathAnimation = Scene.Prefab("wolverineDeath");
 		b.reward = new GameObject[0];
 		wolverineAnimator a = wolverine.GetComponent<wolverineAnimator>();
 		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
@@ -299,8 +299,8 @@ public class BossTests
 		b.nestPointTwo = Scene.Make("nest2").transform;
 		b.nestPointTwo.position = new Vector3(12f, 14f, 0f);
 		b.healthBar = Bar();
-		b.rewardItem = Level.Prefab("feather");
-		b.deathAnim = Level.Prefab("eagleDeath");
+		b.rewardItem = Scene.Prefab("feather");
+		b.deathAnim = Scene.Prefab("eagleDeath");
 		b.hurtMaterial = new Material();
 		eagle.GetComponent<eagleAnimator>().textures = Deer.Frames(3);
 		GameObject player = Level.Player(new Vector3(-4f, 0.5f, 0f));

@@ -175,7 +175,7 @@ public class DialogueTests
 		Heard player = Player(Vector3.zero);
 		GameObject item = new GameObject("monocleItem");
 		item.SetActive(false);
-		npcManager npc = FetchNpc(item, Host.Prefab(new GameObject("reward")));
+		npcManager npc = FetchNpc(item, Scene.Prefab("reward"));
 		Host.Run(0.1f);
 		Press("key1down");
 		ReadThrough(player);
@@ -206,7 +206,7 @@ public class DialogueTests
 		PlayerPrefs.SetInt("questNum1", 3);
 		dialogueManager box = Box();
 		Heard player = Player(Vector3.zero);
-		npcManager npc = FetchNpc(null, Host.Prefab(new GameObject("reward")));
+		npcManager npc = FetchNpc(null, Scene.Prefab("reward"));
 		npc.postDialogue = new[] { "hello again" };
 		Host.Run(0.1f);
 		Press("key1down");
@@ -233,7 +233,7 @@ public class DialogueTests
 		d.itemString = "photo";
 		d.dialogue = new[] { "take this" };
 		d.postDialogue = new string[0];
-		d.itemAfterTalking = Host.Prefab(new GameObject("photoItem"));
+		d.itemAfterTalking = Scene.Prefab("photoItem");
 		d.messageAfterTalking = "ping";
 		Host.Run(0.1f);
 		Input.SetTouches(new Touch(new Vector2(640f, 100f), TouchPhase.Began));

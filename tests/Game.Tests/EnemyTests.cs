@@ -27,8 +27,6 @@ public static class Level
 		return p;
 	}
 
-	public static GameObject Prefab(string name, params Type[] components) { return Host.Prefab(Scene.Make(name, components)); }
-
 	public static GameObject Trigger(GameObject parent, string name, float size, params Type[] components)
 	{
 		GameObject go = Scene.Child(parent, name, components);
@@ -49,8 +47,8 @@ public class EnemyTests
 		GameObject a = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(enemyHealth), typeof(groundEnemyBehavior));
 		a.tag = "Enemy";
 		a.transform.position = at;
-		a.GetComponent<enemyHealth>().deathAnimation = Level.Prefab("death");
-		a.GetComponent<enemyHealth>().bloodAnimation = Level.Prefab("blood");
+		a.GetComponent<enemyHealth>().deathAnimation = Scene.Prefab("death");
+		a.GetComponent<enemyHealth>().bloodAnimation = Scene.Prefab("blood");
 		Level.Trigger(a, "aggroCollider", 20f, typeof(aggroTarget)).GetComponent<aggroTarget>().player = true;
 		Level.Trigger(a, "bite", 2f, typeof(attackScript));
 		return a;
@@ -219,7 +217,7 @@ public class EnemyTests
 		hunter.transform.position = new Vector3(0f, 0.5f, 0f);
 		hunterBehavior hb = hunter.GetComponent<hunterBehavior>();
 		hb.firePosition = Scene.Child(hunter, "gun");
-		hb.bullet = Level.Prefab("shot", typeof(Rigidbody), typeof(bullet));
+		hb.bullet = Scene.Prefab("shot", typeof(Rigidbody), typeof(bullet));
 		hb.bullet.GetComponent<Rigidbody>().useGravity = false;
 		GameObject player = Level.Player(new Vector3(6f, 0.5f, 0f));
 		Host.Frame();
@@ -296,10 +294,10 @@ public class EnemyTests
 		b.floatingEnemy = b.isGhost = true;
 		b.xVelocity = b.yVelocity = 0f;
 		b.projectilePosition = Scene.Child(ghost, "mouth");
-		b.projectile = Level.Prefab("fireball", typeof(CharacterController), typeof(ghostFireball));
+		b.projectile = Scene.Prefab("fireball", typeof(CharacterController), typeof(ghostFireball));
 		b.projectile.AddComponent<SphereCollider>().isTrigger = true;
 		b.projectile.GetComponent<SphereCollider>().radius = 1f;
-		b.projectile.GetComponent<ghostFireball>().impactParticle = Level.Prefab("impact");
+		b.projectile.GetComponent<ghostFireball>().impactParticle = Scene.Prefab("impact");
 		projectileEnemyAnimator a = ghost.GetComponent<projectileEnemyAnimator>();
 		a.floatingEnemy = true;
 		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
@@ -327,8 +325,8 @@ public class EnemyTests
 		GameObject baboon = Creature("Baboon(Clone)", new Vector3(0f, 0.5f, 0f), typeof(baboonBehavior), typeof(baboonAnimator));
 		baboonBehavior b = baboon.GetComponent<baboonBehavior>();
 		b.projectilePoint = Scene.Child(baboon, "hand");
-		b.projectile = Level.Prefab("coconut", typeof(CharacterController), typeof(coconutBehavior));
-		b.projectile.GetComponent<coconutBehavior>().breakParticle = Level.Prefab("shell");
+		b.projectile = Scene.Prefab("coconut", typeof(CharacterController), typeof(coconutBehavior));
+		b.projectile.GetComponent<coconutBehavior>().breakParticle = Scene.Prefab("shell");
 		b.projectile.GetComponent<CharacterController>().height = 0.5f;
 		b.projectilePoint.transform.localPosition = new Vector3(0f, 1f, 0f);
 		b.idleSound = new AudioClip();
@@ -396,7 +394,7 @@ public class EnemyTests
 		GameObject owl = Creature("Owl(Clone)", new Vector3(0f, 6f, 0f), typeof(owlBehavior), typeof(owlAnimator));
 		owl.AddComponent<SphereCollider>().isTrigger = true;
 		owl.GetComponent<owlBehavior>().attackDay = true;
-		owl.GetComponent<owlBehavior>().bloodAnimation = Level.Prefab("feathers");
+		owl.GetComponent<owlBehavior>().bloodAnimation = Scene.Prefab("feathers");
 		owl.GetComponent<owlAnimator>().textures = Deer.Frames(7);
 		Host.Run(3f);
 		Assert.Equal(new Vector3(0f, 6f, 0f), owl.transform.position);

@@ -65,7 +65,7 @@ public class EngineTests
 		Ground(-0.5f);
 		Camera();
 		Scene.Make("GUI");
-		GameObject skull = Host.Prefab(Scene.Make("deathSkull", typeof(GUITexture)));
+		GameObject skull = Scene.Prefab("deathSkull", typeof(GUITexture));
 		GameObject deer = Player(new Vector3(-20f, 1f, 0.5f));
 		playerPowers powers = deer.AddComponent<playerPowers>();
 		powers.items = new GameObject[16];
@@ -73,7 +73,7 @@ public class EngineTests
 		GameObject essence = Scene.Make("lifeEssence", typeof(CharacterController), typeof(SphereCollider), typeof(essencePickup));
 		essence.tag = "pickup";
 		essence.GetComponent<SphereCollider>().isTrigger = true;
-		essence.GetComponent<essencePickup>().takeParticle = Host.Prefab(new GameObject("takeParticle"));
+		essence.GetComponent<essencePickup>().takeParticle = Scene.Prefab("takeParticle");
 		essence.transform.position = new Vector3(0f, 1f, 0.5f);
 		Host.Run(2f);
 		Assert.True(essence != null);
@@ -133,8 +133,8 @@ public class EngineTests
 		item.GetComponent<SphereCollider>().isTrigger = true;
 		itemPickup pickup = item.GetComponent<itemPickup>();
 		pickup.itemId = 4;
-		pickup.guiAnimation = Host.Prefab(Scene.Make("itemGui", typeof(GUITexture)));
-		pickup.takeParticle = Host.Prefab(new GameObject("takeParticle"));
+		pickup.guiAnimation = Scene.Prefab("itemGui", typeof(GUITexture));
+		pickup.takeParticle = Scene.Prefab("takeParticle");
 		item.transform.position = at;
 		return pickup;
 	}

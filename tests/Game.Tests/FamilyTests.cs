@@ -36,8 +36,8 @@ public class FamilyTests
 		an.jumpTextures = an.jumpTextures2 = KarmaTests.Tex(4);
 		an.sitTextures = KarmaTests.Tex(5);
 		an.eatTextures = KarmaTests.Tex(5);
-		an.growParticle = Host.Prefab(new GameObject("growRay"));
-		f.AddComponent<babyHealth>().deathAnimation = Host.Prefab(new GameObject("fawnDeath"));
+		an.growParticle = Scene.Prefab("growRay");
+		f.AddComponent<babyHealth>().deathAnimation = Scene.Prefab("fawnDeath");
 		return f;
 	}
 

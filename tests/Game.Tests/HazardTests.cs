@@ -16,7 +16,7 @@ public class HazardTests
 		Host.Reset();
 		Level.Box("spikes", new Vector3(0f, 0f, 0f), new Vector3(6f, 1f, 2f), true, "spikes", typeof(spikes));
 		GameObject fox = Level.Box("Fox(Clone)", new Vector3(-2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
-		fox.GetComponent<enemyHealth>().deathAnimation = Level.Prefab("foxDeath");
+		fox.GetComponent<enemyHealth>().deathAnimation = Scene.Prefab("foxDeath");
 		GameObject baby = (GameObject)UnityEngine.Object.Instantiate(BossTests.BabyToad(), new Vector3(2f, 0f, 0f), Quaternion.identity);
 		GameObject player = Level.Player(new Vector3(0f, 0f, 0f));
 		Host.Run(0.1f);
@@ -33,7 +33,7 @@ public class HazardTests
 	{
 		Host.Reset();
 		GameObject cam = Camera();
-		Level.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Level.Prefab("blood");
+		Level.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Scene.Prefab("blood");
 		GameObject player = Level.Player(new Vector3(-2f, 0f, 0f));
 		Host.Run(1.1f);
 		Assert.Equal(new[] { "OnDamage 1", "OnDamage 1", "OnDamage 1" }, Level.Got(player).ToArray());
@@ -51,8 +51,8 @@ public class HazardTests
 	{
 		objectHealth crate = Level.Box(name, new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Untagged", typeof(Renderer), typeof(objectHealth)).GetComponent<objectHealth>();
 		crate.useDropLimit = false;
-		crate.itemDrop = new GameObject[] { Level.Prefab("acorn"), Level.Prefab("acorn") };
-		crate.deathPrefab = Level.Prefab("splinters");
+		crate.itemDrop = new GameObject[] { Scene.Prefab("acorn"), Scene.Prefab("acorn") };
+		crate.deathPrefab = Scene.Prefab("splinters");
 		crate.useCameraShake = true;
 		return crate;
 	}
@@ -119,7 +119,7 @@ public class HazardTests
 		Host.Reset();
 		GameObject shooter = Scene.Make("arrowTrap", typeof(AudioSource), typeof(arrowShot));
 		shooter.transform.position = new Vector3(0f, 5f, 0f);
-		GameObject arrow = Level.Prefab("arrow", typeof(Rigidbody));
+		GameObject arrow = Scene.Prefab("arrow", typeof(Rigidbody));
 		arrow.GetComponent<Rigidbody>().useGravity = false;
 		arrow.tag = "arrow";
 		shooter.GetComponent<arrowShot>().arrow = arrow;
@@ -150,7 +150,7 @@ public class HazardTests
 		GameObject boulder = Level.Box("boulder", new Vector3(-4f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(Rigidbody), typeof(objectDamage));
 		boulder.GetComponent<Rigidbody>().useGravity = false;
 		boulder.GetComponent<Rigidbody>().velocity = new Vector3(10f, 0f, 0f);
-		boulder.GetComponent<objectDamage>().bloodAnimation = Level.Prefab("blood");
+		boulder.GetComponent<objectDamage>().bloodAnimation = Scene.Prefab("blood");
 		GameObject fox = Level.Box("Fox(Clone)", Vector3.zero, new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Heard));
 		GameObject dust = Scene.Make("dust", typeof(objectLife));
 		GameObject rubble = Scene.Make("rubble", typeof(objectLife));
@@ -172,7 +172,7 @@ public class HazardTests
 		Deer.Level();
 		Deer.Make().GetComponent<CharacterController>().height = 1f;
 		Scene.Make("deerskull(Clone)");
-		Scene.Child(Deer.Player, "teleport", typeof(teleportRaycast)).GetComponent<teleportRaycast>().teleportParticle = Level.Prefab("sparkle");
+		Scene.Child(Deer.Player, "teleport", typeof(teleportRaycast)).GetComponent<teleportRaycast>().teleportParticle = Scene.Prefab("sparkle");
 		Level.Box("spikes", new Vector3(0f, 0.5f, 0.5f), new Vector3(4f, 2f, 2f), true, "spikes");
 		Host.Run(5.5f);
 		Deer.Player.SendMessage("OnDamage", 10);

@@ -162,8 +162,8 @@ public class InventoryTests
 		item.tag = "pickup";
 		item.transform.position = at;
 		Component c = item.AddComponent(script);
-		GameObject icon = Host.Prefab(Scene.Make("addItem", typeof(GUITexture), typeof(addItemGUI)));
-		GameObject particle = Host.Prefab(Scene.Make("take"));
+		GameObject icon = Scene.Prefab("addItem", typeof(GUITexture), typeof(addItemGUI));
+		GameObject particle = Scene.Prefab("take");
 		if (c is itemPickup) { ((itemPickup)c).guiAnimation = icon; ((itemPickup)c).takeParticle = particle; ((itemPickup)c).itemId = 2; }
 		else { ((matchesPickup)c).guiAnimation = icon; ((matchesPickup)c).takeParticle = particle; }
 		return item;
@@ -406,7 +406,7 @@ public class InventoryTests
 		Host.Reset();
 		Random.InitState(3);
 		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
-		GameObject item = Host.Prefab(Scene.Make("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner)));
+		GameObject item = Scene.Prefab("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner));
 		itemDropper dropper = Scene.Make("fox", typeof(itemDropper)).GetComponent<itemDropper>();
 		dropper.items = new[] { item };
 		dropper.transform.position = new Vector3(0, 3, 0);

@@ -24,7 +24,7 @@ public class ItemsTests
 	static GameObject[] Items(params object[] idAndName)
 	{
 		GameObject[] items = new GameObject[19];
-		for (int i = 0; i < idAndName.Length; i += 2) items[(int)idAndName[i] - 1] = PowersTests.Prefab((string)idAndName[i + 1]);
+		for (int i = 0; i < idAndName.Length; i += 2) items[(int)idAndName[i] - 1] = Scene.Prefab((string)idAndName[i + 1]);
 		return items;
 	}
 
@@ -55,7 +55,7 @@ public class ItemsTests
 		pc.featherParticle = Scene.Child(player, "feather", typeof(ParticleSystem));
 		pc.lotusParticle = Scene.Child(player, "lotus", typeof(ParticleSystem));
 		pc.coffeeParticle = Scene.Child(player, "coffee", typeof(ParticleSystem));
-		pc.dust = PowersTests.Prefab("dust");
+		pc.dust = Scene.Prefab("dust");
 		pc.iceSound = Scene.Child(player, "ice", typeof(AudioSource));
 		Input.SetJoystickNames(new[] { "pad" });
 		Host.Run(4.3f);
@@ -229,7 +229,7 @@ public class ItemsTests
 		GameObject[] items = Items(9, "cabbage", 10, "pinkPlant", 15, "toadstool");
 		items[8].AddComponent<skunkcabbage>();
 		items[8].AddComponent<Collider>().isTrigger = true;
-		items[9].AddComponent<growingPlant>().platform = PowersTests.Prefab("platform");
+		items[9].AddComponent<growingPlant>().platform = Scene.Prefab("platform");
 		items[14].AddComponent<growingToadstool>();
 		Player(items);
 		GameObject rock = Scene.Make("rock", typeof(Collider));
@@ -263,7 +263,7 @@ public class ItemsTests
 		GameObject mouth = Scene.Child(tortoise, "mouth", typeof(Collider), typeof(AudioSource), typeof(turtleBite));
 		mouth.GetComponent<Collider>().isTrigger = true;
 		mouth.transform.localPosition = new Vector3(1.5f, 0, 0);
-		mouth.GetComponent<turtleBite>().bloodAnimation = PowersTests.Prefab("blood");
+		mouth.GetComponent<turtleBite>().bloodAnimation = Scene.Prefab("blood");
 		Probe enemy = PowersTests.Target("Enemy", 8.4f, 0);
 		GameObject rider = Scene.Make("Player", typeof(Collider));
 		rider.tag = "Player";

@@ -59,7 +59,7 @@ public class KarmaTests
 		animalPlayerControls c = a.AddComponent<animalPlayerControls>();
 		c.canAttack = true;
 		c.isCarnivore = true;
-		c.dust = Host.Prefab(Scene.Make("dust"));
+		c.dust = Scene.Prefab("dust");
 		c.iceSound = Scene.Child(a, "iceSound", typeof(AudioSource));
 		animalPlayerAnimator an = a.AddComponent<animalPlayerAnimator>();
 		an.idleTextures = Tex(2);
@@ -93,8 +93,8 @@ public class KarmaTests
 		h.canHurt = true;
 		h.canBeEaten = eaten;
 		h.reincarnationType = type;
-		h.deathAnimation = Host.Prefab(Scene.Make("death"));
-		h.bloodAnimation = Host.Prefab(Scene.Make("blood"));
+		h.deathAnimation = Scene.Prefab("death");
+		h.bloodAnimation = Scene.Prefab("blood");
 		return go;
 	}
 

@@ -109,8 +109,8 @@ public class MultiplayerTests
 		Button("start", 0.7f, typeof(connectionMouse)).GetComponent<connectionMouse>().isStart = true;
 		foreach (connectionMouse b in Object.FindObjectsOfType(typeof(connectionMouse))) b.manager = manager;
 
-		GameObject playerPrefab = Host.Prefab(Scene.Make("Player-new", typeof(NetworkView)));
-		GameObject shared = Host.Prefab(Scene.Make("sharedBoss", typeof(NetworkView)));
+		GameObject playerPrefab = Scene.Prefab("Player-new", typeof(NetworkView));
+		GameObject shared = Scene.Prefab("sharedBoss", typeof(NetworkView));
 		Host.LevelLoader = level =>
 		{
 			Scene.Make("GUI");
@@ -167,9 +167,9 @@ public class MultiplayerTests
 		learnSkill learn = shrine.GetComponent<learnSkill>();
 		learn.firstElder = true;
 		learn.textures = new Texture[6];
-		learn.lightRay = Host.Prefab(new GameObject("lightRay"));
-		learn.learnText = Host.Prefab(Scene.Make("learnText", typeof(GUIText))).GetComponent<GUIText>();
-		learn.learnGUI = Host.Prefab(Scene.Make("learnGUI", typeof(GUITexture))).GetComponent<GUITexture>();
+		learn.lightRay = Scene.Prefab("lightRay");
+		learn.learnText = Scene.Prefab("learnText", typeof(GUIText)).GetComponent<GUIText>();
+		learn.learnGUI = Scene.Prefab("learnGUI", typeof(GUITexture)).GetComponent<GUITexture>();
 		elder.GetComponent<multiplayerElder>().learnObj = shrine;
 		GameObject me = NetworkedPlayer("Player", -10f);
 		me.AddComponent<playerControls>();
@@ -254,12 +254,12 @@ public class MultiplayerTests
 		wall.transform.position = new Vector3(0f, 0f, 11f);
 		GameObject aimer = Scene.Make("aimer", typeof(NetworkView));
 		GameObject spawner = Scene.Child(aimer, "spawner", typeof(objectspawner));
-		spawner.GetComponent<objectspawner>().ghostObject = Host.Prefab(Scene.Make("ghost", typeof(Renderer)));
+		spawner.GetComponent<objectspawner>().ghostObject = Scene.Prefab("ghost", typeof(Renderer));
 		GameObject sphere = Scene.Make("sphere", typeof(Renderer), typeof(SphereCollider), typeof(NetworkView), typeof(spherescript));
 		sphere.GetComponent<SphereCollider>().isTrigger = true;
 		sphere.GetComponent<SphereCollider>().radius = 0.8f;
 		sphere.transform.position = new Vector3(1.2f, 0f, 9.6f);
-		spawner.GetComponent<objectspawner>().@object = Host.Prefab(Scene.Make("crate", typeof(Collider), typeof(NetworkView)));
+		spawner.GetComponent<objectspawner>().@object = Scene.Prefab("crate", typeof(Collider), typeof(NetworkView));
 		Input.SetKey("1", true);
 		Host.Frame();
 		Input.SetMouseButton(0, true);

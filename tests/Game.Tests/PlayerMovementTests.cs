@@ -15,11 +15,6 @@ internal static class Deer
 		return t;
 	}
 
-	public static GameObject Prefab(string name, params System.Type[] components)
-	{
-		return Host.Prefab(Scene.Make(name, components));
-	}
-
 	static GameObject Part(GameObject parent, string name, params System.Type[] components)
 	{
 		return Scene.Child(parent, name, components);
@@ -70,7 +65,7 @@ internal static class Deer
 		Player.tag = "Player";
 		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
 		playerControls c = Player.AddComponent<playerControls>();
-		c.dust = Prefab("dust");
+		c.dust = Scene.Prefab("dust");
 		c.featherParticle = Part(Player, "feather", typeof(ParticleSystem));
 		c.lotusParticle = Part(Player, "lotus", typeof(ParticleSystem));
 		c.coffeeParticle = Part(Player, "coffee", typeof(ParticleSystem));
@@ -83,12 +78,12 @@ internal static class Deer
 		a.sandSplash = Part(Player, "sandSplash", typeof(ParticleSystem));
 		a.movableObjects = Part(Player, "movable");
 		a.halo = Part(Player, "halo", typeof(Renderer));
-		a.growParticle = Prefab("growRay");
-		a.razorParticle = Prefab("razorHit");
-		a.polymorphParticle = Prefab("poof");
+		a.growParticle = Scene.Prefab("growRay");
+		a.razorParticle = Scene.Prefab("razorHit");
+		a.polymorphParticle = Scene.Prefab("poof");
 		a.normalMat = new Material { name = "normal" };
 		a.moonMat = new Material { name = "moon" };
-		Player.AddComponent<playerHealth>().deathParticle = Prefab("deathParticle");
+		Player.AddComponent<playerHealth>().deathParticle = Scene.Prefab("deathParticle");
 		Player.AddComponent<objectPusher>();
 		return Player;
 	}

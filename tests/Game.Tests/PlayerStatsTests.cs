@@ -16,8 +16,8 @@ public class PlayerStatsTests
 		PlayerPrefs.SetInt("lifeEssence1", essences);
 		Deer.Level();
 		Deer.Make();
-		GameObject skull = Deer.Prefab("deerskull", typeof(GUITexture), typeof(deerSkull));
-		skull.GetComponent<deerSkull>().skullParticle = Deer.Prefab("skullGlow");
+		GameObject skull = Scene.Prefab("deerskull", typeof(GUITexture), typeof(deerSkull));
+		skull.GetComponent<deerSkull>().skullParticle = Scene.Prefab("skullGlow");
 		skull.GetComponent<deerSkull>().amountText = Scene.Child(skull, "amount", typeof(GUIText)).GetComponent<GUIText>();
 		GameObject[] items = new GameObject[16];
 		items[15] = skull;
@@ -221,7 +221,7 @@ public class PlayerStatsTests
 		orb.GetComponent<SphereCollider>().isTrigger = true;
 		orb.tag = "pickup";
 		orb.transform.position = new Vector3(8f, 2f, 0.5f);
-		orb.GetComponent<essencePickup>().takeParticle = Deer.Prefab("sparkle");
+		orb.GetComponent<essencePickup>().takeParticle = Scene.Prefab("sparkle");
 		Host.Run(1f);
 		Input.SetAxis("p1horizontal", 1f);
 		Host.Run(1.5f);

@@ -26,12 +26,6 @@ public class PowersTests
 		return player;
 	}
 
-	internal static GameObject Prefab(string name, params System.Type[] scripts)
-	{
-		GameObject go = Scene.Make(name, scripts);
-		return Host.Prefab(go);
-	}
-
 	internal static Probe Target(string tag, float x, float y = 1.5f)
 	{
 		GameObject go = Scene.Make("target", typeof(Collider), typeof(Probe));
@@ -51,7 +45,7 @@ public class PowersTests
 
 	static GameObject Trigger(string name, Vector3 size, params System.Type[] scripts)
 	{
-		GameObject go = Prefab(name, scripts);
+		GameObject go = Scene.Prefab(name, scripts);
 		Collider c = go.AddComponent<Collider>();
 		c.isTrigger = true;
 		c.size = size;
@@ -60,7 +54,7 @@ public class PowersTests
 
 	static GameObject Ball(bool ice)
 	{
-		GameObject ball = Prefab(ice ? "iceball" : "fireball", typeof(Renderer), typeof(CharacterController), typeof(iceAndFireball));
+		GameObject ball = Scene.Prefab(ice ? "iceball" : "fireball", typeof(Renderer), typeof(CharacterController), typeof(iceAndFireball));
 		ball.GetComponent<CharacterController>().radius = 0.2f;
 		ball.GetComponent<CharacterController>().height = 0.4f;
 		iceAndFireball b = ball.GetComponent<iceAndFireball>();
@@ -93,7 +87,7 @@ public class PowersTests
 	public void WithoutEnoughEnergyOrGroundNoSpellIsCast()
 	{
 		Host.Reset();
-		GameObject vine = Prefab("vine");
+		GameObject vine = Scene.Prefab("vine");
 		GameObject player = Player(1.5f, null, null, null, null, Trigger("lightning", Vector3.one), null, vine);
 		Cast(player, 105);
 		player.GetComponent<CharacterController>().Move(new Vector3(0, 1, 0));
@@ -125,7 +119,7 @@ public class PowersTests
 	public void TheFireShieldBurnsTouchingEnemiesAndGoesOutAfterTenSeconds()
 	{
 		Host.Reset();
-		GameObject burn = Prefab("burn", typeof(burnEnemy));
+		GameObject burn = Scene.Prefab("burn", typeof(burnEnemy));
 		GameObject player = Player(20);
 		GameObject shield = Scene.Child(player, "shield", typeof(fireShield));
 		Collider c = shield.AddComponent<Collider>();
@@ -195,9 +189,9 @@ public class PowersTests
 	public void AVineGrowsAPlatformUnderThePlayer()
 	{
 		Host.Reset();
-		GameObject vine = Prefab("vine", typeof(vineSpawner));
-		vine.GetComponent<vineSpawner>().vine = Prefab("vinePiece");
-		vine.GetComponent<vineSpawner>().platform = Prefab("vineplatform", typeof(Collider));
+		GameObject vine = Scene.Prefab("vine", typeof(vineSpawner));
+		vine.GetComponent<vineSpawner>().vine = Scene.Prefab("vinePiece");
+		vine.GetComponent<vineSpawner>().platform = Scene.Prefab("vineplatform", typeof(Collider));
 		GameObject player = Player(20, null, null, null, null, null, null, vine);
 		Cast(player, 107);
 		Host.Run(5.2f);
@@ -212,7 +206,7 @@ public class PowersTests
 		Host.Reset();
 		GameObject player = Player(20);
 		GameObject tele = Scene.Child(player, "teleport", typeof(teleportRaycast));
-		tele.GetComponent<teleportRaycast>().teleportParticle = Prefab("teleParticle");
+		tele.GetComponent<teleportRaycast>().teleportParticle = Scene.Prefab("teleParticle");
 		player.GetComponent<playerPowers>().powers[7] = tele;
 		GameObject spikes = Scene.Make("spikes", typeof(Collider));
 		spikes.tag = "spikes";
@@ -249,7 +243,7 @@ public class PowersTests
 	{
 		Host.Reset();
 		GameObject summon = Scene.Make("summon", typeof(spawnAnimal));
-		summon.GetComponent<spawnAnimal>().animal = Prefab("Fox");
+		summon.GetComponent<spawnAnimal>().animal = Scene.Prefab("Fox");
 		summon.transform.position = new Vector3(4, 2, 0);
 		Host.Run(0.5f);
 		Assert.Null(GameObject.Find("Fox(Clone)"));

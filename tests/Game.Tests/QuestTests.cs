@@ -13,11 +13,6 @@ public class QuestTests
 		return DialogueTests.Trigger(name, at, size, scripts);
 	}
 
-	static GameObject Prefab(string name, params System.Type[] components)
-	{
-		return Host.Prefab(Scene.Make(name, components));
-	}
-
 	static GameObject Camera()
 	{
 		GameObject rig = new GameObject("001 - Camera");
@@ -68,9 +63,9 @@ public class QuestTests
 		q.questId = 4;
 		q.isRelic = true;
 		q.relicNumber = 1;
-		q.guiAnimation = Prefab("flyingIcon", typeof(GUITexture));
+		q.guiAnimation = Scene.Prefab("flyingIcon", typeof(GUITexture));
 		q.guiTxtr = new Texture2D();
-		q.takeParticle = Prefab("sparkle");
+		q.takeParticle = Scene.Prefab("sparkle");
 		Host.Run(0.6f);
 		player.transform.position = Vector3.zero;
 		Host.Run(1.6f);
@@ -141,9 +136,9 @@ public class QuestTests
 		learn.questId = 1;
 		learn.questStage = 2;
 		learn.textures = new Texture[6];
-		learn.lightRay = Prefab("lightRay");
-		learn.learnText = Prefab("learnText", typeof(GUIText)).GetComponent<GUIText>();
-		learn.learnGUI = Prefab("learnIcon", typeof(GUITexture)).GetComponent<GUITexture>();
+		learn.lightRay = Scene.Prefab("lightRay");
+		learn.learnText = Scene.Prefab("learnText", typeof(GUIText)).GetComponent<GUIText>();
+		learn.learnGUI = Scene.Prefab("learnIcon", typeof(GUITexture)).GetComponent<GUITexture>();
 		elder.GetComponent<elderDeer>().learnObj = spirit;
 		return elder;
 	}
@@ -232,7 +227,7 @@ public class QuestTests
 		quest.bubbles.SetActive(false);
 		GameObject food = Trigger("fishFood", Vector3.zero, 0.5f, typeof(catfishFood));
 		food.transform.parent = quest.transform;
-		food.GetComponent<catfishFood>().particleObject = Prefab("crumbs");
+		food.GetComponent<catfishFood>().particleObject = Scene.Prefab("crumbs");
 		foreach (float x in new[] { -4f, 4f }) Scene.Make("rock", typeof(Collider)).transform.position = new Vector3(x, 0f, 0f);
 		Scene.Make("catfish", typeof(CharacterController), typeof(catfishBehavior)).transform.position = new Vector3(-2.5f, 0f, 0f);
 		Host.Run(0.4f);
@@ -287,7 +282,7 @@ public class QuestTests
 		church.requiredTask = "congregation";
 		GameObject pick = Trigger("flowerPatch", new Vector3(-5f, 1f, 0f), 2f, typeof(flowerTrigger));
 		pick.GetComponent<flowerTrigger>().triggerObject = man;
-		pick.GetComponent<flowerTrigger>().takeParticle = Prefab("petals");
+		pick.GetComponent<flowerTrigger>().takeParticle = Scene.Prefab("petals");
 		Heard player = Player(new Vector3(-5f, 1f, 0f));
 		Host.Run(1.2f);
 		Assert.True(he.flowerItem.activeSelf);
@@ -368,7 +363,7 @@ public class QuestTests
 		Host.Reset();
 		PlayerPrefs.SetInt("saveNum", 2);
 		Trigger("safeZone", Vector3.zero, 4f, typeof(rescueManager));
-		GameObject deer = (GameObject)Object.Instantiate(Prefab("DeerFriendly", typeof(Collider)), new Vector3(20f, 0f, 0f), Quaternion.identity);
+		GameObject deer = (GameObject)Object.Instantiate(Scene.Prefab("DeerFriendly", typeof(Collider)), new Vector3(20f, 0f, 0f), Quaternion.identity);
 		Host.Run(0.1f);
 		Assert.Equal(0, PlayerPrefs.GetInt("rescueDeer2"));
 		deer.transform.position = Vector3.zero;
@@ -391,7 +386,7 @@ public class QuestTests
 			enemyHealth e = m.objects[i].GetComponent<enemyHealth>();
 			e.canHurt = true;
 			e.useForQuest = true;
-			e.deathAnimation = Prefab("puff");
+			e.deathAnimation = Scene.Prefab("puff");
 		}
 		Host.Frame();
 		m.objects[0].SendMessage("gotHit", 1);
@@ -415,10 +410,10 @@ public class QuestTests
 		witchOneBehavior w = witch.GetComponent<witchOneBehavior>();
 		w.firstDialogue = new[] { "dodge" };
 		w.completedDialogue = new[] { "well done" };
-		w.rewardObject = Prefab("witchKey");
+		w.rewardObject = Scene.Prefab("witchKey");
 		w.projPos = Scene.Child(witch, "hand");
 		w.projPos.transform.localPosition = new Vector3(0f, 3f, 0f);
-		w.projectile = Prefab("spell", typeof(CharacterController), typeof(AudioSource), typeof(witchFireball));
+		w.projectile = Scene.Prefab("spell", typeof(CharacterController), typeof(AudioSource), typeof(witchFireball));
 		Collider burst = w.projectile.AddComponent<Collider>();
 		burst.isTrigger = true;
 		burst.size = new Vector3(2.5f, 2.5f, 2.5f);
@@ -499,7 +494,7 @@ public class QuestTests
 		f.smokeParticle = Scene.Make("smoke", typeof(ParticleSystem));
 		f.whaleSmoke = Scene.Make("whaleSmoke", typeof(ParticleSystem));
 		f.sprayParticle = spout;
-		f.thrownHermit = Prefab("hermitFlying", typeof(thrownHermit));
+		f.thrownHermit = Scene.Prefab("hermitFlying", typeof(thrownHermit));
 		GameObject hermit = Scene.Make("hermit", typeof(CharacterController), typeof(Renderer), typeof(whaleHermit));
 		hermit.transform.position = new Vector3(8f, 1f, 0f);
 		hermit.GetComponent<whaleHermit>().idleTextures = hermit.GetComponent<whaleHermit>().walkTextures = new Texture[] { new Texture2D() };

@@ -23,6 +23,12 @@ public static class Scene
 		return go;
 	}
 
+	/// A prefab: an object out of the scene, for a script to instantiate.
+	public static GameObject Prefab(string name, params Type[] components)
+	{
+		return Host.Prefab(Make(name, components));
+	}
+
 	/// Fails the test with what the engine would have logged.
 	public static void NoErrors()
 	{

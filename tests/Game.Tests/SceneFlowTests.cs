@@ -225,7 +225,7 @@ public class SceneFlowTests
 	{
 		Host.Reset();
 		lightrayspawner mama = Add<lightrayspawner>("mama");
-		mama.lightray = Host.Prefab(new GameObject("lightray"));
+		mama.lightray = Scene.Prefab("lightray");
 		mama.transform.position = new Vector3(5f, 2f, 0f);
 		Host.Run(1.4f);
 		Assert.Null(GameObject.Find("lightray(Clone)"));

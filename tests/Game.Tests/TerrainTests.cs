@@ -248,9 +248,9 @@ public class TerrainTests
 		GameObject block = Scene.Make("orchard-common-large02", typeof(contentSpawner));
 		block.transform.position = new Vector3(100, 0, 0);
 		contentSpawner spawner = block.GetComponent<contentSpawner>();
-		spawner.food = new[] { Host.Prefab(new GameObject("apple")) };
-		spawner.enemies = new[] { Host.Prefab(new GameObject("fox")) };
-		spawner.lootContainers = new[] { Host.Prefab(new GameObject("chest")) };
+		spawner.food = new[] { Scene.Prefab("apple") };
+		spawner.enemies = new[] { Scene.Prefab("fox") };
+		spawner.lootContainers = new[] { Scene.Prefab("chest") };
 		spawner.food2 = spawner.enemies2 = new GameObject[0];
 		spawner.foodChance = spawner.enemyChance = 100;
 		spawner.containerChance = 0;
