@@ -267,7 +267,7 @@ public class BossTests
 		b.reward = new GameObject[0];
 		wolverineAnimator a = wolverine.GetComponent<wolverineAnimator>();
 		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
-		Level.Box("thorns", new Vector3(6f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(hurtTrigger));
+		Scene.Box("thorns", new Vector3(6f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(hurtTrigger));
 		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
 		Host.Frame();
 		wolverine.SendMessage("newTarget", player);
@@ -304,7 +304,7 @@ public class BossTests
 		b.hurtMaterial = new Material();
 		eagle.GetComponent<eagleAnimator>().textures = Deer.Frames(3);
 		GameObject player = Level.Player(new Vector3(-4f, 0.5f, 0f));
-		Level.Box("grab", new Vector3(3f, 0.5f, 0f), new Vector3(2f, 2f, 2f), true, "Untagged", typeof(eagleGrabTrigger)).GetComponent<eagleGrabTrigger>().eagle = eagle;
+		Scene.Box("grab", new Vector3(3f, 0.5f, 0f), new Vector3(2f, 2f, 2f), true, "Untagged", typeof(eagleGrabTrigger)).GetComponent<eagleGrabTrigger>().eagle = eagle;
 		babyManager babies = Scene.Make("babies", typeof(babyManager)).GetComponent<babyManager>();
 		babies.baby1 = Scene.Make("baby1");
 		babies.baby2 = Scene.Make("baby2");

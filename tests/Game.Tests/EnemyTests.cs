@@ -7,22 +7,11 @@ using Xunit;
 /// Lays out the mainLevel objects that enemies, bosses and hazards look up.
 public static class Level
 {
-	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false, string tag = "Untagged", params Type[] components)
-	{
-		GameObject go = Scene.Make(name, components);
-		Collider c = go.AddComponent<Collider>();
-		c.size = size;
-		c.isTrigger = trigger;
-		go.tag = tag;
-		go.transform.position = at;
-		return go;
-	}
-
-	public static GameObject Ground() { return Box("ground", new Vector3(0f, -1f, 0f), new Vector3(400f, 1f, 4f), false, "terrain"); }
+	public static GameObject Ground() { return Scene.Box("ground", new Vector3(0f, -1f, 0f), new Vector3(400f, 1f, 4f), false, "terrain"); }
 
 	public static GameObject Player(Vector3 at, params Type[] components)
 	{
-		GameObject p = Box("Player", at, new Vector3(1f, 1f, 1f), false, "Player", components);
+		GameObject p = Scene.Box("Player", at, new Vector3(1f, 1f, 1f), false, "Player", components);
 		p.AddComponent<Heard>();
 		return p;
 	}
@@ -186,7 +175,7 @@ public class EnemyTests
 		Host.Reset();
 		Managers();
 		Level.Ground();
-		Level.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
+		Scene.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
 		GameObject tortoise = Animal("Tortoise(Clone)", new Vector3(4f, 0.5f, 0f));
 		tortoise.GetComponent<enemyHealth>().spikesDontHurt = true;
 		tortoise.GetComponent<groundEnemyBehavior>().isTortoise = true;
@@ -246,7 +235,7 @@ public class EnemyTests
 		bird.GetComponent<cardinalBehavior>().atkSound = new AudioClip();
 		Level.Trigger(bird, "watch", 10f, typeof(findEnemy));
 		Host.Frame();
-		Level.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
+		Scene.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
 		Host.Run(1f);
 		Scene.NoErrors();
 		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
@@ -259,7 +248,7 @@ public class EnemyTests
 	{
 		Host.Reset();
 		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
-		GameObject spit = Level.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
+		GameObject spit = Scene.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
 		spit.GetComponent<Rigidbody>().useGravity = false;
 		spit.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
 		Host.Run(0.3f);
@@ -357,7 +346,7 @@ public class EnemyTests
 		Host.Reset();
 		Random.InitState(2);
 		Level.Ground();
-		Level.Box("ceiling", new Vector3(0f, 7f, 0f), new Vector3(40f, 1f, 4f));
+		Scene.Box("ceiling", new Vector3(0f, 7f, 0f), new Vector3(40f, 1f, 4f));
 		GameObject player = Level.Player(new Vector3(3f, 0f, 0.5f));
 		GameObject bat = Creature("Bat(Clone)", new Vector3(0f, 5f, 0.5f), typeof(batBehavior));
 		GameObject eagle = Creature("BabyEagle(Clone)", new Vector3(-6f, 0.5f, 0f), typeof(babyEagleBehavior));
@@ -412,7 +401,7 @@ public class EnemyTests
 		Host.Reset();
 		Random.InitState(4);
 		Level.Ground();
-		Level.Box("underwater", new Vector3(0f, 2f, 0f), new Vector3(20f, 5f, 4f), true, "water");
+		Scene.Box("underwater", new Vector3(0f, 2f, 0f), new Vector3(20f, 5f, 4f), true, "water");
 		GameObject player = Level.Player(new Vector3(4f, 1f, 0f));
 		GameObject fish = Creature("Piranha(Clone)", new Vector3(-15f, 8f, 0f), typeof(piranhaBehavior), typeof(piranhaAnimator));
 		fish.GetComponent<CharacterController>().height = 1f;
@@ -456,9 +445,9 @@ public class EnemyTests
 	public void AChasingAnimalJumpsAGapInTheGround()
 	{
 		Host.Reset();
-		Level.Box("bank", new Vector3(-10f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
-		Level.Box("far bank", new Vector3(16f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
-		Level.Box("river bed", new Vector3(0f, -20f, 0f), new Vector3(100f, 1f, 4f), false, "terrain");
+		Scene.Box("bank", new Vector3(-10f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Scene.Box("far bank", new Vector3(16f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Scene.Box("river bed", new Vector3(0f, -20f, 0f), new Vector3(100f, 1f, 4f), false, "terrain");
 		GameObject wolf = Animal("Wolf(Clone)", new Vector3(-4f, 0.5f, 0f));
 		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
 		Host.Frame();
@@ -476,7 +465,7 @@ public class EnemyTests
 		GameObject bear = Animal("Bear(Clone)", new Vector3(0f, 0.5f, 0f));
 		bear.GetComponent<groundEnemyBehavior>().canEat = true;
 		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
-		GameObject berries = Level.Box("berries", new Vector3(5f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Food", typeof(Heard));
+		GameObject berries = Scene.Box("berries", new Vector3(5f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Food", typeof(Heard));
 		Host.Frame();
 		bear.SendMessage("newTarget", player);
 		Host.Run(1.5f);
@@ -491,7 +480,7 @@ public class EnemyTests
 		Level.Ground();
 		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
 		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
-		Level.Box("cabbage", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(skunkcabbage));
+		Scene.Box("cabbage", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(skunkcabbage));
 		Host.Frame();
 		fox.SendMessage("newTarget", player);
 		Host.Run(3f);
@@ -518,7 +507,7 @@ public class EnemyTests
 		GameObject player = Level.Player(new Vector3(8f, 0.5f, 0f));
 		Host.Frame();
 		wolf.SendMessage("newTarget", player);
-		Level.Box("tame", new Vector3(0f, 0.5f, 0f), new Vector3(3f, 3f, 2f), true, "Untagged", typeof(tameAnimal));
+		Scene.Box("tame", new Vector3(0f, 0.5f, 0f), new Vector3(3f, 3f, 2f), true, "Untagged", typeof(tameAnimal));
 		Host.Run(0.6f);
 		Assert.Equal("Friendly", wolf.tag);
 		Assert.True(b.tameParticle.activeSelf && !b.biteObject.activeSelf);

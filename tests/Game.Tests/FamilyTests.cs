@@ -14,9 +14,9 @@ public class FamilyTests
 		Scene.Make("GUI");
 		Scene.Make("achievementManager", typeof(achievementManager));
 		KarmaTests.TutorialBox();
-		KarmaTests.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
-		GameObject deer = KarmaTests.Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
-		KarmaTests.Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
+		Scene.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
+		GameObject deer = Scene.Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
 		return deer;
 	}
 
@@ -138,7 +138,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(14f, 0.5f, 0.5f));
-		KarmaTests.Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
+		Scene.Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 180; i++)
@@ -156,7 +156,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(2f, 0.5f, 0.5f));
-		KarmaTests.Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
+		Scene.Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 60; i++)
@@ -198,7 +198,7 @@ public class FamilyTests
 		fawn.SendMessage("OnDamage", 1);
 		for (int i = 0; i < 5; i++)
 		{
-			KarmaTests.Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
+			Scene.Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
 			Host.Run(0.3f);
 		}
 		Assert.Equal(5, fawn.GetComponent<babyHealth>().health);

@@ -14,8 +14,8 @@ public class HazardTests
 	public void SpikesKillTheAnimalsAndBabyToadsThatFallInButNotThePlayer()
 	{
 		Host.Reset();
-		Level.Box("spikes", new Vector3(0f, 0f, 0f), new Vector3(6f, 1f, 2f), true, "spikes", typeof(spikes));
-		GameObject fox = Level.Box("Fox(Clone)", new Vector3(-2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
+		Scene.Box("spikes", new Vector3(0f, 0f, 0f), new Vector3(6f, 1f, 2f), true, "spikes", typeof(spikes));
+		GameObject fox = Scene.Box("Fox(Clone)", new Vector3(-2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
 		fox.GetComponent<enemyHealth>().deathAnimation = Scene.Prefab("foxDeath");
 		GameObject baby = (GameObject)UnityEngine.Object.Instantiate(BossTests.BabyToad(), new Vector3(2f, 0f, 0f), Quaternion.identity);
 		GameObject player = Level.Player(new Vector3(0f, 0f, 0f));
@@ -33,13 +33,13 @@ public class HazardTests
 	{
 		Host.Reset();
 		GameObject cam = Camera();
-		Level.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Scene.Prefab("blood");
+		Scene.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Scene.Prefab("blood");
 		GameObject player = Level.Player(new Vector3(-2f, 0f, 0f));
 		Host.Run(1.1f);
 		Assert.Equal(new[] { "OnDamage 1", "OnDamage 1", "OnDamage 1" }, Level.Got(player).ToArray());
 		Assert.Equal(3, Level.Got(cam).Count);
 		player.transform.position = new Vector3(20f, 0f, 0f);
-		GameObject elk = Level.Box("Elk(Clone)", new Vector3(2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
+		GameObject elk = Scene.Box("Elk(Clone)", new Vector3(2f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Renderer), typeof(enemyHealth));
 		elk.GetComponent<enemyHealth>().canHurt = true;
 		elk.GetComponent<enemyHealth>().healthAmount = 5;
 		Host.Run(0.6f);
@@ -49,7 +49,7 @@ public class HazardTests
 
 	static objectHealth Crate(string name)
 	{
-		objectHealth crate = Level.Box(name, new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Untagged", typeof(Renderer), typeof(objectHealth)).GetComponent<objectHealth>();
+		objectHealth crate = Scene.Box(name, new Vector3(0f, 0f, 0f), new Vector3(1f, 1f, 1f), false, "Untagged", typeof(Renderer), typeof(objectHealth)).GetComponent<objectHealth>();
 		crate.useDropLimit = false;
 		crate.itemDrop = new GameObject[] { Scene.Prefab("acorn"), Scene.Prefab("acorn") };
 		crate.deathPrefab = Scene.Prefab("splinters");
@@ -102,9 +102,9 @@ public class HazardTests
 		Host.Reset();
 		Scene.Make("GUI", typeof(Heard));
 		Level.Ground();
-		GameObject flame = Level.Box("forestfireSingle(Clone)", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(fire));
+		GameObject flame = Scene.Box("forestfireSingle(Clone)", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(fire));
 		Host.Frame();
-		Level.Box("drops", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "rain");
+		Scene.Box("drops", new Vector3(0f, 1f, 0f), new Vector3(1f, 1f, 1f), true, "rain");
 		Host.Run(1f);
 		Assert.True(flame.transform.localScale.x < 1f);
 		Host.Run(1.2f);
@@ -123,7 +123,7 @@ public class HazardTests
 		arrow.GetComponent<Rigidbody>().useGravity = false;
 		arrow.tag = "arrow";
 		shooter.GetComponent<arrowShot>().arrow = arrow;
-		GameObject plate = Level.Box("plate", Vector3.zero, new Vector3(2f, 1f, 2f), true, "Untagged", typeof(AudioSource), typeof(pressurePlate));
+		GameObject plate = Scene.Box("plate", Vector3.zero, new Vector3(2f, 1f, 2f), true, "Untagged", typeof(AudioSource), typeof(pressurePlate));
 		plate.GetComponent<pressurePlate>().targets = new GameObject[] { shooter };
 		GameObject player = Level.Player(new Vector3(10f, 0f, 0f));
 		Host.Frame();
@@ -147,11 +147,11 @@ public class HazardTests
 	public void ARollingBoulderHurtsAndBreaksOnWhatItHitsAndLeftoversGoInTime()
 	{
 		Host.Reset();
-		GameObject boulder = Level.Box("boulder", new Vector3(-4f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(Rigidbody), typeof(objectDamage));
+		GameObject boulder = Scene.Box("boulder", new Vector3(-4f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Untagged", typeof(Rigidbody), typeof(objectDamage));
 		boulder.GetComponent<Rigidbody>().useGravity = false;
 		boulder.GetComponent<Rigidbody>().velocity = new Vector3(10f, 0f, 0f);
 		boulder.GetComponent<objectDamage>().bloodAnimation = Scene.Prefab("blood");
-		GameObject fox = Level.Box("Fox(Clone)", Vector3.zero, new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Heard));
+		GameObject fox = Scene.Box("Fox(Clone)", Vector3.zero, new Vector3(1f, 1f, 1f), false, "Enemy", typeof(Heard));
 		GameObject dust = Scene.Make("dust", typeof(objectLife));
 		GameObject rubble = Scene.Make("rubble", typeof(objectLife));
 		dust.GetComponent<objectLife>().lifeTime = rubble.GetComponent<objectLife>().lifeTime = 0.3f;
@@ -173,7 +173,7 @@ public class HazardTests
 		Deer.Make().GetComponent<CharacterController>().height = 1f;
 		Scene.Make("deerskull(Clone)");
 		Scene.Child(Deer.Player, "teleport", typeof(teleportRaycast)).GetComponent<teleportRaycast>().teleportParticle = Scene.Prefab("sparkle");
-		Level.Box("spikes", new Vector3(0f, 0.5f, 0.5f), new Vector3(4f, 2f, 2f), true, "spikes");
+		Scene.Box("spikes", new Vector3(0f, 0.5f, 0.5f), new Vector3(4f, 2f, 2f), true, "spikes");
 		Host.Run(5.5f);
 		Deer.Player.SendMessage("OnDamage", 10);
 		Host.Run(5f);

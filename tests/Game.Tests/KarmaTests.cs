@@ -14,16 +14,6 @@ public class KarmaTests
 		return t;
 	}
 
-	internal static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger, string tag = "Untagged")
-	{
-		GameObject go = Scene.Make(name, typeof(Collider));
-		go.tag = tag;
-		go.transform.position = at;
-		go.GetComponent<Collider>().size = size;
-		go.GetComponent<Collider>().isTrigger = trigger;
-		return go;
-	}
-
 	/// "tutorialBox", the hint box, with its two lines.
 	internal static void TutorialBox()
 	{
@@ -48,7 +38,7 @@ public class KarmaTests
 		Scene.Make("achievementManager", typeof(achievementManager));
 		TutorialBox();
 		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
-		Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
+		Scene.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
 		return karma;
 	}
 
@@ -87,7 +77,7 @@ public class KarmaTests
 
 	static GameObject Creature(string name, string tag, Vector3 at, bool eaten, int type = 0)
 	{
-		GameObject go = Box(name, at, new Vector3(1f, 1f, 1f), true, tag);
+		GameObject go = Scene.Box(name, at, new Vector3(1f, 1f, 1f), true, tag);
 		go.AddComponent<Renderer>();
 		enemyHealth h = go.AddComponent<enemyHealth>();
 		h.canHurt = true;
@@ -141,7 +131,7 @@ public class KarmaTests
 
 	static deerStatue Statue(string power, Vector3 at)
 	{
-		GameObject s = Box("statue", at, new Vector3(4f, 4f, 4f), true);
+		GameObject s = Scene.Box("statue", at, new Vector3(4f, 4f, 4f), true);
 		s.AddComponent<Renderer>();
 		deerStatue st = s.AddComponent<deerStatue>();
 		st.statuePower = power;
@@ -162,7 +152,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("gameMode1", 1);
 		PlayerPrefs.SetFloat("playerX1", 42f);
 		deerStatue statue = Statue("ice", new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(1.9f);
 		Assert.Equal(0, PlayerPrefs.GetInt("darkPowerRank1"));
 		Assert.True(statue.chargeParticle.GetComponent<ParticleSystem>().isPlaying);
@@ -186,7 +176,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("darkPowerRank1", 5);
 		PlayerPrefs.SetInt("lightPowerRank1", 4);
 		Statue("tame", new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(2.1f);
 		Assert.Equal(5, PlayerPrefs.GetInt("lightPowerRank1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("powersThatBe"));
@@ -202,7 +192,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("darkPowerRank1", 1);
 		Statue("fire", new Vector3(5f, 1f, 0.5f));
 		deerStatue vine = Statue("vine", new Vector3(30f, 1f, 0.5f));
-		GameObject deer = Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(2.5f);
 		Assert.Equal(1, PlayerPrefs.GetInt("darkPowerRank1"));
 		Assert.Null(GameObject.Find("addPowerGUI(Clone)"));
@@ -281,7 +271,7 @@ public class KarmaTests
 
 	static obeliskManager Obelisk(Vector3 at)
 	{
-		GameObject obelisk = Box("obelisk", at, new Vector3(2f, 4f, 2f), true);
+		GameObject obelisk = Scene.Box("obelisk", at, new Vector3(2f, 4f, 2f), true);
 		obeliskManager om = obelisk.AddComponent<obeliskManager>();
 		om.particleLight = Scene.Child(obelisk, "light", typeof(Light));
 		om.particles = Scene.Child(obelisk, "particles");
@@ -328,7 +318,7 @@ public class KarmaTests
 		Host.LevelLoader = loaded.Add;
 		PlayerPrefs.SetFloat("darkKarma1", 40f);
 		obeliskManager om = Obelisk(new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(7f);
 		Assert.Empty(loaded);
 		Assert.Equal(40f, PlayerPrefs.GetFloat("darkKarma1"));
@@ -349,14 +339,14 @@ public class KarmaTests
 		Host.LevelLoader = loaded.Add;
 		PlayerPrefs.SetInt("relicStage1", 6);
 		PlayerPrefs.SetInt("altarStage1", 4);
-		GameObject altar = Box("altar", new Vector3(30f, 1f, 0.5f), new Vector3(4f, 4f, 4f), true);
+		GameObject altar = Scene.Box("altar", new Vector3(30f, 1f, 0.5f), new Vector3(4f, 4f, 4f), true);
 		altar.AddComponent<AudioSource>();
 		altarManager am = altar.AddComponent<altarManager>();
 		am.relics = new GameObject[6];
 		for (int i = 0; i < 6; i++) am.relics[i] = Scene.Child(altar, "relic" + i, typeof(Renderer));
 		am.sounds = new AudioClip[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
 		am.particles = Scene.Child(altar, "particles");
-		GameObject deer = Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Frame();
 		// The terrain that receives the save file's end position isn't laid out.
 		Assert.All(Host.Errors, e => Assert.Contains("receiveLastEndPosition", e));
@@ -439,8 +429,8 @@ public class KarmaTests
 	{
 		Host.Reset();
 		Level();
-		Box("train", new Vector3(5f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
-		GameObject deer = Box("Deer", new Vector3(5f, -1.5f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("train", new Vector3(5f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, -1.5f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(0.1f);
 		Assert.Equal(0, PlayerPrefs.GetInt("trainRider"));
 		deer.transform.position = new Vector3(5f, 9f, 0.5f);
@@ -448,7 +438,7 @@ public class KarmaTests
 		deer.transform.position = new Vector3(5f, 1.5f, 0.5f);
 		Host.Run(0.1f);
 		Assert.Equal(1, PlayerPrefs.GetInt("trainRider"));
-		trainAchievement next = Box("train2", new Vector3(50f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
+		trainAchievement next = Scene.Box("train2", new Vector3(50f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
 		Host.Frame();
 		Assert.False(next.enabled);
 		Scene.NoErrors();

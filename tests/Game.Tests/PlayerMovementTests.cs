@@ -20,15 +20,6 @@ internal static class Deer
 		return Scene.Child(parent, name, components);
 	}
 
-	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false)
-	{
-		GameObject go = Scene.Make(name, typeof(Collider));
-		go.transform.position = at;
-		go.GetComponent<Collider>().size = size;
-		go.GetComponent<Collider>().isTrigger = trigger;
-		return go;
-	}
-
 	/// The level without the deer, a pad connected; slot 1 holds full stats of the given stage.
 	public static void Level(int deerType = 3)
 	{
@@ -55,7 +46,7 @@ internal static class Deer
 		Scene.Make("Generators");
 		Scene.Make("Music", typeof(AudioSource), typeof(musicSceneFade));
 		Scene.Make("achievementManager");
-		Box("ground", new Vector3(0f, -0.5f, 0.5f), new Vector3(400f, 1f, 10f));
+		Scene.Box("ground", new Vector3(0f, -0.5f, 0.5f), new Vector3(400f, 1f, 10f));
 	}
 
 	/// The deer standing on the floor at x, with the scripts the player prefab carries.
@@ -139,7 +130,7 @@ public class PlayerMovementTests
 
 	static objectHealth Crate(float x, float y, string tag = "triggerobject")
 	{
-		GameObject crate = Deer.Box("crate", new Vector3(x, y, 0.5f), new Vector3(1f, 1f, 1f), true);
+		GameObject crate = Scene.Box("crate", new Vector3(x, y, 0.5f), new Vector3(1f, 1f, 1f), true);
 		crate.tag = tag;
 		objectHealth h = crate.AddComponent<objectHealth>();
 		h.health = 10;
@@ -198,7 +189,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("underwater", new Vector3(0f, 10f, 0.5f), new Vector3(20f, 20f, 10f), true);
+		Scene.Box("underwater", new Vector3(0f, 10f, 0.5f), new Vector3(20f, 20f, 10f), true);
 		Host.Frame();
 		Assert.True(Deer.Player.transform.Find("bubbles").GetComponent<ParticleSystem>().isPlaying);
 		for (int i = 0; i < 3; i++) Deer.Hold("p1jump", 0.1f);
@@ -267,12 +258,12 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("sand", new Vector3(0f, 1f, 0.5f), new Vector3(100f, 6f, 10f), true).tag = "quicksand";
+		Scene.Box("sand", new Vector3(0f, 1f, 0.5f), new Vector3(100f, 6f, 10f), true).tag = "quicksand";
 		RunRight(1f);
 		Assert.InRange(Deer.X, 1f, 5f);
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("pad", new Vector3(0f, 0.75f, 0.5f), new Vector3(2f, 1.5f, 10f), true).tag = "bouncy";
+		Scene.Box("pad", new Vector3(0f, 0.75f, 0.5f), new Vector3(2f, 1.5f, 10f), true).tag = "bouncy";
 		Deer.Hold("p1jump", 0.1f);
 		float top = 0f;
 		for (int i = 0; i < 90; i++) { Host.Frame(); top = Mathf.Max(top, Deer.Y); }
@@ -284,7 +275,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("ice", new Vector3(0f, 0f, 0.5f), new Vector3(200f, 1f, 10f), true);
+		Scene.Box("ice", new Vector3(0f, 0f, 0.5f), new Vector3(200f, 1f, 10f), true);
 		RunRight(2.5f);
 		Input.SetAxis("p1horizontal", 0f);
 		Host.Run(0.1f);
@@ -402,7 +393,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("zone", new Vector3(6f, 2f, 0.5f), new Vector3(4f, 6f, 10f), true).AddComponent<zoomtrigger>().yOffset = 5f;
+		Scene.Box("zone", new Vector3(6f, 2f, 0.5f), new Vector3(4f, 6f, 10f), true).AddComponent<zoomtrigger>().yOffset = 5f;
 		Host.Frame();
 		RunRight(0.5f);
 		Input.SetAxis("p1horizontal", 0f);
@@ -440,8 +431,8 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		GameObject lift = Deer.Box("lift", new Vector3(0f, 1f, 0.5f), new Vector3(3f, 0.5f, 10f));
-		Deer.Box("top", new Vector3(0f, 1.5f, 0.5f), new Vector3(3f, 1f, 10f), true).transform.parent = lift.transform;
+		GameObject lift = Scene.Box("lift", new Vector3(0f, 1f, 0.5f), new Vector3(3f, 0.5f, 10f));
+		Scene.Box("top", new Vector3(0f, 1.5f, 0.5f), new Vector3(3f, 1f, 10f), true).transform.parent = lift.transform;
 		lift.transform.Find("top").gameObject.AddComponent<platformMover>();
 		GameObject rail = Scene.Make("rail", typeof(platformFollow));
 		rail.GetComponent<platformFollow>().@object = lift;
@@ -460,9 +451,9 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		GameObject rock = Deer.Box("rock", new Vector3(3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		GameObject rock = Scene.Box("rock", new Vector3(3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
 		rock.AddComponent<Rigidbody>();
-		GameObject log = Deer.Box("log", new Vector3(-3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		GameObject log = Scene.Box("log", new Vector3(-3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
 		log.layer = 9;
 		Scene.Make("layers", typeof(ignoreLayerCollision)).GetComponent<ignoreLayerCollision>().secondLayer = 9;
 		RunRight(1f);

@@ -29,6 +29,18 @@ public static class Scene
 		return Host.Prefab(Make(name, components));
 	}
 
+	/// A box collider (a floor, a wall, a trigger, a body) at a place, with the given tag.
+	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false, string tag = "Untagged", params Type[] components)
+	{
+		GameObject go = Make(name, components);
+		Collider c = go.AddComponent<Collider>();
+		c.size = size;
+		c.isTrigger = trigger;
+		go.tag = tag;
+		go.transform.position = at;
+		return go;
+	}
+
 	/// Fails the test with what the engine would have logged.
 	public static void NoErrors()
 	{
