@@ -6,10 +6,7 @@ public class EngineTests
 {
 	static GameObject Ground(float y, float width = 200f)
 	{
-		GameObject ground = Scene.Make("Ground", typeof(Collider));
-		ground.transform.position = new Vector3(0f, y, 0.5f);
-		ground.GetComponent<Collider>().size = new Vector3(width, 1f, 4f);
-		return ground;
+		return Scene.Box("Ground", new Vector3(0f, y, 0.5f), new Vector3(width, 1f, 4f));
 	}
 
 	static GameObject Camera()

@@ -154,7 +154,7 @@ public class InventoryTests
 {
 	static GameObject Pickup(System.Type script, Vector3 at)
 	{
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
+		Scene.Box("floor", Vector3.zero, new Vector3(100, 1, 10));
 		GameObject cam = Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
 		cam.transform.position = new Vector3(0, 0, -10);
 		GameObject item = Scene.Make("itemClover", typeof(CharacterController));
@@ -405,7 +405,7 @@ public class InventoryTests
 	{
 		Host.Reset();
 		Random.InitState(3);
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
+		Scene.Box("floor", Vector3.zero, new Vector3(100, 1, 10));
 		GameObject item = Scene.Prefab("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner));
 		itemDropper dropper = Scene.Make("fox", typeof(itemDropper)).GetComponent<itemDropper>();
 		dropper.items = new[] { item };

@@ -44,9 +44,7 @@ public class MultiplayerTests
 
 	static void Floor()
 	{
-		GameObject floor = Scene.Make("floor", typeof(Collider));
-		floor.transform.position = new Vector3(0f, -0.5f, 0f);
-		floor.GetComponent<Collider>().size = new Vector3(200f, 1f, 4f);
+		Scene.Box("floor", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 4f));
 	}
 
 	static GameObject Lobby()

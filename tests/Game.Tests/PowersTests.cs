@@ -13,7 +13,7 @@ public class PowersTests
 		PlayerPrefs.SetInt("health1", 5);
 		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Probe));
 		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(camerashake));
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(200, 1, 10);
+		Scene.Box("floor", Vector3.zero, new Vector3(200, 1, 10));
 		GameObject player = Scene.Make("Player", typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
 		player.tag = "Player";
 		player.transform.position = new Vector3(0, 1.6f, 0);
@@ -28,12 +28,7 @@ public class PowersTests
 
 	internal static Probe Target(string tag, float x, float y = 1.5f)
 	{
-		GameObject go = Scene.Make("target", typeof(Collider), typeof(Probe));
-		go.tag = tag;
-		go.transform.position = new Vector3(x, y, 0);
-		go.GetComponent<Collider>().isTrigger = true;
-		go.GetComponent<Collider>().size = new Vector3(1, 3, 1);
-		return go.GetComponent<Probe>();
+		return Scene.Box("target", new Vector3(x, y, 0), new Vector3(1, 3, 1), true, tag, typeof(Probe)).GetComponent<Probe>();
 	}
 
 	internal static void Cast(GameObject player, int id)

@@ -23,8 +23,7 @@ public class QuestTests
 
 	static void Ground(float y = 0f)
 	{
-		Scene.Make("ground", typeof(Collider)).GetComponent<Collider>().size = new Vector3(400f, 1f, 10f);
-		GameObject.Find("ground").transform.position = new Vector3(0f, y - 0.5f, 0f);
+		Scene.Box("ground", new Vector3(0f, y - 0.5f, 0f), new Vector3(400f, 1f, 10f));
 	}
 
 	/// A walker: a character controller with a wide trigger of its own that senses the player.

@@ -114,8 +114,7 @@ public class WorldObjectTests
 	// A dusty block on a floor at (2, 0), with its dust in "ajy" and a scrape sound.
 	static blockDust Block()
 	{
-		Scene.Make("floor", typeof(Collider)).transform.position = new Vector3(0f, -1f, 0f);
-		GameObject.Find("floor").GetComponent<Collider>().size = new Vector3(40f, 1f, 1f);
+		Scene.Box("floor", new Vector3(0f, -1f, 0f), new Vector3(40f, 1f, 1f));
 		blockDust block = Scene.Make("block", typeof(Collider), typeof(Rigidbody), typeof(AudioSource), typeof(blockDust)).GetComponent<blockDust>();
 		block.transform.position = new Vector3(2f, 0f, 0f);
 		block.ajy = Scene.Child(block.gameObject, "ajy", typeof(ParticleSystem));
