@@ -19,7 +19,7 @@ public class BossTests
 	static GameObject Arena()
 	{
 		Scene.Make("Music", typeof(NetworkView), typeof(Heard));
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Heard));
+		Scene.GameplayCamera(typeof(Heard));
 		return Level.Ground();
 	}
 

@@ -11,8 +11,7 @@ public class EngineTests
 
 	static GameObject Camera()
 	{
-		GameObject holder = Scene.Make("001 - Camera");
-		GameObject cam = Scene.Child(holder, "Gameplay Camera", typeof(Camera));
+		GameObject cam = Scene.GameplayCamera(typeof(Camera));
 		cam.transform.position = new Vector3(0f, 0f, -20f);
 		return cam;
 	}

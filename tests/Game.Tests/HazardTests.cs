@@ -5,11 +5,6 @@ using Xunit;
 
 public class HazardTests
 {
-	static GameObject Camera()
-	{
-		return Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Heard));
-	}
-
 	[Fact]
 	public void SpikesKillTheAnimalsAndBabyToadsThatFallInButNotThePlayer()
 	{
@@ -32,7 +27,7 @@ public class HazardTests
 	public void ThornsHurtThePlayerEveryHalfSecondAndAnimalsToo()
 	{
 		Host.Reset();
-		GameObject cam = Camera();
+		GameObject cam = Scene.GameplayCamera(typeof(Heard));
 		Scene.Box("thorns", Vector3.zero, new Vector3(6f, 1f, 2f), true, "Untagged", typeof(hurtTrigger)).GetComponent<hurtTrigger>().blood = Scene.Prefab("blood");
 		GameObject player = Level.Player(new Vector3(-2f, 0f, 0f));
 		Host.Run(1.1f);
@@ -62,7 +57,7 @@ public class HazardTests
 	{
 		Host.Reset();
 		PlayerPrefs.SetInt("saveNum", 1);
-		GameObject cam = Camera();
+		GameObject cam = Scene.GameplayCamera(typeof(Heard));
 		objectHealth crate = Crate("crate");
 		Host.Frame();
 		crate.SendMessage("gotHit", 1);
@@ -84,7 +79,7 @@ public class HazardTests
 		Host.Reset();
 		PlayerPrefs.SetInt("saveNum", 2);
 		PlayerPrefs.SetInt("treasureCount2", 9);
-		Camera();
+		Scene.GameplayCamera(typeof(Heard));
 		Scene.Make("achievementManager", typeof(achievementManager));
 		objectHealth block = Crate("treasure-block(Clone)");
 		Host.Frame();

@@ -155,7 +155,7 @@ public class InventoryTests
 	static GameObject Pickup(System.Type script, Vector3 at)
 	{
 		Scene.Box("floor", Vector3.zero, new Vector3(100, 1, 10));
-		GameObject cam = Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
+		GameObject cam = Scene.GameplayCamera(typeof(Camera));
 		cam.transform.position = new Vector3(0, 0, -10);
 		GameObject item = Scene.Make("itemClover", typeof(CharacterController));
 		item.AddComponent<Collider>().isTrigger = true;

@@ -37,7 +37,7 @@ public class KarmaTests
 			Scene.Child(gui, n, typeof(GUITexture));
 		Scene.Make("achievementManager", typeof(achievementManager));
 		TutorialBox();
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
+		Scene.GameplayCamera(typeof(Camera));
 		Scene.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
 		return karma;
 	}

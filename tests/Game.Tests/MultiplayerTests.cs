@@ -154,8 +154,7 @@ public class MultiplayerTests
 	{
 		Host.Reset();
 		Network.InitializeServer(1, 25000, false);
-		GameObject camHolder = Scene.Make("001 - Camera");
-		Scene.Child(camHolder, "Gameplay Camera", typeof(Camera));
+		Scene.GameplayCamera(typeof(Camera));
 		Scene.Make("GUI");
 		Floor();
 		GameObject elder = Scene.Make("elder", typeof(SphereCollider), typeof(multiplayerElder));

@@ -15,11 +15,6 @@ internal static class Deer
 		return t;
 	}
 
-	static GameObject Part(GameObject parent, string name, params System.Type[] components)
-	{
-		return Scene.Child(parent, name, components);
-	}
-
 	/// The level without the deer, a pad connected; slot 1 holds full stats of the given stage.
 	public static void Level(int deerType = 3)
 	{
@@ -30,18 +25,18 @@ internal static class Deer
 		PlayerPrefs.SetFloat("hunger1", 10f);
 		PlayerPrefs.SetFloat("energy1", 10f);
 		Gui = Scene.Make("GUI");
-		GameObject bars = Part(Gui, "Bars", typeof(GUITexture), typeof(deerGuiManager));
+		GameObject bars = Scene.Child(Gui, "Bars", typeof(GUITexture), typeof(deerGuiManager));
 		deerGuiManager g = bars.GetComponent<deerGuiManager>();
-		g.healthBar = Part(bars, "health", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.hungerBar = Part(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.energyBar = Part(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.hungerBg = Part(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.healthBar = Scene.Child(bars, "health", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBar = Scene.Child(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.energyBar = Scene.Child(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBg = Scene.Child(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
 		g.invTextures = Frames(10);
-		Part(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
-		Part(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
+		Scene.Child(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
+		Scene.Child(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
 		foreach (string n in new[] { "joystickouter", "joystickinner", "power-mobile", "jump-mobile", "skill-mobile" })
-			Part(Gui, n, typeof(GUITexture));
-		Cam = Part(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera), typeof(camerashake), typeof(gameplayCamera));
+			Scene.Child(Gui, n, typeof(GUITexture));
+		Cam = Scene.GameplayCamera(typeof(Camera), typeof(camerashake), typeof(gameplayCamera));
 		Cam.transform.position = new Vector3(0f, 0f, -20f);
 		Scene.Make("Generators");
 		Scene.Make("Music", typeof(AudioSource), typeof(musicSceneFade));
@@ -57,18 +52,18 @@ internal static class Deer
 		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
 		playerControls c = Player.AddComponent<playerControls>();
 		c.dust = Scene.Prefab("dust");
-		c.featherParticle = Part(Player, "feather", typeof(ParticleSystem));
-		c.lotusParticle = Part(Player, "lotus", typeof(ParticleSystem));
-		c.coffeeParticle = Part(Player, "coffee", typeof(ParticleSystem));
-		c.bubbleParticle = Part(Player, "bubbles", typeof(ParticleSystem));
-		c.iceSound = Part(Player, "iceSound", typeof(AudioSource));
+		c.featherParticle = Scene.Child(Player, "feather", typeof(ParticleSystem));
+		c.lotusParticle = Scene.Child(Player, "lotus", typeof(ParticleSystem));
+		c.coffeeParticle = Scene.Child(Player, "coffee", typeof(ParticleSystem));
+		c.bubbleParticle = Scene.Child(Player, "bubbles", typeof(ParticleSystem));
+		c.iceSound = Scene.Child(Player, "iceSound", typeof(AudioSource));
 		playerAnimator a = Player.AddComponent<playerAnimator>();
 		foreach (System.Reflection.FieldInfo f in typeof(playerAnimator).GetFields())
 			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Frames(8));
-		a.waterSplash = Part(Player, "waterSplash", typeof(ParticleSystem));
-		a.sandSplash = Part(Player, "sandSplash", typeof(ParticleSystem));
-		a.movableObjects = Part(Player, "movable");
-		a.halo = Part(Player, "halo", typeof(Renderer));
+		a.waterSplash = Scene.Child(Player, "waterSplash", typeof(ParticleSystem));
+		a.sandSplash = Scene.Child(Player, "sandSplash", typeof(ParticleSystem));
+		a.movableObjects = Scene.Child(Player, "movable");
+		a.halo = Scene.Child(Player, "halo", typeof(Renderer));
 		a.growParticle = Scene.Prefab("growRay");
 		a.razorParticle = Scene.Prefab("razorHit");
 		a.polymorphParticle = Scene.Prefab("poof");

@@ -12,7 +12,7 @@ public class PowersTests
 		PlayerPrefs.SetFloat("energy1", energy);
 		PlayerPrefs.SetInt("health1", 5);
 		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Probe));
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(camerashake));
+		Scene.GameplayCamera(typeof(camerashake));
 		Scene.Box("floor", Vector3.zero, new Vector3(200, 1, 10));
 		GameObject player = Scene.Make("Player", typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
 		player.tag = "Player";

@@ -15,8 +15,7 @@ public class QuestTests
 
 	static GameObject Camera()
 	{
-		GameObject rig = new GameObject("001 - Camera");
-		GameObject cam = Scene.Child(rig, "Gameplay Camera", typeof(Camera), typeof(camerashake));
+		GameObject cam = Scene.GameplayCamera(typeof(Camera), typeof(camerashake));
 		cam.transform.position = new Vector3(0f, 0f, -20f);
 		return cam;
 	}

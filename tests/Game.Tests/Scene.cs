@@ -23,6 +23,12 @@ public static class Scene
 		return go;
 	}
 
+	/// "001 - Camera/Gameplay Camera", the camera the game's scripts find by that path.
+	public static GameObject GameplayCamera(params Type[] components)
+	{
+		return Child(Make("001 - Camera"), "Gameplay Camera", components);
+	}
+
 	/// A prefab: an object out of the scene, for a script to instantiate.
 	public static GameObject Prefab(string name, params Type[] components)
 	{

@@ -217,7 +217,7 @@ public class TerrainTests
 	{
 		Host.Reset();
 		GameObject player = Loaded(Orchard());
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera");
+		Scene.GameplayCamera();
 		player.AddComponent<CharacterController>();
 		player.AddComponent<AudioSource>();
 		player.AddComponent<playerControls>();

@@ -28,7 +28,7 @@ public class WorldObjectTests
 	internal static doorTeleporter[] Doors()
 	{
 		Scene.Child(Scene.Make("GUI"), "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(0f, 0f, 0f, 0f);
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
+		Scene.GameplayCamera(typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
 		doorTeleporter outside = Door("outsideDoor", Vector3.zero);
 		doorTeleporter inside = Door("insideDoor", new Vector3(50f, 10f, 0f));
 		outside.outsideDoor = inside.insideDoor = true;
