@@ -9,10 +9,7 @@ public class DialogueTests
 
 	internal static Heard Player(Vector3 at)
 	{
-		GameObject p = Scene.Make("Player", typeof(Collider), typeof(Heard));
-		p.tag = "Player";
-		p.transform.position = at;
-		return p.GetComponent<Heard>();
+		return Scene.Player(at, typeof(Collider), typeof(Heard)).GetComponent<Heard>();
 	}
 
 	internal static GameObject Trigger(string name, Vector3 at, float size, params System.Type[] scripts)

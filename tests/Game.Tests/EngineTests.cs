@@ -18,10 +18,7 @@ public class EngineTests
 
 	static GameObject Player(Vector3 at)
 	{
-		GameObject player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(NetworkView));
-		player.tag = "Player";
-		player.transform.position = at;
-		return player;
+		return Scene.Player(at, typeof(CharacterController), typeof(AudioSource), typeof(NetworkView));
 	}
 
 	[Fact]

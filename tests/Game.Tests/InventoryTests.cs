@@ -37,7 +37,7 @@ public static class Inventory
 	{
 		PlayerPrefs.SetInt("saveNum", Save);
 		inventoryManager m = Manager(Scene.Make("GUI"));
-		Scene.Make("Player", typeof(Collider), typeof(Probe)).tag = "Player";
+		Scene.Player(Vector3.zero, typeof(Collider), typeof(Probe));
 		return m;
 	}
 

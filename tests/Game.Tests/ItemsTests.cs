@@ -265,9 +265,7 @@ public class ItemsTests
 		mouth.transform.localPosition = new Vector3(1.5f, 0, 0);
 		mouth.GetComponent<turtleBite>().bloodAnimation = Scene.Prefab("blood");
 		Probe enemy = PowersTests.Target("Enemy", 8.4f, 0);
-		GameObject rider = Scene.Make("Player", typeof(Collider));
-		rider.tag = "Player";
-		rider.transform.position = new Vector3(0, 5, 0);
+		GameObject rider = Scene.Player(new Vector3(0, 5, 0), typeof(Collider));
 		Host.Frame();
 		tortoise.transform.position = new Vector3(6, 0, 0);
 		Host.Run(0.1f);

@@ -136,8 +136,7 @@ public class MusicTests
 		trigger.GetComponent<Collider>().isTrigger = true;
 		trigger.message = "stopMusic";
 		trigger.targetObject = music;
-		GameObject player = Scene.Make("Player", typeof(Collider));
-		player.tag = "Player";
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(2f);
 		Assert.Equal(0.5f, Source(music.transform).volume, 1);
 		Host.Run(2.1f);

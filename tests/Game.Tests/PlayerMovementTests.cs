@@ -47,9 +47,7 @@ internal static class Deer
 	/// The deer standing on the floor at x, with the scripts the player prefab carries.
 	public static GameObject Make(float x = 0f)
 	{
-		Player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(Renderer), typeof(NetworkView));
-		Player.tag = "Player";
-		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
+		Player = Scene.Player(new Vector3(x, 2.5f, 0.5f), typeof(CharacterController), typeof(AudioSource), typeof(Renderer), typeof(NetworkView));
 		playerControls c = Player.AddComponent<playerControls>();
 		c.dust = Scene.Prefab("dust");
 		c.featherParticle = Scene.Child(Player, "feather", typeof(ParticleSystem));

@@ -14,9 +14,7 @@ public class PowersTests
 		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Probe));
 		Scene.GameplayCamera(typeof(camerashake));
 		Scene.Box("floor", Vector3.zero, new Vector3(200, 1, 10));
-		GameObject player = Scene.Make("Player", typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
-		player.tag = "Player";
-		player.transform.position = new Vector3(0, 1.6f, 0);
+		GameObject player = Scene.Player(new Vector3(0, 1.6f, 0), typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
 		player.GetComponent<CharacterController>().Move(new Vector3(0, -1, 0));
 		playerPowers pp = player.GetComponent<playerPowers>();
 		pp.powers = new GameObject[10];

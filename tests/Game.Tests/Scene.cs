@@ -23,6 +23,15 @@ public static class Scene
 		return go;
 	}
 
+	/// "Player", tagged "Player", at a place, with the components the job's scripts use on it.
+	public static GameObject Player(Vector3 at, params Type[] components)
+	{
+		GameObject p = Make("Player", components);
+		p.tag = "Player";
+		p.transform.position = at;
+		return p;
+	}
+
 	/// "001 - Camera/Gameplay Camera", the camera the game's scripts find by that path.
 	public static GameObject GameplayCamera(params Type[] components)
 	{

@@ -49,10 +49,7 @@ public class TerrainTests
 
 	static GameObject Player(float x)
 	{
-		GameObject p = Scene.Make("Player", typeof(playerLocation));
-		p.tag = "Player";
-		p.transform.position = new Vector3(x, 1, 0.5f);
-		return p;
+		return Scene.Player(new Vector3(x, 1, 0.5f), typeof(playerLocation));
 	}
 
 	// Slot 1's save file with blocks 0..count-1 laid end to end, as spawnNewBlock records them.

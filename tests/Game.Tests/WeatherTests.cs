@@ -37,7 +37,7 @@ public class WeatherTests
 	{
 		Host.Reset();
 		weatherGenerator w = Weather(null, 1);
-		GameObject player = WorldObjectTests.Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		GameObject volume = Scene.Make("snowVolume", typeof(Collider), typeof(weatherTrigger));
 		volume.GetComponent<Collider>().isTrigger = true;
 		volume.GetComponent<weatherTrigger>().snowWeather = true;
@@ -87,7 +87,7 @@ public class WeatherTests
 		Host.Reset();
 		weatherGenerator w = Weather("snow", 1);
 		doorTeleporter[] doors = WorldObjectTests.Doors();
-		GameObject player = WorldObjectTests.Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(1f);
 		Assert.True(Playing(w.snow));
 		WorldObjectTests.PressUp();

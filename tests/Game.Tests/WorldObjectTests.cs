@@ -5,15 +5,6 @@ using Xunit;
 /// bobbing and fading decoration.
 public class WorldObjectTests
 {
-	internal static GameObject Player(Vector3 position, params System.Type[] more)
-	{
-		GameObject p = Scene.Make("Player", typeof(Collider));
-		foreach (System.Type t in more) p.AddComponent(t);
-		p.tag = "Player";
-		p.transform.position = position;
-		return p;
-	}
-
 	static GameObject Trigger(string name, Vector3 position, params System.Type[] scripts)
 	{
 		GameObject go = Scene.Make(name, typeof(Collider));
@@ -59,7 +50,7 @@ public class WorldObjectTests
 		PlayerPrefs.SetFloat("playerX0", 4f);
 		doorTeleporter[] doors = Doors();
 		Scene.Make("Generators");
-		GameObject player = Player(new Vector3(0f, 0f, 0f));
+		GameObject player = Scene.Player(new Vector3(0f, 0f, 0f), typeof(Collider));
 		Host.Run(1f);
 		Assert.True(doors[0].arrow.GetComponent<Renderer>().enabled);
 		Assert.Equal(4f, PlayerPrefs.GetFloat("saveX0"));
@@ -82,7 +73,7 @@ public class WorldObjectTests
 		Host.Reset();
 		Doors();
 		Scene.Make("Generators");
-		GameObject player = Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(1f);
 		Time.timeScale = 0f;
 		PressUp();
@@ -100,7 +91,7 @@ public class WorldObjectTests
 		trainTrigger stop = Trigger("trainStop", new Vector3(20f, 0f, 0f), typeof(trainTrigger)).GetComponent<trainTrigger>();
 		start.starts = stop.stops = true;
 		start.target = stop.target = train;
-		GameObject player = Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(0.1f);
 		player.transform.position = start.transform.position;
 		Host.Run(0.1f);
