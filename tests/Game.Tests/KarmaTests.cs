@@ -331,7 +331,7 @@ public class KarmaTests
 		Host.Reset();
 		Level();
 		Object.Destroy(GameObject.Find("achievementManager"));
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "altar-" + System.Guid.NewGuid());
+		Scene.SaveFolder();
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData1.xml"), "<0>\n</0>");
 		Scene.Child(GameObject.Find("GUI"), "Inventory", typeof(inventoryManager));
 		Scene.Child(Scene.Make("Generators"), "MainTerrain", typeof(xmlManager));

@@ -187,7 +187,7 @@ public class MenuTests
 	{
 		Host.Reset();
 		List<string> loads = Gui.Loads();
-		Gui.TempFolder();
+		Scene.SaveFolder();
 		MainMenu.Build();
 		MainMenu.Choose(0);
 		Gui.Click(GameObject.Find("Save 1"));
@@ -206,7 +206,7 @@ public class MenuTests
 	{
 		Host.Reset();
 		List<string> loads = Gui.Loads();
-		string folder = Gui.TempFolder();
+		string folder = Scene.SaveFolder();
 		SaveGame(3, 9, 4);
 		PlayerPrefs.SetInt("slot15Amount3", 7);
 		PlayerPrefs.SetInt("bloomSet", 0);

@@ -5,13 +5,6 @@ using Xunit;
 /// Multiplayer: the lobby, the networked game and the game-over screen.
 public class MultiplayerTests
 {
-	static string SaveFolder()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "mp-tests-" + System.Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = dir;
-		return dir;
-	}
-
 	static GameObject Button(string name, float x, System.Type script)
 	{
 		GameObject button = Scene.Make(name, typeof(GUITexture), script);
@@ -67,7 +60,7 @@ public class MultiplayerTests
 	public void TheMultiplayerButtonResetsSlotZeroAndOpensTheLobby()
 	{
 		Host.Reset();
-		string dir = SaveFolder();
+		string dir = Scene.SaveFolder();
 		PlayerPrefs.SetInt("saveNum", 2);
 		PlayerPrefs.SetInt("health0", 3);
 		GameObject cam = Scene.Make("Main Camera", typeof(Camera));
@@ -86,7 +79,7 @@ public class MultiplayerTests
 	public void TheLobbyResetsSlotZeroWhenItLoads()
 	{
 		Host.Reset();
-		string dir = SaveFolder();
+		string dir = Scene.SaveFolder();
 		PlayerPrefs.SetInt("enemyCount0", 40);
 		PlayerPrefs.SetInt("clientId0", 2);
 		Scene.Make("reset", typeof(emptyMultiplayerData));

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,14 @@ public static class Scene
 		go.tag = tag;
 		go.transform.position = at;
 		return go;
+	}
+
+	/// Points Application.persistentDataPath at a fresh, empty folder for the save files.
+	public static string SaveFolder()
+	{
+		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		Application.persistentDataPath = path;
+		return path;
 	}
 
 	/// Fails the test with what the engine would have logged.

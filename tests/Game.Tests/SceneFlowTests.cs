@@ -64,13 +64,6 @@ internal static class Gui
 		Input.SetMouseButton(0, false);
 		Host.Frame();
 	}
-
-	public static string TempFolder()
-	{
-		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = path;
-		return path;
-	}
 }
 
 /// Boot, cutscenes, the ending choice and the scene changes between them.
@@ -284,7 +277,7 @@ public class SceneFlowTests
 		PlayerPrefs.SetInt("saveNum", slot);
 		if (terrain)
 		{
-			string folder = Gui.TempFolder();
+			string folder = Scene.SaveFolder();
 			File.WriteAllText(Path.Combine(folder, "SaveData" + slot + ".xml"),
 				"<0><type>orchard-save-large01(Clone)</type><x>0</x><y>0</y><z>0</z></0>\n" +
 				"<1><type>orchard-lesscommon-large01(Clone)</type><x>37</x><y>0</y><z>0</z></1>\n" +

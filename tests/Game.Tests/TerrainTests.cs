@@ -55,7 +55,7 @@ public class TerrainTests
 	// Slot 1's save file with blocks 0..count-1 laid end to end, as spawnNewBlock records them.
 	internal static string SaveFile(int count)
 	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("terrain").FullName;
+		Scene.SaveFolder();
 		PlayerPrefs.SetInt("saveNum", 1);
 		string text = string.Concat(Enumerable.Range(0, count).Select(i =>
 			"<" + i + "><type>orchard-common-large02(Clone)</type><x>" + i * Len + "</x><y>0</y><z>0</z></" + i + ">\n"));
