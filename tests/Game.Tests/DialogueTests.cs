@@ -43,14 +43,6 @@ public class DialogueTests
 		return t;
 	}
 
-	internal static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
-
 	/// Reads the open dialogue to its end, a page a press of jump.
 	internal static void ReadThrough(Heard player)
 	{
@@ -58,7 +50,7 @@ public class DialogueTests
 		for (int i = 0; i < 10 && player.Count("stoppedTalking") == before; i++)
 		{
 			Host.Run(1f);
-			Press("p1jump");
+			Scene.Press("p1jump");
 		}
 		Host.Run(0.2f);
 	}
@@ -93,7 +85,7 @@ public class DialogueTests
 		Host.Run(0.1f);
 		hints.SendMessage("setTutorial", new Vector2(4f, 0f));
 		Host.Run(0.2f);
-		Press("key1down");
+		Scene.Press("key1down");
 		Host.Run(0.6f);
 		Assert.Equal(1, player.Count("startedTalking"));
 		Assert.Equal(0.5f, box.GetComponent<GUITexture>().color.a);
@@ -121,7 +113,7 @@ public class DialogueTests
 		box.SendMessage("finishedObject", npc.gameObject);
 		Host.Run(0.55f);
 		Assert.Equal("a", box.dialogueText.text);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("ab\nc\nd\ne\nf\ng", box.dialogueText.text);
 		Host.Run(0.3f);
 		Input.SetAxis("p1vertical", 1f);
@@ -156,7 +148,7 @@ public class DialogueTests
 		box.SendMessage("startDialogue", new[] { "a", "b", "c", "d", "e", "f" });
 		Host.Run(3f);
 		Assert.True(box.okButton.enabled);
-		Press("p1jump");
+		Scene.Press("p1jump");
 		Assert.Equal(1, player.Count("stoppedTalking"));
 		Assert.Empty(gui.got);
 		Assert.False(PlayerPrefs.HasKey("saveX0"));
@@ -174,18 +166,18 @@ public class DialogueTests
 		item.SetActive(false);
 		npcManager npc = FetchNpc(item, Scene.Prefab("reward"));
 		Host.Run(0.1f);
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.Equal(2, PlayerPrefs.GetInt("questNum1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
 		Assert.True(item.activeSelf);
 		// Talking again without the item only repeats the first dialogue.
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.Null(GameObject.Find("reward(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
 		PlayerPrefs.SetInt("monocle1", 1);
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.NotNull(GameObject.Find("reward(Clone)"));
 		Assert.Equal(3, PlayerPrefs.GetInt("questStage1"));
@@ -206,7 +198,7 @@ public class DialogueTests
 		npcManager npc = FetchNpc(null, Scene.Prefab("reward"));
 		npc.postDialogue = new[] { "hello again" };
 		Host.Run(0.1f);
-		Press("key1down");
+		Scene.Press("key1down");
 		Host.Run(0.8f);
 		Assert.StartsWith("he", box.dialogueText.text);
 		ReadThrough(player);
@@ -337,7 +329,7 @@ public class DialogueTests
 		journalManager j = Journal();
 		Time.timeScale = 0f;
 		j.SendMessage("turnOnJournal");
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal(0.75f - 0.008f, j.selector.transform.localPosition.y, 4);
 		Assert.True(j.selector.enabled);
 		Assert.StartsWith("他告诉我", j.info[0].text);
@@ -362,10 +354,10 @@ public class DialogueTests
 		Assert.Equal("全家福", j.itemInfo.text);
 		Assert.Same(j.itemTextures[3], j.itemIcon.texture);
 		Assert.Equal(" ", j.info[0].text);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("牧师的十字架", j.itemInfo.text);
 		Assert.Same(j.itemTextures[2], j.itemIcon.texture);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("圣髑1", j.itemInfo.text);
 		Scene.NoErrors();
 	}
@@ -382,7 +374,7 @@ public class DialogueTests
 		Assert.False(j.titles[0].enabled || j.closeButton.enabled || j.GetComponent<GUITexture>().enabled);
 		Assert.Null(j.titles[0].text);
 		j.SendMessage("turnOnJournal");
-		Press("p1power");
+		Scene.Press("p1power");
 		Assert.False(j.titles[0].enabled);
 		Assert.Equal(2, inventory.Count("checkInventoryState"));
 		Scene.NoErrors();

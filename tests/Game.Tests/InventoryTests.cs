@@ -140,14 +140,6 @@ public static class Inventory
 	public static int Count(string name) { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length; }
 
 	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Probe>().got; }
-
-	public static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
 }
 
 public class InventoryTests
@@ -195,7 +187,7 @@ public class InventoryTests
 		Inventory.Drag("GUI/Inventory/slot1", "GUI/Inventory/assign1");
 		Assert.Equal(0, Inventory.Id("slot1"));
 		Assert.Equal(2, Inventory.Id("assign1"));
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
 		Assert.Contains("checkAssignType 1,2", Inventory.PlayerGot());
 		Scene.NoErrors();
 	}
@@ -321,11 +313,11 @@ public class InventoryTests
 		Input.SetKey("2", true);
 		Host.Frame();
 		Assert.Equal(GameObject.Find("GUI/ItemBar/slot2").transform.position.x, selector.transform.position.x);
-		Inventory.Press("key1power");
-		Inventory.Press("p1rightbumper");
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
+		Scene.Press("p1rightbumper");
+		Scene.Press("key1power");
 		Inventory.Point("GUI/ItemBar/slot5");
-		Inventory.Press("p1power");
+		Scene.Press("p1power");
 		Assert.Equal(new[] { "checkAssignType 2,4", "checkAssignType 3,0", "checkAssignType 5,3" }, Inventory.PlayerGot().FindAll(s => s.StartsWith("check")).ToArray());
 		Assert.Equal(0.065f, GameObject.Find("GUI/ItemBar").transform.position.y);
 		Scene.NoErrors();
@@ -391,10 +383,10 @@ public class InventoryTests
 		pauseManager pause = Scene.Child(GameObject.Find("GUI"), "Pause", typeof(pauseManager)).GetComponent<pauseManager>();
 		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(pause.gameObject, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
 		Host.Frame();
-		Inventory.Press("p1start");
+		Scene.Press("p1start");
 		inv.SendMessage("turnOnInventory");
 		Assert.False(inv.slots[0].enabled);
-		Inventory.Press("p1power");
+		Scene.Press("p1power");
 		Assert.Equal(1f, Time.timeScale);
 		inv.SendMessage("turnOnInventory");
 		Assert.True(inv.slots[0].enabled);

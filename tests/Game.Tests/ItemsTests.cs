@@ -38,7 +38,7 @@ public class ItemsTests
 		Input.SetKey(slot.ToString(), true);
 		Host.Frame();
 		Input.SetKey(slot.ToString(), false);
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
 	}
 
 	static GUITexture Icon(int i) { return GameObject.Find("GUI/Buffs/buff" + i).GetComponent<GUITexture>(); }
@@ -90,8 +90,8 @@ public class ItemsTests
 		Use(2, 8, 1);
 		Use(3, 13, 1);
 		Use(4, 12, 3);
-		Inventory.Press("key1power");
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
+		Scene.Press("key1power");
 		Use(5, 16, 1);
 		Assert.Equal(0f, GameObject.Find("plant(Clone)").transform.position.x);
 		Assert.Equal(4f, GameObject.Find("beehive(Clone)").transform.position.x);
@@ -141,7 +141,7 @@ public class ItemsTests
 		plant.GetComponent<food>().healthAmount = 2;
 		plant.transform.position = new Vector3(0, 1.5f, 0);
 		Host.Run(0.1f);
-		Inventory.Press("key1down");
+		Scene.Press("key1down");
 		Assert.True(plant == null);
 		Assert.Equal(1, PlayerPrefs.GetInt("mushroomCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("foodAchieve1"));
@@ -184,10 +184,10 @@ public class ItemsTests
 		playerControls pc = Deer();
 		Use(1, 14, 1);
 		Use(2, 17, 1);
-		Inventory.Press("key1jump");
+		Scene.Press("key1jump");
 		Host.Run(0.3f);
 		Assert.True(pc.GetComponent<CharacterController>().velocity.y < 0);
-		Inventory.Press("key1jump");
+		Scene.Press("key1jump");
 		Assert.True(pc.GetComponent<CharacterController>().velocity.y > 0);
 		Assert.DoesNotContain("removeMoonflower", Inventory.PlayerGot());
 		Host.Run(60f);
@@ -207,7 +207,7 @@ public class ItemsTests
 		Use(3, 7, 1);
 		Input.SetAxis("p1horizontal", 1);
 		Host.Frame();
-		Inventory.Press("key1skill");
+		Scene.Press("key1skill");
 		Input.SetAxis("p1horizontal", 0);
 		Host.Run(0.5f);
 		Assert.Equal("gotHit 8", enemy.got[0]);

@@ -91,8 +91,8 @@ internal static class MainMenu
 	/// Moves the title cursor down from Continue by the given rows and presses and releases jump.
 	public static void Choose(int row)
 	{
-		for (int i = 0; i < row; i++) Gui.Tap("key1down");
-		Gui.Tap("p1jump");
+		for (int i = 0; i < row; i++) Scene.Press("key1down");
+		Scene.Press("p1jump");
 	}
 }
 
@@ -115,8 +115,8 @@ public class MenuTests
 		Input.SetAxis("p1vertical", 1f);
 		Host.Run(0.1f);
 		Input.SetAxis("p1vertical", 0f);
-		Gui.Tap("key1down");
-		Gui.Tap("key1jump");
+		Scene.Press("key1down");
+		Scene.Press("key1jump");
 		Assert.Equal(MainMenu.Lit, m.newGameButton.GetComponent<GUITexture>().color);
 		Input.SetButton("p1jump", true);
 		Host.Frame();
@@ -171,8 +171,8 @@ public class MenuTests
 		SaveGame(2, 6, 1);
 		MainMenu.Build();
 		MainMenu.Choose(0);
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Assert.Equal(2, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(1, PlayerPrefs.GetInt("firstTimeLoaded"));
 		Host.Run(1.7f);
@@ -213,12 +213,12 @@ public class MenuTests
 		PlayerPrefs.SetInt("firstTimeLoaded", 1);
 		MainMenu.Build();
 		MainMenu.Choose(1);
-		Gui.Tap("key1right");
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("saveNum"));
-		Gui.Tap("key1down");
-		Gui.Tap("p1jump");
+		Scene.Press("key1down");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("gameMode3"));
 		Assert.Equal(3, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("playerBlock3"));
@@ -244,9 +244,9 @@ public class MenuTests
 		Assert.False(MainMenu.Shown("Save 1"));
 		Assert.True(MainMenu.Shown("continueButton") && MainMenu.Shown("quitButton"));
 		MainMenu.Choose(1);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Assert.True(MainMenu.Shown("hardcore"));
-		Gui.Tap("p1power");
+		Scene.Press("p1power");
 		Assert.False(MainMenu.Shown("hardcore") || MainMenu.Shown("Save 1"));
 		Assert.True(MainMenu.Shown("continueButton"));
 		Scene.NoErrors();

@@ -13,16 +13,6 @@ public class MultiplayerTests
 		return button;
 	}
 
-	static void Click(float x)
-	{
-		Input.SetMouse(new Vector3(x * Screen.width, 0.5f * Screen.height, 0f));
-		Host.Frame();
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-		Host.Frame();
-	}
-
 	static GameObject LobbyDeer(bool left, float x)
 	{
 		GameObject deer = Scene.Make(left ? "leftDeer" : "rightDeer", typeof(CharacterController), typeof(Renderer), typeof(lobbyDeer));
@@ -67,7 +57,7 @@ public class MultiplayerTests
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		Scene.Make("multiplayer", typeof(Collider), typeof(multiplayerButton));
-		Click(0.5f);
+		Scene.Click(0.5f, 0.5f);
 		Assert.Equal("multiplayerMenu", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(10, PlayerPrefs.GetInt("health0"));
@@ -110,13 +100,13 @@ public class MultiplayerTests
 			game.spawnOnStart = new[] { shared };
 		};
 
-		Click(0.3f);
+		Scene.Click(0.3f, 0.5f);
 		Assert.True(Network.isServer);
 		Host.Run(4f);
 		Assert.True(hostDeer.transform.position.x > -11.75f);
 		Assert.Equal(30f, joinDeer.transform.position.x, 2);
 
-		Click(0.7f);
+		Scene.Click(0.7f, 0.5f);
 		Host.Frame();
 		Assert.Equal("mainLevel", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Player"));
@@ -134,7 +124,7 @@ public class MultiplayerTests
 		GameObject joinDeer = LobbyDeer(false, 30f);
 		Button("join", 0.5f, typeof(connectionMouse)).GetComponent<connectionMouse>().isClient = true;
 		((connectionMouse)Object.FindObjectsOfType(typeof(connectionMouse))[0]).manager = manager;
-		Click(0.5f);
+		Scene.Click(0.5f, 0.5f);
 		Assert.True(Network.isClient);
 		Assert.Equal("127.0.0.1:25000", Network.connectedAddress);
 		Host.Run(4f);

@@ -15,7 +15,7 @@ public class OptionsTests
 
 	static void Down(int rows)
 	{
-		for (int i = 0; i < rows; i++) Gui.Tap("key1down");
+		for (int i = 0; i < rows; i++) Scene.Press("key1down");
 	}
 
 	static bool Effect<T>() where T : Behaviour { return GameObject.Find("Main Camera").GetComponent<T>().enabled; }
@@ -41,7 +41,7 @@ public class OptionsTests
 		Host.Reset();
 		optionsManager o = Open();
 		Assert.False(Effect<SunShafts>() || Effect<FastBloom>());
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("sunshaftSet"));
 		Assert.True(Effect<SunShafts>());
 		Gui.Click(o.bloomBox.gameObject);
@@ -49,7 +49,7 @@ public class OptionsTests
 		Assert.Same(o.checkOn, o.bloomBox.texture);
 		Assert.True(Effect<FastBloom>());
 		Down(2);
-		Gui.Tap("key1skill");
+		Scene.Press("key1skill");
 		Assert.Equal(0, PlayerPrefs.GetInt("vignetteSet"));
 		Assert.True(Effect<ScreenOverlay>());
 		Gui.Click(o.tutorialBox.gameObject);
@@ -63,7 +63,7 @@ public class OptionsTests
 		Host.Reset();
 		optionsManager o = Open();
 		Down(3);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("swipeSet"));
 		Assert.Equal(0, PlayerPrefs.GetInt("buttonSet"));
 		Assert.Same(o.checkOn, o.swipeBox.texture);
@@ -81,9 +81,9 @@ public class OptionsTests
 		Host.Reset();
 		optionsManager o = Open();
 		Down(6);
-		Gui.Tap("key1right");
+		Scene.Press("key1right");
 		Assert.Equal(0.225f, PlayerPrefs.GetFloat("volumeSet"));
-		Gui.Tap("key1left");
+		Scene.Press("key1left");
 		Input.SetAxis("p1horizontal", -1f);
 		Host.Run(0.1f);
 		Input.SetAxis("p1horizontal", 0f);
@@ -109,7 +109,7 @@ public class OptionsTests
 		Host.Reset();
 		optionsManager o = Open();
 		Down(7);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(0.1f);
 		Assert.False(o.GetComponent<GUITexture>().enabled || o.back.enabled);
 		Assert.True(MainMenu.Shown("continueButton") && MainMenu.Shown("title"));
@@ -155,7 +155,7 @@ public class OptionsTests
 		Application.LoadLevel("mainLevel");
 		Host.Frame();
 		Scene.Make("controls", typeof(checkController));
-		Gui.Tap("key1right");
+		Scene.Press("key1right");
 		Assert.Equal(0, PlayerPrefs.GetInt("usingController"));
 		Scene.NoErrors();
 	}

@@ -40,13 +40,6 @@ public class PauseTests
 		Host.Frame();
 	}
 
-	static void Click(float y)
-	{
-		Input.SetMouse(new Vector3(640, y * 720, 0));
-		Host.Frame();
-		Press(down => Input.SetMouseButton(0, down));
-	}
-
 	static string Slot()
 	{
 		string path = TerrainTests.SaveFile(14);
@@ -96,14 +89,14 @@ public class PauseTests
 		Host.Reset();
 		pauseManager pause = Layout(Slot());
 		Press(down => Input.SetKey(KeyCode.Escape, down));
-		Click(0.6f);
+		Scene.Click(0.5f, 0.6f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(pause.menu.enabled);
 		Press(down => Input.SetKey(KeyCode.Escape, down));
 		// The quit texture stays hidden while paused, so nothing there takes the click.
-		Click(0.2f);
+		Scene.Click(0.5f, 0.2f);
 		Assert.False(Application.isQuitting);
-		Click(0.4f);
+		Scene.Click(0.5f, 0.4f);
 		Assert.Equal("mainMenu", Application.loadedLevelName);
 		Scene.NoErrors();
 	}

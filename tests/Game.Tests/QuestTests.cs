@@ -39,7 +39,7 @@ public class QuestTests
 
 	static void Talk(Heard player)
 	{
-		DialogueTests.Press("key1down");
+		Scene.Press("key1down");
 		DialogueTests.ReadThrough(player);
 	}
 

@@ -57,6 +57,26 @@ public static class Scene
 		return go;
 	}
 
+	/// Presses a button for a frame and lets it go for a frame.
+	public static void Press(string button)
+	{
+		Input.SetButton(button, true);
+		Host.Frame();
+		Input.SetButton(button, false);
+		Host.Frame();
+	}
+
+	/// Moves the mouse to a viewport point for a frame, then clicks there, a frame down and a frame up.
+	public static void Click(float x, float y)
+	{
+		Input.SetMouse(new Vector3(x * Screen.width, y * Screen.height, 0f));
+		Host.Frame();
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Input.SetMouseButton(0, false);
+		Host.Frame();
+	}
+
 	/// Points Application.persistentDataPath at a fresh, empty folder for the save files.
 	public static string SaveFolder()
 	{

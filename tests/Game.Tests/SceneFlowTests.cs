@@ -38,14 +38,6 @@ internal static class Gui
 		return loads;
 	}
 
-	public static void Tap(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
-
 	public static void TapKey(KeyCode key)
 	{
 		Input.SetKey(key, true);
@@ -56,13 +48,7 @@ internal static class Gui
 
 	public static void Click(GameObject target)
 	{
-		Vector3 p = target.transform.position;
-		Input.SetMouse(new Vector3(p.x * Screen.width, p.y * Screen.height, 0f));
-		Host.Frame();
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-		Host.Frame();
+		Scene.Click(target.transform.position.x, target.transform.position.y);
 	}
 }
 
@@ -237,7 +223,7 @@ public class SceneFlowTests
 		Host.Run(5.1f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(loads);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(2.6f);
 		Assert.Equal(new[] { "mainLevel" }, loads);
 		Scene.NoErrors();
@@ -250,7 +236,7 @@ public class SceneFlowTests
 		List<string> loads = Gui.Loads();
 		Gui.Fader("fader", typeof(deerGodFader));
 		Host.Run(1f);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(5.5f);
 		Assert.Empty(loads);
 		Host.Run(0.6f);
@@ -399,8 +385,8 @@ public class SceneFlowTests
 		List<string> loads = Gui.Loads();
 		choiceManager choice = Choice();
 		Host.Run(8.1f);
-		Gui.Tap("key1left");
-		Gui.Tap("p1jump");
+		Scene.Press("key1left");
+		Scene.Press("p1jump");
 		Assert.Equal(5, PlayerPrefs.GetInt("deerType2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("gameFinished2"));
 		Host.Run(4.6f);
@@ -432,16 +418,16 @@ public class SceneFlowTests
 		List<string> loads = Gui.Loads();
 		Choice();
 		Host.Run(1f);
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Host.Run(7.1f);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(5f);
 		Assert.Empty(loads);
 		Input.SetAxis("p1horizontal", 1f);
 		Host.Frame();
 		Input.SetAxis("p1horizontal", 0f);
-		Gui.Tap("key1skill");
+		Scene.Press("key1skill");
 		Host.Run(4.6f);
 		Assert.Equal(new[] { "endgrave" }, loads);
 	}
