@@ -219,8 +219,8 @@ public class BossTests
 		b.headCollider = Level.Trigger(cobra, "head", 1f);
 		b.starParticle = Scene.Child(cobra, "stars");
 		cobraAnimator a = cobra.GetComponent<cobraAnimator>();
-		a.walkTextures = a.attackTextures = Deer.Frames(2);
-		a.dazedTextures = Deer.Frames(10);
+		a.walkTextures = a.attackTextures = Scene.Textures(2, "frame");
+		a.dazedTextures = Scene.Textures(10, "frame");
 		GameObject hitbox = Level.Trigger(cobra, "hitbox", 2f, typeof(NetworkView), typeof(bossHitBox));
 		GameObject spawner = Scene.Make("stalactites", typeof(stalactiteSpawner));
 		spawner.transform.position = new Vector3(0f, 10f, 0f);
@@ -266,7 +266,7 @@ public class BossTests
 		b.deathAnimation = Scene.Prefab("wolverineDeath");
 		b.reward = new GameObject[0];
 		wolverineAnimator a = wolverine.GetComponent<wolverineAnimator>();
-		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
+		a.idleTextures = a.runTextures = a.jumpTextures = Scene.Textures(2, "frame");
 		Scene.Box("thorns", new Vector3(6f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(hurtTrigger));
 		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
 		Host.Frame();
@@ -302,7 +302,7 @@ public class BossTests
 		b.rewardItem = Scene.Prefab("feather");
 		b.deathAnim = Scene.Prefab("eagleDeath");
 		b.hurtMaterial = new Material();
-		eagle.GetComponent<eagleAnimator>().textures = Deer.Frames(3);
+		eagle.GetComponent<eagleAnimator>().textures = Scene.Textures(3, "frame");
 		GameObject player = Level.Player(new Vector3(-4f, 0.5f, 0f));
 		Scene.Box("grab", new Vector3(3f, 0.5f, 0f), new Vector3(2f, 2f, 2f), true, "Untagged", typeof(eagleGrabTrigger)).GetComponent<eagleGrabTrigger>().eagle = eagle;
 		babyManager babies = Scene.Make("babies", typeof(babyManager)).GetComponent<babyManager>();

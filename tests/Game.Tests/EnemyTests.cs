@@ -289,8 +289,8 @@ public class EnemyTests
 		b.projectile.GetComponent<ghostFireball>().impactParticle = Scene.Prefab("impact");
 		projectileEnemyAnimator a = ghost.GetComponent<projectileEnemyAnimator>();
 		a.floatingEnemy = true;
-		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
-		a.attackTextures = Deer.Frames(3);
+		a.idleTextures = a.runTextures = a.jumpTextures = Scene.Textures(2, "frame");
+		a.attackTextures = Scene.Textures(3, "frame");
 		GameObject player = Level.Player(new Vector3(16f, 2f, 0.5f));
 		Host.Frame();
 		ghost.SendMessage("newTarget", player);
@@ -320,8 +320,8 @@ public class EnemyTests
 		b.projectilePoint.transform.localPosition = new Vector3(0f, 1f, 0f);
 		b.idleSound = new AudioClip();
 		baboonAnimator a = baboon.GetComponent<baboonAnimator>();
-		a.idleTextures = Deer.Frames(2);
-		a.throwTextures = Deer.Frames(4);
+		a.idleTextures = Scene.Textures(2, "frame");
+		a.throwTextures = Scene.Textures(4, "frame");
 		GameObject player = Level.Player(new Vector3(-8f, 2f, 0f));
 		Host.Frame();
 		baboon.SendMessage("newTarget", player);
@@ -352,7 +352,7 @@ public class EnemyTests
 		GameObject eagle = Creature("BabyEagle(Clone)", new Vector3(-6f, 0.5f, 0f), typeof(babyEagleBehavior));
 		eagle.GetComponent<babyEagleBehavior>().speed = 5f;
 		GameObject frog = Creature("Frog(Clone)", new Vector3(-15f, 0.5f, 0f), typeof(poisonFrog));
-		frog.GetComponent<poisonFrog>().jumpTextures = Deer.Frames(4);
+		frog.GetComponent<poisonFrog>().jumpTextures = Scene.Textures(4, "frame");
 		frog.GetComponent<poisonFrog>().jumpSound = new AudioClip();
 		Host.Frame();
 		bat.SendMessage("newTarget", player);
@@ -384,7 +384,7 @@ public class EnemyTests
 		owl.AddComponent<SphereCollider>().isTrigger = true;
 		owl.GetComponent<owlBehavior>().attackDay = true;
 		owl.GetComponent<owlBehavior>().bloodAnimation = Scene.Prefab("feathers");
-		owl.GetComponent<owlAnimator>().textures = Deer.Frames(7);
+		owl.GetComponent<owlAnimator>().textures = Scene.Textures(7, "frame");
 		Host.Run(3f);
 		Assert.Equal(new Vector3(0f, 6f, 0f), owl.transform.position);
 		PlayerPrefs.SetFloat("startTime1", 10f);
@@ -405,8 +405,8 @@ public class EnemyTests
 		GameObject player = Level.Player(new Vector3(4f, 1f, 0f));
 		GameObject fish = Creature("Piranha(Clone)", new Vector3(-15f, 8f, 0f), typeof(piranhaBehavior), typeof(piranhaAnimator));
 		fish.GetComponent<CharacterController>().height = 1f;
-		fish.GetComponent<piranhaAnimator>().swim = Deer.Frames(2);
-		fish.GetComponent<piranhaAnimator>().attack = fish.GetComponent<piranhaAnimator>().attackUp = Deer.Frames(3);
+		fish.GetComponent<piranhaAnimator>().swim = Scene.Textures(2, "frame");
+		fish.GetComponent<piranhaAnimator>().attack = fish.GetComponent<piranhaAnimator>().attackUp = Scene.Textures(3, "frame");
 		Host.Frame();
 		fish.SendMessage("newTarget", player);
 		Host.Run(1f);
@@ -426,8 +426,8 @@ public class EnemyTests
 		Level.Ground();
 		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
 		groundEnemyAnimator a = fox.AddComponent<groundEnemyAnimator>();
-		a.idleTextures = a.runTextures = a.jumpTextures = a.attackTextures = Deer.Frames(2);
-		a.walkTextures = Deer.Frames(4);
+		a.idleTextures = a.runTextures = a.jumpTextures = a.attackTextures = Scene.Textures(2, "frame");
+		a.walkTextures = Scene.Textures(4, "frame");
 		HashSet<float> xs = new HashSet<float>();
 		bool walked = false, faced = false;
 		for (int i = 0; i < 600; i++)

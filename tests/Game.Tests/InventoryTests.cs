@@ -50,8 +50,8 @@ public static class Inventory
 		m.assignSlots = new GUITexture[6];
 		for (int i = 0; i < 6; i++) m.assignSlots[i] = Spot(inv, "assign" + (i + 1), 0.1f * i, 0.3f, typeof(assign), typeof(inventoryMouse));
 		m.skills = new[] { Spot(inv, "jumpPower", 0.5f, 0.8f, typeof(infoSkill)) };
-		m.itemTextures = Textures(19);
-		m.powerTextures = Textures(10);
+		m.itemTextures = Scene.Textures(19, "icon");
+		m.powerTextures = Scene.Textures(10, "icon");
 		m.itemNames = new string[19];
 		m.itemNames[1] = "luck";
 		m.itemInfo = new string[19];
@@ -93,13 +93,6 @@ public static class Inventory
 		GUITexture tex = go.GetComponent<GUITexture>();
 		tex.pixelInset = new Rect(0, 0, 20, 20);
 		return tex;
-	}
-
-	static Texture[] Textures(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture { name = "icon" + i };
-		return t;
 	}
 
 	public static void Point(string path)

@@ -7,13 +7,6 @@ using Xunit;
 /// laid out as mainLevel holds them (slot 1).
 public class KarmaTests
 {
-	internal static Texture[] Tex(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture();
-		return t;
-	}
-
 	/// "tutorialBox", the hint box, with its two lines.
 	internal static void TutorialBox()
 	{
@@ -52,10 +45,10 @@ public class KarmaTests
 		c.dust = Scene.Prefab("dust");
 		c.iceSound = Scene.Child(a, "iceSound", typeof(AudioSource));
 		animalPlayerAnimator an = a.AddComponent<animalPlayerAnimator>();
-		an.idleTextures = Tex(2);
-		an.runTextures = Tex(4);
-		an.jumpTextures = Tex(4);
-		an.attackTextures = Tex(2);
+		an.idleTextures = Scene.Textures(2);
+		an.runTextures = Scene.Textures(4);
+		an.jumpTextures = Scene.Textures(4);
+		an.attackTextures = Scene.Textures(2);
 		an.resTextures = new Texture[0];
 		an.waterSplash = Scene.Child(a, "splash", typeof(ParticleSystem));
 		return Host.Prefab(a);
@@ -139,7 +132,7 @@ public class KarmaTests
 		st.onMat = new Material();
 		st.chargeParticle = Scene.Child(s, "charge", typeof(ParticleSystem));
 		GameObject icon = Scene.Make("addPowerGUI", typeof(GUITexture), typeof(addPowerGUI));
-		icon.GetComponent<addPowerGUI>().powerTextures = Tex(10);
+		icon.GetComponent<addPowerGUI>().powerTextures = Scene.Textures(10);
 		st.addPowerGUI = Host.Prefab(icon);
 		return st;
 	}

@@ -8,13 +8,6 @@ internal static class Deer
 {
 	public static GameObject Player, Cam, Gui;
 
-	public static Texture[] Frames(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture { name = "frame" + i };
-		return t;
-	}
-
 	/// The level without the deer, a pad connected; slot 1 holds full stats of the given stage.
 	public static void Level(int deerType = 3)
 	{
@@ -31,7 +24,7 @@ internal static class Deer
 		g.hungerBar = Scene.Child(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
 		g.energyBar = Scene.Child(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
 		g.hungerBg = Scene.Child(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.invTextures = Frames(10);
+		g.invTextures = Scene.Textures(10, "frame");
 		Scene.Child(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
 		Scene.Child(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
 		foreach (string n in new[] { "joystickouter", "joystickinner", "power-mobile", "jump-mobile", "skill-mobile" })
@@ -57,7 +50,7 @@ internal static class Deer
 		c.iceSound = Scene.Child(Player, "iceSound", typeof(AudioSource));
 		playerAnimator a = Player.AddComponent<playerAnimator>();
 		foreach (System.Reflection.FieldInfo f in typeof(playerAnimator).GetFields())
-			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Frames(8));
+			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Scene.Textures(8, "frame"));
 		a.waterSplash = Scene.Child(Player, "waterSplash", typeof(ParticleSystem));
 		a.sandSplash = Scene.Child(Player, "sandSplash", typeof(ParticleSystem));
 		a.movableObjects = Scene.Child(Player, "movable");
@@ -409,7 +402,7 @@ public class PlayerMovementTests
 		Deer.Awake();
 		GameObject sky = Scene.Make("sky", typeof(cameraFollow));
 		parallax hills = Scene.Make("hills", typeof(Renderer), typeof(parallax)).GetComponent<parallax>();
-		hills.randomTextures = Deer.Frames(2);
+		hills.randomTextures = Scene.Textures(2, "frame");
 		hills.canScroll = true;
 		hills.transform.position = new Vector3(-399.8f, 3f, 50f);
 		Host.Run(1f);

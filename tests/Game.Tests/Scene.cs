@@ -24,6 +24,18 @@ public static class Scene
 		return go;
 	}
 
+	/// n textures for a script's sprite set; named name0, name1, ... when a name is given.
+	public static Texture[] Textures(int n, string name = null)
+	{
+		Texture[] t = new Texture[n];
+		for (int i = 0; i < n; i++)
+		{
+			t[i] = new Texture();
+			if (name != null) t[i].name = name + i;
+		}
+		return t;
+	}
+
 	/// "Player", tagged "Player", at a place, with the components the job's scripts use on it.
 	public static GameObject Player(Vector3 at, params Type[] components)
 	{
