@@ -33,7 +33,7 @@ public class CompanionTests
 		Host.Run(3.7f);
 		Assert.Equal(0.8f, falcon.transform.position.y, 2);
 		Assert.Same(anim.perch, falcon.GetComponent<Renderer>().material.mainTexture);
-		Probe wolf = PowersTests.Target("Enemy", 5);
+		Heard wolf = PowersTests.Target("Enemy", 5);
 		wolf.name = "Wolf(Clone)";
 		Host.Run(1f);
 		Assert.Contains("birdTame", wolf.got);
@@ -50,7 +50,7 @@ public class CompanionTests
 		bees.GetComponent<SphereCollider>().isTrigger = true;
 		bees.GetComponent<SphereCollider>().radius = 10;
 		bees.GetComponent<friendlyBees>().beeParticle = Scene.Child(bees, "swarm", typeof(ParticleSystem));
-		Probe enemy = PowersTests.Target("Enemy", 8);
+		Heard enemy = PowersTests.Target("Enemy", 8);
 		Host.Run(1f);
 		Assert.Empty(enemy.got);
 		Host.Run(7f);

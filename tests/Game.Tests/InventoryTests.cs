@@ -2,32 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Records the messages a script sends to an object that the job's other scripts would receive.
-public class Probe : MonoBehaviour
-{
-	public readonly List<string> got = new List<string>();
-	void inInventory() { got.Add("inInventory"); }
-	void leftInventory() { got.Add("leftInventory"); }
-	void checkAssignType(Vector2 info) { got.Add("checkAssignType " + info.x + "," + info.y); }
-	void turnOnJournal() { got.Add("turnOnJournal"); }
-	void turnOffJournal() { got.Add("turnOffJournal"); }
-	void gotHit(int amount) { got.Add("gotHit " + amount); }
-	void gotFrozen(float amount) { got.Add("gotFrozen " + amount); }
-	void hitWithFire() { got.Add("hitWithFire"); }
-	void gotHealed() { got.Add("gotHealed"); }
-	void gotTamed() { got.Add("gotTamed"); }
-	void updateEnergy(float amount) { got.Add("updateEnergy " + amount); }
-	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
-	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
-	void scaredAway() { got.Add("scaredAway"); }
-	void removeMoonflower() { got.Add("removeMoonflower"); }
-	void birdTame() { got.Add("birdTame"); }
-	void turtleBite() { got.Add("turtleBite"); }
-	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
-	void gotRide(GameObject rider) { got.Add("gotRide " + rider.name); }
-	void lostRide() { got.Add("lostRide"); }
-}
-
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.
 public static class Inventory
 {
@@ -37,7 +11,7 @@ public static class Inventory
 	{
 		PlayerPrefs.SetInt("saveNum", Save);
 		inventoryManager m = Manager(Scene.Make("GUI"));
-		Scene.Player(Vector3.zero, typeof(Collider), typeof(Probe));
+		Scene.Player(Vector3.zero, typeof(Collider), typeof(Heard));
 		return m;
 	}
 
@@ -132,7 +106,7 @@ public static class Inventory
 	/// How many untagged objects of that name are in the scene.
 	public static int Count(string name) { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length; }
 
-	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Probe>().got; }
+	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Heard>().got; }
 }
 
 public class InventoryTests
@@ -342,7 +316,7 @@ public class InventoryTests
 		GameObject gui = GameObject.Find("GUI");
 		pauseManager pause = Scene.Child(gui, "Pause", typeof(pauseManager)).GetComponent<pauseManager>();
 		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(gui, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
-		GameObject journal = Scene.Child(gui, "Journal", typeof(Probe));
+		GameObject journal = Scene.Child(gui, "Journal", typeof(Heard));
 		Inventory.Spot(inv.gameObject, "journalButton", 0.9f, 0.9f, typeof(journalButton)).GetComponent<journalButton>().journal = journal;
 		Inventory.Spot(journal, "close", 0.95f, 0.9f, typeof(closeJournal));
 		Host.Frame();
@@ -355,10 +329,10 @@ public class InventoryTests
 		Input.SetKey("escape", false);
 		Inventory.Click("GUI/Inventory/journalButton");
 		Assert.False(inv.slots[0].enabled);
-		Assert.Contains("turnOnJournal", journal.GetComponent<Probe>().got);
+		Assert.Contains("turnOnJournal", journal.GetComponent<Heard>().got);
 		Inventory.Click("GUI/Journal/close");
 		Assert.True(inv.slots[0].enabled);
-		Assert.Contains("turnOffJournal", journal.GetComponent<Probe>().got);
+		Assert.Contains("turnOffJournal", journal.GetComponent<Heard>().got);
 
 		inv.SendMessage("playerDied");
 		Assert.False(inv.slots[0].enabled);

@@ -48,7 +48,7 @@ public class ItemsTests
 	{
 		PlayerPrefs.SetFloat("hunger1", 10);
 		GameObject player = Player();
-		player.AddComponent<Probe>();
+		player.AddComponent<Heard>();
 		Scene.Child(GameObject.Find("GUI"), "joystickinner");
 		Scene.Child(GameObject.Find("GUI"), "joystickouter");
 		playerControls pc = player.AddComponent<playerControls>();
@@ -77,7 +77,7 @@ public class ItemsTests
 		Use(2, 19, 1);
 		Assert.Equal(0, Inventory.Id("assign2"));
 		Assert.Contains(player.GetComponent<playerPowers>().turnipSound, player.GetComponent<AudioSource>().oneShots);
-		Assert.Contains("updateHunger 10", GameObject.Find("GUI/Bars").GetComponent<Probe>().got);
+		Assert.Contains("updateHunger 10", GameObject.Find("GUI/Bars").GetComponent<Heard>().got);
 		Scene.NoErrors();
 	}
 
@@ -145,7 +145,7 @@ public class ItemsTests
 		Assert.True(plant == null);
 		Assert.Equal(1, PlayerPrefs.GetInt("mushroomCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("foodAchieve1"));
-		Assert.Contains("updateHunger 2", GameObject.Find("GUI/Bars").GetComponent<Probe>().got);
+		Assert.Contains("updateHunger 2", GameObject.Find("GUI/Bars").GetComponent<Heard>().got);
 		Scene.NoErrors();
 	}
 
@@ -201,7 +201,7 @@ public class ItemsTests
 		Host.Reset();
 		Random.InitState(1);
 		playerControls pc = Deer();
-		Probe enemy = PowersTests.Target("Enemy", 3);
+		Heard enemy = PowersTests.Target("Enemy", 3);
 		Use(1, 18, 1);
 		Use(2, 11, 1);
 		Use(3, 7, 1);
@@ -237,7 +237,7 @@ public class ItemsTests
 		Use(1, 10, 1);
 		Use(2, 15, 1);
 		Use(3, 9, 1);
-		Probe enemy = PowersTests.Target("Enemy", 0);
+		Heard enemy = PowersTests.Target("Enemy", 0);
 		Host.Run(5f);
 		Object.Destroy(rock);
 		Use(1, 10, 1);
@@ -256,7 +256,7 @@ public class ItemsTests
 	public void TheTortoiseBitesEnemiesAndCarriesARider()
 	{
 		Host.Reset();
-		GameObject tortoise = Scene.Make("tortoise", typeof(Collider), typeof(turtlePlatform), typeof(Probe));
+		GameObject tortoise = Scene.Make("tortoise", typeof(Collider), typeof(turtlePlatform), typeof(Heard));
 		tortoise.GetComponent<Collider>().isTrigger = true;
 		GameObject shell = Scene.Child(tortoise, "shell", typeof(Collider));
 		tortoise.GetComponent<turtlePlatform>().platform = shell;
@@ -264,7 +264,7 @@ public class ItemsTests
 		mouth.GetComponent<Collider>().isTrigger = true;
 		mouth.transform.localPosition = new Vector3(1.5f, 0, 0);
 		mouth.GetComponent<turtleBite>().bloodAnimation = Scene.Prefab("blood");
-		Probe enemy = PowersTests.Target("Enemy", 8.4f, 0);
+		Heard enemy = PowersTests.Target("Enemy", 8.4f, 0);
 		GameObject rider = Scene.Player(new Vector3(0, 5, 0), typeof(Collider));
 		Host.Frame();
 		tortoise.transform.position = new Vector3(6, 0, 0);
@@ -280,7 +280,7 @@ public class ItemsTests
 		Host.Run(0.1f);
 		rider.transform.position = tortoise.transform.position;
 		Host.Run(0.1f);
-		Assert.Equal(new[] { "gotRide Player", "lostRide" }, tortoise.GetComponent<Probe>().got.ToArray());
+		Assert.Equal(new[] { "gotRide Player", "lostRide" }, tortoise.GetComponent<Heard>().got.ToArray());
 		Scene.NoErrors();
 	}
 }

@@ -11,7 +11,7 @@ public class PowersTests
 		PlayerPrefs.SetInt("saveNum", 1);
 		PlayerPrefs.SetFloat("energy1", energy);
 		PlayerPrefs.SetInt("health1", 5);
-		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Probe));
+		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Heard));
 		Scene.GameplayCamera(typeof(camerashake));
 		Scene.Box("floor", Vector3.zero, new Vector3(200, 1, 10));
 		GameObject player = Scene.Player(new Vector3(0, 1.6f, 0), typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
@@ -24,9 +24,9 @@ public class PowersTests
 		return player;
 	}
 
-	internal static Probe Target(string tag, float x, float y = 1.5f)
+	internal static Heard Target(string tag, float x, float y = 1.5f)
 	{
-		return Scene.Box("target", new Vector3(x, y, 0), new Vector3(1, 3, 1), true, tag, typeof(Probe)).GetComponent<Probe>();
+		return Scene.Box("target", new Vector3(x, y, 0), new Vector3(1, 3, 1), true, tag, typeof(Heard)).GetComponent<Heard>();
 	}
 
 	internal static void Cast(GameObject player, int id)
@@ -34,7 +34,7 @@ public class PowersTests
 		player.BroadcastMessage("checkAssignType", new Vector2(1, id), SendMessageOptions.DontRequireReceiver);
 	}
 
-	static List<string> Bars() { return GameObject.Find("GUI/Bars").GetComponent<Probe>().got; }
+	static List<string> Bars() { return GameObject.Find("GUI/Bars").GetComponent<Heard>().got; }
 
 	static GameObject Trigger(string name, Vector3 size, params System.Type[] scripts)
 	{
@@ -61,7 +61,7 @@ public class PowersTests
 	{
 		Host.Reset();
 		GameObject player = Player(20, Ball(false), Ball(true));
-		Probe enemy = Target("Enemy", 5);
+		Heard enemy = Target("Enemy", 5);
 		foreach (int id in new[] { 101, 102 })
 		{
 			Input.SetKey("left shift", true);
@@ -98,7 +98,7 @@ public class PowersTests
 		GameObject hail = Trigger("hail", new Vector3(20, 30, 10), typeof(ParticleSystem), typeof(hailStorm));
 		hail.GetComponent<hailStorm>().hailHit = Scene.Child(hail, "hit");
 		GameObject player = Player(20, null, null, hail);
-		Probe enemy = Target("Enemy", 3);
+		Heard enemy = Target("Enemy", 3);
 		Cast(player, 103);
 		Host.Run(3.5f);
 		Assert.Equal(new[] { "gotHit 1", "gotHit 1", "gotHit 1" }, enemy.got.ToArray());
@@ -121,7 +121,7 @@ public class PowersTests
 		shield.GetComponent<fireShield>().burnObject = burn;
 		shield.SetActive(false);
 		player.GetComponent<playerPowers>().powers[3] = shield;
-		Probe enemy = Target("Enemy", 1.5f);
+		Heard enemy = Target("Enemy", 1.5f);
 		Cast(player, 104);
 		Host.Run(5f);
 		Assert.Equal(new[] { "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1" }, enemy.got.ToArray());
@@ -138,7 +138,7 @@ public class PowersTests
 		GameObject bolt = Trigger("lightning", new Vector3(2, 12, 2), typeof(Renderer), typeof(lightningStrike));
 		bolt.GetComponent<lightningStrike>().lightningLight = Scene.Child(bolt, "light", typeof(Light)).GetComponent<Light>();
 		GameObject player = Player(20, null, null, null, null, bolt);
-		Probe enemy = Target("Enemy", 6);
+		Heard enemy = Target("Enemy", 6);
 		Cast(player, 105);
 		Host.Run(0.1f);
 		Assert.Equal(new[] { "gotHit 5" }, enemy.got.ToArray());
@@ -162,7 +162,7 @@ public class PowersTests
 		GameObject sw = Scene.Make("SmartTrigger", typeof(Collider), typeof(smartTrigger));
 		sw.GetComponent<smartTrigger>().target = door;
 		sw.transform.position = new Vector3(-3, 1.5f, 0);
-		Probe enemy = Target("Enemy", 3);
+		Heard enemy = Target("Enemy", 3);
 		Host.Frame();
 		Input.SetKey("left shift", true);
 		Cast(player, 106);
@@ -220,7 +220,7 @@ public class PowersTests
 		GameObject heal = Trigger("heal", new Vector3(6, 6, 6), typeof(divineHeal));
 		GameObject tame = Trigger("tame", new Vector3(6, 6, 6), typeof(tameAnimal));
 		GameObject player = Player(30, null, null, null, null, null, null, null, null, heal, tame);
-		Probe friend = Target("Friendly", 2);
+		Heard friend = Target("Friendly", 2);
 		Cast(player, 109);
 		Host.Run(0.6f);
 		Cast(player, 110);

@@ -104,7 +104,8 @@ public static class Scene
 	}
 }
 
-/// Stands in for the scene objects that only listen (the player, "GUI", "Music", the camera):
+/// Stands in for the scene objects that only listen (the player, "GUI", "Music", the camera, a
+/// spell's target, a mount):
 /// it notes the messages the game's scripts send them.
 public class Heard : MonoBehaviour
 {
@@ -137,4 +138,22 @@ public class Heard : MonoBehaviour
 	void knockbackRight() { got.Add("knockbackRight"); }
 	void startShaking(float t) { got.Add("startShaking"); }
 	void addHealth(int amount) { got.Add("addHealth " + amount); }
+	void inInventory() { got.Add("inInventory"); }
+	void leftInventory() { got.Add("leftInventory"); }
+	void checkAssignType(Vector2 info) { got.Add("checkAssignType " + info.x + "," + info.y); }
+	void turnOnJournal() { got.Add("turnOnJournal"); }
+	void turnOffJournal() { got.Add("turnOffJournal"); }
+	void gotHit(int amount) { got.Add("gotHit " + amount); }
+	void gotFrozen(float amount) { got.Add("gotFrozen " + amount); }
+	void hitWithFire() { got.Add("hitWithFire"); }
+	void gotHealed() { got.Add("gotHealed"); }
+	void gotTamed() { got.Add("gotTamed"); }
+	void updateEnergy(float amount) { got.Add("updateEnergy " + amount); }
+	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
+	void scaredAway() { got.Add("scaredAway"); }
+	void removeMoonflower() { got.Add("removeMoonflower"); }
+	void birdTame() { got.Add("birdTame"); }
+	void turtleBite() { got.Add("turtleBite"); }
+	void gotRide(GameObject rider) { got.Add("gotRide " + rider.name); }
+	void lostRide() { got.Add("lostRide"); }
 }
