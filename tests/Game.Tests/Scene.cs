@@ -105,8 +105,7 @@ public static class Scene
 }
 
 /// Stands in for the scene objects that only listen (the player, "GUI", "Music", the camera, a
-/// spell's target, a mount):
-/// it notes the messages the game's scripts send them.
+/// spell's target, a mount): it notes the messages the game's scripts send them.
 public class Heard : MonoBehaviour
 {
 	public List<string> got = new List<string>();
