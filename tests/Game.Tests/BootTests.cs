@@ -9,8 +9,7 @@ public class BootTests
 	public void GameLoaderKeepsTheScreenAwakeAndLoadsTheMainMenu()
 	{
 		Host.Reset();
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		new GameObject("loader").AddComponent<gameLoader>();
 		Host.Frame();
 		Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
@@ -73,8 +72,7 @@ public class BootTests
 	public void TheLastLevelAskedForInAFrameWins()
 	{
 		Host.Reset();
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		GameObject fader = Scene.Make("Fader", typeof(GUITexture), typeof(sceneFader));
 		Host.Frame();
 		fader.SendMessage("deerReturnFade");

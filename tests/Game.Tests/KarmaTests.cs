@@ -307,8 +307,7 @@ public class KarmaTests
 	{
 		Host.Reset();
 		Level();
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		PlayerPrefs.SetFloat("darkKarma1", 40f);
 		obeliskManager om = Obelisk(new Vector3(5f, 1f, 0.5f));
 		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
@@ -328,8 +327,7 @@ public class KarmaTests
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData1.xml"), "<0>\n</0>");
 		Scene.Child(GameObject.Find("GUI"), "Inventory", typeof(inventoryManager));
 		Scene.Child(Scene.Make("Generators"), "MainTerrain", typeof(xmlManager));
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		PlayerPrefs.SetInt("relicStage1", 6);
 		PlayerPrefs.SetInt("altarStage1", 4);
 		GameObject altar = Scene.Box("altar", new Vector3(30f, 1f, 0.5f), new Vector3(4f, 4f, 4f), true);

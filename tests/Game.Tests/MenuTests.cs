@@ -167,7 +167,7 @@ public class MenuTests
 	public void ContinuingASavedSlotSetsItAndLoadsMainLevelThroughTheFader()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		SaveGame(2, 6, 1);
 		MainMenu.Build();
 		MainMenu.Choose(0);
@@ -186,7 +186,7 @@ public class MenuTests
 	public void ContinuingAnEmptySlotGoesOnToTheDifficultyChoice()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Scene.SaveFolder();
 		MainMenu.Build();
 		MainMenu.Choose(0);
@@ -205,7 +205,7 @@ public class MenuTests
 	public void ANewGameInASlotResetsItsKeysWritesItsFileAndLoadsTheIntro()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		string folder = Scene.SaveFolder();
 		SaveGame(3, 9, 4);
 		PlayerPrefs.SetInt("slot15Amount3", 7);

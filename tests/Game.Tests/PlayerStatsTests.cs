@@ -28,8 +28,7 @@ public class PlayerStatsTests
 	/// Brings health to zero once damage is allowed, and lets the death run.
 	static List<string> Die(float seconds = 8f)
 	{
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		Deer.Player.SendMessage("OnDamage", 10);
 		Host.Run(seconds);
 		return loaded;

@@ -69,6 +69,14 @@ public static class Scene
 		return go;
 	}
 
+	/// Notes the levels the game's scripts load, in order.
+	public static List<string> Loads()
+	{
+		List<string> loads = new List<string>();
+		Host.LevelLoader = loads.Add;
+		return loads;
+	}
+
 	/// Presses a button for a frame and lets it go for a frame.
 	public static void Press(string button)
 	{

@@ -31,13 +31,6 @@ internal static class Gui
 		return text;
 	}
 
-	public static List<string> Loads()
-	{
-		List<string> loads = new List<string>();
-		Host.LevelLoader = loads.Add;
-		return loads;
-	}
-
 	public static void TapKey(KeyCode key)
 	{
 		Input.SetKey(key, true);
@@ -94,7 +87,7 @@ public class SceneFlowTests
 	public void TheMenuFaderDarkensThenLoadsTheLevelItWasGiven()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		GameObject fader = Gui.Fader("fader", typeof(fadeThenLoad));
 		Host.Frame();
 		fader.SendMessage("fadeToLoad", "nightScene");
@@ -109,7 +102,7 @@ public class SceneFlowTests
 	public void ACutsceneEndsAfterItsDelayOrAtOnceOnAClickAndLoadsItsNextScene()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		cutsceneEnd intro = Gui.Fader("fader", typeof(cutsceneEnd)).GetComponent<cutsceneEnd>();
 		intro.delay = 2f;
 		intro.loadScene = "mainLevel";
@@ -217,7 +210,7 @@ public class SceneFlowTests
 	public void TheDeerGodInterludeFadesAndLoadsItsLevelAndAJumpSkipsTheWait()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Time.timeScale = 0f;
 		Gui.Fader("fader", typeof(deerGodFader)).GetComponent<deerGodFader>().delayTime = 10f;
 		Host.Run(5.1f);
@@ -233,7 +226,7 @@ public class SceneFlowTests
 	public void TheInterludeIgnoresASkipDuringItsFadeInAndLeavesAfterItsWaitUnskipped()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Gui.Fader("fader", typeof(deerGodFader));
 		Host.Run(1f);
 		Scene.Press("p1jump");
@@ -247,7 +240,7 @@ public class SceneFlowTests
 	public void TheReturnDeerSceneResetsTheReincarnationTypeAndLoadsMainLevel()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("saveNum", 2);
 		PlayerPrefs.SetInt("reincarnationType2", 3);
 		Scene.Make("loader", typeof(returnDeerLoader));
@@ -289,7 +282,7 @@ public class SceneFlowTests
 	public void TheMainLevelFaderLeavesForTheSceneOfItsFlag(string flag, string level)
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		GameObject fader = MainLevelFader(1, false);
 		Assert.True(fader.GetComponent<GUITexture>().color.a <= 0f);
 		fader.SendMessage(flag);
@@ -304,7 +297,7 @@ public class SceneFlowTests
 	public void TheDeleteFadeWipesTheSlotKeepsTheSettingsAndGoesToTheMenu()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("deerType2", 4);
 		PlayerPrefs.SetInt("bloomSet", 1);
 		GameObject fader = MainLevelFader(2, true);
@@ -322,7 +315,7 @@ public class SceneFlowTests
 	public void TheEndFadeSavesTheGameAndGoesToTheProphecy()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("gameMode3", 1);
 		PlayerPrefs.SetFloat("playerX3", 412f);
 		GameObject fader = MainLevelFader(3, true);
@@ -382,7 +375,7 @@ public class SceneFlowTests
 	public void StayingADeerByKeysFinishesTheGameAndReturnsToMainLevel()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		choiceManager choice = Choice();
 		Host.Run(8.1f);
 		Scene.Press("key1left");
@@ -399,7 +392,7 @@ public class SceneFlowTests
 	public void BecomingHumanByMouseMarksTheSlotAndGoesToTheGrave()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Choice();
 		Host.Run(8.1f);
 		Gui.Click(GameObject.Find("choice/humanSide"));
@@ -415,7 +408,7 @@ public class SceneFlowTests
 	public void TheChoiceWaitsEightSecondsAndConfirmNeedsASidePickedByPadOrKeys()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Choice();
 		Host.Run(1f);
 		Scene.Press("key1right");
