@@ -203,17 +203,10 @@ public class FamilyTests
 		}
 		Assert.Equal(5, fawn.GetComponent<babyHealth>().health);
 		Host.Run(0.7f);
-		Assert.Equal(3, CountNamed("growRay(Clone)"));
+		Assert.Equal(3, Scene.CountNamed("growRay(Clone)"));
 		fawn.SendMessage("setBlock");
 		Assert.Equal(1, PlayerPrefs.GetInt("babyType1"));
 		Scene.NoErrors();
-	}
-
-	static int CountNamed(string name)
-	{
-		int n = 0;
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged")) if (go.name == name) n++;
-		return n;
 	}
 
 	[Fact]
@@ -265,7 +258,7 @@ public class FamilyTests
 		spiked.SendMessage("spikeHit");
 		Host.Frame();
 		Assert.True(hit == null && spiked == null);
-		Assert.Equal(2, CountNamed("fawnDeath(Clone)"));
+		Assert.Equal(2, Scene.CountNamed("fawnDeath(Clone)"));
 		Scene.NoErrors();
 	}
 

@@ -104,7 +104,6 @@ public static class Inventory
 	}
 
 	/// How many untagged objects of that name are in the scene.
-	public static int Count(string name) { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length; }
 
 	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Heard>().got; }
 }
@@ -378,7 +377,7 @@ public class InventoryTests
 		Assert.Equal(1.5f, drop.transform.position.x, 1);
 		Assert.Equal(4.2f, drop.transform.position.y, 1);
 		Assert.Equal(yaw + 45f, drop.transform.eulerAngles.y, 1);
-		Assert.Equal(1, Inventory.Count("itemClover(Clone)"));
+		Assert.Equal(1, Scene.CountNamed("itemClover(Clone)"));
 		Scene.NoErrors();
 	}
 

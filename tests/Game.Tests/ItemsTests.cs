@@ -62,8 +62,6 @@ public class ItemsTests
 		return pc;
 	}
 
-	static bool Playing(GameObject particle) { return particle.GetComponent<ParticleSystem>().isPlaying; }
-
 	[Fact]
 	public void UsingAnItemFromTheBarAppliesItsEffectAndLeavesOneFewer()
 	{
@@ -95,7 +93,7 @@ public class ItemsTests
 		Use(5, 16, 1);
 		Assert.Equal(0f, GameObject.Find("plant(Clone)").transform.position.x);
 		Assert.Equal(4f, GameObject.Find("beehive(Clone)").transform.position.x);
-		Assert.Equal(3, Inventory.Count("falcon(Clone)"));
+		Assert.Equal(3, Scene.CountNamed("falcon(Clone)"));
 		Assert.NotNull(GameObject.Find("tortoise(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("falconer"));
 		Assert.Equal(3, PlayerPrefs.GetInt("falconNumber1"));
@@ -167,10 +165,10 @@ public class ItemsTests
 		pc.transform.position += new Vector3(0, 30, 0);
 		Host.Run(1f);
 		Assert.Equal(-4f, c.velocity.y, 1);
-		Assert.True(Playing(pc.featherParticle) && Playing(pc.lotusParticle) && Playing(pc.coffeeParticle));
+		Assert.True(Scene.Playing(pc.featherParticle) && Scene.Playing(pc.lotusParticle) && Scene.Playing(pc.coffeeParticle));
 		Host.Run(30f);
 		Assert.Equal(0, PlayerPrefs.GetInt("luck1"));
-		Assert.False(Playing(pc.featherParticle) || Playing(pc.lotusParticle) || Playing(pc.coffeeParticle));
+		Assert.False(Scene.Playing(pc.featherParticle) || Scene.Playing(pc.lotusParticle) || Scene.Playing(pc.coffeeParticle));
 		Input.SetAxis("p1horizontal", 1);
 		Host.Run(0.5f);
 		Assert.Equal(11f, c.velocity.x, 1);
@@ -242,7 +240,7 @@ public class ItemsTests
 		Object.Destroy(rock);
 		Use(1, 10, 1);
 		Host.Frame();
-		Assert.Equal(1, Inventory.Count("pinkPlant(Clone)"));
+		Assert.Equal(1, Scene.CountNamed("pinkPlant(Clone)"));
 		GameObject plant = GameObject.Find("pinkPlant(Clone)");
 		Assert.Equal(new Vector3(2, 2, 2), plant.transform.localScale);
 		Assert.Equal(-1.25f, plant.transform.position.y, 2);

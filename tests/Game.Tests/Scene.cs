@@ -77,6 +77,14 @@ public static class Scene
 		return loads;
 	}
 
+	/// How many active untagged objects of that name the scene holds (clones and drops).
+	public static int CountNamed(string name)
+	{
+		return Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length;
+	}
+
+	public static bool Playing(GameObject particle) { return particle.GetComponent<ParticleSystem>().isPlaying; }
+
 	/// Presses a button for a frame and lets it go for a frame.
 	public static void Press(string button)
 	{

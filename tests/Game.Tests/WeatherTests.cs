@@ -30,8 +30,6 @@ public class WeatherTests
 		return go;
 	}
 
-	static bool Playing(GameObject effect) { return effect.GetComponent<ParticleSystem>().isPlaying; }
-
 	[Fact]
 	public void EnteringABiomeVolumeSetsItsWeather()
 	{
@@ -43,11 +41,11 @@ public class WeatherTests
 		volume.GetComponent<weatherTrigger>().snowWeather = true;
 		volume.transform.position = new Vector3(10f, 0f, 0f);
 		Host.Run(1f);
-		Assert.True(Playing(w.rain));
+		Assert.True(Scene.Playing(w.rain));
 		player.transform.position = new Vector3(10f, 0f, 0f);
 		Host.Run(0.1f);
-		Assert.True(Playing(w.snow));
-		Assert.False(Playing(w.rain));
+		Assert.True(Scene.Playing(w.snow));
+		Assert.False(Scene.Playing(w.rain));
 		Assert.Equal("snow", PlayerPrefs.GetString("lastWeatherUsed0"));
 		Scene.NoErrors();
 	}
@@ -58,14 +56,14 @@ public class WeatherTests
 		Host.Reset();
 		weatherGenerator w = Weather("cliff", 1);
 		Host.Frame();
-		Assert.True(Playing(w.rain) && Playing(w.wind));
+		Assert.True(Scene.Playing(w.rain) && Scene.Playing(w.wind));
 		float flash = 0f;
 		for (int i = 0; i < 1050; i++, Host.Frame()) flash = Math.Max(flash, w.thunder.GetComponent<thunderManager>().thunderLight.GetComponent<Light>().intensity);
 		Assert.True(flash >= 0.3f);
 		Assert.Equal("thunder", Assert.Single(w.thunder.GetComponent<AudioSource>().oneShots).name);
 		Assert.True(w.rain.GetComponent<AudioSource>().volume >= 1f);
 		Host.Run(65f);
-		Assert.False(Playing(w.rain) || Playing(w.wind));
+		Assert.False(Scene.Playing(w.rain) || Scene.Playing(w.wind));
 		Assert.True(w.rain.GetComponent<AudioSource>().volume <= 0f);
 		Scene.NoErrors();
 	}
@@ -76,9 +74,9 @@ public class WeatherTests
 		Host.Reset();
 		weatherGenerator w = Weather("orchard", 0);
 		Host.Run(119f);
-		Assert.False(Playing(w.rain));
+		Assert.False(Scene.Playing(w.rain));
 		Host.Run(61f);
-		Assert.True(Playing(w.rain));
+		Assert.True(Scene.Playing(w.rain));
 	}
 
 	[Fact]
@@ -89,14 +87,14 @@ public class WeatherTests
 		doorTeleporter[] doors = WorldObjectTests.Doors();
 		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(1f);
-		Assert.True(Playing(w.snow));
+		Assert.True(Scene.Playing(w.snow));
 		WorldObjectTests.PressUp();
-		Assert.False(Playing(w.snow));
+		Assert.False(Scene.Playing(w.snow));
 		Host.Run(1f);
 		player.transform.position = doors[1].transform.position;
 		Host.Run(1f);
 		WorldObjectTests.PressUp();
-		Assert.True(Playing(w.snow));
+		Assert.True(Scene.Playing(w.snow));
 		Scene.NoErrors();
 	}
 
@@ -106,7 +104,7 @@ public class WeatherTests
 		Host.Reset();
 		weatherGenerator w = Weather("beach", 1);
 		Host.Run(1f);
-		foreach (GameObject e in new[] { w.rain, w.heavyRain, w.snow, w.wind }) Assert.False(Playing(e));
+		foreach (GameObject e in new[] { w.rain, w.heavyRain, w.snow, w.wind }) Assert.False(Scene.Playing(e));
 		Scene.NoErrors();
 	}
 
