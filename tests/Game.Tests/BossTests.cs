@@ -123,7 +123,7 @@ public class BossTests
 	{
 		GameObject baby = Scene.Prefab("babyToad", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(NetworkView), typeof(babyToad));
 		baby.tag = "Enemy";
-		baby.GetComponent<babyToad>().textures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
+		baby.GetComponent<babyToad>().textures = Scene.Textures(4);
 		baby.GetComponent<babyToad>().deathAnimation = Scene.Prefab("babyDeath");
 		return baby;
 	}

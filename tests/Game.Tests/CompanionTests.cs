@@ -22,7 +22,7 @@ public class CompanionTests
 		GameObject falcon = Flier("falcon", -3, 6, typeof(Renderer), typeof(cardinalBehavior), typeof(cardinalAnimator));
 		falcon.GetComponent<cardinalBehavior>().canAttack = falcon.GetComponent<cardinalBehavior>().tameBirds = true;
 		cardinalAnimator anim = falcon.GetComponent<cardinalAnimator>();
-		anim.textures = new[] { new Texture(), new Texture(), new Texture(), new Texture(), new Texture() };
+		anim.textures = Scene.Textures(5);
 		anim.perch = new Texture();
 		GameObject eyes = Scene.Child(falcon, "aggro", typeof(SphereCollider), typeof(aggroTarget));
 		eyes.GetComponent<SphereCollider>().isTrigger = true;

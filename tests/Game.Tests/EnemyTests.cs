@@ -88,7 +88,7 @@ public class EnemyTests
 		h.canHurt = true;
 		h.reincarnationType = 4;
 		h.healthBar = Scene.Child(animal, "bar", typeof(Renderer));
-		h.barTextures = new Texture[] { new Texture(), new Texture(), new Texture() };
+		h.barTextures = Scene.Textures(3);
 		return h;
 	}
 

@@ -12,9 +12,8 @@ public class ItemsTests
 		Inventory.Manager(gui);
 		buffManager buffs = Scene.Child(gui, "Buffs", typeof(buffManager)).GetComponent<buffManager>();
 		buffs.icons = new GUITexture[8];
-		buffs.textures = new Texture[9];
 		for (int i = 0; i < 8; i++) buffs.icons[i] = Scene.Child(buffs.gameObject, "buff" + i, typeof(GUITexture)).GetComponent<GUITexture>();
-		for (int i = 0; i < 9; i++) buffs.textures[i] = new Texture { name = "buff" + i };
+		buffs.textures = Scene.Textures(9, "buff");
 		playerPowers pp = player.GetComponent<playerPowers>();
 		for (int i = 0; i < items.Length; i++) pp.items[i] = items[i];
 		Host.Frame();

@@ -67,7 +67,7 @@ internal static class MainMenu
 			saveInfoManager info = slot.GetComponent<saveInfoManager>();
 			foreach (string name in new[] { "saveNum", "growthText", "progressText", "dayText", "gameTypeText" }) Set(info, name, Gui.Text(slot, name));
 			info.deerImage = Scene.Child(slot, "deerImage", typeof(GUITexture)).GetComponent<GUITexture>();
-			info.deerTextures = new[] { new Texture(), new Texture(), new Texture(), new Texture(), new Texture(), new Texture() };
+			info.deerTextures = Scene.Textures(6);
 			slot.GetComponent<saveSlotMouse>().menu = menuObject;
 			Set(m, "saveSlot" + n, slot);
 		}

@@ -19,8 +19,8 @@ public class MultiplayerTests
 		lobbyDeer script = deer.GetComponent<lobbyDeer>();
 		script.leftDeer = left;
 		script.rightDeer = !left;
-		script.runTextures = new Texture[] { new Texture(), new Texture() };
-		script.idleTextures = new Texture[] { new Texture() };
+		script.runTextures = Scene.Textures(2);
+		script.idleTextures = Scene.Textures(1);
 		deer.transform.position = new Vector3(x, 1f, 0f);
 		return deer;
 	}

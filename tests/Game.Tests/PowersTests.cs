@@ -52,7 +52,7 @@ public class PowersTests
 		ball.GetComponent<CharacterController>().height = 0.4f;
 		iceAndFireball b = ball.GetComponent<iceAndFireball>();
 		b.isIce = ice;
-		b.chargeTextures = b.blastTextures = new[] { new Texture(), new Texture() };
+		b.chargeTextures = b.blastTextures = Scene.Textures(2);
 		return ball;
 	}
 

@@ -151,7 +151,7 @@ public class SceneFlowTests
 		mama.frames = shot;
 		mama.delay = 1f;
 		GameObject grass = Scene.Child(mama.gameObject, "grass", typeof(Renderer), typeof(cutsceneAnimator));
-		grass.GetComponent<cutsceneAnimator>().frames = new[] { new Texture(), new Texture() };
+		grass.GetComponent<cutsceneAnimator>().frames = Scene.Textures(2);
 		grass.GetComponent<cutsceneAnimator>().loop = true;
 		Renderer sway = grass.GetComponent<Renderer>();
 		Assert.True(Changes(sway, 0.5f));

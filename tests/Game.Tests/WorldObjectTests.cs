@@ -172,7 +172,7 @@ public class WorldObjectTests
 	{
 		Host.Reset();
 		animateObject anim = Scene.Make("flame", typeof(Renderer), typeof(animateObject)).GetComponent<animateObject>();
-		anim.textures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
+		anim.textures = Scene.Textures(4);
 		Host.Run(0.2f);
 		Assert.Same(anim.textures[1], anim.GetComponent<Renderer>().material.mainTexture);
 		Host.Run(0.3f);
