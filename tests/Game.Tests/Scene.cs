@@ -6,7 +6,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// Lays out the few objects a job's scripts look up, as a scene would hold them.
+/// Lays out the few objects a job's scripts look up, as a scene would hold them, and gives the
+/// input a player would.
 public static class Scene
 {
 	public static GameObject Make(string name, params Type[] components)
@@ -83,6 +84,7 @@ public static class Scene
 		return Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length;
 	}
 
+	/// Whether a particle object's system is playing.
 	public static bool Playing(GameObject particle) { return particle.GetComponent<ParticleSystem>().isPlaying; }
 
 	/// Presses a button for a frame and lets it go for a frame.
