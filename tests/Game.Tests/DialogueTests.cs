@@ -9,10 +9,7 @@ public class DialogueTests
 
 	internal static Heard Player(Vector3 at)
 	{
-		GameObject p = Scene.Make("Player", typeof(Collider), typeof(Heard));
-		p.tag = "Player";
-		p.transform.position = at;
-		return p.GetComponent<Heard>();
+		return Scene.Player(at, typeof(Collider), typeof(Heard)).GetComponent<Heard>();
 	}
 
 	internal static GameObject Trigger(string name, Vector3 at, float size, params System.Type[] scripts)
@@ -46,14 +43,6 @@ public class DialogueTests
 		return t;
 	}
 
-	internal static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
-
 	/// Reads the open dialogue to its end, a page a press of jump.
 	internal static void ReadThrough(Heard player)
 	{
@@ -61,7 +50,7 @@ public class DialogueTests
 		for (int i = 0; i < 10 && player.Count("stoppedTalking") == before; i++)
 		{
 			Host.Run(1f);
-			Press("p1jump");
+			Scene.Press("p1jump");
 		}
 		Host.Run(0.2f);
 	}
@@ -96,7 +85,7 @@ public class DialogueTests
 		Host.Run(0.1f);
 		hints.SendMessage("setTutorial", new Vector2(4f, 0f));
 		Host.Run(0.2f);
-		Press("key1down");
+		Scene.Press("key1down");
 		Host.Run(0.6f);
 		Assert.Equal(1, player.Count("startedTalking"));
 		Assert.Equal(0.5f, box.GetComponent<GUITexture>().color.a);
@@ -124,7 +113,7 @@ public class DialogueTests
 		box.SendMessage("finishedObject", npc.gameObject);
 		Host.Run(0.55f);
 		Assert.Equal("a", box.dialogueText.text);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("ab\nc\nd\ne\nf\ng", box.dialogueText.text);
 		Host.Run(0.3f);
 		Input.SetAxis("p1vertical", 1f);
@@ -159,7 +148,7 @@ public class DialogueTests
 		box.SendMessage("startDialogue", new[] { "a", "b", "c", "d", "e", "f" });
 		Host.Run(3f);
 		Assert.True(box.okButton.enabled);
-		Press("p1jump");
+		Scene.Press("p1jump");
 		Assert.Equal(1, player.Count("stoppedTalking"));
 		Assert.Empty(gui.got);
 		Assert.False(PlayerPrefs.HasKey("saveX0"));
@@ -175,20 +164,20 @@ public class DialogueTests
 		Heard player = Player(Vector3.zero);
 		GameObject item = new GameObject("monocleItem");
 		item.SetActive(false);
-		npcManager npc = FetchNpc(item, Host.Prefab(new GameObject("reward")));
+		npcManager npc = FetchNpc(item, Scene.Prefab("reward"));
 		Host.Run(0.1f);
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.Equal(2, PlayerPrefs.GetInt("questNum1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
 		Assert.True(item.activeSelf);
 		// Talking again without the item only repeats the first dialogue.
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.Null(GameObject.Find("reward(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
 		PlayerPrefs.SetInt("monocle1", 1);
-		Press("key1down");
+		Scene.Press("key1down");
 		ReadThrough(player);
 		Assert.NotNull(GameObject.Find("reward(Clone)"));
 		Assert.Equal(3, PlayerPrefs.GetInt("questStage1"));
@@ -206,10 +195,10 @@ public class DialogueTests
 		PlayerPrefs.SetInt("questNum1", 3);
 		dialogueManager box = Box();
 		Heard player = Player(Vector3.zero);
-		npcManager npc = FetchNpc(null, Host.Prefab(new GameObject("reward")));
+		npcManager npc = FetchNpc(null, Scene.Prefab("reward"));
 		npc.postDialogue = new[] { "hello again" };
 		Host.Run(0.1f);
-		Press("key1down");
+		Scene.Press("key1down");
 		Host.Run(0.8f);
 		Assert.StartsWith("he", box.dialogueText.text);
 		ReadThrough(player);
@@ -233,7 +222,7 @@ public class DialogueTests
 		d.itemString = "photo";
 		d.dialogue = new[] { "take this" };
 		d.postDialogue = new string[0];
-		d.itemAfterTalking = Host.Prefab(new GameObject("photoItem"));
+		d.itemAfterTalking = Scene.Prefab("photoItem");
 		d.messageAfterTalking = "ping";
 		Host.Run(0.1f);
 		Input.SetTouches(new Touch(new Vector2(640f, 100f), TouchPhase.Began));
@@ -340,7 +329,7 @@ public class DialogueTests
 		journalManager j = Journal();
 		Time.timeScale = 0f;
 		j.SendMessage("turnOnJournal");
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal(0.75f - 0.008f, j.selector.transform.localPosition.y, 4);
 		Assert.True(j.selector.enabled);
 		Assert.StartsWith("他告诉我", j.info[0].text);
@@ -365,10 +354,10 @@ public class DialogueTests
 		Assert.Equal("全家福", j.itemInfo.text);
 		Assert.Same(j.itemTextures[3], j.itemIcon.texture);
 		Assert.Equal(" ", j.info[0].text);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("牧师的十字架", j.itemInfo.text);
 		Assert.Same(j.itemTextures[2], j.itemIcon.texture);
-		Press("key1down");
+		Scene.Press("key1down");
 		Assert.Equal("圣髑1", j.itemInfo.text);
 		Scene.NoErrors();
 	}
@@ -385,7 +374,7 @@ public class DialogueTests
 		Assert.False(j.titles[0].enabled || j.closeButton.enabled || j.GetComponent<GUITexture>().enabled);
 		Assert.Null(j.titles[0].text);
 		j.SendMessage("turnOnJournal");
-		Press("p1power");
+		Scene.Press("p1power");
 		Assert.False(j.titles[0].enabled);
 		Assert.Equal(2, inventory.Count("checkInventoryState"));
 		Scene.NoErrors();

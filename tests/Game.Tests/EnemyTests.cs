@@ -7,27 +7,14 @@ using Xunit;
 /// Lays out the mainLevel objects that enemies, bosses and hazards look up.
 public static class Level
 {
-	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false, string tag = "Untagged", params Type[] components)
-	{
-		GameObject go = Scene.Make(name, components);
-		Collider c = go.AddComponent<Collider>();
-		c.size = size;
-		c.isTrigger = trigger;
-		go.tag = tag;
-		go.transform.position = at;
-		return go;
-	}
-
-	public static GameObject Ground() { return Box("ground", new Vector3(0f, -1f, 0f), new Vector3(400f, 1f, 4f), false, "terrain"); }
+	public static GameObject Ground() { return Scene.Box("ground", new Vector3(0f, -1f, 0f), new Vector3(400f, 1f, 4f), false, "terrain"); }
 
 	public static GameObject Player(Vector3 at, params Type[] components)
 	{
-		GameObject p = Box("Player", at, new Vector3(1f, 1f, 1f), false, "Player", components);
+		GameObject p = Scene.Box("Player", at, new Vector3(1f, 1f, 1f), false, "Player", components);
 		p.AddComponent<Heard>();
 		return p;
 	}
-
-	public static GameObject Prefab(string name, params Type[] components) { return Host.Prefab(Scene.Make(name, components)); }
 
 	public static GameObject Trigger(GameObject parent, string name, float size, params Type[] components)
 	{
@@ -49,8 +36,8 @@ public class EnemyTests
 		GameObject a = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(enemyHealth), typeof(groundEnemyBehavior));
 		a.tag = "Enemy";
 		a.transform.position = at;
-		a.GetComponent<enemyHealth>().deathAnimation = Level.Prefab("death");
-		a.GetComponent<enemyHealth>().bloodAnimation = Level.Prefab("blood");
+		a.GetComponent<enemyHealth>().deathAnimation = Scene.Prefab("death");
+		a.GetComponent<enemyHealth>().bloodAnimation = Scene.Prefab("blood");
 		Level.Trigger(a, "aggroCollider", 20f, typeof(aggroTarget)).GetComponent<aggroTarget>().player = true;
 		Level.Trigger(a, "bite", 2f, typeof(attackScript));
 		return a;
@@ -101,7 +88,7 @@ public class EnemyTests
 		h.canHurt = true;
 		h.reincarnationType = 4;
 		h.healthBar = Scene.Child(animal, "bar", typeof(Renderer));
-		h.barTextures = new Texture[] { new Texture(), new Texture(), new Texture() };
+		h.barTextures = Scene.Textures(3);
 		return h;
 	}
 
@@ -188,7 +175,7 @@ public class EnemyTests
 		Host.Reset();
 		Managers();
 		Level.Ground();
-		Level.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
+		Scene.Box("spikes", new Vector3(10f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
 		GameObject tortoise = Animal("Tortoise(Clone)", new Vector3(4f, 0.5f, 0f));
 		tortoise.GetComponent<enemyHealth>().spikesDontHurt = true;
 		tortoise.GetComponent<groundEnemyBehavior>().isTortoise = true;
@@ -219,7 +206,7 @@ public class EnemyTests
 		hunter.transform.position = new Vector3(0f, 0.5f, 0f);
 		hunterBehavior hb = hunter.GetComponent<hunterBehavior>();
 		hb.firePosition = Scene.Child(hunter, "gun");
-		hb.bullet = Level.Prefab("shot", typeof(Rigidbody), typeof(bullet));
+		hb.bullet = Scene.Prefab("shot", typeof(Rigidbody), typeof(bullet));
 		hb.bullet.GetComponent<Rigidbody>().useGravity = false;
 		GameObject player = Level.Player(new Vector3(6f, 0.5f, 0f));
 		Host.Frame();
@@ -248,7 +235,7 @@ public class EnemyTests
 		bird.GetComponent<cardinalBehavior>().atkSound = new AudioClip();
 		Level.Trigger(bird, "watch", 10f, typeof(findEnemy));
 		Host.Frame();
-		Level.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
+		Scene.Box("Wolf(Clone)", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 1f, 1f), false, "Enemy");
 		Host.Run(1f);
 		Scene.NoErrors();
 		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
@@ -261,7 +248,7 @@ public class EnemyTests
 	{
 		Host.Reset();
 		GameObject player = Level.Player(new Vector3(0f, 0.5f, 0f));
-		GameObject spit = Level.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
+		GameObject spit = Scene.Box("spit", new Vector3(-3f, 0.5f, 0f), new Vector3(0.5f, 0.5f, 0.5f), true, "Untagged", typeof(Rigidbody), typeof(spiderSpit));
 		spit.GetComponent<Rigidbody>().useGravity = false;
 		spit.GetComponent<Rigidbody>().velocity = new Vector3(20f, 0f, 0f);
 		Host.Run(0.3f);
@@ -296,14 +283,14 @@ public class EnemyTests
 		b.floatingEnemy = b.isGhost = true;
 		b.xVelocity = b.yVelocity = 0f;
 		b.projectilePosition = Scene.Child(ghost, "mouth");
-		b.projectile = Level.Prefab("fireball", typeof(CharacterController), typeof(ghostFireball));
+		b.projectile = Scene.Prefab("fireball", typeof(CharacterController), typeof(ghostFireball));
 		b.projectile.AddComponent<SphereCollider>().isTrigger = true;
 		b.projectile.GetComponent<SphereCollider>().radius = 1f;
-		b.projectile.GetComponent<ghostFireball>().impactParticle = Level.Prefab("impact");
+		b.projectile.GetComponent<ghostFireball>().impactParticle = Scene.Prefab("impact");
 		projectileEnemyAnimator a = ghost.GetComponent<projectileEnemyAnimator>();
 		a.floatingEnemy = true;
-		a.idleTextures = a.runTextures = a.jumpTextures = Deer.Frames(2);
-		a.attackTextures = Deer.Frames(3);
+		a.idleTextures = a.runTextures = a.jumpTextures = Scene.Textures(2, "frame");
+		a.attackTextures = Scene.Textures(3, "frame");
 		GameObject player = Level.Player(new Vector3(16f, 2f, 0.5f));
 		Host.Frame();
 		ghost.SendMessage("newTarget", player);
@@ -327,14 +314,14 @@ public class EnemyTests
 		GameObject baboon = Creature("Baboon(Clone)", new Vector3(0f, 0.5f, 0f), typeof(baboonBehavior), typeof(baboonAnimator));
 		baboonBehavior b = baboon.GetComponent<baboonBehavior>();
 		b.projectilePoint = Scene.Child(baboon, "hand");
-		b.projectile = Level.Prefab("coconut", typeof(CharacterController), typeof(coconutBehavior));
-		b.projectile.GetComponent<coconutBehavior>().breakParticle = Level.Prefab("shell");
+		b.projectile = Scene.Prefab("coconut", typeof(CharacterController), typeof(coconutBehavior));
+		b.projectile.GetComponent<coconutBehavior>().breakParticle = Scene.Prefab("shell");
 		b.projectile.GetComponent<CharacterController>().height = 0.5f;
 		b.projectilePoint.transform.localPosition = new Vector3(0f, 1f, 0f);
 		b.idleSound = new AudioClip();
 		baboonAnimator a = baboon.GetComponent<baboonAnimator>();
-		a.idleTextures = Deer.Frames(2);
-		a.throwTextures = Deer.Frames(4);
+		a.idleTextures = Scene.Textures(2, "frame");
+		a.throwTextures = Scene.Textures(4, "frame");
 		GameObject player = Level.Player(new Vector3(-8f, 2f, 0f));
 		Host.Frame();
 		baboon.SendMessage("newTarget", player);
@@ -359,13 +346,13 @@ public class EnemyTests
 		Host.Reset();
 		Random.InitState(2);
 		Level.Ground();
-		Level.Box("ceiling", new Vector3(0f, 7f, 0f), new Vector3(40f, 1f, 4f));
+		Scene.Box("ceiling", new Vector3(0f, 7f, 0f), new Vector3(40f, 1f, 4f));
 		GameObject player = Level.Player(new Vector3(3f, 0f, 0.5f));
 		GameObject bat = Creature("Bat(Clone)", new Vector3(0f, 5f, 0.5f), typeof(batBehavior));
 		GameObject eagle = Creature("BabyEagle(Clone)", new Vector3(-6f, 0.5f, 0f), typeof(babyEagleBehavior));
 		eagle.GetComponent<babyEagleBehavior>().speed = 5f;
 		GameObject frog = Creature("Frog(Clone)", new Vector3(-15f, 0.5f, 0f), typeof(poisonFrog));
-		frog.GetComponent<poisonFrog>().jumpTextures = Deer.Frames(4);
+		frog.GetComponent<poisonFrog>().jumpTextures = Scene.Textures(4, "frame");
 		frog.GetComponent<poisonFrog>().jumpSound = new AudioClip();
 		Host.Frame();
 		bat.SendMessage("newTarget", player);
@@ -396,8 +383,8 @@ public class EnemyTests
 		GameObject owl = Creature("Owl(Clone)", new Vector3(0f, 6f, 0f), typeof(owlBehavior), typeof(owlAnimator));
 		owl.AddComponent<SphereCollider>().isTrigger = true;
 		owl.GetComponent<owlBehavior>().attackDay = true;
-		owl.GetComponent<owlBehavior>().bloodAnimation = Level.Prefab("feathers");
-		owl.GetComponent<owlAnimator>().textures = Deer.Frames(7);
+		owl.GetComponent<owlBehavior>().bloodAnimation = Scene.Prefab("feathers");
+		owl.GetComponent<owlAnimator>().textures = Scene.Textures(7, "frame");
 		Host.Run(3f);
 		Assert.Equal(new Vector3(0f, 6f, 0f), owl.transform.position);
 		PlayerPrefs.SetFloat("startTime1", 10f);
@@ -414,12 +401,12 @@ public class EnemyTests
 		Host.Reset();
 		Random.InitState(4);
 		Level.Ground();
-		Level.Box("underwater", new Vector3(0f, 2f, 0f), new Vector3(20f, 5f, 4f), true, "water");
+		Scene.Box("underwater", new Vector3(0f, 2f, 0f), new Vector3(20f, 5f, 4f), true, "water");
 		GameObject player = Level.Player(new Vector3(4f, 1f, 0f));
 		GameObject fish = Creature("Piranha(Clone)", new Vector3(-15f, 8f, 0f), typeof(piranhaBehavior), typeof(piranhaAnimator));
 		fish.GetComponent<CharacterController>().height = 1f;
-		fish.GetComponent<piranhaAnimator>().swim = Deer.Frames(2);
-		fish.GetComponent<piranhaAnimator>().attack = fish.GetComponent<piranhaAnimator>().attackUp = Deer.Frames(3);
+		fish.GetComponent<piranhaAnimator>().swim = Scene.Textures(2, "frame");
+		fish.GetComponent<piranhaAnimator>().attack = fish.GetComponent<piranhaAnimator>().attackUp = Scene.Textures(3, "frame");
 		Host.Frame();
 		fish.SendMessage("newTarget", player);
 		Host.Run(1f);
@@ -439,8 +426,8 @@ public class EnemyTests
 		Level.Ground();
 		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
 		groundEnemyAnimator a = fox.AddComponent<groundEnemyAnimator>();
-		a.idleTextures = a.runTextures = a.jumpTextures = a.attackTextures = Deer.Frames(2);
-		a.walkTextures = Deer.Frames(4);
+		a.idleTextures = a.runTextures = a.jumpTextures = a.attackTextures = Scene.Textures(2, "frame");
+		a.walkTextures = Scene.Textures(4, "frame");
 		HashSet<float> xs = new HashSet<float>();
 		bool walked = false, faced = false;
 		for (int i = 0; i < 600; i++)
@@ -458,9 +445,9 @@ public class EnemyTests
 	public void AChasingAnimalJumpsAGapInTheGround()
 	{
 		Host.Reset();
-		Level.Box("bank", new Vector3(-10f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
-		Level.Box("far bank", new Vector3(16f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
-		Level.Box("river bed", new Vector3(0f, -20f, 0f), new Vector3(100f, 1f, 4f), false, "terrain");
+		Scene.Box("bank", new Vector3(-10f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Scene.Box("far bank", new Vector3(16f, -1f, 0f), new Vector3(20f, 1f, 4f), false, "terrain");
+		Scene.Box("river bed", new Vector3(0f, -20f, 0f), new Vector3(100f, 1f, 4f), false, "terrain");
 		GameObject wolf = Animal("Wolf(Clone)", new Vector3(-4f, 0.5f, 0f));
 		GameObject player = Level.Player(new Vector3(10f, 0.5f, 0f));
 		Host.Frame();
@@ -478,7 +465,7 @@ public class EnemyTests
 		GameObject bear = Animal("Bear(Clone)", new Vector3(0f, 0.5f, 0f));
 		bear.GetComponent<groundEnemyBehavior>().canEat = true;
 		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
-		GameObject berries = Level.Box("berries", new Vector3(5f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Food", typeof(Heard));
+		GameObject berries = Scene.Box("berries", new Vector3(5f, 0f, 0f), new Vector3(1f, 1f, 1f), true, "Food", typeof(Heard));
 		Host.Frame();
 		bear.SendMessage("newTarget", player);
 		Host.Run(1.5f);
@@ -493,7 +480,7 @@ public class EnemyTests
 		Level.Ground();
 		GameObject fox = Animal("Fox(Clone)", new Vector3(0f, 0.5f, 0f));
 		GameObject player = Level.Player(new Vector3(12f, 0.5f, 0f));
-		Level.Box("cabbage", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(skunkcabbage));
+		Scene.Box("cabbage", new Vector3(4f, 0.5f, 0f), new Vector3(1f, 2f, 2f), true, "Untagged", typeof(skunkcabbage));
 		Host.Frame();
 		fox.SendMessage("newTarget", player);
 		Host.Run(3f);
@@ -520,7 +507,7 @@ public class EnemyTests
 		GameObject player = Level.Player(new Vector3(8f, 0.5f, 0f));
 		Host.Frame();
 		wolf.SendMessage("newTarget", player);
-		Level.Box("tame", new Vector3(0f, 0.5f, 0f), new Vector3(3f, 3f, 2f), true, "Untagged", typeof(tameAnimal));
+		Scene.Box("tame", new Vector3(0f, 0.5f, 0f), new Vector3(3f, 3f, 2f), true, "Untagged", typeof(tameAnimal));
 		Host.Run(0.6f);
 		Assert.Equal("Friendly", wolf.tag);
 		Assert.True(b.tameParticle.activeSelf && !b.biteObject.activeSelf);

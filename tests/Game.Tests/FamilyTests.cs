@@ -14,9 +14,9 @@ public class FamilyTests
 		Scene.Make("GUI");
 		Scene.Make("achievementManager", typeof(achievementManager));
 		KarmaTests.TutorialBox();
-		KarmaTests.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
-		GameObject deer = KarmaTests.Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
-		KarmaTests.Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
+		Scene.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
+		GameObject deer = Scene.Box("Deer", player, new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("reach", player, new Vector3(3f, 2f, 1f), true, "Player").transform.parent = deer.transform;
 		return deer;
 	}
 
@@ -31,13 +31,13 @@ public class FamilyTests
 		f.AddComponent<Renderer>();
 		f.AddComponent<babyDeer>().splash = splash;
 		babyAnimator an = f.AddComponent<babyAnimator>();
-		an.idleTextures = an.idleTextures2 = KarmaTests.Tex(2);
-		an.walkTextures = an.walkTextures2 = an.runTextures = an.runTextures2 = KarmaTests.Tex(4);
-		an.jumpTextures = an.jumpTextures2 = KarmaTests.Tex(4);
-		an.sitTextures = KarmaTests.Tex(5);
-		an.eatTextures = KarmaTests.Tex(5);
-		an.growParticle = Host.Prefab(new GameObject("growRay"));
-		f.AddComponent<babyHealth>().deathAnimation = Host.Prefab(new GameObject("fawnDeath"));
+		an.idleTextures = an.idleTextures2 = Scene.Textures(2);
+		an.walkTextures = an.walkTextures2 = an.runTextures = an.runTextures2 = Scene.Textures(4);
+		an.jumpTextures = an.jumpTextures2 = Scene.Textures(4);
+		an.sitTextures = Scene.Textures(5);
+		an.eatTextures = Scene.Textures(5);
+		an.growParticle = Scene.Prefab("growRay");
+		f.AddComponent<babyHealth>().deathAnimation = Scene.Prefab("fawnDeath");
 		return f;
 	}
 
@@ -52,14 +52,14 @@ public class FamilyTests
 		GameObject d = Scene.Make("DeerFriendlyFemale", typeof(CharacterController), typeof(Renderer));
 		d.transform.position = at;
 		deerAnimator an = d.AddComponent<deerAnimator>();
-		an.idleTextures = KarmaTests.Tex(3);
-		an.walkTextures = KarmaTests.Tex(4);
+		an.idleTextures = Scene.Textures(3);
+		an.walkTextures = Scene.Textures(4);
 		femaleDeer doe = d.AddComponent<femaleDeer>();
 		doe.startingDeer = starting;
 		GameObject h = Scene.Child(d, "heart", typeof(Renderer), typeof(ParticleSystem), typeof(AudioSource), typeof(heart));
 		h.transform.localPosition = new Vector3(0f, 1f, 0f);
 		heart hr = h.GetComponent<heart>();
-		hr.textures = KarmaTests.Tex(5);
+		hr.textures = Scene.Textures(5);
 		GameObject ray = new GameObject("lightRay");
 		Light light = Scene.Child(ray, "x", typeof(Light)).GetComponent<Light>();
 		ray.AddComponent<Renderer>();
@@ -138,7 +138,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(14f, 0.5f, 0.5f));
-		KarmaTests.Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
+		Scene.Box("log", new Vector3(3f, 0f, 0.5f), new Vector3(1f, 1f, 10f), false);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 180; i++)
@@ -156,7 +156,7 @@ public class FamilyTests
 	{
 		Host.Reset();
 		Level(new Vector3(2f, 0.5f, 0.5f));
-		KarmaTests.Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
+		Scene.Box("underwater", new Vector3(0f, 3f, 0.5f), new Vector3(20f, 8f, 10f), true);
 		GameObject fawn = Fawn(new Vector3(0f, 0.55f, 0.5f));
 		float top = 0f;
 		for (int i = 0; i < 60; i++)
@@ -198,22 +198,15 @@ public class FamilyTests
 		fawn.SendMessage("OnDamage", 1);
 		for (int i = 0; i < 5; i++)
 		{
-			KarmaTests.Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
+			Scene.Box("berry", fawn.transform.position, new Vector3(0.5f, 0.5f, 0.5f), true, "Food");
 			Host.Run(0.3f);
 		}
 		Assert.Equal(5, fawn.GetComponent<babyHealth>().health);
 		Host.Run(0.7f);
-		Assert.Equal(3, CountNamed("growRay(Clone)"));
+		Assert.Equal(3, Scene.CountNamed("growRay(Clone)"));
 		fawn.SendMessage("setBlock");
 		Assert.Equal(1, PlayerPrefs.GetInt("babyType1"));
 		Scene.NoErrors();
-	}
-
-	static int CountNamed(string name)
-	{
-		int n = 0;
-		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Untagged")) if (go.name == name) n++;
-		return n;
 	}
 
 	[Fact]
@@ -265,7 +258,7 @@ public class FamilyTests
 		spiked.SendMessage("spikeHit");
 		Host.Frame();
 		Assert.True(hit == null && spiked == null);
-		Assert.Equal(2, CountNamed("fawnDeath(Clone)"));
+		Assert.Equal(2, Scene.CountNamed("fawnDeath(Clone)"));
 		Scene.NoErrors();
 	}
 

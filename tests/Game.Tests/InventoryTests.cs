@@ -2,32 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// Records the messages a script sends to an object that the job's other scripts would receive.
-public class Probe : MonoBehaviour
-{
-	public readonly List<string> got = new List<string>();
-	void inInventory() { got.Add("inInventory"); }
-	void leftInventory() { got.Add("leftInventory"); }
-	void checkAssignType(Vector2 info) { got.Add("checkAssignType " + info.x + "," + info.y); }
-	void turnOnJournal() { got.Add("turnOnJournal"); }
-	void turnOffJournal() { got.Add("turnOffJournal"); }
-	void gotHit(int amount) { got.Add("gotHit " + amount); }
-	void gotFrozen(float amount) { got.Add("gotFrozen " + amount); }
-	void hitWithFire() { got.Add("hitWithFire"); }
-	void gotHealed() { got.Add("gotHealed"); }
-	void gotTamed() { got.Add("gotTamed"); }
-	void updateEnergy(float amount) { got.Add("updateEnergy " + amount); }
-	void updateHunger(float amount) { got.Add("updateHunger " + amount); }
-	void updateHealth(int amount) { got.Add("updateHealth " + amount); }
-	void scaredAway() { got.Add("scaredAway"); }
-	void removeMoonflower() { got.Add("removeMoonflower"); }
-	void birdTame() { got.Add("birdTame"); }
-	void turtleBite() { got.Add("turtleBite"); }
-	void enemyHit(int amount) { got.Add("enemyHit " + amount); }
-	void gotRide(GameObject rider) { got.Add("gotRide " + rider.name); }
-	void lostRide() { got.Add("lostRide"); }
-}
-
 /// The inventory, its mouse hotspots and the item bar, laid out as the main level holds them.
 public static class Inventory
 {
@@ -37,7 +11,7 @@ public static class Inventory
 	{
 		PlayerPrefs.SetInt("saveNum", Save);
 		inventoryManager m = Manager(Scene.Make("GUI"));
-		Scene.Make("Player", typeof(Collider), typeof(Probe)).tag = "Player";
+		Scene.Player(Vector3.zero, typeof(Collider), typeof(Heard));
 		return m;
 	}
 
@@ -50,8 +24,8 @@ public static class Inventory
 		m.assignSlots = new GUITexture[6];
 		for (int i = 0; i < 6; i++) m.assignSlots[i] = Spot(inv, "assign" + (i + 1), 0.1f * i, 0.3f, typeof(assign), typeof(inventoryMouse));
 		m.skills = new[] { Spot(inv, "jumpPower", 0.5f, 0.8f, typeof(infoSkill)) };
-		m.itemTextures = Textures(19);
-		m.powerTextures = Textures(10);
+		m.itemTextures = Scene.Textures(19, "icon");
+		m.powerTextures = Scene.Textures(10, "icon");
 		m.itemNames = new string[19];
 		m.itemNames[1] = "luck";
 		m.itemInfo = new string[19];
@@ -95,13 +69,6 @@ public static class Inventory
 		return tex;
 	}
 
-	static Texture[] Textures(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture { name = "icon" + i };
-		return t;
-	}
-
 	public static void Point(string path)
 	{
 		Vector3 p = GameObject.Find(path).transform.position;
@@ -137,33 +104,24 @@ public static class Inventory
 	}
 
 	/// How many untagged objects of that name are in the scene.
-	public static int Count(string name) { return System.Array.FindAll(GameObject.FindGameObjectsWithTag("Untagged"), g => g.name == name).Length; }
 
-	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Probe>().got; }
-
-	public static void Press(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
+	public static List<string> PlayerGot() { return GameObject.Find("Player").GetComponent<Heard>().got; }
 }
 
 public class InventoryTests
 {
 	static GameObject Pickup(System.Type script, Vector3 at)
 	{
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
-		GameObject cam = Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
+		Scene.Box("floor", Vector3.zero, new Vector3(100, 1, 10));
+		GameObject cam = Scene.GameplayCamera(typeof(Camera));
 		cam.transform.position = new Vector3(0, 0, -10);
 		GameObject item = Scene.Make("itemClover", typeof(CharacterController));
 		item.AddComponent<Collider>().isTrigger = true;
 		item.tag = "pickup";
 		item.transform.position = at;
 		Component c = item.AddComponent(script);
-		GameObject icon = Host.Prefab(Scene.Make("addItem", typeof(GUITexture), typeof(addItemGUI)));
-		GameObject particle = Host.Prefab(Scene.Make("take"));
+		GameObject icon = Scene.Prefab("addItem", typeof(GUITexture), typeof(addItemGUI));
+		GameObject particle = Scene.Prefab("take");
 		if (c is itemPickup) { ((itemPickup)c).guiAnimation = icon; ((itemPickup)c).takeParticle = particle; ((itemPickup)c).itemId = 2; }
 		else { ((matchesPickup)c).guiAnimation = icon; ((matchesPickup)c).takeParticle = particle; }
 		return item;
@@ -195,7 +153,7 @@ public class InventoryTests
 		Inventory.Drag("GUI/Inventory/slot1", "GUI/Inventory/assign1");
 		Assert.Equal(0, Inventory.Id("slot1"));
 		Assert.Equal(2, Inventory.Id("assign1"));
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
 		Assert.Contains("checkAssignType 1,2", Inventory.PlayerGot());
 		Scene.NoErrors();
 	}
@@ -321,11 +279,11 @@ public class InventoryTests
 		Input.SetKey("2", true);
 		Host.Frame();
 		Assert.Equal(GameObject.Find("GUI/ItemBar/slot2").transform.position.x, selector.transform.position.x);
-		Inventory.Press("key1power");
-		Inventory.Press("p1rightbumper");
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
+		Scene.Press("p1rightbumper");
+		Scene.Press("key1power");
 		Inventory.Point("GUI/ItemBar/slot5");
-		Inventory.Press("p1power");
+		Scene.Press("p1power");
 		Assert.Equal(new[] { "checkAssignType 2,4", "checkAssignType 3,0", "checkAssignType 5,3" }, Inventory.PlayerGot().FindAll(s => s.StartsWith("check")).ToArray());
 		Assert.Equal(0.065f, GameObject.Find("GUI/ItemBar").transform.position.y);
 		Scene.NoErrors();
@@ -357,7 +315,7 @@ public class InventoryTests
 		GameObject gui = GameObject.Find("GUI");
 		pauseManager pause = Scene.Child(gui, "Pause", typeof(pauseManager)).GetComponent<pauseManager>();
 		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(gui, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
-		GameObject journal = Scene.Child(gui, "Journal", typeof(Probe));
+		GameObject journal = Scene.Child(gui, "Journal", typeof(Heard));
 		Inventory.Spot(inv.gameObject, "journalButton", 0.9f, 0.9f, typeof(journalButton)).GetComponent<journalButton>().journal = journal;
 		Inventory.Spot(journal, "close", 0.95f, 0.9f, typeof(closeJournal));
 		Host.Frame();
@@ -370,10 +328,10 @@ public class InventoryTests
 		Input.SetKey("escape", false);
 		Inventory.Click("GUI/Inventory/journalButton");
 		Assert.False(inv.slots[0].enabled);
-		Assert.Contains("turnOnJournal", journal.GetComponent<Probe>().got);
+		Assert.Contains("turnOnJournal", journal.GetComponent<Heard>().got);
 		Inventory.Click("GUI/Journal/close");
 		Assert.True(inv.slots[0].enabled);
-		Assert.Contains("turnOffJournal", journal.GetComponent<Probe>().got);
+		Assert.Contains("turnOffJournal", journal.GetComponent<Heard>().got);
 
 		inv.SendMessage("playerDied");
 		Assert.False(inv.slots[0].enabled);
@@ -391,10 +349,10 @@ public class InventoryTests
 		pauseManager pause = Scene.Child(GameObject.Find("GUI"), "Pause", typeof(pauseManager)).GetComponent<pauseManager>();
 		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(pause.gameObject, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
 		Host.Frame();
-		Inventory.Press("p1start");
+		Scene.Press("p1start");
 		inv.SendMessage("turnOnInventory");
 		Assert.False(inv.slots[0].enabled);
-		Inventory.Press("p1power");
+		Scene.Press("p1power");
 		Assert.Equal(1f, Time.timeScale);
 		inv.SendMessage("turnOnInventory");
 		Assert.True(inv.slots[0].enabled);
@@ -405,8 +363,8 @@ public class InventoryTests
 	{
 		Host.Reset();
 		Random.InitState(3);
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(100, 1, 10);
-		GameObject item = Host.Prefab(Scene.Make("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner)));
+		Scene.Box("floor", Vector3.zero, new Vector3(100, 1, 10));
+		GameObject item = Scene.Prefab("itemClover", typeof(CharacterController), typeof(itemPickup), typeof(itemSpinner));
 		itemDropper dropper = Scene.Make("fox", typeof(itemDropper)).GetComponent<itemDropper>();
 		dropper.items = new[] { item };
 		dropper.transform.position = new Vector3(0, 3, 0);
@@ -419,7 +377,7 @@ public class InventoryTests
 		Assert.Equal(1.5f, drop.transform.position.x, 1);
 		Assert.Equal(4.2f, drop.transform.position.y, 1);
 		Assert.Equal(yaw + 45f, drop.transform.eulerAngles.y, 1);
-		Assert.Equal(1, Inventory.Count("itemClover(Clone)"));
+		Assert.Equal(1, Scene.CountNamed("itemClover(Clone)"));
 		Scene.NoErrors();
 	}
 

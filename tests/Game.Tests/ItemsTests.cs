@@ -12,9 +12,8 @@ public class ItemsTests
 		Inventory.Manager(gui);
 		buffManager buffs = Scene.Child(gui, "Buffs", typeof(buffManager)).GetComponent<buffManager>();
 		buffs.icons = new GUITexture[8];
-		buffs.textures = new Texture[9];
 		for (int i = 0; i < 8; i++) buffs.icons[i] = Scene.Child(buffs.gameObject, "buff" + i, typeof(GUITexture)).GetComponent<GUITexture>();
-		for (int i = 0; i < 9; i++) buffs.textures[i] = new Texture { name = "buff" + i };
+		buffs.textures = Scene.Textures(9, "buff");
 		playerPowers pp = player.GetComponent<playerPowers>();
 		for (int i = 0; i < items.Length; i++) pp.items[i] = items[i];
 		Host.Frame();
@@ -24,7 +23,7 @@ public class ItemsTests
 	static GameObject[] Items(params object[] idAndName)
 	{
 		GameObject[] items = new GameObject[19];
-		for (int i = 0; i < idAndName.Length; i += 2) items[(int)idAndName[i] - 1] = PowersTests.Prefab((string)idAndName[i + 1]);
+		for (int i = 0; i < idAndName.Length; i += 2) items[(int)idAndName[i] - 1] = Scene.Prefab((string)idAndName[i + 1]);
 		return items;
 	}
 
@@ -38,7 +37,7 @@ public class ItemsTests
 		Input.SetKey(slot.ToString(), true);
 		Host.Frame();
 		Input.SetKey(slot.ToString(), false);
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
 	}
 
 	static GUITexture Icon(int i) { return GameObject.Find("GUI/Buffs/buff" + i).GetComponent<GUITexture>(); }
@@ -48,21 +47,19 @@ public class ItemsTests
 	{
 		PlayerPrefs.SetFloat("hunger1", 10);
 		GameObject player = Player();
-		player.AddComponent<Probe>();
+		player.AddComponent<Heard>();
 		Scene.Child(GameObject.Find("GUI"), "joystickinner");
 		Scene.Child(GameObject.Find("GUI"), "joystickouter");
 		playerControls pc = player.AddComponent<playerControls>();
 		pc.featherParticle = Scene.Child(player, "feather", typeof(ParticleSystem));
 		pc.lotusParticle = Scene.Child(player, "lotus", typeof(ParticleSystem));
 		pc.coffeeParticle = Scene.Child(player, "coffee", typeof(ParticleSystem));
-		pc.dust = PowersTests.Prefab("dust");
+		pc.dust = Scene.Prefab("dust");
 		pc.iceSound = Scene.Child(player, "ice", typeof(AudioSource));
 		Input.SetJoystickNames(new[] { "pad" });
 		Host.Run(4.3f);
 		return pc;
 	}
-
-	static bool Playing(GameObject particle) { return particle.GetComponent<ParticleSystem>().isPlaying; }
 
 	[Fact]
 	public void UsingAnItemFromTheBarAppliesItsEffectAndLeavesOneFewer()
@@ -77,7 +74,7 @@ public class ItemsTests
 		Use(2, 19, 1);
 		Assert.Equal(0, Inventory.Id("assign2"));
 		Assert.Contains(player.GetComponent<playerPowers>().turnipSound, player.GetComponent<AudioSource>().oneShots);
-		Assert.Contains("updateHunger 10", GameObject.Find("GUI/Bars").GetComponent<Probe>().got);
+		Assert.Contains("updateHunger 10", GameObject.Find("GUI/Bars").GetComponent<Heard>().got);
 		Scene.NoErrors();
 	}
 
@@ -90,12 +87,12 @@ public class ItemsTests
 		Use(2, 8, 1);
 		Use(3, 13, 1);
 		Use(4, 12, 3);
-		Inventory.Press("key1power");
-		Inventory.Press("key1power");
+		Scene.Press("key1power");
+		Scene.Press("key1power");
 		Use(5, 16, 1);
 		Assert.Equal(0f, GameObject.Find("plant(Clone)").transform.position.x);
 		Assert.Equal(4f, GameObject.Find("beehive(Clone)").transform.position.x);
-		Assert.Equal(3, Inventory.Count("falcon(Clone)"));
+		Assert.Equal(3, Scene.CountNamed("falcon(Clone)"));
 		Assert.NotNull(GameObject.Find("tortoise(Clone)"));
 		Assert.Equal(1, PlayerPrefs.GetInt("falconer"));
 		Assert.Equal(3, PlayerPrefs.GetInt("falconNumber1"));
@@ -141,11 +138,11 @@ public class ItemsTests
 		plant.GetComponent<food>().healthAmount = 2;
 		plant.transform.position = new Vector3(0, 1.5f, 0);
 		Host.Run(0.1f);
-		Inventory.Press("key1down");
+		Scene.Press("key1down");
 		Assert.True(plant == null);
 		Assert.Equal(1, PlayerPrefs.GetInt("mushroomCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("foodAchieve1"));
-		Assert.Contains("updateHunger 2", GameObject.Find("GUI/Bars").GetComponent<Probe>().got);
+		Assert.Contains("updateHunger 2", GameObject.Find("GUI/Bars").GetComponent<Heard>().got);
 		Scene.NoErrors();
 	}
 
@@ -167,10 +164,10 @@ public class ItemsTests
 		pc.transform.position += new Vector3(0, 30, 0);
 		Host.Run(1f);
 		Assert.Equal(-4f, c.velocity.y, 1);
-		Assert.True(Playing(pc.featherParticle) && Playing(pc.lotusParticle) && Playing(pc.coffeeParticle));
+		Assert.True(Scene.Playing(pc.featherParticle) && Scene.Playing(pc.lotusParticle) && Scene.Playing(pc.coffeeParticle));
 		Host.Run(30f);
 		Assert.Equal(0, PlayerPrefs.GetInt("luck1"));
-		Assert.False(Playing(pc.featherParticle) || Playing(pc.lotusParticle) || Playing(pc.coffeeParticle));
+		Assert.False(Scene.Playing(pc.featherParticle) || Scene.Playing(pc.lotusParticle) || Scene.Playing(pc.coffeeParticle));
 		Input.SetAxis("p1horizontal", 1);
 		Host.Run(0.5f);
 		Assert.Equal(11f, c.velocity.x, 1);
@@ -184,10 +181,10 @@ public class ItemsTests
 		playerControls pc = Deer();
 		Use(1, 14, 1);
 		Use(2, 17, 1);
-		Inventory.Press("key1jump");
+		Scene.Press("key1jump");
 		Host.Run(0.3f);
 		Assert.True(pc.GetComponent<CharacterController>().velocity.y < 0);
-		Inventory.Press("key1jump");
+		Scene.Press("key1jump");
 		Assert.True(pc.GetComponent<CharacterController>().velocity.y > 0);
 		Assert.DoesNotContain("removeMoonflower", Inventory.PlayerGot());
 		Host.Run(60f);
@@ -201,13 +198,13 @@ public class ItemsTests
 		Host.Reset();
 		Random.InitState(1);
 		playerControls pc = Deer();
-		Probe enemy = PowersTests.Target("Enemy", 3);
+		Heard enemy = PowersTests.Target("Enemy", 3);
 		Use(1, 18, 1);
 		Use(2, 11, 1);
 		Use(3, 7, 1);
 		Input.SetAxis("p1horizontal", 1);
 		Host.Frame();
-		Inventory.Press("key1skill");
+		Scene.Press("key1skill");
 		Input.SetAxis("p1horizontal", 0);
 		Host.Run(0.5f);
 		Assert.Equal("gotHit 8", enemy.got[0]);
@@ -229,7 +226,7 @@ public class ItemsTests
 		GameObject[] items = Items(9, "cabbage", 10, "pinkPlant", 15, "toadstool");
 		items[8].AddComponent<skunkcabbage>();
 		items[8].AddComponent<Collider>().isTrigger = true;
-		items[9].AddComponent<growingPlant>().platform = PowersTests.Prefab("platform");
+		items[9].AddComponent<growingPlant>().platform = Scene.Prefab("platform");
 		items[14].AddComponent<growingToadstool>();
 		Player(items);
 		GameObject rock = Scene.Make("rock", typeof(Collider));
@@ -237,12 +234,12 @@ public class ItemsTests
 		Use(1, 10, 1);
 		Use(2, 15, 1);
 		Use(3, 9, 1);
-		Probe enemy = PowersTests.Target("Enemy", 0);
+		Heard enemy = PowersTests.Target("Enemy", 0);
 		Host.Run(5f);
 		Object.Destroy(rock);
 		Use(1, 10, 1);
 		Host.Frame();
-		Assert.Equal(1, Inventory.Count("pinkPlant(Clone)"));
+		Assert.Equal(1, Scene.CountNamed("pinkPlant(Clone)"));
 		GameObject plant = GameObject.Find("pinkPlant(Clone)");
 		Assert.Equal(new Vector3(2, 2, 2), plant.transform.localScale);
 		Assert.Equal(-1.25f, plant.transform.position.y, 2);
@@ -256,18 +253,16 @@ public class ItemsTests
 	public void TheTortoiseBitesEnemiesAndCarriesARider()
 	{
 		Host.Reset();
-		GameObject tortoise = Scene.Make("tortoise", typeof(Collider), typeof(turtlePlatform), typeof(Probe));
+		GameObject tortoise = Scene.Make("tortoise", typeof(Collider), typeof(turtlePlatform), typeof(Heard));
 		tortoise.GetComponent<Collider>().isTrigger = true;
 		GameObject shell = Scene.Child(tortoise, "shell", typeof(Collider));
 		tortoise.GetComponent<turtlePlatform>().platform = shell;
 		GameObject mouth = Scene.Child(tortoise, "mouth", typeof(Collider), typeof(AudioSource), typeof(turtleBite));
 		mouth.GetComponent<Collider>().isTrigger = true;
 		mouth.transform.localPosition = new Vector3(1.5f, 0, 0);
-		mouth.GetComponent<turtleBite>().bloodAnimation = PowersTests.Prefab("blood");
-		Probe enemy = PowersTests.Target("Enemy", 8.4f, 0);
-		GameObject rider = Scene.Make("Player", typeof(Collider));
-		rider.tag = "Player";
-		rider.transform.position = new Vector3(0, 5, 0);
+		mouth.GetComponent<turtleBite>().bloodAnimation = Scene.Prefab("blood");
+		Heard enemy = PowersTests.Target("Enemy", 8.4f, 0);
+		GameObject rider = Scene.Player(new Vector3(0, 5, 0), typeof(Collider));
 		Host.Frame();
 		tortoise.transform.position = new Vector3(6, 0, 0);
 		Host.Run(0.1f);
@@ -282,7 +277,7 @@ public class ItemsTests
 		Host.Run(0.1f);
 		rider.transform.position = tortoise.transform.position;
 		Host.Run(0.1f);
-		Assert.Equal(new[] { "gotRide Player", "lostRide" }, tortoise.GetComponent<Probe>().got.ToArray());
+		Assert.Equal(new[] { "gotRide Player", "lostRide" }, tortoise.GetComponent<Heard>().got.ToArray());
 		Scene.NoErrors();
 	}
 }

@@ -7,23 +7,6 @@ using Xunit;
 /// laid out as mainLevel holds them (slot 1).
 public class KarmaTests
 {
-	internal static Texture[] Tex(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture();
-		return t;
-	}
-
-	internal static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger, string tag = "Untagged")
-	{
-		GameObject go = Scene.Make(name, typeof(Collider));
-		go.tag = tag;
-		go.transform.position = at;
-		go.GetComponent<Collider>().size = size;
-		go.GetComponent<Collider>().isTrigger = trigger;
-		return go;
-	}
-
 	/// "tutorialBox", the hint box, with its two lines.
 	internal static void TutorialBox()
 	{
@@ -47,8 +30,8 @@ public class KarmaTests
 			Scene.Child(gui, n, typeof(GUITexture));
 		Scene.Make("achievementManager", typeof(achievementManager));
 		TutorialBox();
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera));
-		Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
+		Scene.GameplayCamera(typeof(Camera));
+		Scene.Box("ground", new Vector3(0f, -1f, 0.5f), new Vector3(400f, 1f, 10f), false);
 		return karma;
 	}
 
@@ -59,13 +42,13 @@ public class KarmaTests
 		animalPlayerControls c = a.AddComponent<animalPlayerControls>();
 		c.canAttack = true;
 		c.isCarnivore = true;
-		c.dust = Host.Prefab(Scene.Make("dust"));
+		c.dust = Scene.Prefab("dust");
 		c.iceSound = Scene.Child(a, "iceSound", typeof(AudioSource));
 		animalPlayerAnimator an = a.AddComponent<animalPlayerAnimator>();
-		an.idleTextures = Tex(2);
-		an.runTextures = Tex(4);
-		an.jumpTextures = Tex(4);
-		an.attackTextures = Tex(2);
+		an.idleTextures = Scene.Textures(2);
+		an.runTextures = Scene.Textures(4);
+		an.jumpTextures = Scene.Textures(4);
+		an.attackTextures = Scene.Textures(2);
 		an.resTextures = new Texture[0];
 		an.waterSplash = Scene.Child(a, "splash", typeof(ParticleSystem));
 		return Host.Prefab(a);
@@ -87,14 +70,14 @@ public class KarmaTests
 
 	static GameObject Creature(string name, string tag, Vector3 at, bool eaten, int type = 0)
 	{
-		GameObject go = Box(name, at, new Vector3(1f, 1f, 1f), true, tag);
+		GameObject go = Scene.Box(name, at, new Vector3(1f, 1f, 1f), true, tag);
 		go.AddComponent<Renderer>();
 		enemyHealth h = go.AddComponent<enemyHealth>();
 		h.canHurt = true;
 		h.canBeEaten = eaten;
 		h.reincarnationType = type;
-		h.deathAnimation = Host.Prefab(Scene.Make("death"));
-		h.bloodAnimation = Host.Prefab(Scene.Make("blood"));
+		h.deathAnimation = Scene.Prefab("death");
+		h.bloodAnimation = Scene.Prefab("blood");
 		return go;
 	}
 
@@ -141,7 +124,7 @@ public class KarmaTests
 
 	static deerStatue Statue(string power, Vector3 at)
 	{
-		GameObject s = Box("statue", at, new Vector3(4f, 4f, 4f), true);
+		GameObject s = Scene.Box("statue", at, new Vector3(4f, 4f, 4f), true);
 		s.AddComponent<Renderer>();
 		deerStatue st = s.AddComponent<deerStatue>();
 		st.statuePower = power;
@@ -149,7 +132,7 @@ public class KarmaTests
 		st.onMat = new Material();
 		st.chargeParticle = Scene.Child(s, "charge", typeof(ParticleSystem));
 		GameObject icon = Scene.Make("addPowerGUI", typeof(GUITexture), typeof(addPowerGUI));
-		icon.GetComponent<addPowerGUI>().powerTextures = Tex(10);
+		icon.GetComponent<addPowerGUI>().powerTextures = Scene.Textures(10);
 		st.addPowerGUI = Host.Prefab(icon);
 		return st;
 	}
@@ -162,7 +145,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("gameMode1", 1);
 		PlayerPrefs.SetFloat("playerX1", 42f);
 		deerStatue statue = Statue("ice", new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(1.9f);
 		Assert.Equal(0, PlayerPrefs.GetInt("darkPowerRank1"));
 		Assert.True(statue.chargeParticle.GetComponent<ParticleSystem>().isPlaying);
@@ -186,7 +169,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("darkPowerRank1", 5);
 		PlayerPrefs.SetInt("lightPowerRank1", 4);
 		Statue("tame", new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(2.1f);
 		Assert.Equal(5, PlayerPrefs.GetInt("lightPowerRank1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("powersThatBe"));
@@ -202,7 +185,7 @@ public class KarmaTests
 		PlayerPrefs.SetInt("darkPowerRank1", 1);
 		Statue("fire", new Vector3(5f, 1f, 0.5f));
 		deerStatue vine = Statue("vine", new Vector3(30f, 1f, 0.5f));
-		GameObject deer = Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(2.5f);
 		Assert.Equal(1, PlayerPrefs.GetInt("darkPowerRank1"));
 		Assert.Null(GameObject.Find("addPowerGUI(Clone)"));
@@ -281,7 +264,7 @@ public class KarmaTests
 
 	static obeliskManager Obelisk(Vector3 at)
 	{
-		GameObject obelisk = Box("obelisk", at, new Vector3(2f, 4f, 2f), true);
+		GameObject obelisk = Scene.Box("obelisk", at, new Vector3(2f, 4f, 2f), true);
 		obeliskManager om = obelisk.AddComponent<obeliskManager>();
 		om.particleLight = Scene.Child(obelisk, "light", typeof(Light));
 		om.particles = Scene.Child(obelisk, "particles");
@@ -324,11 +307,10 @@ public class KarmaTests
 	{
 		Host.Reset();
 		Level();
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		PlayerPrefs.SetFloat("darkKarma1", 40f);
 		obeliskManager om = Obelisk(new Vector3(5f, 1f, 0.5f));
-		Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(7f);
 		Assert.Empty(loaded);
 		Assert.Equal(40f, PlayerPrefs.GetFloat("darkKarma1"));
@@ -341,22 +323,21 @@ public class KarmaTests
 		Host.Reset();
 		Level();
 		Object.Destroy(GameObject.Find("achievementManager"));
-		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "altar-" + System.Guid.NewGuid());
+		Scene.SaveFolder();
 		File.WriteAllText(Path.Combine(Application.persistentDataPath, "SaveData1.xml"), "<0>\n</0>");
 		Scene.Child(GameObject.Find("GUI"), "Inventory", typeof(inventoryManager));
 		Scene.Child(Scene.Make("Generators"), "MainTerrain", typeof(xmlManager));
-		List<string> loaded = new List<string>();
-		Host.LevelLoader = loaded.Add;
+		List<string> loaded = Scene.Loads();
 		PlayerPrefs.SetInt("relicStage1", 6);
 		PlayerPrefs.SetInt("altarStage1", 4);
-		GameObject altar = Box("altar", new Vector3(30f, 1f, 0.5f), new Vector3(4f, 4f, 4f), true);
+		GameObject altar = Scene.Box("altar", new Vector3(30f, 1f, 0.5f), new Vector3(4f, 4f, 4f), true);
 		altar.AddComponent<AudioSource>();
 		altarManager am = altar.AddComponent<altarManager>();
 		am.relics = new GameObject[6];
 		for (int i = 0; i < 6; i++) am.relics[i] = Scene.Child(altar, "relic" + i, typeof(Renderer));
 		am.sounds = new AudioClip[] { new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip(), new AudioClip() };
 		am.particles = Scene.Child(altar, "particles");
-		GameObject deer = Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, 1f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Frame();
 		// The terrain that receives the save file's end position isn't laid out.
 		Assert.All(Host.Errors, e => Assert.Contains("receiveLastEndPosition", e));
@@ -439,8 +420,8 @@ public class KarmaTests
 	{
 		Host.Reset();
 		Level();
-		Box("train", new Vector3(5f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
-		GameObject deer = Box("Deer", new Vector3(5f, -1.5f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
+		Scene.Box("train", new Vector3(5f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
+		GameObject deer = Scene.Box("Deer", new Vector3(5f, -1.5f, 0.5f), new Vector3(1f, 2f, 1f), false, "Player");
 		Host.Run(0.1f);
 		Assert.Equal(0, PlayerPrefs.GetInt("trainRider"));
 		deer.transform.position = new Vector3(5f, 9f, 0.5f);
@@ -448,7 +429,7 @@ public class KarmaTests
 		deer.transform.position = new Vector3(5f, 1.5f, 0.5f);
 		Host.Run(0.1f);
 		Assert.Equal(1, PlayerPrefs.GetInt("trainRider"));
-		trainAchievement next = Box("train2", new Vector3(50f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
+		trainAchievement next = Scene.Box("train2", new Vector3(50f, 0f, 0.5f), new Vector3(8f, 2f, 4f), true).AddComponent<trainAchievement>();
 		Host.Frame();
 		Assert.False(next.enabled);
 		Scene.NoErrors();

@@ -67,7 +67,7 @@ internal static class MainMenu
 			saveInfoManager info = slot.GetComponent<saveInfoManager>();
 			foreach (string name in new[] { "saveNum", "growthText", "progressText", "dayText", "gameTypeText" }) Set(info, name, Gui.Text(slot, name));
 			info.deerImage = Scene.Child(slot, "deerImage", typeof(GUITexture)).GetComponent<GUITexture>();
-			info.deerTextures = new[] { new Texture(), new Texture(), new Texture(), new Texture(), new Texture(), new Texture() };
+			info.deerTextures = Scene.Textures(6);
 			slot.GetComponent<saveSlotMouse>().menu = menuObject;
 			Set(m, "saveSlot" + n, slot);
 		}
@@ -91,8 +91,8 @@ internal static class MainMenu
 	/// Moves the title cursor down from Continue by the given rows and presses and releases jump.
 	public static void Choose(int row)
 	{
-		for (int i = 0; i < row; i++) Gui.Tap("key1down");
-		Gui.Tap("p1jump");
+		for (int i = 0; i < row; i++) Scene.Press("key1down");
+		Scene.Press("p1jump");
 	}
 }
 
@@ -115,8 +115,8 @@ public class MenuTests
 		Input.SetAxis("p1vertical", 1f);
 		Host.Run(0.1f);
 		Input.SetAxis("p1vertical", 0f);
-		Gui.Tap("key1down");
-		Gui.Tap("key1jump");
+		Scene.Press("key1down");
+		Scene.Press("key1jump");
 		Assert.Equal(MainMenu.Lit, m.newGameButton.GetComponent<GUITexture>().color);
 		Input.SetButton("p1jump", true);
 		Host.Frame();
@@ -167,12 +167,12 @@ public class MenuTests
 	public void ContinuingASavedSlotSetsItAndLoadsMainLevelThroughTheFader()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		SaveGame(2, 6, 1);
 		MainMenu.Build();
 		MainMenu.Choose(0);
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Assert.Equal(2, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(1, PlayerPrefs.GetInt("firstTimeLoaded"));
 		Host.Run(1.7f);
@@ -186,8 +186,8 @@ public class MenuTests
 	public void ContinuingAnEmptySlotGoesOnToTheDifficultyChoice()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
-		Gui.TempFolder();
+		List<string> loads = Scene.Loads();
+		Scene.SaveFolder();
 		MainMenu.Build();
 		MainMenu.Choose(0);
 		Gui.Click(GameObject.Find("Save 1"));
@@ -205,20 +205,20 @@ public class MenuTests
 	public void ANewGameInASlotResetsItsKeysWritesItsFileAndLoadsTheIntro()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
-		string folder = Gui.TempFolder();
+		List<string> loads = Scene.Loads();
+		string folder = Scene.SaveFolder();
 		SaveGame(3, 9, 4);
 		PlayerPrefs.SetInt("slot15Amount3", 7);
 		PlayerPrefs.SetInt("bloomSet", 0);
 		PlayerPrefs.SetInt("firstTimeLoaded", 1);
 		MainMenu.Build();
 		MainMenu.Choose(1);
-		Gui.Tap("key1right");
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("saveNum"));
-		Gui.Tap("key1down");
-		Gui.Tap("p1jump");
+		Scene.Press("key1down");
+		Scene.Press("p1jump");
 		Assert.Equal(0, PlayerPrefs.GetInt("gameMode3"));
 		Assert.Equal(3, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(-1, PlayerPrefs.GetInt("playerBlock3"));
@@ -244,9 +244,9 @@ public class MenuTests
 		Assert.False(MainMenu.Shown("Save 1"));
 		Assert.True(MainMenu.Shown("continueButton") && MainMenu.Shown("quitButton"));
 		MainMenu.Choose(1);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Assert.True(MainMenu.Shown("hardcore"));
-		Gui.Tap("p1power");
+		Scene.Press("p1power");
 		Assert.False(MainMenu.Shown("hardcore") || MainMenu.Shown("Save 1"));
 		Assert.True(MainMenu.Shown("continueButton"));
 		Scene.NoErrors();

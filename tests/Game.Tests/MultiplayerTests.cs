@@ -5,13 +5,6 @@ using Xunit;
 /// Multiplayer: the lobby, the networked game and the game-over screen.
 public class MultiplayerTests
 {
-	static string SaveFolder()
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "mp-tests-" + System.Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = dir;
-		return dir;
-	}
-
 	static GameObject Button(string name, float x, System.Type script)
 	{
 		GameObject button = Scene.Make(name, typeof(GUITexture), script);
@@ -20,33 +13,21 @@ public class MultiplayerTests
 		return button;
 	}
 
-	static void Click(float x)
-	{
-		Input.SetMouse(new Vector3(x * Screen.width, 0.5f * Screen.height, 0f));
-		Host.Frame();
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-		Host.Frame();
-	}
-
 	static GameObject LobbyDeer(bool left, float x)
 	{
 		GameObject deer = Scene.Make(left ? "leftDeer" : "rightDeer", typeof(CharacterController), typeof(Renderer), typeof(lobbyDeer));
 		lobbyDeer script = deer.GetComponent<lobbyDeer>();
 		script.leftDeer = left;
 		script.rightDeer = !left;
-		script.runTextures = new Texture[] { new Texture(), new Texture() };
-		script.idleTextures = new Texture[] { new Texture() };
+		script.runTextures = Scene.Textures(2);
+		script.idleTextures = Scene.Textures(1);
 		deer.transform.position = new Vector3(x, 1f, 0f);
 		return deer;
 	}
 
 	static void Floor()
 	{
-		GameObject floor = Scene.Make("floor", typeof(Collider));
-		floor.transform.position = new Vector3(0f, -0.5f, 0f);
-		floor.GetComponent<Collider>().size = new Vector3(200f, 1f, 4f);
+		Scene.Box("floor", new Vector3(0f, -0.5f, 0f), new Vector3(200f, 1f, 4f));
 	}
 
 	static GameObject Lobby()
@@ -69,14 +50,14 @@ public class MultiplayerTests
 	public void TheMultiplayerButtonResetsSlotZeroAndOpensTheLobby()
 	{
 		Host.Reset();
-		string dir = SaveFolder();
+		string dir = Scene.SaveFolder();
 		PlayerPrefs.SetInt("saveNum", 2);
 		PlayerPrefs.SetInt("health0", 3);
 		GameObject cam = Scene.Make("Main Camera", typeof(Camera));
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 0f, -10f);
 		Scene.Make("multiplayer", typeof(Collider), typeof(multiplayerButton));
-		Click(0.5f);
+		Scene.Click(0.5f, 0.5f);
 		Assert.Equal("multiplayerMenu", Application.loadedLevelName);
 		Assert.Equal(0, PlayerPrefs.GetInt("saveNum"));
 		Assert.Equal(10, PlayerPrefs.GetInt("health0"));
@@ -88,7 +69,7 @@ public class MultiplayerTests
 	public void TheLobbyResetsSlotZeroWhenItLoads()
 	{
 		Host.Reset();
-		string dir = SaveFolder();
+		string dir = Scene.SaveFolder();
 		PlayerPrefs.SetInt("enemyCount0", 40);
 		PlayerPrefs.SetInt("clientId0", 2);
 		Scene.Make("reset", typeof(emptyMultiplayerData));
@@ -109,8 +90,8 @@ public class MultiplayerTests
 		Button("start", 0.7f, typeof(connectionMouse)).GetComponent<connectionMouse>().isStart = true;
 		foreach (connectionMouse b in Object.FindObjectsOfType(typeof(connectionMouse))) b.manager = manager;
 
-		GameObject playerPrefab = Host.Prefab(Scene.Make("Player-new", typeof(NetworkView)));
-		GameObject shared = Host.Prefab(Scene.Make("sharedBoss", typeof(NetworkView)));
+		GameObject playerPrefab = Scene.Prefab("Player-new", typeof(NetworkView));
+		GameObject shared = Scene.Prefab("sharedBoss", typeof(NetworkView));
 		Host.LevelLoader = level =>
 		{
 			Scene.Make("GUI");
@@ -119,13 +100,13 @@ public class MultiplayerTests
 			game.spawnOnStart = new[] { shared };
 		};
 
-		Click(0.3f);
+		Scene.Click(0.3f, 0.5f);
 		Assert.True(Network.isServer);
 		Host.Run(4f);
 		Assert.True(hostDeer.transform.position.x > -11.75f);
 		Assert.Equal(30f, joinDeer.transform.position.x, 2);
 
-		Click(0.7f);
+		Scene.Click(0.7f, 0.5f);
 		Host.Frame();
 		Assert.Equal("mainLevel", Application.loadedLevelName);
 		Assert.NotNull(GameObject.Find("Player"));
@@ -143,7 +124,7 @@ public class MultiplayerTests
 		GameObject joinDeer = LobbyDeer(false, 30f);
 		Button("join", 0.5f, typeof(connectionMouse)).GetComponent<connectionMouse>().isClient = true;
 		((connectionMouse)Object.FindObjectsOfType(typeof(connectionMouse))[0]).manager = manager;
-		Click(0.5f);
+		Scene.Click(0.5f, 0.5f);
 		Assert.True(Network.isClient);
 		Assert.Equal("127.0.0.1:25000", Network.connectedAddress);
 		Host.Run(4f);
@@ -156,8 +137,7 @@ public class MultiplayerTests
 	{
 		Host.Reset();
 		Network.InitializeServer(1, 25000, false);
-		GameObject camHolder = Scene.Make("001 - Camera");
-		Scene.Child(camHolder, "Gameplay Camera", typeof(Camera));
+		Scene.GameplayCamera(typeof(Camera));
 		Scene.Make("GUI");
 		Floor();
 		GameObject elder = Scene.Make("elder", typeof(SphereCollider), typeof(multiplayerElder));
@@ -167,9 +147,9 @@ public class MultiplayerTests
 		learnSkill learn = shrine.GetComponent<learnSkill>();
 		learn.firstElder = true;
 		learn.textures = new Texture[6];
-		learn.lightRay = Host.Prefab(new GameObject("lightRay"));
-		learn.learnText = Host.Prefab(Scene.Make("learnText", typeof(GUIText))).GetComponent<GUIText>();
-		learn.learnGUI = Host.Prefab(Scene.Make("learnGUI", typeof(GUITexture))).GetComponent<GUITexture>();
+		learn.lightRay = Scene.Prefab("lightRay");
+		learn.learnText = Scene.Prefab("learnText", typeof(GUIText)).GetComponent<GUIText>();
+		learn.learnGUI = Scene.Prefab("learnGUI", typeof(GUITexture)).GetComponent<GUITexture>();
 		elder.GetComponent<multiplayerElder>().learnObj = shrine;
 		GameObject me = NetworkedPlayer("Player", -10f);
 		me.AddComponent<playerControls>();
@@ -254,12 +234,12 @@ public class MultiplayerTests
 		wall.transform.position = new Vector3(0f, 0f, 11f);
 		GameObject aimer = Scene.Make("aimer", typeof(NetworkView));
 		GameObject spawner = Scene.Child(aimer, "spawner", typeof(objectspawner));
-		spawner.GetComponent<objectspawner>().ghostObject = Host.Prefab(Scene.Make("ghost", typeof(Renderer)));
+		spawner.GetComponent<objectspawner>().ghostObject = Scene.Prefab("ghost", typeof(Renderer));
 		GameObject sphere = Scene.Make("sphere", typeof(Renderer), typeof(SphereCollider), typeof(NetworkView), typeof(spherescript));
 		sphere.GetComponent<SphereCollider>().isTrigger = true;
 		sphere.GetComponent<SphereCollider>().radius = 0.8f;
 		sphere.transform.position = new Vector3(1.2f, 0f, 9.6f);
-		spawner.GetComponent<objectspawner>().@object = Host.Prefab(Scene.Make("crate", typeof(Collider), typeof(NetworkView)));
+		spawner.GetComponent<objectspawner>().@object = Scene.Prefab("crate", typeof(Collider), typeof(NetworkView));
 		Input.SetKey("1", true);
 		Host.Frame();
 		Input.SetMouseButton(0, true);

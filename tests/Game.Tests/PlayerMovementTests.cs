@@ -8,32 +8,6 @@ internal static class Deer
 {
 	public static GameObject Player, Cam, Gui;
 
-	public static Texture[] Frames(int n)
-	{
-		Texture[] t = new Texture[n];
-		for (int i = 0; i < n; i++) t[i] = new Texture { name = "frame" + i };
-		return t;
-	}
-
-	public static GameObject Prefab(string name, params System.Type[] components)
-	{
-		return Host.Prefab(Scene.Make(name, components));
-	}
-
-	static GameObject Part(GameObject parent, string name, params System.Type[] components)
-	{
-		return Scene.Child(parent, name, components);
-	}
-
-	public static GameObject Box(string name, Vector3 at, Vector3 size, bool trigger = false)
-	{
-		GameObject go = Scene.Make(name, typeof(Collider));
-		go.transform.position = at;
-		go.GetComponent<Collider>().size = size;
-		go.GetComponent<Collider>().isTrigger = trigger;
-		return go;
-	}
-
 	/// The level without the deer, a pad connected; slot 1 holds full stats of the given stage.
 	public static void Level(int deerType = 3)
 	{
@@ -44,51 +18,49 @@ internal static class Deer
 		PlayerPrefs.SetFloat("hunger1", 10f);
 		PlayerPrefs.SetFloat("energy1", 10f);
 		Gui = Scene.Make("GUI");
-		GameObject bars = Part(Gui, "Bars", typeof(GUITexture), typeof(deerGuiManager));
+		GameObject bars = Scene.Child(Gui, "Bars", typeof(GUITexture), typeof(deerGuiManager));
 		deerGuiManager g = bars.GetComponent<deerGuiManager>();
-		g.healthBar = Part(bars, "health", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.hungerBar = Part(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.energyBar = Part(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.hungerBg = Part(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
-		g.invTextures = Frames(10);
-		Part(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
-		Part(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
+		g.healthBar = Scene.Child(bars, "health", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBar = Scene.Child(bars, "hunger", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.energyBar = Scene.Child(bars, "energy", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.hungerBg = Scene.Child(bars, "hungerBg", typeof(GUITexture)).GetComponent<GUITexture>();
+		g.invTextures = Scene.Textures(10, "frame");
+		Scene.Child(Gui, "Fader", typeof(GUITexture), typeof(sceneFader));
+		Scene.Child(Gui, "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(1f, 1f, 1f, 0f);
 		foreach (string n in new[] { "joystickouter", "joystickinner", "power-mobile", "jump-mobile", "skill-mobile" })
-			Part(Gui, n, typeof(GUITexture));
-		Cam = Part(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera), typeof(camerashake), typeof(gameplayCamera));
+			Scene.Child(Gui, n, typeof(GUITexture));
+		Cam = Scene.GameplayCamera(typeof(Camera), typeof(camerashake), typeof(gameplayCamera));
 		Cam.transform.position = new Vector3(0f, 0f, -20f);
 		Scene.Make("Generators");
 		Scene.Make("Music", typeof(AudioSource), typeof(musicSceneFade));
 		Scene.Make("achievementManager");
-		Box("ground", new Vector3(0f, -0.5f, 0.5f), new Vector3(400f, 1f, 10f));
+		Scene.Box("ground", new Vector3(0f, -0.5f, 0.5f), new Vector3(400f, 1f, 10f));
 	}
 
 	/// The deer standing on the floor at x, with the scripts the player prefab carries.
 	public static GameObject Make(float x = 0f)
 	{
-		Player = Scene.Make("Player", typeof(CharacterController), typeof(AudioSource), typeof(Renderer), typeof(NetworkView));
-		Player.tag = "Player";
-		Player.transform.position = new Vector3(x, 2.5f, 0.5f);
+		Player = Scene.Player(new Vector3(x, 2.5f, 0.5f), typeof(CharacterController), typeof(AudioSource), typeof(Renderer), typeof(NetworkView));
 		playerControls c = Player.AddComponent<playerControls>();
-		c.dust = Prefab("dust");
-		c.featherParticle = Part(Player, "feather", typeof(ParticleSystem));
-		c.lotusParticle = Part(Player, "lotus", typeof(ParticleSystem));
-		c.coffeeParticle = Part(Player, "coffee", typeof(ParticleSystem));
-		c.bubbleParticle = Part(Player, "bubbles", typeof(ParticleSystem));
-		c.iceSound = Part(Player, "iceSound", typeof(AudioSource));
+		c.dust = Scene.Prefab("dust");
+		c.featherParticle = Scene.Child(Player, "feather", typeof(ParticleSystem));
+		c.lotusParticle = Scene.Child(Player, "lotus", typeof(ParticleSystem));
+		c.coffeeParticle = Scene.Child(Player, "coffee", typeof(ParticleSystem));
+		c.bubbleParticle = Scene.Child(Player, "bubbles", typeof(ParticleSystem));
+		c.iceSound = Scene.Child(Player, "iceSound", typeof(AudioSource));
 		playerAnimator a = Player.AddComponent<playerAnimator>();
 		foreach (System.Reflection.FieldInfo f in typeof(playerAnimator).GetFields())
-			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Frames(8));
-		a.waterSplash = Part(Player, "waterSplash", typeof(ParticleSystem));
-		a.sandSplash = Part(Player, "sandSplash", typeof(ParticleSystem));
-		a.movableObjects = Part(Player, "movable");
-		a.halo = Part(Player, "halo", typeof(Renderer));
-		a.growParticle = Prefab("growRay");
-		a.razorParticle = Prefab("razorHit");
-		a.polymorphParticle = Prefab("poof");
+			if (f.FieldType == typeof(Texture[])) f.SetValue(a, Scene.Textures(8, "frame"));
+		a.waterSplash = Scene.Child(Player, "waterSplash", typeof(ParticleSystem));
+		a.sandSplash = Scene.Child(Player, "sandSplash", typeof(ParticleSystem));
+		a.movableObjects = Scene.Child(Player, "movable");
+		a.halo = Scene.Child(Player, "halo", typeof(Renderer));
+		a.growParticle = Scene.Prefab("growRay");
+		a.razorParticle = Scene.Prefab("razorHit");
+		a.polymorphParticle = Scene.Prefab("poof");
 		a.normalMat = new Material { name = "normal" };
 		a.moonMat = new Material { name = "moon" };
-		Player.AddComponent<playerHealth>().deathParticle = Prefab("deathParticle");
+		Player.AddComponent<playerHealth>().deathParticle = Scene.Prefab("deathParticle");
 		Player.AddComponent<objectPusher>();
 		return Player;
 	}
@@ -144,7 +116,7 @@ public class PlayerMovementTests
 
 	static objectHealth Crate(float x, float y, string tag = "triggerobject")
 	{
-		GameObject crate = Deer.Box("crate", new Vector3(x, y, 0.5f), new Vector3(1f, 1f, 1f), true);
+		GameObject crate = Scene.Box("crate", new Vector3(x, y, 0.5f), new Vector3(1f, 1f, 1f), true);
 		crate.tag = tag;
 		objectHealth h = crate.AddComponent<objectHealth>();
 		h.health = 10;
@@ -203,7 +175,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("underwater", new Vector3(0f, 10f, 0.5f), new Vector3(20f, 20f, 10f), true);
+		Scene.Box("underwater", new Vector3(0f, 10f, 0.5f), new Vector3(20f, 20f, 10f), true);
 		Host.Frame();
 		Assert.True(Deer.Player.transform.Find("bubbles").GetComponent<ParticleSystem>().isPlaying);
 		for (int i = 0; i < 3; i++) Deer.Hold("p1jump", 0.1f);
@@ -272,12 +244,12 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("sand", new Vector3(0f, 1f, 0.5f), new Vector3(100f, 6f, 10f), true).tag = "quicksand";
+		Scene.Box("sand", new Vector3(0f, 1f, 0.5f), new Vector3(100f, 6f, 10f), true).tag = "quicksand";
 		RunRight(1f);
 		Assert.InRange(Deer.X, 1f, 5f);
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("pad", new Vector3(0f, 0.75f, 0.5f), new Vector3(2f, 1.5f, 10f), true).tag = "bouncy";
+		Scene.Box("pad", new Vector3(0f, 0.75f, 0.5f), new Vector3(2f, 1.5f, 10f), true).tag = "bouncy";
 		Deer.Hold("p1jump", 0.1f);
 		float top = 0f;
 		for (int i = 0; i < 90; i++) { Host.Frame(); top = Mathf.Max(top, Deer.Y); }
@@ -289,7 +261,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("ice", new Vector3(0f, 0f, 0.5f), new Vector3(200f, 1f, 10f), true);
+		Scene.Box("ice", new Vector3(0f, 0f, 0.5f), new Vector3(200f, 1f, 10f), true);
 		RunRight(2.5f);
 		Input.SetAxis("p1horizontal", 0f);
 		Host.Run(0.1f);
@@ -407,7 +379,7 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		Deer.Box("zone", new Vector3(6f, 2f, 0.5f), new Vector3(4f, 6f, 10f), true).AddComponent<zoomtrigger>().yOffset = 5f;
+		Scene.Box("zone", new Vector3(6f, 2f, 0.5f), new Vector3(4f, 6f, 10f), true).AddComponent<zoomtrigger>().yOffset = 5f;
 		Host.Frame();
 		RunRight(0.5f);
 		Input.SetAxis("p1horizontal", 0f);
@@ -430,7 +402,7 @@ public class PlayerMovementTests
 		Deer.Awake();
 		GameObject sky = Scene.Make("sky", typeof(cameraFollow));
 		parallax hills = Scene.Make("hills", typeof(Renderer), typeof(parallax)).GetComponent<parallax>();
-		hills.randomTextures = Deer.Frames(2);
+		hills.randomTextures = Scene.Textures(2, "frame");
 		hills.canScroll = true;
 		hills.transform.position = new Vector3(-399.8f, 3f, 50f);
 		Host.Run(1f);
@@ -445,8 +417,8 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		GameObject lift = Deer.Box("lift", new Vector3(0f, 1f, 0.5f), new Vector3(3f, 0.5f, 10f));
-		Deer.Box("top", new Vector3(0f, 1.5f, 0.5f), new Vector3(3f, 1f, 10f), true).transform.parent = lift.transform;
+		GameObject lift = Scene.Box("lift", new Vector3(0f, 1f, 0.5f), new Vector3(3f, 0.5f, 10f));
+		Scene.Box("top", new Vector3(0f, 1.5f, 0.5f), new Vector3(3f, 1f, 10f), true).transform.parent = lift.transform;
 		lift.transform.Find("top").gameObject.AddComponent<platformMover>();
 		GameObject rail = Scene.Make("rail", typeof(platformFollow));
 		rail.GetComponent<platformFollow>().@object = lift;
@@ -465,9 +437,9 @@ public class PlayerMovementTests
 	{
 		Host.Reset();
 		Deer.Awake();
-		GameObject rock = Deer.Box("rock", new Vector3(3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		GameObject rock = Scene.Box("rock", new Vector3(3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
 		rock.AddComponent<Rigidbody>();
-		GameObject log = Deer.Box("log", new Vector3(-3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
+		GameObject log = Scene.Box("log", new Vector3(-3f, 1f, 0.5f), new Vector3(1f, 2f, 1f));
 		log.layer = 9;
 		Scene.Make("layers", typeof(ignoreLayerCollision)).GetComponent<ignoreLayerCollision>().secondLayer = 9;
 		RunRight(1f);

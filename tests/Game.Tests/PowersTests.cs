@@ -11,12 +11,10 @@ public class PowersTests
 		PlayerPrefs.SetInt("saveNum", 1);
 		PlayerPrefs.SetFloat("energy1", energy);
 		PlayerPrefs.SetInt("health1", 5);
-		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Probe));
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(camerashake));
-		Scene.Make("floor", typeof(Collider)).GetComponent<Collider>().size = new Vector3(200, 1, 10);
-		GameObject player = Scene.Make("Player", typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
-		player.tag = "Player";
-		player.transform.position = new Vector3(0, 1.6f, 0);
+		Scene.Child(Scene.Make("GUI"), "Bars", typeof(Heard));
+		Scene.GameplayCamera(typeof(camerashake));
+		Scene.Box("floor", Vector3.zero, new Vector3(200, 1, 10));
+		GameObject player = Scene.Player(new Vector3(0, 1.6f, 0), typeof(CharacterController), typeof(NetworkView), typeof(AudioSource), typeof(playerHealth), typeof(playerPowers));
 		player.GetComponent<CharacterController>().Move(new Vector3(0, -1, 0));
 		playerPowers pp = player.GetComponent<playerPowers>();
 		pp.powers = new GameObject[10];
@@ -26,20 +24,9 @@ public class PowersTests
 		return player;
 	}
 
-	internal static GameObject Prefab(string name, params System.Type[] scripts)
+	internal static Heard Target(string tag, float x, float y = 1.5f)
 	{
-		GameObject go = Scene.Make(name, scripts);
-		return Host.Prefab(go);
-	}
-
-	internal static Probe Target(string tag, float x, float y = 1.5f)
-	{
-		GameObject go = Scene.Make("target", typeof(Collider), typeof(Probe));
-		go.tag = tag;
-		go.transform.position = new Vector3(x, y, 0);
-		go.GetComponent<Collider>().isTrigger = true;
-		go.GetComponent<Collider>().size = new Vector3(1, 3, 1);
-		return go.GetComponent<Probe>();
+		return Scene.Box("target", new Vector3(x, y, 0), new Vector3(1, 3, 1), true, tag, typeof(Heard)).GetComponent<Heard>();
 	}
 
 	internal static void Cast(GameObject player, int id)
@@ -47,11 +34,11 @@ public class PowersTests
 		player.BroadcastMessage("checkAssignType", new Vector2(1, id), SendMessageOptions.DontRequireReceiver);
 	}
 
-	static List<string> Bars() { return GameObject.Find("GUI/Bars").GetComponent<Probe>().got; }
+	static List<string> Bars() { return GameObject.Find("GUI/Bars").GetComponent<Heard>().got; }
 
 	static GameObject Trigger(string name, Vector3 size, params System.Type[] scripts)
 	{
-		GameObject go = Prefab(name, scripts);
+		GameObject go = Scene.Prefab(name, scripts);
 		Collider c = go.AddComponent<Collider>();
 		c.isTrigger = true;
 		c.size = size;
@@ -60,12 +47,12 @@ public class PowersTests
 
 	static GameObject Ball(bool ice)
 	{
-		GameObject ball = Prefab(ice ? "iceball" : "fireball", typeof(Renderer), typeof(CharacterController), typeof(iceAndFireball));
+		GameObject ball = Scene.Prefab(ice ? "iceball" : "fireball", typeof(Renderer), typeof(CharacterController), typeof(iceAndFireball));
 		ball.GetComponent<CharacterController>().radius = 0.2f;
 		ball.GetComponent<CharacterController>().height = 0.4f;
 		iceAndFireball b = ball.GetComponent<iceAndFireball>();
 		b.isIce = ice;
-		b.chargeTextures = b.blastTextures = new[] { new Texture(), new Texture() };
+		b.chargeTextures = b.blastTextures = Scene.Textures(2);
 		return ball;
 	}
 
@@ -74,7 +61,7 @@ public class PowersTests
 	{
 		Host.Reset();
 		GameObject player = Player(20, Ball(false), Ball(true));
-		Probe enemy = Target("Enemy", 5);
+		Heard enemy = Target("Enemy", 5);
 		foreach (int id in new[] { 101, 102 })
 		{
 			Input.SetKey("left shift", true);
@@ -93,7 +80,7 @@ public class PowersTests
 	public void WithoutEnoughEnergyOrGroundNoSpellIsCast()
 	{
 		Host.Reset();
-		GameObject vine = Prefab("vine");
+		GameObject vine = Scene.Prefab("vine");
 		GameObject player = Player(1.5f, null, null, null, null, Trigger("lightning", Vector3.one), null, vine);
 		Cast(player, 105);
 		player.GetComponent<CharacterController>().Move(new Vector3(0, 1, 0));
@@ -111,7 +98,7 @@ public class PowersTests
 		GameObject hail = Trigger("hail", new Vector3(20, 30, 10), typeof(ParticleSystem), typeof(hailStorm));
 		hail.GetComponent<hailStorm>().hailHit = Scene.Child(hail, "hit");
 		GameObject player = Player(20, null, null, hail);
-		Probe enemy = Target("Enemy", 3);
+		Heard enemy = Target("Enemy", 3);
 		Cast(player, 103);
 		Host.Run(3.5f);
 		Assert.Equal(new[] { "gotHit 1", "gotHit 1", "gotHit 1" }, enemy.got.ToArray());
@@ -125,7 +112,7 @@ public class PowersTests
 	public void TheFireShieldBurnsTouchingEnemiesAndGoesOutAfterTenSeconds()
 	{
 		Host.Reset();
-		GameObject burn = Prefab("burn", typeof(burnEnemy));
+		GameObject burn = Scene.Prefab("burn", typeof(burnEnemy));
 		GameObject player = Player(20);
 		GameObject shield = Scene.Child(player, "shield", typeof(fireShield));
 		Collider c = shield.AddComponent<Collider>();
@@ -134,7 +121,7 @@ public class PowersTests
 		shield.GetComponent<fireShield>().burnObject = burn;
 		shield.SetActive(false);
 		player.GetComponent<playerPowers>().powers[3] = shield;
-		Probe enemy = Target("Enemy", 1.5f);
+		Heard enemy = Target("Enemy", 1.5f);
 		Cast(player, 104);
 		Host.Run(5f);
 		Assert.Equal(new[] { "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1", "hitWithFire", "gotHit 1" }, enemy.got.ToArray());
@@ -151,7 +138,7 @@ public class PowersTests
 		GameObject bolt = Trigger("lightning", new Vector3(2, 12, 2), typeof(Renderer), typeof(lightningStrike));
 		bolt.GetComponent<lightningStrike>().lightningLight = Scene.Child(bolt, "light", typeof(Light)).GetComponent<Light>();
 		GameObject player = Player(20, null, null, null, null, bolt);
-		Probe enemy = Target("Enemy", 6);
+		Heard enemy = Target("Enemy", 6);
 		Cast(player, 105);
 		Host.Run(0.1f);
 		Assert.Equal(new[] { "gotHit 5" }, enemy.got.ToArray());
@@ -175,7 +162,7 @@ public class PowersTests
 		GameObject sw = Scene.Make("SmartTrigger", typeof(Collider), typeof(smartTrigger));
 		sw.GetComponent<smartTrigger>().target = door;
 		sw.transform.position = new Vector3(-3, 1.5f, 0);
-		Probe enemy = Target("Enemy", 3);
+		Heard enemy = Target("Enemy", 3);
 		Host.Frame();
 		Input.SetKey("left shift", true);
 		Cast(player, 106);
@@ -195,9 +182,9 @@ public class PowersTests
 	public void AVineGrowsAPlatformUnderThePlayer()
 	{
 		Host.Reset();
-		GameObject vine = Prefab("vine", typeof(vineSpawner));
-		vine.GetComponent<vineSpawner>().vine = Prefab("vinePiece");
-		vine.GetComponent<vineSpawner>().platform = Prefab("vineplatform", typeof(Collider));
+		GameObject vine = Scene.Prefab("vine", typeof(vineSpawner));
+		vine.GetComponent<vineSpawner>().vine = Scene.Prefab("vinePiece");
+		vine.GetComponent<vineSpawner>().platform = Scene.Prefab("vineplatform", typeof(Collider));
 		GameObject player = Player(20, null, null, null, null, null, null, vine);
 		Cast(player, 107);
 		Host.Run(5.2f);
@@ -212,7 +199,7 @@ public class PowersTests
 		Host.Reset();
 		GameObject player = Player(20);
 		GameObject tele = Scene.Child(player, "teleport", typeof(teleportRaycast));
-		tele.GetComponent<teleportRaycast>().teleportParticle = Prefab("teleParticle");
+		tele.GetComponent<teleportRaycast>().teleportParticle = Scene.Prefab("teleParticle");
 		player.GetComponent<playerPowers>().powers[7] = tele;
 		GameObject spikes = Scene.Make("spikes", typeof(Collider));
 		spikes.tag = "spikes";
@@ -233,7 +220,7 @@ public class PowersTests
 		GameObject heal = Trigger("heal", new Vector3(6, 6, 6), typeof(divineHeal));
 		GameObject tame = Trigger("tame", new Vector3(6, 6, 6), typeof(tameAnimal));
 		GameObject player = Player(30, null, null, null, null, null, null, null, null, heal, tame);
-		Probe friend = Target("Friendly", 2);
+		Heard friend = Target("Friendly", 2);
 		Cast(player, 109);
 		Host.Run(0.6f);
 		Cast(player, 110);
@@ -249,7 +236,7 @@ public class PowersTests
 	{
 		Host.Reset();
 		GameObject summon = Scene.Make("summon", typeof(spawnAnimal));
-		summon.GetComponent<spawnAnimal>().animal = Prefab("Fox");
+		summon.GetComponent<spawnAnimal>().animal = Scene.Prefab("Fox");
 		summon.transform.position = new Vector3(4, 2, 0);
 		Host.Run(0.5f);
 		Assert.Null(GameObject.Find("Fox(Clone)"));

@@ -31,21 +31,6 @@ internal static class Gui
 		return text;
 	}
 
-	public static List<string> Loads()
-	{
-		List<string> loads = new List<string>();
-		Host.LevelLoader = loads.Add;
-		return loads;
-	}
-
-	public static void Tap(string button)
-	{
-		Input.SetButton(button, true);
-		Host.Frame();
-		Input.SetButton(button, false);
-		Host.Frame();
-	}
-
 	public static void TapKey(KeyCode key)
 	{
 		Input.SetKey(key, true);
@@ -56,20 +41,7 @@ internal static class Gui
 
 	public static void Click(GameObject target)
 	{
-		Vector3 p = target.transform.position;
-		Input.SetMouse(new Vector3(p.x * Screen.width, p.y * Screen.height, 0f));
-		Host.Frame();
-		Input.SetMouseButton(0, true);
-		Host.Frame();
-		Input.SetMouseButton(0, false);
-		Host.Frame();
-	}
-
-	public static string TempFolder()
-	{
-		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
-		Application.persistentDataPath = path;
-		return path;
+		Scene.Click(target.transform.position.x, target.transform.position.y);
 	}
 }
 
@@ -115,7 +87,7 @@ public class SceneFlowTests
 	public void TheMenuFaderDarkensThenLoadsTheLevelItWasGiven()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		GameObject fader = Gui.Fader("fader", typeof(fadeThenLoad));
 		Host.Frame();
 		fader.SendMessage("fadeToLoad", "nightScene");
@@ -130,7 +102,7 @@ public class SceneFlowTests
 	public void ACutsceneEndsAfterItsDelayOrAtOnceOnAClickAndLoadsItsNextScene()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		cutsceneEnd intro = Gui.Fader("fader", typeof(cutsceneEnd)).GetComponent<cutsceneEnd>();
 		intro.delay = 2f;
 		intro.loadScene = "mainLevel";
@@ -179,7 +151,7 @@ public class SceneFlowTests
 		mama.frames = shot;
 		mama.delay = 1f;
 		GameObject grass = Scene.Child(mama.gameObject, "grass", typeof(Renderer), typeof(cutsceneAnimator));
-		grass.GetComponent<cutsceneAnimator>().frames = new[] { new Texture(), new Texture() };
+		grass.GetComponent<cutsceneAnimator>().frames = Scene.Textures(2);
 		grass.GetComponent<cutsceneAnimator>().loop = true;
 		Renderer sway = grass.GetComponent<Renderer>();
 		Assert.True(Changes(sway, 0.5f));
@@ -225,7 +197,7 @@ public class SceneFlowTests
 	{
 		Host.Reset();
 		lightrayspawner mama = Add<lightrayspawner>("mama");
-		mama.lightray = Host.Prefab(new GameObject("lightray"));
+		mama.lightray = Scene.Prefab("lightray");
 		mama.transform.position = new Vector3(5f, 2f, 0f);
 		Host.Run(1.4f);
 		Assert.Null(GameObject.Find("lightray(Clone)"));
@@ -238,13 +210,13 @@ public class SceneFlowTests
 	public void TheDeerGodInterludeFadesAndLoadsItsLevelAndAJumpSkipsTheWait()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Time.timeScale = 0f;
 		Gui.Fader("fader", typeof(deerGodFader)).GetComponent<deerGodFader>().delayTime = 10f;
 		Host.Run(5.1f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(loads);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(2.6f);
 		Assert.Equal(new[] { "mainLevel" }, loads);
 		Scene.NoErrors();
@@ -254,10 +226,10 @@ public class SceneFlowTests
 	public void TheInterludeIgnoresASkipDuringItsFadeInAndLeavesAfterItsWaitUnskipped()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Gui.Fader("fader", typeof(deerGodFader));
 		Host.Run(1f);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(5.5f);
 		Assert.Empty(loads);
 		Host.Run(0.6f);
@@ -268,7 +240,7 @@ public class SceneFlowTests
 	public void TheReturnDeerSceneResetsTheReincarnationTypeAndLoadsMainLevel()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("saveNum", 2);
 		PlayerPrefs.SetInt("reincarnationType2", 3);
 		Scene.Make("loader", typeof(returnDeerLoader));
@@ -284,7 +256,7 @@ public class SceneFlowTests
 		PlayerPrefs.SetInt("saveNum", slot);
 		if (terrain)
 		{
-			string folder = Gui.TempFolder();
+			string folder = Scene.SaveFolder();
 			File.WriteAllText(Path.Combine(folder, "SaveData" + slot + ".xml"),
 				"<0><type>orchard-save-large01(Clone)</type><x>0</x><y>0</y><z>0</z></0>\n" +
 				"<1><type>orchard-lesscommon-large01(Clone)</type><x>37</x><y>0</y><z>0</z></1>\n" +
@@ -310,7 +282,7 @@ public class SceneFlowTests
 	public void TheMainLevelFaderLeavesForTheSceneOfItsFlag(string flag, string level)
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		GameObject fader = MainLevelFader(1, false);
 		Assert.True(fader.GetComponent<GUITexture>().color.a <= 0f);
 		fader.SendMessage(flag);
@@ -325,7 +297,7 @@ public class SceneFlowTests
 	public void TheDeleteFadeWipesTheSlotKeepsTheSettingsAndGoesToTheMenu()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("deerType2", 4);
 		PlayerPrefs.SetInt("bloomSet", 1);
 		GameObject fader = MainLevelFader(2, true);
@@ -343,7 +315,7 @@ public class SceneFlowTests
 	public void TheEndFadeSavesTheGameAndGoesToTheProphecy()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		PlayerPrefs.SetInt("gameMode3", 1);
 		PlayerPrefs.SetFloat("playerX3", 412f);
 		GameObject fader = MainLevelFader(3, true);
@@ -403,11 +375,11 @@ public class SceneFlowTests
 	public void StayingADeerByKeysFinishesTheGameAndReturnsToMainLevel()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		choiceManager choice = Choice();
 		Host.Run(8.1f);
-		Gui.Tap("key1left");
-		Gui.Tap("p1jump");
+		Scene.Press("key1left");
+		Scene.Press("p1jump");
 		Assert.Equal(5, PlayerPrefs.GetInt("deerType2"));
 		Assert.Equal(1, PlayerPrefs.GetInt("gameFinished2"));
 		Host.Run(4.6f);
@@ -420,7 +392,7 @@ public class SceneFlowTests
 	public void BecomingHumanByMouseMarksTheSlotAndGoesToTheGrave()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Choice();
 		Host.Run(8.1f);
 		Gui.Click(GameObject.Find("choice/humanSide"));
@@ -436,19 +408,19 @@ public class SceneFlowTests
 	public void TheChoiceWaitsEightSecondsAndConfirmNeedsASidePickedByPadOrKeys()
 	{
 		Host.Reset();
-		List<string> loads = Gui.Loads();
+		List<string> loads = Scene.Loads();
 		Choice();
 		Host.Run(1f);
-		Gui.Tap("key1right");
-		Gui.Tap("p1jump");
+		Scene.Press("key1right");
+		Scene.Press("p1jump");
 		Host.Run(7.1f);
-		Gui.Tap("p1jump");
+		Scene.Press("p1jump");
 		Host.Run(5f);
 		Assert.Empty(loads);
 		Input.SetAxis("p1horizontal", 1f);
 		Host.Frame();
 		Input.SetAxis("p1horizontal", 0f);
-		Gui.Tap("key1skill");
+		Scene.Press("key1skill");
 		Host.Run(4.6f);
 		Assert.Equal(new[] { "endgrave" }, loads);
 	}

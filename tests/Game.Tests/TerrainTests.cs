@@ -49,16 +49,13 @@ public class TerrainTests
 
 	static GameObject Player(float x)
 	{
-		GameObject p = Scene.Make("Player", typeof(playerLocation));
-		p.tag = "Player";
-		p.transform.position = new Vector3(x, 1, 0.5f);
-		return p;
+		return Scene.Player(new Vector3(x, 1, 0.5f), typeof(playerLocation));
 	}
 
 	// Slot 1's save file with blocks 0..count-1 laid end to end, as spawnNewBlock records them.
 	internal static string SaveFile(int count)
 	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory("terrain").FullName;
+		Scene.SaveFolder();
 		PlayerPrefs.SetInt("saveNum", 1);
 		string text = string.Concat(Enumerable.Range(0, count).Select(i =>
 			"<" + i + "><type>orchard-common-large02(Clone)</type><x>" + i * Len + "</x><y>0</y><z>0</z></" + i + ">\n"));
@@ -217,7 +214,7 @@ public class TerrainTests
 	{
 		Host.Reset();
 		GameObject player = Loaded(Orchard());
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera");
+		Scene.GameplayCamera();
 		player.AddComponent<CharacterController>();
 		player.AddComponent<AudioSource>();
 		player.AddComponent<playerControls>();
@@ -248,9 +245,9 @@ public class TerrainTests
 		GameObject block = Scene.Make("orchard-common-large02", typeof(contentSpawner));
 		block.transform.position = new Vector3(100, 0, 0);
 		contentSpawner spawner = block.GetComponent<contentSpawner>();
-		spawner.food = new[] { Host.Prefab(new GameObject("apple")) };
-		spawner.enemies = new[] { Host.Prefab(new GameObject("fox")) };
-		spawner.lootContainers = new[] { Host.Prefab(new GameObject("chest")) };
+		spawner.food = new[] { Scene.Prefab("apple") };
+		spawner.enemies = new[] { Scene.Prefab("fox") };
+		spawner.lootContainers = new[] { Scene.Prefab("chest") };
 		spawner.food2 = spawner.enemies2 = new GameObject[0];
 		spawner.foodChance = spawner.enemyChance = 100;
 		spawner.containerChance = 0;

@@ -5,15 +5,6 @@ using Xunit;
 /// bobbing and fading decoration.
 public class WorldObjectTests
 {
-	internal static GameObject Player(Vector3 position, params System.Type[] more)
-	{
-		GameObject p = Scene.Make("Player", typeof(Collider));
-		foreach (System.Type t in more) p.AddComponent(t);
-		p.tag = "Player";
-		p.transform.position = position;
-		return p;
-	}
-
 	static GameObject Trigger(string name, Vector3 position, params System.Type[] scripts)
 	{
 		GameObject go = Scene.Make(name, typeof(Collider));
@@ -28,7 +19,7 @@ public class WorldObjectTests
 	internal static doorTeleporter[] Doors()
 	{
 		Scene.Child(Scene.Make("GUI"), "essenceFader", typeof(GUITexture), typeof(essenceFader)).GetComponent<GUITexture>().color = new Color(0f, 0f, 0f, 0f);
-		Scene.Child(Scene.Make("001 - Camera"), "Gameplay Camera", typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
+		Scene.GameplayCamera(typeof(Camera)).transform.position = new Vector3(0f, 0f, -10f);
 		doorTeleporter outside = Door("outsideDoor", Vector3.zero);
 		doorTeleporter inside = Door("insideDoor", new Vector3(50f, 10f, 0f));
 		outside.outsideDoor = inside.insideDoor = true;
@@ -59,7 +50,7 @@ public class WorldObjectTests
 		PlayerPrefs.SetFloat("playerX0", 4f);
 		doorTeleporter[] doors = Doors();
 		Scene.Make("Generators");
-		GameObject player = Player(new Vector3(0f, 0f, 0f));
+		GameObject player = Scene.Player(new Vector3(0f, 0f, 0f), typeof(Collider));
 		Host.Run(1f);
 		Assert.True(doors[0].arrow.GetComponent<Renderer>().enabled);
 		Assert.Equal(4f, PlayerPrefs.GetFloat("saveX0"));
@@ -82,7 +73,7 @@ public class WorldObjectTests
 		Host.Reset();
 		Doors();
 		Scene.Make("Generators");
-		GameObject player = Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(1f);
 		Time.timeScale = 0f;
 		PressUp();
@@ -100,7 +91,7 @@ public class WorldObjectTests
 		trainTrigger stop = Trigger("trainStop", new Vector3(20f, 0f, 0f), typeof(trainTrigger)).GetComponent<trainTrigger>();
 		start.starts = stop.stops = true;
 		start.target = stop.target = train;
-		GameObject player = Player(Vector3.zero);
+		GameObject player = Scene.Player(Vector3.zero, typeof(Collider));
 		Host.Run(0.1f);
 		player.transform.position = start.transform.position;
 		Host.Run(0.1f);
@@ -114,8 +105,7 @@ public class WorldObjectTests
 	// A dusty block on a floor at (2, 0), with its dust in "ajy" and a scrape sound.
 	static blockDust Block()
 	{
-		Scene.Make("floor", typeof(Collider)).transform.position = new Vector3(0f, -1f, 0f);
-		GameObject.Find("floor").GetComponent<Collider>().size = new Vector3(40f, 1f, 1f);
+		Scene.Box("floor", new Vector3(0f, -1f, 0f), new Vector3(40f, 1f, 1f));
 		blockDust block = Scene.Make("block", typeof(Collider), typeof(Rigidbody), typeof(AudioSource), typeof(blockDust)).GetComponent<blockDust>();
 		block.transform.position = new Vector3(2f, 0f, 0f);
 		block.ajy = Scene.Child(block.gameObject, "ajy", typeof(ParticleSystem));
@@ -182,7 +172,7 @@ public class WorldObjectTests
 	{
 		Host.Reset();
 		animateObject anim = Scene.Make("flame", typeof(Renderer), typeof(animateObject)).GetComponent<animateObject>();
-		anim.textures = new Texture[] { new Texture(), new Texture(), new Texture(), new Texture() };
+		anim.textures = Scene.Textures(4);
 		Host.Run(0.2f);
 		Assert.Same(anim.textures[1], anim.GetComponent<Renderer>().material.mainTexture);
 		Host.Run(0.3f);
