@@ -202,8 +202,13 @@ public class EnemyTests
 		PlayerPrefs.SetInt("hunterFreezeCount1", 4);
 		Managers();
 		Level.Ground();
-		GameObject hunter = Scene.Make("HunterBlue(Clone)", typeof(CharacterController), typeof(Renderer), typeof(enemyHealth), typeof(hunterBehavior));
+		GameObject hunter = Scene.Make("HunterBlue(Clone)", typeof(CharacterController), typeof(Renderer), typeof(enemyHealth), typeof(hunterBehavior), typeof(hunterAnimator));
 		hunter.transform.position = new Vector3(0f, 0.5f, 0f);
+		hunterAnimator look = hunter.GetComponent<hunterAnimator>();
+		look.walkTextures = look.runTextures = look.jumpTextures = look.idleTextures = Scene.Textures(4);
+		look.attackTextures = Scene.Textures(7);
+		look.frozenTexture = new Texture();
+		look.frozenParticle = Scene.Prefab("ice");
 		hunterBehavior hb = hunter.GetComponent<hunterBehavior>();
 		hb.firePosition = Scene.Child(hunter, "gun");
 		hb.bullet = Scene.Prefab("shot", typeof(Rigidbody), typeof(bullet));
@@ -217,10 +222,16 @@ public class EnemyTests
 		Assert.Equal(40f, shot.GetComponent<Rigidbody>().velocity.x);
 		Host.Run(0.3f);
 		Assert.True(shot.GetComponent<Rigidbody>().useGravity);
+		Assert.Contains(hunter.GetComponent<Renderer>().material.mainTexture, look.attackTextures);
 		hunter.SendMessage("gotFrozen", 5f);
 		hunter.SendMessage("gotFrozen", 5f);
 		Assert.Equal(5, PlayerPrefs.GetInt("hunterFreezeCount1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("putEmOnIce"));
+		Host.Frame();
+		Assert.Same(look.frozenTexture, hunter.GetComponent<Renderer>().material.mainTexture);
+		Host.Run(5.1f);
+		Assert.NotNull(GameObject.Find("ice(Clone)"));
+		Assert.NotSame(look.frozenTexture, hunter.GetComponent<Renderer>().material.mainTexture);
 		Scene.NoErrors();
 	}
 
@@ -240,6 +251,28 @@ public class EnemyTests
 		Scene.NoErrors();
 		Assert.Single(bird.GetComponent<AudioSource>().oneShots);
 		Assert.True(bird.transform.position.x > 1f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void ASpiderInRangePlaysItsSpitFramesThenSpitsAtThePlayer()
+	{
+		Host.Reset();
+		Level.Ground();
+		GameObject spider = Scene.Make("Spider(Clone)", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(spiderBehavior), typeof(spiderAnimator));
+		spider.transform.position = new Vector3(0f, 0.5f, 0.5f);
+		spider.GetComponent<spiderAnimator>().textures = Scene.Textures(50);
+		spider.GetComponent<spiderBehavior>().spiderSpit = Scene.Prefab("web", typeof(Rigidbody));
+		GameObject player = Level.Player(new Vector3(5f, 0.5f, 0.5f));
+		Host.Frame();
+		spider.SendMessage("newTarget", player);
+		Texture[] spitFrames = new Texture[10];
+		System.Array.Copy(spider.GetComponent<spiderAnimator>().textures, spitFrames, 10);
+		for (int frame = 0; frame < 120 && GameObject.Find("web(Clone)") == null; frame++) Host.Frame();
+		GameObject web = GameObject.Find("web(Clone)");
+		Assert.NotNull(web);
+		Assert.Contains(spider.GetComponent<Renderer>().material.mainTexture, spitFrames);
+		Assert.True(web.GetComponent<Rigidbody>().velocity.x > 0f);
 		Scene.NoErrors();
 	}
 
