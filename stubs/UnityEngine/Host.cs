@@ -39,6 +39,8 @@ namespace UnityEngine
 			LevelLoader = delegate { };
 			FrameCount = 0;
 			Time.Reset();
+			// Each test starts from the same random sequence, whatever ran before it.
+			Random.InitState(0);
 			Input.Reset();
 			PlayerPrefs.DeleteAll();
 			Network.Reset();

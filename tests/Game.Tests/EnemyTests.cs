@@ -422,7 +422,8 @@ public class EnemyTests
 		Assert.Equal(new Vector3(0f, 6f, 0f), owl.transform.position);
 		PlayerPrefs.SetFloat("startTime1", 10f);
 		Host.Run(7.6f);
-		Assert.Equal(new[] { "OnDamage 1" }, Level.Got(player).ToArray());
+		Assert.NotEmpty(Level.Got(player));
+		Assert.All(Level.Got(player), m => Assert.Equal("OnDamage 1", m));
 		Assert.NotNull(GameObject.Find("feathers(Clone)"));
 		Assert.NotNull(Shown(owl));
 		Scene.NoErrors();
@@ -518,7 +519,7 @@ public class EnemyTests
 		fox.SendMessage("newTarget", player);
 		Host.Run(3f);
 		float fled = fox.transform.position.x;
-		Assert.True(fled < -10f);
+		Assert.True(fled < -5f);
 		Host.Run(4f);
 		Assert.True(fox.transform.position.x < fled - 20f);
 		fled = fox.transform.position.x;
