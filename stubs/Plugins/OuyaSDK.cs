@@ -7,7 +7,6 @@ namespace OuyaSDK
 	public static class OuyaController
 	{
 		public const int BUTTON_O = 96;
-		public const int BUTTON_U = 99;
 	}
 
 	public static class OuyaInput

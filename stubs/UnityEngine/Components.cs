@@ -45,7 +45,6 @@ namespace UnityEngine
 			get { if (mat == null) mat = new Material(); return mat; }
 			set { mat = value; }
 		}
-		public bool isVisible { get { return enabledValue && go.activeInHierarchy; } }
 		internal override void CopyTo(Component clone, Dictionary<Object, Object> map)
 		{
 			Renderer r = (Renderer)clone;

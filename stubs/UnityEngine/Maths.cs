@@ -33,7 +33,6 @@ namespace UnityEngine
 			return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
 		}
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
@@ -183,14 +182,11 @@ namespace UnityEngine
 		}
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 		public static float Clamp01(float v) { return v < 0f ? 0f : (v > 1f ? 1f : v); }
-		public static float Clamp(float v, float min, float max) { return v < min ? min : (v > max ? max : v); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		// The engine rounds halves to even.
 		public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
 		public static float Sin(float f) { return (float)Math.Sin(f); }
-		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
 	}
 

@@ -34,10 +34,7 @@ namespace UnityEngine
 		public BitStream(bool writing) { isWriting = writing; }
 		public BitStream(IEnumerable<object> toRead) { values.AddRange(toRead); }
 		public void Serialize(ref bool value) { value = (bool)Pass(value); }
-		public void Serialize(ref int value) { value = (int)Pass(value); }
-		public void Serialize(ref float value) { value = (float)Pass(value); }
 		public void Serialize(ref Vector3 value) { value = (Vector3)Pass(value); }
-		public void Serialize(ref Quaternion value) { value = (Quaternion)Pass(value); }
 		object Pass(object value)
 		{
 			if (isWriting) { values.Add(value); return value; }

@@ -310,7 +310,6 @@ namespace UnityEngine
 			set { localRot = parentT == null ? value : parentT.rotation.inverse * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }

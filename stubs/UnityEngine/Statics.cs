@@ -102,12 +102,10 @@ namespace UnityEngine
 		public static bool GetButtonDown(string buttonName) { return down.Contains("button:" + buttonName); }
 		public static bool GetButtonUp(string buttonName) { return up.Contains("button:" + buttonName); }
 		public static bool GetKey(KeyCode key) { return seen.Contains("key:" + Name(key)); }
-		public static bool GetKey(string name) { return seen.Contains("key:" + name.ToLowerInvariant()); }
 		public static bool GetKeyDown(string name) { return down.Contains("key:" + name.ToLowerInvariant()); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains("key:" + Name(key)); }
 		public static bool GetKeyUp(string name) { return up.Contains("key:" + name.ToLowerInvariant()); }
 		public static bool GetKeyUp(KeyCode key) { return up.Contains("key:" + Name(key)); }
-		public static bool GetMouseButton(int button) { return seen.Contains("mouse:" + button); }
 		public static bool GetMouseButtonDown(int button) { return down.Contains("mouse:" + button); }
 		public static bool GetMouseButtonUp(int button) { return up.Contains("mouse:" + button); }
 		public static string[] GetJoystickNames() { return joysticks; }
@@ -127,7 +125,6 @@ namespace UnityEngine
 		public static string GetString(string key) { object v; return store.TryGetValue(key, out v) && v is string ? (string)v : ""; }
 		public static bool HasKey(string key) { return store.ContainsKey(key); }
 		public static void DeleteAll() { store.Clear(); }
-		public static void Save() { }
 	}
 
 	public static class Application
