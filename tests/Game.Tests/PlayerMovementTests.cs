@@ -310,7 +310,7 @@ public class PlayerMovementTests
 	}
 
 	[Fact]
-	public void AWebAndTalkingTakeControlAwayUntilTheyEnd()
+	public void WebsTalkingKnockbacksTheEagleAndDoorsTakeControlAwayUntilTheyEnd()
 	{
 		Host.Reset();
 		Deer.Awake();
@@ -324,6 +324,26 @@ public class PlayerMovementTests
 		Host.Run(1f);
 		Assert.Equal(x, Deer.X, 3);
 		Deer.Player.SendMessage("stoppedTalking");
+		Host.Run(0.5f);
+		Assert.True(Deer.X > x + 1f);
+		x = Deer.X;
+		Deer.Player.SendMessage("knockbackLeft");
+		Host.Run(0.5f);
+		Assert.True(Deer.X < x - 1f);
+		x = Deer.X;
+		Host.Run(1.5f);
+		Assert.True(Deer.X > x + 1f);
+		Deer.Player.SendMessage("grabbedByEagle");
+		x = Deer.X;
+		Host.Run(1f);
+		Assert.Equal(x, Deer.X, 3);
+		Deer.Player.SendMessage("eagleLetGo");
+		Host.Run(0.5f);
+		Assert.True(Deer.X > x + 1f);
+		Deer.Player.SendMessage("usedDoor");
+		x = Deer.X;
+		Host.Run(0.4f);
+		Assert.Equal(x, Deer.X, 1);
 		Host.Run(0.5f);
 		Assert.True(Deer.X > x + 1f);
 	}
