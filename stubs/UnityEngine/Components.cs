@@ -17,18 +17,16 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 		readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 		public Texture mainTexture { get; set; }
 		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
-		public void SetColor(string propertyName, Color value) { colors[propertyName] = value; }
-		public Color GetColor(string propertyName) { Color c; return colors.TryGetValue(propertyName, out c) ? c : new Color(0f, 0f, 0f, 0f); }
+		// Nothing is drawn, so a shader colour is not kept.
+		public void SetColor(string propertyName, Color value) { }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { offsets[propertyName] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { Vector2 v; return offsets.TryGetValue(propertyName, out v) ? v : new Vector2(0f, 0f); }
 		internal Material Copy()
 		{
 			Material m = new Material { mainTexture = mainTexture, color = color, name = name };
-			foreach (KeyValuePair<string, Color> c in colors) m.colors[c.Key] = c.Value;
 			foreach (KeyValuePair<string, Vector2> o in offsets) m.offsets[o.Key] = o.Value;
 			return m;
 		}

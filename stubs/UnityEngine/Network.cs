@@ -30,7 +30,6 @@ namespace UnityEngine
 		public readonly List<object> values = new List<object>();
 		int next;
 		public bool isWriting { get; private set; }
-		public bool isReading { get { return !isWriting; } }
 		public BitStream(bool writing) { isWriting = writing; }
 		public BitStream(IEnumerable<object> toRead) { values.AddRange(toRead); }
 		public void Serialize(ref bool value) { value = (bool)Pass(value); }

@@ -95,7 +95,7 @@ namespace UnityEngine
 			float dt = Time.deltaTime > 0f ? Time.deltaTime : 1f;
 			velocity = (transform.position - start) / dt;
 			foreach (Collider hit in hits)
-				Host.Send(go, "OnControllerColliderHit", new ControllerColliderHit(this, hit, motion), SendMessageOptions.DontRequireReceiver, 0);
+				Host.Send(go, "OnControllerColliderHit", new ControllerColliderHit(hit, motion), SendMessageOptions.DontRequireReceiver, 0);
 			Physics.UpdateTriggers(this);
 			return flags;
 		}
@@ -103,19 +103,15 @@ namespace UnityEngine
 
 	public class ControllerColliderHit
 	{
-		public CharacterController controller { get; private set; }
 		public Collider collider { get; private set; }
 		public Vector3 moveDirection { get; private set; }
-		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
-		internal ControllerColliderHit(CharacterController c, Collider hit, Vector3 motion) { controller = c; collider = hit; moveDirection = motion.normalized; }
+		internal ControllerColliderHit(Collider hit, Vector3 motion) { collider = hit; moveDirection = motion.normalized; }
 	}
 
 	public class Collision
 	{
 		public Collider collider { get; private set; }
 		public Transform transform { get { return collider.transform; } }
-		public GameObject gameObject { get { return collider.gameObject; } }
 		internal Collision(Collider other) { collider = other; }
 	}
 
