@@ -246,16 +246,18 @@ namespace UnityEngine
 			}
 		}
 
+		/// direction 0: the object only (SendMessage); 1: it and its children (Broadcast); -1: it and its parents (Upwards).
 		internal static void Send(GameObject go, string name, object arg, SendMessageOptions options, int direction)
 		{
 			bool hasArg = arg != NoArg;
 			if (!hasArg) arg = null;
 			List<GameObject> targets = new List<GameObject>();
 			if (direction > 0) foreach (Transform t in AllTransforms(go)) targets.Add(t.gameObject);
-			else
+			else if (direction < 0)
 			{
 				for (Transform t = go.transform; t != null; t = t.parent) targets.Add(t.gameObject);
 			}
+			else targets.Add(go);
 			bool received = false;
 			foreach (GameObject target in targets)
 			{

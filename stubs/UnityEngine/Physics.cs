@@ -230,8 +230,16 @@ namespace UnityEngine
 
 		static void TriggerMessage(string message, Collider a, Collider b)
 		{
-			if (!a.destroyed && a.gameObject.activeInHierarchy) Host.Send(a.gameObject, message, b, SendMessageOptions.DontRequireReceiver, 0);
-			if (!b.destroyed && b.gameObject.activeInHierarchy) Host.Send(b.gameObject, message, a, SendMessageOptions.DontRequireReceiver, 0);
+			if (!a.destroyed && a.gameObject.activeInHierarchy) Message(a, message, b);
+			if (!b.destroyed && b.gameObject.activeInHierarchy) Message(b, message, a);
+		}
+
+		/// A physics message goes to the collider's object and, when another, its attached Rigidbody's object.
+		static void Message(Collider c, string message, object arg)
+		{
+			Host.Send(c.gameObject, message, arg, SendMessageOptions.DontRequireReceiver, 0);
+			Rigidbody body = c.attachedRigidbody;
+			if (body != null && body.gameObject != c.gameObject) Host.Send(body.gameObject, message, arg, SendMessageOptions.DontRequireReceiver, 0);
 		}
 
 		/// One fixed step: rigidbodies move, then trigger and collision messages go out.
@@ -265,7 +273,7 @@ namespace UnityEngine
 					if (contacts.Add(Pair(col, hit)))
 					{
 						Host.Send(body.gameObject, "OnCollisionEnter", new Collision(hit), SendMessageOptions.DontRequireReceiver, 0);
-						Host.Send(hit.gameObject, "OnCollisionEnter", new Collision(col), SendMessageOptions.DontRequireReceiver, 0);
+						Message(hit, "OnCollisionEnter", new Collision(col));
 					}
 				}
 			}

@@ -31,7 +31,7 @@ public static class Level
 public class EnemyTests
 {
 	// A ground animal as its prefab holds it: controller, health, behaviour, an aggro trigger and a bite.
-	static GameObject Animal(string name, Vector3 at)
+	internal static GameObject Animal(string name, Vector3 at)
 	{
 		GameObject a = Scene.Make(name, typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(enemyHealth), typeof(groundEnemyBehavior));
 		a.tag = "Enemy";
@@ -133,6 +133,7 @@ public class EnemyTests
 		Level.Ground();
 		GameObject deer = Animal("DeerFriendly(Clone)", new Vector3(0f, 0.5f, 0f));
 		deer.GetComponent<groundEnemyBehavior>().isFriendly = true;
+		deer.AddComponent<Collider>().isTrigger = true; // its body trigger: the aggro child's reach only its own object
 		enemyHealth h = Health(deer, 3);
 		h.saveParticle = Scene.Child(deer, "saved", typeof(ParticleSystem));
 		GameObject player = Level.Player(new Vector3(20f, 0.5f, 0f));

@@ -24,6 +24,21 @@ public class HazardTests
 	}
 
 	[Fact]
+	public void SpikesKillAFoxWhoseBodyWalksInNotOneWhoseAggroZoneOnlyOverlapsThem()
+	{
+		Host.Reset();
+		Level.Ground();
+		Scene.Box("spikes", new Vector3(0f, 0f, 0f), new Vector3(2f, 1f, 2f), true, "spikes", typeof(spikes));
+		GameObject fox = EnemyTests.Animal("Fox(Clone)", new Vector3(6f, 0.5f, 0f));
+		Host.Run(0.1f);
+		Assert.True(fox != null);
+		fox.GetComponent<CharacterController>().Move(new Vector3(-6f, 0f, 0f));
+		Host.Frame();
+		Assert.True(fox == null);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void ThornsHurtThePlayerEveryHalfSecondAndAnimalsToo()
 	{
 		Host.Reset();
