@@ -20,6 +20,7 @@ public class inventoryManager : MonoBehaviour {
 	public string[] powerInfo = new string[0];
 	public string[] skillInfo = new string[0];
 	public GUIText infoText;
+	public GUITexture menuButton;
 
 	private int saveNum;
 	private bool inventoryOn;
@@ -34,6 +35,15 @@ public class inventoryManager : MonoBehaviour {
 		showInventory(false);
 		yield return null;
 		updateSlots();
+	}
+
+	// The pad's menu button, or a click or tap on the mark in the top-left corner, opens the
+	// inventory and stops time; the same again closes it. While locked (paused) neither works.
+	public virtual void Update() {
+		if (!locked && (Input.GetButtonDown("p1menu") || Input.GetMouseButtonDown(0) && menuButton.HitTest(Input.mousePosition))) {
+			showInventory(!inventoryOn);
+			Time.timeScale = inventoryOn ? 0 : 1;
+		}
 	}
 
 	// The distance is the player's saved x in this slot, which playerLocation keeps while over terrain.
@@ -74,7 +84,20 @@ public class inventoryManager : MonoBehaviour {
 
 	// info.x is the 1-based bar slot, info.y the item used from it.
 	public virtual void subtractItem(Vector2 info) {
-		string slot = "assign" + (int)info.x;
+		takeOne("assign" + (int)info.x);
+	}
+
+	// An item dragged onto the drop zone leaves its slot one fewer and the player drops it into the world.
+	public virtual void mouseDrop() {
+		int id = PlayerPrefs.GetInt(held + "Id" + saveNum);
+		if (id > 0 && id <= 100) {
+			takeOne(held);
+			GameObject.Find("Player").SendMessage("dropItem", id, SendMessageOptions.DontRequireReceiver);
+		}
+		held = "";
+	}
+
+	private void takeOne(string slot) {
 		int amount = PlayerPrefs.GetInt(slot + "Amount" + saveNum) - 1;
 		if (amount <= 0) {
 			amount = 0;
@@ -127,6 +150,7 @@ public class inventoryManager : MonoBehaviour {
 		if (id <= 105 && id - 100 <= PlayerPrefs.GetInt("darkPowerRank" + saveNum) || id > 105 && id - 105 <= PlayerPrefs.GetInt("lightPowerRank" + saveNum)) {
 			heldPower = id;
 		}
+		held = "";
 	}
 
 	// A held power goes onto the named bar slot unless an item is there; with none held, a power
@@ -172,9 +196,9 @@ public class inventoryManager : MonoBehaviour {
 		locked = false;
 	}
 
+	// Sent before it is known whether a life essence revives the deer, so the inventory stays unlocked.
 	public virtual void playerDied() {
 		showInventory(false);
-		locked = true;
 	}
 
 	// A skill shows on the skills page once its key for this save is set.

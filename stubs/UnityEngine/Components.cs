@@ -61,6 +61,7 @@ namespace UnityEngine
 			Vector3 p = transform.position;
 			return new Rect(p.x * Screen.width + pixelInset.x, p.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
 		}
+		public bool HitTest(Vector3 screenPosition) { return ScreenRect().Contains(screenPosition); }
 	}
 
 	public sealed class GUITexture : GUIElement

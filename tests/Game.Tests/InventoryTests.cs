@@ -34,6 +34,7 @@ public static class Inventory
 		m.powerInfo[0] = "fireball";
 		m.skillInfo = new[] { "high jump" };
 		m.infoText = Scene.Child(inv, "info", typeof(GUIText)).GetComponent<GUIText>();
+		m.menuButton = Spot(gui, "menuButton", 0.02f, 0.92f);
 		Bar(gui);
 		return m;
 	}
@@ -217,8 +218,13 @@ public class InventoryTests
 		fire.GetComponent<powerSelect>().id = 101;
 		GameObject ice = Inventory.Spot(inv.gameObject, "iceIcon", 0.85f, 0.6f, typeof(powerSelect)).gameObject;
 		ice.GetComponent<powerSelect>().id = 102;
+		Inventory.Hold("slot2", 4, 1);
 		Host.Frame();
 		inv.SendMessage("turnOnInventory");
+		Inventory.Point("GUI/Inventory/slot2");
+		Input.SetMouseButton(0, true);
+		Host.Frame();
+		Scene.Click(0.5f, 0.95f); // released over nothing: the pinecone isn't dragged any more
 		Inventory.Drag("GUI/Inventory/iceIcon", "GUI/Inventory/assign3");
 		Assert.Equal(0, Inventory.Id("assign3"));
 		Inventory.Drag("GUI/Inventory/fireIcon", "GUI/Inventory/assign3");
@@ -308,41 +314,38 @@ public class InventoryTests
 	}
 
 	[Fact]
-	public void TheInventoryHidesForTheJournalIsLockedWhilePausedAndClosesOnDeath()
+	public void TheMenuButtonOrTheMarkOpensTheInventoryStoppingTimeAndTheJournalOpensFromIt()
 	{
 		Host.Reset();
 		inventoryManager inv = Inventory.Layout();
-		GameObject gui = GameObject.Find("GUI");
-		pauseManager pause = Scene.Child(gui, "Pause", typeof(pauseManager)).GetComponent<pauseManager>();
-		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(gui, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
-		GameObject journal = Scene.Child(gui, "Journal", typeof(Heard));
+		GameObject journal = Scene.Child(GameObject.Find("GUI"), "Journal", typeof(Heard));
 		Inventory.Spot(inv.gameObject, "journalButton", 0.9f, 0.9f, typeof(journalButton)).GetComponent<journalButton>().journal = journal;
 		Inventory.Spot(journal, "close", 0.95f, 0.9f, typeof(closeJournal));
+		Inventory.Hold("slot1", 3, 2);
 		Host.Frame();
 		Assert.False(inv.slots[0].enabled);
-		inv.SendMessage("turnOnInventory");
+		Scene.Press("p1menu");
 		Assert.True(inv.slots[0].enabled);
+		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal("inInventory", Inventory.PlayerGot()[Inventory.PlayerGot().Count - 1]);
-		Input.SetKey("escape", true);
-		Host.Frame();
-		Input.SetKey("escape", false);
+		Inventory.Drag("GUI/Inventory/slot1", "GUI/Inventory/assign2");
+		Assert.Equal("2", GameObject.Find("GUI/ItemBar/amount2").GetComponent<GUIText>().text);
 		Inventory.Click("GUI/Inventory/journalButton");
 		Assert.False(inv.slots[0].enabled);
 		Assert.Contains("turnOnJournal", journal.GetComponent<Heard>().got);
 		Inventory.Click("GUI/Journal/close");
 		Assert.True(inv.slots[0].enabled);
-		Assert.Contains("turnOffJournal", journal.GetComponent<Heard>().got);
-
-		inv.SendMessage("playerDied");
+		Inventory.Click("GUI/menuButton");
 		Assert.False(inv.slots[0].enabled);
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal("leftInventory", Inventory.PlayerGot()[Inventory.PlayerGot().Count - 1]);
-		inv.SendMessage("turnOnInventory");
-		Assert.False(inv.slots[0].enabled);
+		Inventory.Click("GUI/menuButton");
+		Assert.True(inv.slots[0].enabled);
 		Scene.NoErrors();
 	}
 
 	[Fact]
-	public void TheInventoryCannotBeOpenedWhilePaused()
+	public void TheInventoryStaysShutWhilePausedAndOpensAfterARevive()
 	{
 		Host.Reset();
 		inventoryManager inv = Inventory.Layout();
@@ -350,12 +353,30 @@ public class InventoryTests
 		pause.resume = pause.menu = pause.quit = pause.darken = Scene.Child(pause.gameObject, "darken", typeof(GUITexture)).GetComponent<GUITexture>();
 		Host.Frame();
 		Scene.Press("p1start");
-		inv.SendMessage("turnOnInventory");
+		Scene.Press("p1menu");
 		Assert.False(inv.slots[0].enabled);
 		Scene.Press("p1power");
 		Assert.Equal(1f, Time.timeScale);
-		inv.SendMessage("turnOnInventory");
+		GameObject.Find("GUI").BroadcastMessage("playerDied");
+		Scene.Press("p1menu");
 		Assert.True(inv.slots[0].enabled);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AnItemDraggedOntoTheDropZoneLeavesItsSlotForTheWorld()
+	{
+		Host.Reset();
+		inventoryManager inv = Inventory.Layout();
+		GameObject.Find("Player").AddComponent<itemDropper>().items = new[] { Scene.Prefab("acorn"), Scene.Prefab("itemClover") };
+		Inventory.Spot(inv.gameObject, "drop", 0.7f, 0.7f, typeof(multiplayerDrop));
+		Inventory.Hold("slot2", 2, 3);
+		Host.Frame();
+		Scene.Press("p1menu");
+		Inventory.Drag("GUI/Inventory/slot2", "GUI/Inventory/drop");
+		Assert.Equal(2, Inventory.Amount("slot2"));
+		Assert.Equal(1, Scene.CountNamed("itemClover(Clone)"));
+		Scene.NoErrors();
 	}
 
 	[Fact]
