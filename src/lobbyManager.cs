@@ -23,6 +23,11 @@ public void gotCheck() {
 Network.Connect(hostAddress, port);
 }
 
+// Each listed slot is named after the host it joins.
+public void connectSlot(string slot) {
+Network.Connect(slot, port);
+}
+
 public void gotLoadGame() {
 if (Network.isServer) {
 GetComponent<NetworkView>().RPC("loadGame", RPCMode.AllBuffered, gameLevel);

@@ -133,6 +133,18 @@ public class MultiplayerTests
 	}
 
 	[Fact]
+	public void ClickingAListedGameJoinsTheHostItIsNamedAfter()
+	{
+		Host.Reset();
+		GameObject manager = Lobby();
+		Button("deerHost", 0.5f, typeof(connectMouse)).GetComponent<connectMouse>().manager = manager;
+		Scene.Click(0.5f, 0.5f);
+		Assert.True(Network.isClient);
+		Assert.Equal("deerHost:25000", Network.connectedAddress);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void PlayersLearnASkillTogetherAtAMultiplayerElder()
 	{
 		Host.Reset();
