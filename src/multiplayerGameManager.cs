@@ -9,6 +9,7 @@ public class multiplayerGameManager : MonoBehaviour
 {
     public GameObject playerToSpawn;
     public GameObject[] spawnOnStart;
+    public string disconnectedLevel = "disconnected";
     GameObject targetPlayer;
     GameObject clientPlayer;
     int saveNum;
@@ -46,6 +47,15 @@ public class multiplayerGameManager : MonoBehaviour
                 }
             }
         }
+    }
+    // Losing the client (on the server) or the server (on a client) shows the disconnected screen.
+    public virtual void OnPlayerDisconnected(NetworkPlayer player)
+    {
+        Application.LoadLevel(disconnectedLevel);
+    }
+    public virtual void OnDisconnectedFromServer()
+    {
+        Application.LoadLevel(disconnectedLevel);
     }
     public virtual void spawnPlayer(Vector3 pos)
     {

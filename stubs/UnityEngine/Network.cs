@@ -1,7 +1,7 @@
 // Stand-in for the engine's legacy networking, plain and with one peer: InitializeServer and
-// Connect set the peer type and send their messages; an RPC to All, AllBuffered (or Server while
-// serving) runs the [RPC] method on that object at once, and Others reaches no one; views are
-// this peer's own. Leaves out: sockets, other peers, NAT, the master server, state interpolation.
+// Connect set the peer type and send their messages, and a stand-in call has the client leave;
+// an RPC to All, AllBuffered (or Server while serving) runs the [RPC] method on that object at
+// once, and Others reaches no one; views are this peer's own. Leaves out: sockets, other peers, NAT, the master server, state interpolation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -23,6 +23,7 @@ namespace UnityEngine
 	}
 
 	public struct NetworkMessageInfo { }
+	public struct NetworkPlayer { }
 
 	public sealed class BitStream
 	{
@@ -112,9 +113,15 @@ namespace UnityEngine
 			if (wasClient || wasServer) SendAll("OnDisconnectedFromServer");
 		}
 
-		static void SendAll(string message)
+		// Stand-in only: the client leaves; the server gets OnPlayerDisconnected.
+		public static void LoseClient()
 		{
-			foreach (MonoBehaviour mb in Host.Scripts()) Host.Call(mb, message);
+			if (isServer) SendAll("OnPlayerDisconnected", new NetworkPlayer());
+		}
+
+		static void SendAll(string message, object arg = null)
+		{
+			foreach (MonoBehaviour mb in Host.Scripts()) Host.Call(mb, message, arg, arg != null);
 		}
 
 		public static Object Instantiate(Object prefab, Vector3 position, Quaternion rotation, int group)

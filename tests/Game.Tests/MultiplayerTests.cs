@@ -279,6 +279,26 @@ public class MultiplayerTests
 	}
 
 	[Fact]
+	public void LosingTheClientOrTheServerLoadsTheDisconnectedScreen()
+	{
+		Host.Reset();
+		GUIText text = null;
+		Host.LevelLoader = level => text = Scene.Make(level, typeof(GUIText), typeof(disconnectedManager)).GetComponent<GUIText>();
+		Network.InitializeServer(1, 25000, false);
+		Scene.Make("multiplayerGameManager", typeof(multiplayerGameManager));
+		Network.LoseClient();
+		Host.Run(0.05f);
+		Assert.Equal("disconnected", Application.loadedLevelName);
+		Assert.EndsWith("client.", text.text);
+		Network.Connect("127.0.0.1", 25000);
+		Scene.Make("multiplayerGameManager", typeof(multiplayerGameManager));
+		Network.Disconnect();
+		Host.Run(0.05f);
+		Assert.EndsWith("server.", text.text);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void TheScoreScreenShowsTheMatchAndReturnsToTheMenu()
 	{
 		Host.Reset();
