@@ -1,7 +1,8 @@
 // Stand-in for the engine's legacy networking, plain and with one peer: InitializeServer and
 // Connect set the peer type and send their messages, and a stand-in call has the client leave;
 // an RPC to All, AllBuffered (or Server while serving) runs the [RPC] method on that object at
-// once, and Others reaches no one; views are this peer's own. Leaves out: sockets, other peers, NAT, the master server, state interpolation.
+// once, and Others reaches no one; views are this peer's own unless a run marks one another's.
+// Leaves out: sockets, other peers, NAT, the master server, state interpolation.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -46,7 +47,8 @@ namespace UnityEngine
 	{
 		internal NetworkViewID id;
 		public NetworkViewID viewID { get { return id; } set { id = value; } }
-		public bool isMine { get { return true; } }
+		// The setter is stand-in only: a run marks a view as another peer's.
+		public bool isMine { get; set; } = true;
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{

@@ -299,6 +299,32 @@ public class MultiplayerTests
 	}
 
 	[Fact]
+	public void WhenThePartnerMatesMyDeadPlayerRespawns()
+	{
+		Host.Reset();
+		Network.InitializeServer(1, 25000, false);
+		PlayerPrefs.SetInt("deerType0", 2);
+		Scene.Make("GUI");
+		GameObject game = Scene.Make("multiplayerGameManager", typeof(NetworkView), typeof(multiplayerGameManager));
+		multiplayerGameManager manager = game.GetComponent<multiplayerGameManager>();
+		manager.playerToSpawn = Scene.Prefab("Player-new", typeof(NetworkView));
+		manager.playerToSpawn.tag = "Player";
+		manager.spawnOnStart = new GameObject[0];
+		game.SendMessage("OnNetworkLoadedLevel");
+		NetworkedPlayer("Partner", 5f).GetComponent<NetworkView>().isMine = false;
+		Network.Destroy(GameObject.Find("Player"));
+		Host.Run(10.1f);
+		GameObject h = Scene.Child(Scene.Make("doe"), "heart", typeof(Renderer), typeof(ParticleSystem), typeof(AudioSource), typeof(NetworkView), typeof(heart));
+		h.GetComponent<heart>().textures = Scene.Textures(5);
+		h.GetComponent<heart>().lightRay = Scene.Prefab("lightRay");
+		h.GetComponent<NetworkView>().RPC("increase", RPCMode.All);
+		Host.Run(5.2f);
+		Assert.NotNull(GameObject.Find("Player"));
+		Assert.Equal(0, PlayerPrefs.GetInt("deerType0"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void TheScoreScreenShowsTheMatchAndReturnsToTheMenu()
 	{
 		Host.Reset();
