@@ -233,6 +233,7 @@ public class dialogueManager : MonoBehaviour
 			// step counts from 1, so page step-1 is the one shown.
 			if (step <= dialogueArray.length)
 			{
+				isTyping = true;
 				StartCoroutine(typeText(dialogueArray[step - 1].ToString()));
 			}
 			else

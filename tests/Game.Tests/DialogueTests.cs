@@ -138,6 +138,25 @@ public class DialogueTests
 	}
 
 	[Fact]
+	public void APressWhileALaterPageTypesFinishesThatPage()
+	{
+		Host.Reset();
+		dialogueManager box = Box();
+		Heard player = Player(Vector3.zero);
+		Host.Frame();
+		box.SendMessage("startDialogue", new[] { "a", "b", "c", "d", "e", "f", "please" });
+		Host.Run(3f);
+		Scene.Press("p1jump");
+		Host.Run(0.3f);
+		Scene.Press("p1jump");
+		Assert.Equal("please", box.dialogueText.text);
+		Host.Run(1f);
+		Assert.Equal("please", box.dialogueText.text);
+		Assert.Equal(0, player.Count("stoppedTalking"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void AnEmptyLastPageIsDroppedAndHardcoreDoesNotSave()
 	{
 		Host.Reset();
