@@ -223,10 +223,10 @@ public class npcManager : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         isTalking = false;
         
-        if(state == 1)
+        if(state == 1 && canTalk)
         {
-        	// The canTalk check makes the reward spawn only on the first completed conversation;
-        	// canTalk is cleared right after.
+        	// canTalk is set only for the first or completed dialogue, so a post dialogue leaves the
+        	// saved quest alone; canTalk is cleared right after, so the reward spawns once.
         	if(rewardObject != null && canTalk)
         	{
         		spawnReward();
@@ -244,7 +244,7 @@ public class npcManager : MonoBehaviour
         }
         
         // Finishing the first dialogue records the first stage and reveals the item to fetch.
-        if(state == 0)
+        if(state == 0 && canTalk)
         {
             PlayerPrefs.SetInt("questNum" + saveNum, questId);
         	PlayerPrefs.SetInt("questStage" + saveNum, firstStage);

@@ -55,7 +55,7 @@ public class DialogueTests
 		Host.Run(0.2f);
 	}
 
-	static npcManager FetchNpc(GameObject item, GameObject reward)
+	internal static npcManager FetchNpc(GameObject item, GameObject reward)
 	{
 		GameObject npc = Trigger("hermit", Vector3.zero, 4f, typeof(npcManager), typeof(showKey), typeof(Heard));
 		npc.GetComponent<showKey>().key = Scene.Child(npc, "key", typeof(Renderer));

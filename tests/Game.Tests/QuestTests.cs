@@ -119,6 +119,25 @@ public class QuestTests
 		Scene.NoErrors();
 	}
 
+	[Fact]
+	public void TalkingAgainToAnEarlierQuestsNpcLeavesTheSavedQuest()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("questNum1", 4);
+		PlayerPrefs.SetInt("questStage1", 2);
+		PlayerPrefs.SetInt("monocle1", 1);
+		DialogueTests.Box();
+		Heard player = Player(Vector3.zero);
+		DialogueTests.FetchNpc(null, null).postDialogue = new[] { "hello again" };
+		Host.Run(0.1f);
+		Talk(player);
+		Assert.Equal(1, player.Count("stoppedTalking"));
+		Assert.Equal(4, PlayerPrefs.GetInt("questNum1"));
+		Assert.Equal(2, PlayerPrefs.GetInt("questStage1"));
+		Scene.NoErrors();
+	}
+
 	// ---- the elders ----
 
 	static GameObject Elder(out learnElder learn)
