@@ -189,9 +189,9 @@ public class animalPlayerControls : MonoBehaviour {
 							}
 					}	
 				
-					// && binds tighter than ||, so only the axis test is gated by connected. Any
-					// key release stops movement when vel.x is non-zero.
-					if (Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || Input.GetAxis("p1horizontal") == 0 && connected) {
+					// && binds tighter than ||, so only the axis test is gated by connected and by no
+					// direction key being held. Any key release stops movement when vel.x is non-zero.
+					if (Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || Input.GetAxis("p1horizontal") == 0 && connected && !Input.GetButton("key1left") && !Input.GetButton("key1right")) {
 						if (vel.x != 0) {
 							GetComponent<AudioSource>().Pause();
 							soundPlaying = false;

@@ -359,8 +359,9 @@ public class playerControls : MonoBehaviour
 						}
 					}
 					// Releasing a direction key stops movement. A stick or d-pad resting at zero
-					// also stops it, but only while a controller is connected.
-					if (Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0)
+					// also stops it, but only while a controller is connected and no direction key
+					// is held.
+					if (Input.GetButtonUp("key1left") || Input.GetButtonUp("key1right") || Input.GetAxis("p1horizontal") == 0 && connected && Input.GetAxis("win-dpad-horiz") == 0 && Input.GetAxis("lin-dpad-horiz") == 0 && !Input.GetButton("key1left") && !Input.GetButton("key1right"))
 					{
 						if (vel.x != 0)
 						{
@@ -702,8 +703,8 @@ public class playerControls : MonoBehaviour
 						}
 						// Movement stops and the joystick hides when there are no touches, or when
 						// the single touch is right of a third of the screen width, that is, on a
-						// button rather than the stick.
-						if (!connected && (Input.touchCount == 0 && vel.x != 0 || Input.touchCount == 1 && Input.mousePosition.x > Screen.width / 3 && vel.x != 0) && !isAttacking)
+						// button rather than the stick, unless a direction key is held.
+						if (!connected && (Input.touchCount == 0 && vel.x != 0 || Input.touchCount == 1 && Input.mousePosition.x > Screen.width / 3 && vel.x != 0) && !isAttacking && !Input.GetButton("key1left") && !Input.GetButton("key1right"))
 						{
 							Color joyInColor = joyIn.GetComponent<GUITexture>().color;
 							joyInColor.a = 0;

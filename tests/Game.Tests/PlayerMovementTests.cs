@@ -145,6 +145,26 @@ public class PlayerMovementTests
 	}
 
 	[Fact]
+	public void AHeldDirectionKeyWalksTheDeerWithOrWithoutAPadAndLettingGoStopsIt()
+	{
+		for (int pad = 0; pad < 2; pad++)
+		{
+			Host.Reset();
+			Deer.Level();
+			if (pad == 0) Input.SetJoystickNames();
+			Deer.Make();
+			Host.Run(4.5f);
+			Deer.Hold("key1right", 1f);
+			Assert.True(Deer.X > 10f);
+			Host.Run(0.5f);
+			float x = Deer.X;
+			Host.Run(0.5f);
+			Assert.Equal(x, Deer.X, 3);
+			Scene.NoErrors();
+		}
+	}
+
+	[Fact]
 	public void AJumpRisesAndEarnsExperienceAndTheSecondJumpNeedsJumpPower()
 	{
 		for (int power = 0; power < 2; power++)
