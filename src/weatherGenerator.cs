@@ -25,6 +25,7 @@ public class weatherGenerator : MonoBehaviour
 	private bool usingJungle;
 	private string lastWeatherUsed;
 	private bool isIndoors;
+	private bool stopPending;
 	private int saveNum;
 
 	public virtual void Start ()
@@ -409,11 +410,18 @@ public class weatherGenerator : MonoBehaviour
 
 	/// <summary>
 	/// Weather lasts 45 to 89 seconds, then stops and the next startWeather wait begins, so the
-	/// cycle repeats for as long as the object lives.
+	/// cycle repeats for as long as the object lives. Only weather with no stop pending yet gets
+	/// one, so one cycle runs at a time.
 	/// </summary>
 	public virtual IEnumerator stopWeather ()
 	{
+		if (!usingWeather || stopPending)
+		{
+			yield break;
+		}
+		stopPending = true;
 		yield return new WaitForSeconds(Random.Range(45, 90));
+		stopPending = false;
 		if (!Network.isServer && !Network.isClient)
 		{
 			applyStop();
@@ -467,7 +475,7 @@ public class weatherGenerator : MonoBehaviour
 		PlayerPrefs.SetString("lastWeatherUsed" + saveNum, "orchard");
 		setSavedWeather();
 		// Only the host or single player schedules the stop, so clients never run a timer of their
-		// own. Every call adds another stopWeather coroutine alongside any already pending.
+		// own. stopWeather ignores the call unless weather is on and no stop is pending.
 		if (!Network.isClient)
 		{
 			StartCoroutine(stopWeather());
@@ -670,7 +678,7 @@ public class weatherGenerator : MonoBehaviour
 	{
 		isIndoors = false;
 		// Going back outside re-applies the current area only while a weather spell is active.
-		// This runs locally and also schedules a further stopWeather.
+		// This runs locally; stopWeather adds a stop only if none is pending.
 		if (usingWeather)
 		{
 			if (usingOrchard)

@@ -80,6 +80,22 @@ public class WeatherTests
 	}
 
 	[Fact]
+	public void AreaChangesKeepOneStormCycleAndStormsMinutesApart()
+	{
+		Host.Reset();
+		weatherGenerator w = Weather("cliff", 1);
+		Host.Frame();
+		int dry = 0;
+		for (int s = 0; s < 900; s++, Host.Run(1f))
+		{
+			if (s % 20 == 0) w.BroadcastMessage(s % 40 == 0 ? "useOrchardWeather" : "useCliffWeather");
+			if (!Scene.Playing(w.rain)) dry++;
+			else { Assert.True(dry == 0 || dry >= 119, "storm after " + dry + " s"); dry = 0; }
+		}
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void GoingIndoorsStopsTheWeatherAndOutdoorsBringsItBack()
 	{
 		Host.Reset();
