@@ -593,8 +593,10 @@ public class playerHealth : MonoBehaviour
                             BroadcastMessage("teleport", SendMessageOptions.DontRequireReceiver);
                         }
                         BroadcastMessage("showHead", SendMessageOptions.DontRequireReceiver);
-                        gotHealth(10);
-                        gotFood(10);
+                        health = 10;
+                        hunger = 10;
+                        hungerCounter = 0;
+                        gui.SendMessage("updateHunger", hunger, SendMessageOptions.DontRequireReceiver);
                         //Use up one essence
                         int essenceAmount = PlayerPrefs.GetInt("lifeEssence" + saveNum);
                         // One essence is spent per revive. The count can't drop below 0 here,

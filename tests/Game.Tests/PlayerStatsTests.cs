@@ -195,6 +195,22 @@ public class PlayerStatsTests
 	}
 
 	[Fact]
+	public void ARevivedDeerHasFullHealthAndMovesOnlyOnceRevived()
+	{
+		Host.Reset();
+		WithPowers(1);
+		Deer.Player.SendMessage("OnDamage", 6);
+		Host.Run(0.2f);
+		Input.SetAxis("p1horizontal", 1f);
+		Die(4.4f);
+		Assert.Equal(0f, Deer.X, 3);
+		Host.Run(0.5f);
+		Assert.Equal(10, Stats.health);
+		Assert.True(Deer.X > 1f);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void AMultiplayerDeathShowsTheSpectatorLabel()
 	{
 		Host.Reset();
