@@ -86,6 +86,9 @@ public class babyAnimator : MonoBehaviour
 	}
 	
 	public virtual void  Update (){
+		if (!canAnimate) {
+			return;
+		}
 		// Set the character controller velocity
 		float velocity = controller.velocity.x;
 		// Fix in case the returned value is negative
