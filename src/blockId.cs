@@ -91,13 +91,13 @@ public class blockId : MonoBehaviour {
      {
       if((clientId<aee))
       {
-       // This branch offsets from the old clientId, not from aee. With clientId 4 and aee 5,
-       // checkBlock receives 7.
-       generator.BroadcastMessage("checkBlock", ((int)(clientId+3)), SendMessageOptions.DontRequireReceiver);
+       // This branch offsets from aee, as the host branch does. With clientId 4 and aee 5,
+       // checkBlock receives 8.
+       generator.BroadcastMessage("checkBlock", ((int)(aee+3)), SendMessageOptions.DontRequireReceiver);
       }
       if((clientId > aee))
       {
-       generator.BroadcastMessage("checkPreviousBlock", ((int)(clientId-3)), SendMessageOptions.DontRequireReceiver);
+       generator.BroadcastMessage("checkPreviousBlock", ((int)(aee-3)), SendMessageOptions.DontRequireReceiver);
       }
       clientId = aee;
       PlayerPrefs.SetInt((("clientId") + saveNum), aee);
