@@ -27,9 +27,12 @@ public class cameraSwitch : MonoBehaviour
 		setCamera(cameraSetup[i].x);
 		yield return new WaitForSeconds(cameraSetup[i].y);
 		
-		i++;
-		// The first shot is cut in without a fade; every later shot goes through doSwitch's fade.
-		StartCoroutine(doSwitch());
+		if(i < cameraSetup.Length-1)
+		{
+			i++;
+			// The first shot is cut in without a fade; every later shot goes through doSwitch's fade.
+			StartCoroutine(doSwitch());
+		}
 	}
 	
 	public virtual void Update()
