@@ -5,8 +5,8 @@ using UnityEngine;
 public class checkController : MonoBehaviour {
 	
 	/// <summary>
-	/// This value is read once in Start, so it does not change while the scene runs even after
-	/// PlayerPrefs is written.
+	/// This value is read once in Start and is updated whenever this script writes
+	/// PlayerPrefs.
 	/// </summary>
 	private int usingController;
 	
@@ -20,6 +20,7 @@ public class checkController : MonoBehaviour {
 			
 			if(usingController == 1) {
 				PlayerPrefs.SetInt("usingController", 0);
+				usingController = 0;
 			}
 			
 		}
@@ -29,6 +30,7 @@ public class checkController : MonoBehaviour {
 			
 			if(usingController == 0) {	
 				PlayerPrefs.SetInt("usingController", 1);
+				usingController = 1;
 			}
 			
 		}
