@@ -181,7 +181,7 @@ public class dialogueOnly : MonoBehaviour
 		yield return new WaitForSeconds (0.1f);
 		isTalking = false;
 		// Item and message rewards follow only the first dialogue, not the post dialogue.
-		if (state == 0) {
+		if (state == 0 && canTalk) {
 			if (itemAfterTalking != null) {
 				spawnItem ();
 			}

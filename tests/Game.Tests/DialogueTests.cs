@@ -240,7 +240,8 @@ public class DialogueTests
 		d.questStage = 1;
 		d.itemString = "photo";
 		d.dialogue = new[] { "take this" };
-		d.postDialogue = new string[0];
+		d.postDialogue = new[] { "farewell" };
+		d.talkOnlyOnce = true;
 		d.itemAfterTalking = Scene.Prefab("photoItem");
 		d.messageAfterTalking = "ping";
 		Host.Run(0.1f);
@@ -251,6 +252,10 @@ public class DialogueTests
 		Assert.Equal(6, PlayerPrefs.GetInt("questNum1"));
 		Assert.Equal(1, PlayerPrefs.GetInt("questStage1"));
 		Assert.NotNull(GameObject.Find("photoItem(Clone)"));
+		Assert.Equal(1, npc.GetComponent<Heard>().Count("ping"));
+		// Talked to once, it only says its farewell and gives nothing more.
+		Scene.Press("key1down");
+		ReadThrough(player);
 		Assert.Equal(1, npc.GetComponent<Heard>().Count("ping"));
 		Scene.NoErrors();
 	}
