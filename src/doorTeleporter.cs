@@ -91,17 +91,19 @@ public class doorTeleporter : MonoBehaviour {
 				if (Input.GetButtonDown ("key1down") || Input.GetAxis("p1vertical") > 0.75f ||Input.GetAxis("win-dpad-vert") > 0.75f || Input.GetAxis("lin-dpad-vert") > 0.75f || Input.GetKeyDown(KeyCode.Joystick1Button6)) {
 					if (other.tag == "Player" || other.tag == "invisible") {
 						//teleport me
-						StartCoroutine (doTeleport (other.gameObject));
+						resetUseDoor ();
+						StartCoroutine (doDoor (other.gameObject));
 					}
 				}
 				
 				
 								//OUYA CONTROLS
-				if( OuyaSDK.OuyaInput.GetAxis(0, 1) > 0.5f )
+				if( canUseDoor && OuyaSDK.OuyaInput.GetAxis(0, 1) > 0.5f )
 				{
 					if (other.tag == "Player" || other.tag=="invisible")
 					{
-						StartCoroutine( doTeleport(other.gameObject) );
+						resetUseDoor ();
+						StartCoroutine( doDoor(other.gameObject) );
 					}
 				}
 			}

@@ -105,11 +105,13 @@ public class WeatherTests
 		Host.Run(1f);
 		Assert.True(Scene.Playing(w.snow));
 		WorldObjectTests.PressUp();
+		Host.Run(0.15f);
 		Assert.False(Scene.Playing(w.snow));
 		Host.Run(1f);
 		player.transform.position = doors[1].transform.position;
 		Host.Run(1f);
 		WorldObjectTests.PressUp();
+		Host.Run(0.15f);
 		Assert.True(Scene.Playing(w.snow));
 		Scene.NoErrors();
 	}

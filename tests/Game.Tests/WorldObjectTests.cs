@@ -56,7 +56,7 @@ public class WorldObjectTests
 		Assert.Equal(4f, PlayerPrefs.GetFloat("saveX0"));
 		GUITexture fader = GameObject.Find("GUI/essenceFader").GetComponent<GUITexture>();
 		PressUp();
-		Host.Run(0.3f);
+		Host.Run(0.4f);
 		Assert.Equal(Vector3.zero, player.transform.position);
 		Assert.True(fader.color.a > 0.35f);
 		Host.Run(0.1f);
@@ -64,6 +64,23 @@ public class WorldObjectTests
 		Assert.Equal(new Vector3(50f, 11f, -10f), GameObject.Find("001 - Camera/Gameplay Camera").transform.position);
 		Host.Run(0.5f);
 		Assert.Equal(0f, fader.color.a);
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void AStickHeldUpTakesThePlayerThroughADoorOnce()
+	{
+		Host.Reset();
+		doorTeleporter[] doors = Doors();
+		Heard generators = Scene.Make("Generators", typeof(Heard)).GetComponent<Heard>();
+		GameObject player = Scene.Player(doors[1].transform.position, typeof(Collider));
+		Host.Run(1f);
+		Input.SetAxis("p1vertical", 1f);
+		Host.Run(0.45f);
+		Input.SetAxis("p1vertical", 0f);
+		Host.Run(0.5f);
+		Assert.Equal(new[] { "wentOutdoors" }, generators.got.ToArray());
+		Assert.Equal(new Vector3(0f, 1f, 0f), player.transform.position);
 		Scene.NoErrors();
 	}
 
