@@ -249,13 +249,19 @@ public class eagleBehavior : MonoBehaviour
 		if (canHurt && !isDead) {
 			canHurt = false;
 			health -= amount;
-			resetAttack(false);
+			if (target != null) {
+				resetAttack(false);
+			}
 			// bossBar is only created in newTarget, so a hit before then has no bar to update.
-			bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
+			if (bossBar != null) {
+				bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
+			}
 
 			if (health <= 0) {
 				//destroy boss bar
-				bossBar.BroadcastMessage ("deleteBar", SendMessageOptions.DontRequireReceiver);
+				if (bossBar != null) {
+					bossBar.BroadcastMessage ("deleteBar", SendMessageOptions.DontRequireReceiver);
+				}
 				music.SendMessage("stopBossSong", SendMessageOptions.DontRequireReceiver);
 				isDead = true;
 				StartCoroutine(deathAnimation());
