@@ -69,7 +69,10 @@ public class elderDeer : MonoBehaviour
 	{
 		this.saveNum = PlayerPrefs.GetInt("saveNum");
 		this.target = GameObject.FindGameObjectWithTag("Player");
-		Physics.IgnoreCollision(this.target.GetComponent<Collider>(), this.GetComponent<Collider>());
+		if (this.target != null)
+		{
+			Physics.IgnoreCollision(this.target.GetComponent<Collider>(), this.GetComponent<Collider>());
+		}
 		this.controller = (CharacterController)this.GetComponent(typeof(CharacterController));
 		this.origX = this.transform.localScale.x;
 		int num = PlayerPrefs.GetInt(RuntimeServices.op_Addition("jumpPower", this.saveNum));
@@ -86,6 +89,10 @@ public class elderDeer : MonoBehaviour
 	public void findPlayer()
 	{
 		this.target = GameObject.FindGameObjectWithTag("Player");
+		if (this.target != null)
+		{
+			Physics.IgnoreCollision(this.target.GetComponent<Collider>(), this.GetComponent<Collider>());
+		}
 	}
 
 	public void Update()
