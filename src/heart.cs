@@ -99,8 +99,8 @@ public class heart : MonoBehaviour
 			{
 				this.GetComponent<Renderer>().material.mainTexture = this.textures[4];
 			}
-			// Past five seconds the light ray is spawned every frame, but the fawn only once,
-			// because spawnBaby sets isFinished.
+			// Past five seconds the light ray and the fawn are spawned once, because isFinished is
+			// then set and this branch no longer runs.
 			if (!(this.counter <= 5f))
 			{
 				UnityEngine.Object.Instantiate(this.lightRay, this.transform.position, Quaternion.Euler(90f, 0f, 0f));
@@ -111,6 +111,10 @@ public class heart : MonoBehaviour
 				else if (Network.isServer)
 				{
 					this.spawnBaby();
+				}
+				else
+				{
+					this.isFinished = true;
 				}
 				this.GetComponent<ParticleSystem>().Stop();
 				this.GetComponent<Renderer>().enabled = false;
