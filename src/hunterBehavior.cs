@@ -340,7 +340,9 @@ public IEnumerator doAttack(){
 		}
 
 		// Bullets fly horizontally at 40 units per second toward the side where the target is.
-		bulletPrefab.transform.GetComponent<Rigidbody>().velocity = new Vector3(xVel, 0, 0);
+		if(bulletPrefab != null){
+			bulletPrefab.transform.GetComponent<Rigidbody>().velocity = new Vector3(xVel, 0, 0);
+		}
 	}
 }
 
