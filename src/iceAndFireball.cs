@@ -48,7 +48,7 @@ public class iceAndFireball : MonoBehaviour
 		
 		// Release of the power key or button ends charging; in multiplayer only the owner sends
 		// the blast to all peers.
-		if(Input.GetKeyUp("left shift") && charging || Input.GetButtonUp("p1power"))
+		if((Input.GetKeyUp("left shift") || Input.GetButtonUp("p1power")) && charging)
 		{
 			if(Network.isServer || Network.isClient)
 			{

@@ -69,6 +69,9 @@ public class PowersTests
 			Host.Run(1f);
 			Assert.True(GameObject.Find("Player/" + (id == 101 ? "fireball" : "iceball") + "(Clone)").transform.localScale.x > 0.35f);
 			Input.SetKey("left shift", false);
+			Host.Frame();
+			// Releasing the pad's power button once the ball flies does nothing more.
+			Scene.Press("p1power");
 			Host.Run(1f);
 		}
 		Assert.Equal(new[] { "hitWithFire", "gotHit 2", "gotFrozen 6" }, enemy.got.ToArray());
