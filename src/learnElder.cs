@@ -121,13 +121,12 @@ public void Update()
 				}
 			}
 			
-			// Completing here calls learnedSkill directly, with no network RPC and no check for an
-			// already learned skill.
+			// Completing here calls doLearn directly, with no network RPC; a skill already saved
+			// for this slot is not learned again.
 			if(counter > 6)
 			{
 				// isFinished stops further Update work and makes increase and decrease no-ops.
-				Instantiate(lightRay, transform.position, UnityEngine.Quaternion.Euler(90,0,0));
-				learnedSkill();
+				doLearn();
 				GetComponent<UnityEngine.ParticleSystem>().Stop();
 				GetComponent<UnityEngine.Renderer>().enabled = false;
 				isFinished = true;

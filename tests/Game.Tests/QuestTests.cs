@@ -191,6 +191,27 @@ public class QuestTests
 	}
 
 	[Fact]
+	public void RefillingTheShrineOfAKnownSkillLeavesTheQuestWhereItIs()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("saveNum", 1);
+		PlayerPrefs.SetInt("jumpPower1", 1);
+		PlayerPrefs.SetInt("questNum1", 3);
+		Camera();
+		Scene.Make("GUI");
+		Heard player = Player(new Vector3(30f, 0.5f, 0f));
+		learnElder learn;
+		Elder(out learn);
+		Host.Frame();
+		learn.playerTarget(player.gameObject);
+		learn.increase();
+		Host.Run(2.5f);
+		Assert.Equal(3, PlayerPrefs.GetInt("questNum1"));
+		Assert.Equal(0, player.Count("addPower"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void TheElderIsGoneOnceAllFourSkillsAreKnown()
 	{
 		Host.Reset();
