@@ -468,11 +468,11 @@ public class mainTerrain : MonoBehaviour {
 					// because canSpawnStatue is cleared on success.
 					int randPowerNum=Random.Range(0, 4);
 					if (randPowerNum==3 && canSpawnStatue) {
-						// This is the dark share of total karma. The dark statue is picked when a
-						// uniform roll exceeds it. With dark 3 and light 1 the share is 0.75, so
-						// the dark statue is picked about 25% of the time. The equal case sets 0.5
+						// This is the light share of total karma. The dark statue is picked when a
+						// uniform roll exceeds it. With dark 3 and light 1 the share is 0.25, so
+						// the dark statue is picked about 75% of the time. The equal case sets 0.5
 						// and covers 0/0 when both are 0.
-						float darkMinusLight=darkKarma/(darkKarma+lightKarma);
+						float darkMinusLight=lightKarma/(darkKarma+lightKarma);
 						if (darkKarma==0 && lightKarma!=0) {
 							darkMinusLight=1;
 						}

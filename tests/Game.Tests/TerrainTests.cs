@@ -401,6 +401,23 @@ public class TerrainTests
 	}
 
 	[Fact]
+	public void MostlyDarkKarmaBringsTheDarkStatue()
+	{
+		Host.Reset();
+		UnityEngine.Random.InitState(7);
+		PlayerPrefs.SetInt("biomeCount1", 1);
+		PlayerPrefs.SetString("currentBiome1", "orchard");
+		PlayerPrefs.SetFloat("darkKarma1", 5);
+		PlayerPrefs.SetFloat("lightKarma1", 0.05f);
+		Loaded(Orchard(), Pool("cliff-entrance01", "cliff-common-large01", "jungle-statue-vine", "cave-statue-fire", "cliff-exit01"));
+		Host.Run(1f);
+		List<string> names = Spawn(17);
+		Assert.Equal(1, names.Count(n => n == "cave-statue-fire"));
+		Assert.DoesNotContain("jungle-statue-vine", names);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void AQuestLongOverdueForcesItsBiomeAndItsBlockComes()
 	{
 		Host.Reset();
