@@ -517,11 +517,17 @@ public class DialogueTests
 		messageSender s = Scene.Make("sender", typeof(messageSender)).GetComponent<messageSender>();
 		s.message = "ping";
 		s.targetObject = target.gameObject;
-		Player(Vector3.zero);
+		Heard player = Player(Vector3.zero);
 		Host.Run(0.1f);
 		Assert.Equal(1, target.Count("ping"));
 		Assert.False(m.enabled);
 		Assert.False(door.activeSelf);
+		// A one-time trigger stays spent when the player walks out and back in.
+		player.transform.position = new Vector3(20f, 0f, 0f);
+		Host.Run(0.1f);
+		player.transform.position = Vector3.zero;
+		Host.Run(0.1f);
+		Assert.Equal(1, target.Count("ping"));
 		s.SendMessage("sendTheMessage");
 		Assert.Equal(2, target.Count("ping"));
 		Scene.NoErrors();
