@@ -19,6 +19,7 @@ public class objectHealth : MonoBehaviour
 	
 	bool cantUse;
 	int saveNum;
+	bool popped;
 		
 	//Get our saveNum
     public virtual void Start()
@@ -128,6 +129,7 @@ public class objectHealth : MonoBehaviour
 			if(deathPrefab != null && deathPrefab != null)
 			{
 				Instantiate(deathPrefab, transform.position, Quaternion.Euler(0,0,0));
+				popped = true;
 			}
 	
 			//Delay
@@ -257,6 +259,7 @@ public class objectHealth : MonoBehaviour
 			if(deathPrefab != null)
 			{					
 				Instantiate(deathPrefab, transform.position, Quaternion.Euler(0,0,0));
+				popped = true;
 			}
 			
 		}
@@ -363,10 +366,20 @@ public class objectHealth : MonoBehaviour
 		//Instantiate pop effect
 		if(deathPrefab != null)
 		{
-			Instantiate(deathPrefab, transform.position, Quaternion.Euler(0,0,0));
+			if(!popped)
+			{
+				Instantiate(deathPrefab, transform.position, Quaternion.Euler(0,0,0));
+			}
 		}
 		
 		//Get rid of us!
-		Destroy(gameObject);
+		if(Network.isServer)
+		{
+			Network.Destroy(gameObject);
+		}
+		else
+		{
+			Destroy(gameObject);
+		}
 	}
 }
