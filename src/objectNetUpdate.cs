@@ -37,9 +37,8 @@ public class objectNetUpdate : MonoBehaviour {
 	#region Serialize Network View
 
 	/// <summary>
-	/// The owner writes position, then velocity and grounded, or only velocity when it has a
-	/// Rigidbody. The reader always reads all three fields, so the two paths only agree when a
-	/// CharacterController is present.
+	/// The owner writes position, then velocity and grounded, whether it has a CharacterController,
+	/// a Rigidbody or neither. The reader always reads the same three fields.
 	/// </summary>
 	public virtual void  OnSerializeNetworkView ( BitStream stream  ,   NetworkMessageInfo info   ){
 		Vector3 syncPosition = new Vector3(0.001f,0.001f,0.001f);
@@ -57,6 +56,11 @@ public class objectNetUpdate : MonoBehaviour {
 			else if (	GetComponent<Rigidbody>() !=null) {
 				syncVel = GetComponent<Rigidbody>().velocity;
 				stream.Serialize(ref syncVel);
+				stream.Serialize(ref syncGround);
+			}
+			else {
+				stream.Serialize(ref syncVel);
+				stream.Serialize(ref syncGround);
 			}
 			
 		} else {
