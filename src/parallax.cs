@@ -156,10 +156,9 @@ public class parallax : MonoBehaviour
                 }
             }
         }
-        else
+        else if (target != null)
         {
-            // With lockX the layer copies the camera's x exactly; this branch reads target without
-            // a null check.
+            // With lockX the layer copies the camera's x exactly; without a camera it keeps its x.
             float x = target.transform.position.x;
             Vector3 position19 = transform.position;
             position19.x = x;
