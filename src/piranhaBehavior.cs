@@ -198,9 +198,9 @@ private Vector3 idleDir;
 		if(other.name == "underwater")
 		{
 			inWater = false;
-			// goingUp is set so that when the fish re-enters the water it has to pick its vertical
+			// goingUp is cleared so that when the fish re-enters the water it has to pick its vertical
 			// direction again from the target.
-			goingUp = true;
+			goingUp = false;
 			goingDown = false;
 			BroadcastMessage("cantSwim",SendMessageOptions.DontRequireReceiver);
 			oldVel = new Vector3(0, -5, 0);
