@@ -90,6 +90,10 @@ public class platformMover : MonoBehaviour
         if (other.transform.parent == transform)
         {
             other.transform.parent = null;
+            if (target == other.gameObject)
+            {
+                target = null;
+            }
             // On leaving, the rider is sent its deer type for the current save slot, for example
             // "deerType2" for slot 2, via getScale.
             other.SendMessage("getScale", PlayerPrefs.GetInt(RuntimeServices.op_Addition("deerType", saveNum)), SendMessageOptions.DontRequireReceiver);
