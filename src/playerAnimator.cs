@@ -957,13 +957,13 @@ public class playerAnimator : MonoBehaviour {
 			growRay3.transform.parent = transform;
 		}
 		else {
-			growRay = (GameObject) Network.Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0), 0);
+			growRay = (GameObject) Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0));
 			growRay.transform.parent = transform;
 			yield return new WaitForSeconds(0.33f);
-			growRay2 = (GameObject) Network.Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0), 0);
+			growRay2 = (GameObject) Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0));
 			growRay2.transform.parent = transform;
 			yield return new WaitForSeconds(0.33f);
-			growRay3 = (GameObject) Network.Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0), 0);
+			growRay3 = (GameObject) Instantiate(growParticle, transform.position, Quaternion.Euler(-90, 0, 0));
 			growRay3.transform.parent = transform;
 		}
 	}
