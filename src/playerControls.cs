@@ -398,6 +398,7 @@ public class playerControls : MonoBehaviour
 						if (controller.isGrounded || jumpCounter < 0.15f)
 						{
 							jump();
+							jumpCounter = 0.15f;
 							if (!isToad)
 							{
 								canSecondJump = true;
@@ -536,6 +537,7 @@ public class playerControls : MonoBehaviour
 									if (controller.isGrounded || jumpCounter < 0.15f)
 									{
 										jump();
+										jumpCounter = 0.15f;
 										if (!isToad)
 										{
 											canSecondJump = true;
@@ -650,7 +652,7 @@ public class playerControls : MonoBehaviour
 									}
 									// didSkillButton makes a held touch fire the skill only once.
 									// It clears only when that touch ends.
-									if (!didSkillButton)
+									if (!didSkillButton && !isToad)
 									{
 										didSkillButton = true;
 										Color skillColor = skillButton.GetComponent<GUITexture>().color;
@@ -954,7 +956,10 @@ public class playerControls : MonoBehaviour
 				}
 				if (Network.isClient)
 				{
-					other.GetComponent<NetworkView>().RPC("networkTarget", RPCMode.Server, new object[0]);
+					if (other.GetComponent<NetworkView>() != null)
+					{
+						other.GetComponent<NetworkView>().RPC("networkTarget", RPCMode.Server, new object[0]);
+					}
 				}
 				else
 				{

@@ -179,6 +179,9 @@ public class PlayerMovementTests
 			Assert.NotNull(GameObject.Find("dust(Clone)"));
 			Host.Run(2f);
 			Assert.Equal(2.5f, Deer.Y, 1);
+			// Quick presses jump no more often than the ground jump and the second jump allow.
+			for (int press = 0; press < 3; press++) Deer.Hold("p1jump", 0.02f);
+			Assert.Equal(2 * (1 + power), PlayerPrefs.GetInt("experience1"));
 			Scene.NoErrors();
 		}
 	}
