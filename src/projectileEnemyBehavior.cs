@@ -402,8 +402,8 @@ public class projectileEnemyBehavior : MonoBehaviour
 			
 			if(idleCount<0)
 			{
-				doIdleSound();
 				idleCount = 1;
+				doIdleSound();
 			}
 		}
 	}
@@ -457,6 +457,11 @@ public class projectileEnemyBehavior : MonoBehaviour
 			xVel=-xVelocity;
 			
 		yVel=yVelocity;
+		
+		// A projectile launched here leaves the enemy; one with no launch velocity, such as a
+		// ghost's fireball, stays in the mouth until it lets go itself.
+		if(xVel!=0 || yVel!=0)
+			projPrefab.transform.parent = null;
 		
 
 		
