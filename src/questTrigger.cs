@@ -11,6 +11,7 @@ public class questTrigger : MonoBehaviour
     public int questStage = 2;
     public bool canReuse = true;
     private int saveNum;
+    private bool stagePassed;
 
     public virtual IEnumerator Start()
     {
@@ -20,6 +21,7 @@ public class questTrigger : MonoBehaviour
         int checkStage = PlayerPrefs.GetInt("questStage" + saveNum);
         
         print(checkId + " " + checkStage);
+        stagePassed = checkId > questId || (checkId == questId && checkStage > questStage);
         
         // The stage check runs a quarter second after Start, after the saved values were read.
         yield return new WaitForSeconds(0.25f);
@@ -41,7 +43,7 @@ public class questTrigger : MonoBehaviour
 
     public virtual void OnTriggerEnter(Collider other)
     {
-        if(other.tag == "Player" || other.tag == "invisible")
+        if(!stagePassed && (other.tag == "Player" || other.tag == "invisible"))
         {
             PlayerPrefs.SetInt(triggerName + saveNum, 1);
             PlayerPrefs.SetInt("questNum" + saveNum, questId);

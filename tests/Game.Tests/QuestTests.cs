@@ -107,7 +107,8 @@ public class QuestTests
 		Camera();
 		GameObject oldItem = Trigger("oldItem", Vector3.zero, 1f, typeof(Rigidbody), typeof(questItem));
 		oldItem.GetComponent<questItem>().questId = 4;
-		GameObject pastPlace = Trigger("pastPlace", Vector3.zero, 1f, typeof(questTrigger));
+		// The player stands in the past place as the level loads; it does not set the quest back.
+		GameObject pastPlace = Trigger("pastPlace", new Vector3(20f, 0f, 0f), 1f, typeof(questTrigger));
 		pastPlace.GetComponent<questTrigger>().questId = 5;
 		GameObject nextPlace = Trigger("nextPlace", Vector3.zero, 1f, typeof(questTrigger));
 		nextPlace.GetComponent<questTrigger>().questId = 5;
@@ -116,6 +117,7 @@ public class QuestTests
 		Assert.True(oldItem == null);
 		Assert.True(pastPlace == null);
 		Assert.True(nextPlace != null);
+		Assert.Equal(3, PlayerPrefs.GetInt("questStage0"));
 		Scene.NoErrors();
 	}
 
