@@ -77,9 +77,9 @@ public class sceneFader : MonoBehaviour
 				// acts, and only for a network fade.
 				if (!Network.isServer && !Network.isClient)
 				{
-					// This is the default for doFade, and it also triggers for end-game and
-					// deer-return fades. Several loads can be requested in the same frame.
-					if (!isGameOver && !isPunished)
+					// This is the default for doFade, and it also triggers for end-game
+					// fades. Several loads can be requested in the same frame.
+					if (!isGameOver && !isPunished && !deerReturn)
 					{
 						PlayerPrefs.GetInt(RuntimeServices.op_Addition("darkPowerRank", saveNum));
 						PlayerPrefs.GetInt(RuntimeServices.op_Addition("lightPowerRank", saveNum));
