@@ -221,15 +221,15 @@ public class spiderBehavior : MonoBehaviour
 			}
 		}
 		
-		// On the ceiling, grounded resets vel.y to -1; the next check then pushes it up by gravity
-		// each frame while nothing is above.
+		// On the ceiling, vel.y is reset to 1 so it presses upward; the next check adds gravity
+		// while nothing is above.
 		if (!controller.isGrounded && !onCeiling)
 		{
 			vel.y -= gravity;
 		}
 		else
 		{
-			vel.y = -1;
+			vel.y = onCeiling ? 1 : -1;
 		}
 		
 		if (onCeiling && (controller.collisionFlags & CollisionFlags.Above) == 0)

@@ -278,6 +278,22 @@ public class EnemyTests
 	}
 
 	[Fact]
+	public void ASpiderOnTheCeilingStaysThere()
+	{
+		Host.Reset();
+		Level.Ground();
+		Scene.Box("ceiling", new Vector3(0f, 5f, 0f), new Vector3(400f, 1f, 4f), false, "terrain");
+		GameObject spider = Scene.Make("Spider(Clone)", typeof(CharacterController), typeof(Renderer), typeof(AudioSource), typeof(spiderBehavior), typeof(spiderAnimator));
+		spider.transform.position = new Vector3(0f, 3.5f, 0.5f);
+		spider.GetComponent<spiderAnimator>().textures = Scene.Textures(50);
+		spider.GetComponent<spiderBehavior>().onCeiling = true;
+		Host.Run(1f);
+		Assert.Equal(-1f, spider.transform.localScale.y);
+		Assert.True(spider.transform.position.y > 3f, "spider at " + spider.transform.position.y);
+		Scene.NoErrors();
+	}
+
+	[Fact]
 	public void ASpidersSpitHoldsThePlayerInItsWebForAWhile()
 	{
 		Host.Reset();
