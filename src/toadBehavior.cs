@@ -281,8 +281,11 @@ public class toadBehavior : MonoBehaviour
 			health -= amount;
 			if (Network.isServer || Network.isClient)
 			{
-				// Assumes a bar exists, which newTarget guarantees once the fight has started.
-				bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
+				// Only the peer that created the bar in newTarget holds it and relays the update.
+				if (bossBar != null)
+				{
+					bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
+				}
 			}
 			else
 			{
