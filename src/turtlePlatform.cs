@@ -42,4 +42,14 @@ public class turtlePlatform : MonoBehaviour
 			BroadcastMessage("lostRide", SendMessageOptions.DontRequireReceiver);
 		}
 	}
+	
+	public virtual void  OnTriggerStay (Collider other)
+	{
+		OnTriggerEnter(other);
+	}
+	
+	public virtual void  OnTriggerExit (Collider other)
+	{
+		OnTriggerEnter(other);
+	}
 }
