@@ -317,7 +317,7 @@ public class wolverineBehavior : MonoBehaviour {
 			}
 			canHurt = false;
 			health -= 1;
-			if(Network.isServer){
+			if(Network.isServer && bossBar != null){
 				bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 			}
 			else if(bossBar != null){
@@ -349,10 +349,10 @@ public class wolverineBehavior : MonoBehaviour {
 			canHurt = false;
 			// Unlike gotHit, thorns damage subtracts the full amount.
 			health -= amount;
-			if(Network.isServer){
+			if(Network.isServer && bossBar != null){
 				bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
 			}
-			else {
+			else if(bossBar != null){
 				bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
 			}
 			if(health <= 0){
@@ -391,8 +391,8 @@ public class wolverineBehavior : MonoBehaviour {
 		    	else if(Network.isServer){
 		    		newCoin = (GameObject) Network.Instantiate(reward[index], transform.position, Quaternion.Euler(0,0,0), 0);
 		    	}
-		    	// The check is on the boss's Rigidbody, but the velocity is set on the coin's.
-		    	if(this.GetComponent<Rigidbody>() != null){
+		    	// The check and the velocity are both on the coin's Rigidbody.
+		    	if(newCoin != null && newCoin.GetComponent<Rigidbody>() != null){
 		    		newCoin.transform.GetComponent<Rigidbody>().velocity = newSpeed;
 		    	}
 		    }
