@@ -202,7 +202,12 @@ PlayerPrefs.SetInt("playerBlock" + saveNum, saveBlock);
 
 // Start will find block 6 this time, so this does not recurse again unless that block is also
 // missing.
+if (i > 0) {
 StartCoroutine(Start());
+}
+else {
+checkBlock(0);
+}
 break;
 }
 
@@ -316,7 +321,7 @@ for (int i=0;i<10;i++) {
 	
 	// Takes the character after the closing tag too, usually the newline, and Replace removes
 	// every identical copy of that text.
-	readStuff = readStuff.Replace(readStuff.Substring(startIndex,amount + 1), string.Empty);
+	readStuff = readStuff.Replace(readStuff.Substring(startIndex,Mathf.Min(amount + 1, readStuff.Length - startIndex)), string.Empty);
 	
 	// Collapses blank lines left behind by the removal.
 	readStuff = readStuff.Replace("\n\n", "\n");
