@@ -266,9 +266,10 @@ public class cobraBehavior : MonoBehaviour {
 			canHurt = false;
 			health -= amount;
 			if(Network.isServer || Network.isClient) {
-				// bossBar must exist here. It is created in newTarget, which runs before any daze
-				// is possible.
-				bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
+				// Only the peer that created the bar in newTarget holds it and relays the update.
+				if(bossBar != null) {
+					bossBar.GetComponent<NetworkView>().RPC("updateHealth", RPCMode.All, health);
+				}
 			}
 			else {
 				bossBar.BroadcastMessage("updateHealth", health, SendMessageOptions.DontRequireReceiver);
