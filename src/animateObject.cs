@@ -43,7 +43,7 @@ public class animateObject : MonoBehaviour
 			// 8, the fourth texture (i = 3) shows after about 0.375 s.
 			if (counter > (float) i)
 			{
-				((Component) this).GetComponent<Renderer>().material.mainTexture = textures[i];
+				GetComponent<Renderer>().material.mainTexture = textures[i];
 				i++;
 			}
 			if (loop && counter >= (float) (((System.Array) this.textures).Length - 1))

@@ -26,14 +26,14 @@ public class arrowShot : MonoBehaviour
 		// The sound plays wherever this runs, including on a pure client.
 		if (arrowSound != null)
 		{
-			((Component) this).GetComponent<AudioSource>().PlayOneShot(arrowSound);
+			GetComponent<AudioSource>().PlayOneShot(arrowSound);
 		}
 		// Offline, arrows are spawned locally. The server spawns them with Network.Instantiate in
 		// group 0. A pure client spawns nothing.
 		if (!Network.isServer && !Network.isClient)
 		{
-			leftArrow = (GameObject)UnityEngine.Object.Instantiate(arrow, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f));
-			rightArrow = (GameObject)UnityEngine.Object.Instantiate(arrow, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f));
+			leftArrow = (GameObject)UnityEngine.Object.Instantiate(arrow, transform.position, Quaternion.Euler(0f, 0f, 0f));
+			rightArrow = (GameObject)UnityEngine.Object.Instantiate(arrow, transform.position, Quaternion.Euler(0f, 0f, 0f));
 			Vector3 leftVelocity = leftArrow.GetComponent<Rigidbody>().velocity;
 			leftVelocity.x = 0f - arrowSpeed;
 			leftArrow.GetComponent<Rigidbody>().velocity = leftVelocity;
@@ -43,8 +43,8 @@ public class arrowShot : MonoBehaviour
 		}
 		else if (Network.isServer)
 		{
-			leftArrow = (GameObject)Network.Instantiate(arrow, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
-			rightArrow = (GameObject)Network.Instantiate(arrow, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
+			leftArrow = (GameObject)Network.Instantiate(arrow, transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
+			rightArrow = (GameObject)Network.Instantiate(arrow, transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
 			Vector3 leftVelocity = leftArrow.GetComponent<Rigidbody>().velocity;
 			leftVelocity.x = 0f - arrowSpeed;
 			leftArrow.GetComponent<Rigidbody>().velocity = leftVelocity;

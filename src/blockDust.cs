@@ -10,8 +10,8 @@ public class blockDust : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((Component) ajy.transform).GetComponent<ParticleSystem>().Stop();
-		((Component) this).GetComponent<Rigidbody>().drag = 1f;
+		ajy.transform.GetComponent<ParticleSystem>().Stop();
+		GetComponent<Rigidbody>().drag = 1f;
 	}
 
 	/// <summary>
@@ -21,46 +21,46 @@ public class blockDust : MonoBehaviour
 	{
 		// Turns effects off when speed drops under 0.25 or the block falls faster than 0.5
 		// downward. A speed of exactly 0.25 matches neither test and changes nothing.
-		if (((Component) this).GetComponent<Rigidbody>().velocity.magnitude < 0.25f && isOn || (((Component) this).GetComponent<Rigidbody>().velocity.y < -0.5f && isOn))
+		if (GetComponent<Rigidbody>().velocity.magnitude < 0.25f && isOn || (GetComponent<Rigidbody>().velocity.y < -0.5f && isOn))
 		{
 			isOn = false;
-			if ((UnityEngine.Object)((Component) this).GetComponent<AudioSource>() != (UnityEngine.Object)null)
+			if (GetComponent<AudioSource>() != null)
 			{
-				((Component) this).GetComponent<AudioSource>().Stop();
+				GetComponent<AudioSource>().Stop();
 			}
-			if ((UnityEngine.Object)ajy != (UnityEngine.Object)null)
+			if (ajy != null)
 			{
-				((Component) ajy.transform).GetComponent<ParticleSystem>().Stop();
+				ajy.transform.GetComponent<ParticleSystem>().Stop();
 			}
 		}
 		// Turns effects on only for sliding: speed over 0.25 while not falling faster than 0.5.
-		if (((Component) this).GetComponent<Rigidbody>().velocity.magnitude > 0.25f && !isOn && ((Component) this).GetComponent<Rigidbody>().velocity.y > -0.5f)
+		if (GetComponent<Rigidbody>().velocity.magnitude > 0.25f && !isOn && GetComponent<Rigidbody>().velocity.y > -0.5f)
 		{
 			isOn = true;
-			if ((UnityEngine.Object)((Component) this).GetComponent<AudioSource>() != (UnityEngine.Object)null)
+			if (GetComponent<AudioSource>() != null)
 			{
-				((Component) this).GetComponent<AudioSource>().Play();
+				GetComponent<AudioSource>().Play();
 			}
-			if ((UnityEngine.Object)ajy != (UnityEngine.Object)null)
+			if (ajy != null)
 			{
-				((Component) ajy.transform).GetComponent<ParticleSystem>().Play();
+				ajy.transform.GetComponent<ParticleSystem>().Play();
 			}
 		}
 		// Horizontal speed is clamped to the range -3 to 3.
-		if (((Component) this).GetComponent<Rigidbody>().velocity.x > 3f)
+		if (GetComponent<Rigidbody>().velocity.x > 3f)
 		{
 			Vector3 velocity = GetComponent<Rigidbody>().velocity;
 			velocity.x = 3f;
 			GetComponent<Rigidbody>().velocity = velocity;
 		}
-		if (((Component) this).GetComponent<Rigidbody>().velocity.x < -3f)
+		if (GetComponent<Rigidbody>().velocity.x < -3f)
 		{
 			Vector3 velocity = GetComponent<Rigidbody>().velocity;
 			velocity.x = -3f;
 			GetComponent<Rigidbody>().velocity = velocity;
 		}
 		// Upward velocity is zeroed, so the block can fall but never rise.
-		if (((Component) this).GetComponent<Rigidbody>().velocity.y > 0f)
+		if (GetComponent<Rigidbody>().velocity.y > 0f)
 		{
 			Vector3 velocity = GetComponent<Rigidbody>().velocity;
 			velocity.y = 0f;
@@ -72,9 +72,9 @@ public class blockDust : MonoBehaviour
 	{
 		// An "antlerlight" trigger pushes the block away from its own side at the full clamp speed
 		// of 3.
-		if (((Component) other).tag == "antlerlight")
+		if (other.tag == "antlerlight")
 		{
-			if (((Component) other).transform.position.x > ((Component) this).transform.position.x)
+			if (other.transform.position.x > transform.position.x)
 			{
 				Vector3 velocity = GetComponent<Rigidbody>().velocity;
 				velocity.x = -3f;

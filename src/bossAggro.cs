@@ -9,11 +9,11 @@ public class bossAggro : MonoBehaviour {
 	/// hierarchy, so a parent script with newTarget receives it.
 	/// </summary>
 	public void OnTriggerEnter( Collider other  ){
-		if(((Component) other).tag == "Player" || ((Component) other).tag == "invisible") {
+		if(other.tag == "Player" || other.tag == "invisible") {
 			if(ignorePhysics) {
-				Physics.IgnoreCollision(((Component)((Component) this).transform.parent).GetComponent<Collider>(), ((Component) other).GetComponent<Collider>());
+				Physics.IgnoreCollision(transform.parent.GetComponent<Collider>(), other.GetComponent<Collider>());
 			}
-			((Component) this).SendMessageUpwards("newTarget", ((Component) other).gameObject);
+			SendMessageUpwards("newTarget", other.gameObject);
 		}
 	}
 

@@ -34,7 +34,7 @@ public class bossHealthBar : MonoBehaviour {
 		// The bar only removes itself once getTarget has assigned a target and that target has
 		// since been destroyed.
 		if(canDelete && target == null) {
-			Destroy(((Component) this).gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -58,7 +58,7 @@ public class bossHealthBar : MonoBehaviour {
 	public IEnumerator deleteBar (){
 		print("bar received message");
 		yield return new WaitForSeconds(1);
-		Destroy(((Component) this).gameObject);
+		Destroy(gameObject);
 	}
 
 	public void getTarget( GameObject other  ){

@@ -10,12 +10,12 @@ public class bossHitBox : MonoBehaviour {
 	}
 
 	public void Start (){
-		Physics.IgnoreCollision(((Component)((Component) this).transform.parent).GetComponent<Collider>(), ((Component)((Component) this).transform).GetComponent<Collider>());
+		Physics.IgnoreCollision(transform.parent.GetComponent<Collider>(), transform.GetComponent<Collider>());
 	}
 
 	[RPC]
 	public void networkHit( int amount  ){
-		((Component)((Component) this).transform.parent).GetComponent<NetworkView>().RPC("takeHealth", RPCMode.Server, amount);
+		transform.parent.GetComponent<NetworkView>().RPC("takeHealth", RPCMode.Server, amount);
 	}
 
 	[RPC]
@@ -23,7 +23,7 @@ public class bossHitBox : MonoBehaviour {
 	}
 
 	public void gotHit( int amount  ){
-		((Component) this).SendMessageUpwards("takeHealth", amount, SendMessageOptions.DontRequireReceiver);
+		SendMessageUpwards("takeHealth", amount, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>
@@ -32,12 +32,12 @@ public class bossHitBox : MonoBehaviour {
 	/// </summary>
 	public void OnTriggerStay( Collider other  ){
 		if(canSend) {
-			if(((Component) other).tag == "Player" || ((Component) other).tag == "invisible") {
+			if(other.tag == "Player" || other.tag == "invisible") {
 				canSend = false;
 				// Only offline play or the server starts an attack, so networked clients never run
 				// the attack logic themselves.
 				if(!Network.isServer && !Network.isClient || Network.isServer) {
-					((Component) this).SendMessageUpwards("setupAttack", SendMessageOptions.DontRequireReceiver);
+					SendMessageUpwards("setupAttack", SendMessageOptions.DontRequireReceiver);
 				}
 				StartCoroutine(resetSend());
 			}

@@ -10,6 +10,6 @@ public class bullet : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		yield return new WaitForSeconds(0.25f);
-		((Component) this).GetComponent<Rigidbody>().useGravity = true;
+		GetComponent<Rigidbody>().useGravity = true;
 	}
 }

@@ -24,7 +24,7 @@ public class cobraAnimator : MonoBehaviour {
 			// Walk frames advance at 8 per second. Frame i is shown once counter passes i, and the
 			// cycle wraps after the last frame.
 			if(!(counter <= i) && i < walkTextures.Length) {
-				((Component) this).GetComponent<Renderer>().material.mainTexture = walkTextures[i];
+				GetComponent<Renderer>().material.mainTexture = walkTextures[i];
 				i ++;
 			}
 			if(i >= walkTextures.Length) {
@@ -38,7 +38,7 @@ public class cobraAnimator : MonoBehaviour {
 				// The texture is skipped if counter has already run past the frame count, which
 				// can happen after a long frame. i still advances, so the attack still ends.
 				if(!(counter > attackTextures.Length)) {
-					((Component) this).GetComponent<Renderer>().material.mainTexture = attackTextures[i];
+					GetComponent<Renderer>().material.mainTexture = attackTextures[i];
 				}
 				i ++;
 			}
@@ -54,7 +54,7 @@ public class cobraAnimator : MonoBehaviour {
 			// loop, and after doRise the sequence plays from index 8 to the end.
 			if(!didFall) {
 				if(!(counter <= i) && i < 2) {
-					((Component) this).GetComponent<Renderer>().material.mainTexture = dazedTextures[i];
+					GetComponent<Renderer>().material.mainTexture = dazedTextures[i];
 					i ++;
 				}
 				if(i >= 2) {
@@ -65,7 +65,7 @@ public class cobraAnimator : MonoBehaviour {
 			}
 			if(didFall && !doRise) {
 				if(!(counter <= i) && i < 7) {
-					((Component) this).GetComponent<Renderer>().material.mainTexture = dazedTextures[i + 2];
+					GetComponent<Renderer>().material.mainTexture = dazedTextures[i + 2];
 					i ++;
 				}
 				// The loop restarts once counter reaches 7, about 0.875 seconds at 8 frames per
@@ -77,7 +77,7 @@ public class cobraAnimator : MonoBehaviour {
 			}
 			if(doRise) {
 				if(!(counter <= i) && i < dazedTextures.Length) {
-					((Component) this).GetComponent<Renderer>().material.mainTexture = dazedTextures[i];
+					GetComponent<Renderer>().material.mainTexture = dazedTextures[i];
 					i ++;
 				}
 				if(i >= dazedTextures.Length) {

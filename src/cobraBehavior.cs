@@ -49,22 +49,22 @@ public class cobraBehavior : MonoBehaviour {
 	}
 
 	public void Start (){
-		origX = ((Component) this).transform.localScale.x;
+		origX = transform.localScale.x;
 		if(!(origX >= 0)) {
 			origX *= -1;
 		}
-		origMaterial = ((Component) this).GetComponent<Renderer>().material;
-		controller = ((CharacterController)((Component) this).GetComponent(typeof(CharacterController)));
+		origMaterial = GetComponent<Renderer>().material;
+		controller = ((CharacterController)GetComponent(typeof(CharacterController)));
 		origHealth = health;
 		music = GameObject.Find("Music");
-		syncScript = ((objectNetUpdate)((Component) this).GetComponent(typeof(objectNetUpdate)));
+		syncScript = ((objectNetUpdate)GetComponent(typeof(objectNetUpdate)));
 	}
 
 	public void Update (){
 		// Any copy this peer doesn't own takes its velocity from the sync script, so sprite facing
 		// matches the remote movement.
 		if(Network.isClient || Network.isServer) {
-			if(!((Component) this).GetComponent<NetworkView>().isMine) {
+			if(!GetComponent<NetworkView>().isMine) {
 				vel = syncScript.checkVelocity();
 			}
 			else {
@@ -75,21 +75,21 @@ public class cobraBehavior : MonoBehaviour {
 			vel = controller.velocity;
 		}
 		float x;
-		Vector3 position = ((Component) this).transform.position;
+		Vector3 position = transform.position;
 		// Pins the boss to the z=0 plane of the side-scroller.
 		position.z = 0;
-		((Component) this).transform.position = position;
+		transform.position = position;
 		// The sprite is flipped by the sign of the x velocity. At exactly zero velocity the scale
 		// is left as it was.
 		if(!(vel.x >= 0)) {
-			Vector3 localScale = ((Component) this).transform.localScale;
+			Vector3 localScale = transform.localScale;
 			localScale.x = -origX;
-			((Component) this).transform.localScale = localScale;
+			transform.localScale = localScale;
 		}
 		if(!(vel.x <= 0)) {
-			Vector3 localScale = ((Component) this).transform.localScale;
+			Vector3 localScale = transform.localScale;
 			localScale.x = origX;
-			((Component) this).transform.localScale = localScale;
+			transform.localScale = localScale;
 		}
 		// Movement, gravity and AI run only offline or on the server. Clients only mirror the
 		// result.
@@ -111,15 +111,15 @@ public class cobraBehavior : MonoBehaviour {
 				if(!(idleCounter <= randIdle)) {
 					idleCounter = 0;
 					randIdle = UnityEngine.Random.Range(5f, 12f);
-					((Component) this).GetComponent<AudioSource>().PlayOneShot(hurtSound);
+					GetComponent<AudioSource>().PlayOneShot(hurtSound);
 				}
 				// x is the absolute horizontal distance to the target.
-				x = target.transform.position.x - ((Component) this).transform.position.x;
+				x = target.transform.position.x - transform.position.x;
 				if(!(x >= 0)) {
 					x *= -1;
 				}
 				if(isWalking) {
-					if(!(target.transform.position.x >= ((Component) this).transform.position.x)) {
+					if(!(target.transform.position.x >= transform.position.x)) {
 						// The goingLeft/goingRight flags stop velocity and goTime being reset
 						// every frame. They reset only when the direction flips.
 						if(!goingLeft) {
@@ -144,7 +144,7 @@ public class cobraBehavior : MonoBehaviour {
 					if(!(x >= 7.5f) && !isAttacking) {
 						isAttacking = true;
 						if(attackSound != null) {
-							((Component) this).GetComponent<AudioSource>().PlayOneShot(attackSound);
+							GetComponent<AudioSource>().PlayOneShot(attackSound);
 						}
 						StartCoroutine(setupAttack());
 					}
@@ -200,7 +200,7 @@ public class cobraBehavior : MonoBehaviour {
 		}
 		// When no ground is found below, the boss is treated as gone. It clears the bar and music
 		// and destroys itself.
-		if(Physics.Raycast(((Component) this).transform.position, -((Component) this).transform.up, out hit)) {
+		if(Physics.Raycast(transform.position, -transform.up, out hit)) {
 		}
 		else {
 			if(bossBar != null) {
@@ -217,7 +217,7 @@ public class cobraBehavior : MonoBehaviour {
 			else {
 				music.SendMessage("stopBossSong", SendMessageOptions.DontRequireReceiver);
 			}
-			Destroy(((Component) this).gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -227,21 +227,21 @@ public class cobraBehavior : MonoBehaviour {
 
 	public void OnTriggerStay( Collider other  ){
 		if(!isDazed) {
-			if(((Component) other).tag == "Player" || ((Component) other).tag == "invisible") {
+			if(other.tag == "Player" || other.tag == "invisible") {
 				// canDamage limits contact damage to once per second per boss, across all players.
 				if(canDamage) {
 					canDamage = false;
 					if(Network.isServer || Network.isClient) {
-						((Component) other).GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, ((Component) other).GetComponent<NetworkView>().isMine, 1);
+						other.GetComponent<NetworkView>().RPC("networkDamage", RPCMode.All, other.GetComponent<NetworkView>().isMine, 1);
 						print("should be doing so");
 					}
 					else {
-						((Component) other).BroadcastMessage("OnDamage", 1, SendMessageOptions.DontRequireReceiver);
+						other.BroadcastMessage("OnDamage", 1, SendMessageOptions.DontRequireReceiver);
 					}
 					Vector3 hitPoint;
 					hitPoint = new Vector3();
 					// The blood effect spawns midway between the boss and the player.
-					hitPoint = ((((Component) this).transform.position + ((Component) other).transform.position) / 2);
+					hitPoint = ((transform.position + other.transform.position) / 2);
 					if(Network.isServer || Network.isClient) {
 						Network.Instantiate(blood, hitPoint, Quaternion.Euler(0, 0, 0), 0);
 					}
@@ -298,11 +298,11 @@ public class cobraBehavior : MonoBehaviour {
 
 	public void doDeath (){
 		if(!Network.isServer && !Network.isClient) {
-			Instantiate(deathAnimation, ((Component) this).transform.position, Quaternion.Euler(0, 0, 0));
+			Instantiate(deathAnimation, transform.position, Quaternion.Euler(0, 0, 0));
 		}
 		else {
 			if(Network.isServer) {
-				Network.Instantiate(deathAnimation, ((Component) this).transform.position, Quaternion.Euler(0, 0, 0), 0);
+				Network.Instantiate(deathAnimation, transform.position, Quaternion.Euler(0, 0, 0), 0);
 			}
 		}
 		if(reward.Length > 0) {
@@ -311,11 +311,11 @@ public class cobraBehavior : MonoBehaviour {
 				Vector3 spawnLend = new Vector3(UnityEngine.Random.Range(-14f, 14f), UnityEngine.Random.Range(10f, 22f), 0);
 				GameObject coin = null;
 				if(!Network.isServer && !Network.isClient) {
-					coin = ((GameObject)Instantiate(reward[index], ((Component) this).transform.position, Quaternion.Euler(0, 0, 0)));
+					coin = ((GameObject)Instantiate(reward[index], transform.position, Quaternion.Euler(0, 0, 0)));
 				}
 				else {
 					if(Network.isServer) {
-						coin = ((GameObject)Network.Instantiate(reward[index], ((Component) this).transform.position, Quaternion.Euler(0, 0, 0), 0));
+						coin = ((GameObject)Network.Instantiate(reward[index], transform.position, Quaternion.Euler(0, 0, 0), 0));
 					}
 				}
 			}
@@ -325,19 +325,19 @@ public class cobraBehavior : MonoBehaviour {
 		if(!Network.isServer && !Network.isClient) {
 			bossBar.BroadcastMessage("deleteBar", SendMessageOptions.DontRequireReceiver);
 			music.SendMessage("stopBossSong", SendMessageOptions.DontRequireReceiver);
-			Destroy(((Component) this).gameObject);
+			Destroy(gameObject);
 		}
 		else {
 			print("bar should have been deleted");
 			bossBar.GetComponent<NetworkView>().RPC("deleteBar", RPCMode.All);
 			music.GetComponent<NetworkView>().RPC("stopBossSong", RPCMode.All);
-			((Component) this).GetComponent<NetworkView>().RPC("doDestroy", RPCMode.All);
+			GetComponent<NetworkView>().RPC("doDestroy", RPCMode.All);
 		}
 	}
 
 	[RPC]
 	public void doDestroy (){
-		Destroy(((Component) this).gameObject);
+		Destroy(gameObject);
 	}
 
 	public IEnumerator resetHurt (){
@@ -351,14 +351,14 @@ public class cobraBehavior : MonoBehaviour {
 	/// </summary>
 	public IEnumerator materialChange (){
 		Texture lastTxtr1;
-		lastTxtr1 = ((Component) this).GetComponent<Renderer>().material.mainTexture;
-		((Component)((Component) this).transform).GetComponent<Renderer>().material = hurtMaterial;
-		((Component) this).GetComponent<Renderer>().material.mainTexture = lastTxtr1;
+		lastTxtr1 = GetComponent<Renderer>().material.mainTexture;
+		transform.GetComponent<Renderer>().material = hurtMaterial;
+		GetComponent<Renderer>().material.mainTexture = lastTxtr1;
 		yield return new WaitForSeconds(0.1f);
 		Texture lastTxtr2;
-		lastTxtr2 = ((Component) this).GetComponent<Renderer>().material.mainTexture;
-		((Component)((Component) this).transform).GetComponent<Renderer>().material = origMaterial;
-		((Component) this).GetComponent<Renderer>().material.mainTexture = lastTxtr2;
+		lastTxtr2 = GetComponent<Renderer>().material.mainTexture;
+		transform.GetComponent<Renderer>().material = origMaterial;
+		GetComponent<Renderer>().material.mainTexture = lastTxtr2;
 	}
 
 	public void newTarget( GameObject other  ){
@@ -399,13 +399,13 @@ public class cobraBehavior : MonoBehaviour {
 	public IEnumerator stalactiteHit (){
 		isDazed = true;
 		if(hurtSound != null) {
-			((Component) this).GetComponent<AudioSource>().PlayOneShot(hurtSound);
+			GetComponent<AudioSource>().PlayOneShot(hurtSound);
 		}
 		if(Network.isServer || Network.isClient) {
-			((Component) this).GetComponent<NetworkView>().RPC("gotDazed", RPCMode.All);
+			GetComponent<NetworkView>().RPC("gotDazed", RPCMode.All);
 		}
 		else {
-			((Component) this).BroadcastMessage("gotDazed", SendMessageOptions.DontRequireReceiver);
+			BroadcastMessage("gotDazed", SendMessageOptions.DontRequireReceiver);
 		}
 		yield return new WaitForSeconds(0.15f);
 		GameObject cam = GameObject.Find("001 - Camera");
@@ -434,7 +434,7 @@ public class cobraBehavior : MonoBehaviour {
 		if(target != null) {
 			isWalking = false;
 			Vector3 newPos = target.transform.position;
-			if(!(newPos.x >= ((Component) this).transform.position.x)) {
+			if(!(newPos.x >= transform.position.x)) {
 				goingLeft = true;
 				goingRight = false;
 			}
@@ -455,10 +455,10 @@ public class cobraBehavior : MonoBehaviour {
 				goTime = 0;
 			}
 			if(Network.isServer || Network.isClient) {
-				((Component) this).GetComponent<NetworkView>().RPC("doAttack", RPCMode.All);
+				GetComponent<NetworkView>().RPC("doAttack", RPCMode.All);
 			}
 			else {
-				((Component) this).BroadcastMessage("doAttack", SendMessageOptions.DontRequireReceiver);
+				BroadcastMessage("doAttack", SendMessageOptions.DontRequireReceiver);
 			}
 			isAttacking = true;
 			isWalking = false;

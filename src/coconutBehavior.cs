@@ -16,7 +16,7 @@ public class coconutBehavior : MonoBehaviour
 
 	public virtual void Start()
 	{
-		controller = (CharacterController)((Component) this).GetComponent(typeof(CharacterController));
+		controller = (CharacterController)GetComponent(typeof(CharacterController));
 	}
 
 	public virtual void Update()
@@ -53,19 +53,19 @@ public class coconutBehavior : MonoBehaviour
 		// Clients never destroy the coconut. On the server, Network.Destroy removes it.
 		if (!Network.isServer && !Network.isClient)
 		{
-			if ((UnityEngine.Object)breakParticle != (UnityEngine.Object)null)
+			if (breakParticle != null)
 			{
-				UnityEngine.Object.Instantiate(breakParticle, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f));
+				UnityEngine.Object.Instantiate(breakParticle, transform.position, Quaternion.Euler(0f, 0f, 0f));
 			}
-			UnityEngine.Object.Destroy(((Component) this).gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		else if (Network.isServer)
 		{
-			if ((UnityEngine.Object)breakParticle != (UnityEngine.Object)null)
+			if (breakParticle != null)
 			{
-				Network.Instantiate(breakParticle, ((Component) this).transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
+				Network.Instantiate(breakParticle, transform.position, Quaternion.Euler(0f, 0f, 0f), 0);
 			}
-			Network.Destroy(((Component) this).gameObject);
+			Network.Destroy(gameObject);
 		}
 	}
 }

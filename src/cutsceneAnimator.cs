@@ -35,7 +35,7 @@ public class cutsceneAnimator : MonoBehaviour
 		if (!loop)
 		{
 			yield return new WaitForSeconds(delay);
-			((Component) this).BroadcastMessage("turnOffLoop");
+			BroadcastMessage("turnOffLoop");
 			canAnimate = true;
 		}
 		print(animationName + " started");
@@ -49,14 +49,14 @@ public class cutsceneAnimator : MonoBehaviour
 			// The upper bound stops i from indexing past the last frame.
 			if (counter > (float)i && counter < (float)((Array)frames).Length)
 			{
-				((Component) this).GetComponent<Renderer>().material.mainTexture = frames[i];
+				GetComponent<Renderer>().material.mainTexture = frames[i];
 				i++;
 			}
 			if (!(counter < (float)((Array)frames).Length))
 			{
 				if (!loop)
 				{
-					((Component) this).BroadcastMessage("turnOnLoop");
+					BroadcastMessage("turnOnLoop");
 					((Behaviour) this).enabled = false;
 				}
 				else

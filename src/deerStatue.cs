@@ -56,11 +56,11 @@ public class deerStatue : MonoBehaviour
 		}
 		if (!eyesActive)
 		{
-			((Component) this).GetComponent<Renderer>().material = offMat;
+			GetComponent<Renderer>().material = offMat;
 		}
 		else
 		{
-			((Component) this).GetComponent<Renderer>().material = onMat;
+			GetComponent<Renderer>().material = onMat;
 		}
 		chargeParticle.GetComponent<ParticleSystem>().Stop();
 	}
@@ -74,7 +74,7 @@ public class deerStatue : MonoBehaviour
 			// timer.
 			if (activateCounter > 2f)
 			{
-				((Component) this).GetComponent<Renderer>().material = onMat;
+				GetComponent<Renderer>().material = onMat;
 				chargeParticle.GetComponent<ParticleSystem>().Stop();
 				// Needs an object at this exact path, because Find returns null otherwise.
 				GameObject.Find("001 - Camera/Gameplay Camera").SendMessage("startShaking", 2f, SendMessageOptions.DontRequireReceiver);
@@ -87,7 +87,7 @@ public class deerStatue : MonoBehaviour
 				}
 				else
 				{
-					((Component) this).GetComponent<NetworkView>().RPC("updatePowers", RPCMode.All);
+					GetComponent<NetworkView>().RPC("updatePowers", RPCMode.All);
 				}
 			}
 		}
@@ -96,7 +96,7 @@ public class deerStatue : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		// Objects tagged "invisible" count as the player here.
-		if ((((Component) other).tag == "Player" && canUse) || (((Component) other).tag == "invisible" && canUse))
+		if ((other.tag == "Player" && canUse) || (other.tag == "invisible" && canUse))
 		{
 			isActivating = true;
 			chargeParticle.GetComponent<ParticleSystem>().Play();
@@ -105,7 +105,7 @@ public class deerStatue : MonoBehaviour
 
 	public virtual void OnTriggerExit(Collider other)
 	{
-		if (((Component) other).tag == "Player" || ((Component) other).tag == "invisible")
+		if (other.tag == "Player" || other.tag == "invisible")
 		{
 			isActivating = false;
 			chargeParticle.GetComponent<ParticleSystem>().Stop();
@@ -116,9 +116,9 @@ public class deerStatue : MonoBehaviour
 	public virtual void OnTriggerStay(Collider other)
 	{
 		// Enemies inside the trigger are sent gotHit with 100 on every physics step.
-		if (((Component) other).tag == "Enemy")
+		if (other.tag == "Enemy")
 		{
-			((Component) other).SendMessage("gotHit", 100, SendMessageOptions.DontRequireReceiver);
+			other.SendMessage("gotHit", 100, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -140,7 +140,7 @@ public class deerStatue : MonoBehaviour
 				if (firstPower == 0)
 				{
 					GameObject tutorialBox = GameObject.Find("tutorialBox");
-					if ((UnityEngine.Object)tutorialBox != (UnityEngine.Object)null)
+					if (tutorialBox != null)
 					{
 						tutorialBox.BroadcastMessage("setTutorial", new Vector2(9f, 4f), SendMessageOptions.DontRequireReceiver);
 						PlayerPrefs.SetInt("firstPower" + saveNum, 1);

@@ -22,14 +22,14 @@ public class delayActivate : MonoBehaviour
 		// again after a second delay, 2 × delay in total.
 		if (activate)
 		{
-			((Component) this).GetComponent<Renderer>().enabled = false;
+			GetComponent<Renderer>().enabled = false;
 			yield return new WaitForSeconds(delay);
-			((Component) this).GetComponent<Renderer>().enabled = true;
+			GetComponent<Renderer>().enabled = true;
 		}
 		if (deactivate)
 		{
 			yield return new WaitForSeconds(delay);
-			((Component) this).GetComponent<Renderer>().enabled = false;
+			GetComponent<Renderer>().enabled = false;
 		}
 	}
 }

@@ -31,8 +31,8 @@ public class lobbyDeer : MonoBehaviour
 	public virtual void Start()
 	{
 		// Keeps the starting x scale so flipping only changes its sign, not its size.
-		origX = ((Component)this).transform.localScale.x;
-		controller = (CharacterController)((Component)this).GetComponent(typeof(CharacterController));
+		origX = transform.localScale.x;
+		controller = (CharacterController)GetComponent(typeof(CharacterController));
 	}
 	
 	public virtual void Update()
@@ -58,9 +58,9 @@ public class lobbyDeer : MonoBehaviour
 			Vector3 newScale;
 			
 			num = -origX;
-			localScale = ((Component)this).transform.localScale;
+			localScale = transform.localScale;
 			localScale.x = num;
-			((Component)this).transform.localScale = newScale = localScale;
+			transform.localScale = newScale = localScale;
 		}
 		if(controller.velocity.x > 0)
 		{
@@ -69,9 +69,9 @@ public class lobbyDeer : MonoBehaviour
 			Vector3 newScale_2;
 			
 			num_2 = origX;
-			localScale_2 = ((Component)this).transform.localScale;
+			localScale_2 = transform.localScale;
 			localScale_2.x = num_2;
-			((Component)this).transform.localScale = newScale_2 = localScale_2;
+			transform.localScale = newScale_2 = localScale_2;
 			
 		}
 	
@@ -83,7 +83,7 @@ public class lobbyDeer : MonoBehaviour
 			oldVel.x = -8;
 			vel.x = -8;
 			goTime = 1;
-			if(((Component)this).transform.position.x < 7.75)
+			if(transform.position.x < 7.75)
 			{
 				goingLeft = false;
 				vel.x = 0;
@@ -97,7 +97,7 @@ public class lobbyDeer : MonoBehaviour
 			oldVel.x = 8;
 			vel.x = 8;
 			goTime = 1;
-			if(((Component)this).transform.position.x > -11.75)
+			if(transform.position.x > -11.75)
 			{
 				goingRight = false;
 				vel.x = 0;
@@ -123,9 +123,9 @@ public class lobbyDeer : MonoBehaviour
 			// the loop restarts once it passes the array length.
 			if(counter < runTextures.Length && counter > i)
 			{
-				if(((Component)this).GetComponent<Renderer>().material.mainTexture != runTextures[i])
+				if(GetComponent<Renderer>().material.mainTexture != runTextures[i])
 				{
-					((Component)this).GetComponent<Renderer>().material.mainTexture = runTextures[i];
+					GetComponent<Renderer>().material.mainTexture = runTextures[i];
 					i++;
 				}
 				
@@ -145,9 +145,9 @@ public class lobbyDeer : MonoBehaviour
 			counter += Time.deltaTime * 8f;
 			if(counter < idleTextures.Length && counter > i)
 			{
-				if(((Component)this).GetComponent<Renderer>().material.mainTexture != idleTextures[i])
+				if(GetComponent<Renderer>().material.mainTexture != idleTextures[i])
 				{
-					((Component)this).GetComponent<Renderer>().material.mainTexture = idleTextures[i];
+					GetComponent<Renderer>().material.mainTexture = idleTextures[i];
 					i++;
 				}
 				

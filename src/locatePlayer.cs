@@ -27,7 +27,7 @@ public class locatePlayer : MonoBehaviour
 		// own HUD.
 		if(Network.isServer || Network.isClient)
 		{
-			if(((Component)this).GetComponent<NetworkView>().isMine == false)
+			if(GetComponent<NetworkView>().isMine == false)
 			{
 				Destroy(this);
 			}
@@ -53,7 +53,7 @@ public class locatePlayer : MonoBehaviour
 		}
 		
 		// Drops a target that is this player itself, so it never points at itself.
-		if(target == ((Component)((Component)this).transform).gameObject)
+		if(target == transform.gameObject)
 		{
 			target = null;
 		}
@@ -63,7 +63,7 @@ public class locatePlayer : MonoBehaviour
 
 			if(usingLeft == false)
 			{
-				if(target.transform.position.x < ((Component)this).transform.position.x - 20)
+				if(target.transform.position.x < transform.position.x - 20)
 				{
 					usingLeft = true;
 					turnOnLeft();
@@ -72,7 +72,7 @@ public class locatePlayer : MonoBehaviour
 			
 			if(usingRight == false)
 			{
-				if(target.transform.position.x > ((Component)this).transform.position.x + 20)
+				if(target.transform.position.x > transform.position.x + 20)
 				{
 					usingRight = true;
 					turnOnRight();
@@ -81,7 +81,7 @@ public class locatePlayer : MonoBehaviour
 			
 			if(usingLeft == true)
 			{
-				if(target.transform.position.x > ((Component)this).transform.position.x - 20)
+				if(target.transform.position.x > transform.position.x - 20)
 				{
 					usingLeft = false;
 					turnOffLeft();
@@ -90,7 +90,7 @@ public class locatePlayer : MonoBehaviour
 			
 			if(usingRight == true)
 			{
-				if(target.transform.position.x < ((Component)this).transform.position.x + 20)
+				if(target.transform.position.x < transform.position.x + 20)
 				{
 					usingRight = false;
 					turnOffRight();
@@ -99,7 +99,7 @@ public class locatePlayer : MonoBehaviour
 			
 			
 			float distance;
-			distance = target.transform.position.x - ((Component)this).transform.position.x;
+			distance = target.transform.position.x - transform.position.x;
 			if(distance < 0){distance *= -1;}
 			if(distance < 4 && usingName == false)
 			{
@@ -129,7 +129,7 @@ public class locatePlayer : MonoBehaviour
 		players = GameObject.FindGameObjectsWithTag("Player");
 		for(; i < players.Length; i++)
 		{
-			if(players[i] != ((Component)((Component)this).transform).gameObject)
+			if(players[i] != transform.gameObject)
 			{
 				target = players[i];
 			}
@@ -158,11 +158,11 @@ public class locatePlayer : MonoBehaviour
 
 	public virtual void turnOnName()
 	{
-		((Component)this).BroadcastMessage("turnNameOn",SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage("turnNameOn",SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void turnOffName()
 	{
-		((Component)this).BroadcastMessage("turnNameOff",SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage("turnNameOff",SendMessageOptions.DontRequireReceiver);
 	}
 }

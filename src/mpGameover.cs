@@ -31,16 +31,16 @@ public class mpGameover : MonoBehaviour
 			// The stats come from the host's own slot 0 (keys ending in "0"), not from each
 			// client's.
 			traveledFloat = PlayerPrefs.GetFloat("playerDistance");
-			((Component)this).GetComponent<NetworkView>().RPC("updateTraveled",RPCMode.AllBuffered,new object[]{traveledFloat});
+			GetComponent<NetworkView>().RPC("updateTraveled",RPCMode.AllBuffered,new object[]{traveledFloat});
 			
 			powersInt = PlayerPrefs.GetInt("darkPowerRank0") + PlayerPrefs.GetInt("lightPowerRank0");
-			((Component)this).GetComponent<NetworkView>().RPC("updatePowers",RPCMode.AllBuffered,new object[]{powersInt});
+			GetComponent<NetworkView>().RPC("updatePowers",RPCMode.AllBuffered,new object[]{powersInt});
 			
 			skillsInt = PlayerPrefs.GetInt("dashPower0") + PlayerPrefs.GetInt("jumpPower0") + PlayerPrefs.GetInt("razorPower0") + PlayerPrefs.GetInt("antlerPower0");
-			((Component)this).GetComponent<NetworkView>().RPC("updateSkills",RPCMode.AllBuffered,new object[]{skillsInt});
+			GetComponent<NetworkView>().RPC("updateSkills",RPCMode.AllBuffered,new object[]{skillsInt});
 			
 			enemiesInt = PlayerPrefs.GetInt("enemyCount0");
-			((Component)this).GetComponent<NetworkView>().RPC("updateEnemies",RPCMode.AllBuffered,new object[]{enemiesInt});
+			GetComponent<NetworkView>().RPC("updateEnemies",RPCMode.AllBuffered,new object[]{enemiesInt});
 			
 			
 			
@@ -80,7 +80,7 @@ public class mpGameover : MonoBehaviour
 			// powers, 2 skills and 100 kills gives 12.5 each, 50 in all.
 			totalScore = distanceVariable + powerVariable + skillVariable + enemyVariable;
 			
-			((Component)this).GetComponent<NetworkView>().RPC("updateScore",RPCMode.AllBuffered,new object[]{totalScore});
+			GetComponent<NetworkView>().RPC("updateScore",RPCMode.AllBuffered,new object[]{totalScore});
 			
 		}
 		

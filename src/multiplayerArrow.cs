@@ -15,7 +15,7 @@ public class multiplayerArrow : MonoBehaviour
 
 	public virtual void Start()
 	{
-		origPos = ((Component)this).transform.position.x;
+		origPos = transform.position.x;
 	}
 
 	public virtual void Update()
@@ -30,9 +30,9 @@ public class multiplayerArrow : MonoBehaviour
 		Vector3 newPos;
 		
 		xPos = position;
-		position_2 = ((Component)this).transform.localPosition;
+		position_2 = transform.localPosition;
 		position_2.x = xPos;
-		((Component)this).transform.localPosition = newPos = position_2;
+		transform.localPosition = newPos = position_2;
 
 	}
 
@@ -44,7 +44,7 @@ public class multiplayerArrow : MonoBehaviour
 	{
 		if(leftArrow == true)
 		{
-			((Behaviour)((Component)this).GetComponent<GUITexture>()).enabled = true;
+			((Behaviour)GetComponent<GUITexture>()).enabled = true;
 		}
 	}
 
@@ -52,7 +52,7 @@ public class multiplayerArrow : MonoBehaviour
 	{
 		if(leftArrow == true)
 		{
-			((Behaviour)((Component)this).GetComponent<GUITexture>()).enabled = false;
+			((Behaviour)GetComponent<GUITexture>()).enabled = false;
 		}
 	}
 
@@ -60,7 +60,7 @@ public class multiplayerArrow : MonoBehaviour
 	{
 		if(rightArrow == true)
 		{
-			((Behaviour)((Component)this).GetComponent<GUITexture>()).enabled = true;
+			((Behaviour)GetComponent<GUITexture>()).enabled = true;
 		}
 	}
 
@@ -68,7 +68,7 @@ public class multiplayerArrow : MonoBehaviour
 	{
 		if(rightArrow == true)
 		{
-			((Behaviour)((Component)this).GetComponent<GUITexture>()).enabled = false;
+			((Behaviour)GetComponent<GUITexture>()).enabled = false;
 		}
 	}
 }

@@ -14,26 +14,26 @@ public class stalactite : MonoBehaviour {
 	float counter;
 
 	public void Start (){
-		controller = ((CharacterController)((Component) this).GetComponent(typeof(CharacterController)));
-		origY = ((Component) this).transform.position.y;
-		origX = ((Component) this).transform.position.x;
+		controller = ((CharacterController)GetComponent(typeof(CharacterController)));
+		origY = transform.position.y;
+		origX = transform.position.x;
 	}
 
 	public void Update (){
 		if(!falling) {
 			goTime += (Time.deltaTime / 2);
 			// Before falling, the stalactite eases toward 2 units below its start position.
-			float y = Mathf.Lerp(((Component) this).transform.position.y, (origY - 2), goTime);
-			Vector3 position = ((Component) this).transform.position;
+			float y = Mathf.Lerp(transform.position.y, (origY - 2), goTime);
+			Vector3 position = transform.position;
 			position.y = y;
-			((Component) this).transform.position = position;
+			transform.position = position;
 		}
 		if(shaking) {
 			// The shake oscillates ±0.1 around the original x.
 			float x = (origX + (Mathf.Sin((30 * Time.time)) / 10));
-			Vector3 position = ((Component) this).transform.position;
+			Vector3 position = transform.position;
 			position.x = x;
-			((Component) this).transform.position = position;
+			transform.position = position;
 		}
 		if(falling) {
 			vel.y = vel.y - (Time.deltaTime * 50);
@@ -41,8 +41,8 @@ public class stalactite : MonoBehaviour {
 			counter += Time.deltaTime;
 			// A falling stalactite that hits nothing within 3 seconds breaks by itself.
 			if(!(counter <= 3)) {
-				Instantiate(breakParticle, ((Component) this).transform.position, Quaternion.Euler(0, 0, 0));
-				Destroy(((Component) this).gameObject);
+				Instantiate(breakParticle, transform.position, Quaternion.Euler(0, 0, 0));
+				Destroy(gameObject);
 			}
 		}
 	}
@@ -57,25 +57,25 @@ public class stalactite : MonoBehaviour {
 	public IEnumerator OnTriggerEnter( Collider other  ){
 		// Ignores collisions with everything it touches, so it falls through objects and only
 		// reacts through triggers.
-		if(((Component) other).GetComponent<Collider>() != null && ((Component) other).GetComponent<Collider>() != ((Component) this).GetComponent<Collider>()) {
-			Physics.IgnoreCollision(((Component) other).GetComponent<Collider>(), ((Component) this).GetComponent<Collider>());
+		if(other.GetComponent<Collider>() != null && other.GetComponent<Collider>() != GetComponent<Collider>()) {
+			Physics.IgnoreCollision(other.GetComponent<Collider>(), GetComponent<Collider>());
 		}
-		if(((Component) other).tag == "Player" || ((Component) other).tag == "invisible") {
+		if(other.tag == "Player" || other.tag == "invisible") {
 			shaking = true;
 			yield return new WaitForSeconds(2);
 			shaking = false;
 			falling = true;
 		}
 		if(((Object) other).name == "stalactiteStopper") {
-			Instantiate(breakParticle, ((Component) this).transform.position, Quaternion.Euler(0, 0, 0));
-			Destroy(((Component) this).gameObject);
+			Instantiate(breakParticle, transform.position, Quaternion.Euler(0, 0, 0));
+			Destroy(gameObject);
 		}
 		// Hitting the boss's head trigger dazes the cobra through its parent. This is the only way
 		// to make it vulnerable.
 		if(((Object) other).name == "headTrigger") {
-			((Component)((Component) other).transform.parent).BroadcastMessage("stalactiteHit", SendMessageOptions.DontRequireReceiver);
-			Instantiate(breakParticle, ((Component) this).transform.position, Quaternion.Euler(0, 0, 0));
-			Destroy(((Component) this).gameObject);
+			other.transform.parent.BroadcastMessage("stalactiteHit", SendMessageOptions.DontRequireReceiver);
+			Instantiate(breakParticle, transform.position, Quaternion.Euler(0, 0, 0));
+			Destroy(gameObject);
 		}
 	}
 

@@ -31,7 +31,7 @@ public class tutorialManager : MonoBehaviour
 		// A value of 1 turns the whole hint box off, so later triggers find nothing to message.
 		if (foo == 1)
 		{
-			((Component)this).gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -61,20 +61,20 @@ public class tutorialManager : MonoBehaviour
 		{
 			// The box rises 1.5 per second and stops at 0.5, about 0.33 s. The text rises at 3 per
 			// second, reaching about 1 by then.
-			float alpha = ((Component)this).GetComponent<GUITexture>().color.a + Time.deltaTime * 1.5f;
-			Color boxColor = ((Component)this).GetComponent<GUITexture>().color;
+			float alpha = GetComponent<GUITexture>().color.a + Time.deltaTime * 1.5f;
+			Color boxColor = GetComponent<GUITexture>().color;
 			boxColor.a = alpha;
-			((Component)this).GetComponent<GUITexture>().color = boxColor;
-			alpha = ((Component)line1).GetComponent<GUIText>().color.a + Time.deltaTime * 3;
-			Color line1Color = ((Component)line1).GetComponent<GUIText>().color;
+			GetComponent<GUITexture>().color = boxColor;
+			alpha = line1.GetComponent<GUIText>().color.a + Time.deltaTime * 3;
+			Color line1Color = line1.GetComponent<GUIText>().color;
 			line1Color.a = alpha;
-			((Component)line1).GetComponent<GUIText>().color = line1Color;
+			line1.GetComponent<GUIText>().color = line1Color;
 			// line2 copies line1's alpha so both lines always match.
-			alpha = ((Component)line1).GetComponent<GUIText>().color.a;
-			Color line2Color = ((Component)line2).GetComponent<GUIText>().color;
+			alpha = line1.GetComponent<GUIText>().color.a;
+			Color line2Color = line2.GetComponent<GUIText>().color;
 			line2Color.a = alpha;
-			((Component)line2).GetComponent<GUIText>().color = line2Color;
-			if (((Component)this).GetComponent<GUITexture>().color.a >= 0.5f)
+			line2.GetComponent<GUIText>().color = line2Color;
+			if (GetComponent<GUITexture>().color.a >= 0.5f)
 			{
 				fadeIn = false;
 				StartCoroutine_Auto(setFadeOut());
@@ -82,21 +82,21 @@ public class tutorialManager : MonoBehaviour
 		}
 		if (fadeOut)
 		{
-			float alpha = ((Component)this).GetComponent<GUITexture>().color.a - Time.deltaTime * 1.5f;
-			Color boxColor = ((Component)this).GetComponent<GUITexture>().color;
+			float alpha = GetComponent<GUITexture>().color.a - Time.deltaTime * 1.5f;
+			Color boxColor = GetComponent<GUITexture>().color;
 			boxColor.a = alpha;
-			((Component)this).GetComponent<GUITexture>().color = boxColor;
-			alpha = ((Component)line1).GetComponent<GUIText>().color.a - Time.deltaTime * 3;
-			Color line1Color = ((Component)line1).GetComponent<GUIText>().color;
+			GetComponent<GUITexture>().color = boxColor;
+			alpha = line1.GetComponent<GUIText>().color.a - Time.deltaTime * 3;
+			Color line1Color = line1.GetComponent<GUIText>().color;
 			line1Color.a = alpha;
-			((Component)line1).GetComponent<GUIText>().color = line1Color;
-			alpha = ((Component)line1).GetComponent<GUIText>().color.a;
-			Color line2Color = ((Component)line2).GetComponent<GUIText>().color;
+			line1.GetComponent<GUIText>().color = line1Color;
+			alpha = line1.GetComponent<GUIText>().color.a;
+			Color line2Color = line2.GetComponent<GUIText>().color;
 			line2Color.a = alpha;
-			((Component)line2).GetComponent<GUIText>().color = line2Color;
+			line2.GetComponent<GUIText>().color = line2Color;
 			// canFade is freed only once the box is fully gone, so a new hint cannot cut into a
 			// fade.
-			if (((Component)this).GetComponent<GUITexture>().color.a <= 0)
+			if (GetComponent<GUITexture>().color.a <= 0)
 			{
 				fadeOut = false;
 				canFade = true;
@@ -140,36 +140,36 @@ public class tutorialManager : MonoBehaviour
 				prePrepTutorial(5);
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "按Y进入菜单";
-					((Component)line2).GetComponent<GUIText>().text = "管理物品和技能";
+					line1.GetComponent<GUIText>().text = "按Y进入菜单";
+					line2.GetComponent<GUIText>().text = "管理物品和技能";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "按左上角的标记";
-					((Component)line2).GetComponent<GUIText>().text = "打开菜单";
+					line1.GetComponent<GUIText>().text = "按左上角的标记";
+					line2.GetComponent<GUIText>().text = "打开菜单";
 				}
 			}
 			if (type.x == 2)
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "朝敌人移动，按X键";
-					((Component)line2).GetComponent<GUIText>().text = "发动攻击。";
+					line1.GetComponent<GUIText>().text = "朝敌人移动，按X键";
+					line2.GetComponent<GUIText>().text = "发动攻击。";
 				}
 				else
 				{
 					if (usingSwipe)
 					{
-						((Component)line1).GetComponent<GUIText>().text = "在屏幕中央左右滑动，";
-						((Component)line2).GetComponent<GUIText>().text = "发动攻击。";
+						line1.GetComponent<GUIText>().text = "在屏幕中央左右滑动，";
+						line2.GetComponent<GUIText>().text = "发动攻击。";
 					}
 					if (usingButton)
 					{
 						// The object is looked up by path on every call. If it is missing, Find
 						// returns null and this call throws.
 						GameObject.Find("GUI/skill-mobile").SendMessage("doFlash", SendMessageOptions.DontRequireReceiver);
-						((Component)line1).GetComponent<GUIText>().text = "朝敌人移动，按s键";
-						((Component)line2).GetComponent<GUIText>().text = "发动攻击。";
+						line1.GetComponent<GUIText>().text = "朝敌人移动，按s键";
+						line2.GetComponent<GUIText>().text = "发动攻击。";
 					}
 				}
 			}
@@ -177,105 +177,105 @@ public class tutorialManager : MonoBehaviour
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "按下控制器来";
+					line1.GetComponent<GUIText>().text = "按下控制器来";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "点击屏幕中央";
+					line1.GetComponent<GUIText>().text = "点击屏幕中央";
 				}
-				((Component)line2).GetComponent<GUIText>().text = "获取食物补充体力";
+				line2.GetComponent<GUIText>().text = "获取食物补充体力";
 			}
 			if (type.x == 4)
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "按下控制器来";
+					line1.GetComponent<GUIText>().text = "按下控制器来";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "点击屏幕中央";
+					line1.GetComponent<GUIText>().text = "点击屏幕中央";
 				}
-				((Component)line2).GetComponent<GUIText>().text = "与别人交流";
+				line2.GetComponent<GUIText>().text = "与别人交流";
 			}
 			if (type.x == 5)
 			{
 				prePrepTutorial(6);
-				((Component)line1).GetComponent<GUIText>().text = "在菜单的1-6个槽里分配";
-				((Component)line2).GetComponent<GUIText>().text = "物品和力量。";
+				line1.GetComponent<GUIText>().text = "在菜单的1-6个槽里分配";
+				line2.GetComponent<GUIText>().text = "物品和力量。";
 			}
 			if (type.x == 6)
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "使用缓冲器来选择物品";
+					line1.GetComponent<GUIText>().text = "使用缓冲器来选择物品";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "按1-6来选择物品和";
+					line1.GetComponent<GUIText>().text = "按1-6来选择物品和";
 				}
 				if (connected)
 				{
-					((Component)line2).GetComponent<GUIText>().text = "力量。按B使用";
+					line2.GetComponent<GUIText>().text = "力量。按B使用";
 				}
 				else
 				{
 					GameObject.Find("GUI/power-mobile").SendMessage("doTextureFlash", SendMessageOptions.DontRequireReceiver);
-					((Component)line2).GetComponent<GUIText>().text = "力量。";
+					line2.GetComponent<GUIText>().text = "力量。";
 				}
 			}
 			if (type.x == 7)
 			{
 				prePrepTutorial(8);
-				((Component)line1).GetComponent<GUIText>().text = "你死后将如婴儿一般重生！";
-				((Component)line2).GetComponent<GUIText>().text = "请让他们活着！";
+				line1.GetComponent<GUIText>().text = "你死后将如婴儿一般重生！";
+				line2.GetComponent<GUIText>().text = "请让他们活着！";
 			}
 			if (type.x == 8)
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "在婴儿附近按下操纵按钮，";
-					((Component)line2).GetComponent<GUIText>().text = "令他们坐下。";
+					line1.GetComponent<GUIText>().text = "在婴儿附近按下操纵按钮，";
+					line2.GetComponent<GUIText>().text = "令他们坐下。";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "当你靠近婴儿的时候，点击";
-					((Component)line2).GetComponent<GUIText>().text = "屏幕中央，令他们坐下";
+					line1.GetComponent<GUIText>().text = "当你靠近婴儿的时候，点击";
+					line2.GetComponent<GUIText>().text = "屏幕中央，令他们坐下";
 				}
 			}
 			if (type.x == 9)
 			{
 				prePrepTutorial(10);
-				((Component)line1).GetComponent<GUIText>().text = "分配力量到菜单";
-				((Component)line2).GetComponent<GUIText>().text = "力量槽的其中之一。";
+				line1.GetComponent<GUIText>().text = "分配力量到菜单";
+				line2.GetComponent<GUIText>().text = "力量槽的其中之一。";
 			}
 			if (type.x == 10)
 			{
 				if (connected)
 				{
-					((Component)line1).GetComponent<GUIText>().text = "使用缓冲器来选择力量，";
+					line1.GetComponent<GUIText>().text = "使用缓冲器来选择力量，";
 				}
 				else
 				{
-					((Component)line1).GetComponent<GUIText>().text = "点击下面的金箭，";
+					line1.GetComponent<GUIText>().text = "点击下面的金箭，";
 				}
 				if (connected)
 				{
-					((Component)line2).GetComponent<GUIText>().text = "再按B使用";
+					line2.GetComponent<GUIText>().text = "再按B使用";
 				}
 				else
 				{
-					((Component)line2).GetComponent<GUIText>().text = "选择槽来放物品/力量。";
+					line2.GetComponent<GUIText>().text = "选择槽来放物品/力量。";
 				}
 			}
 			if (type.x == 11)
 			{
-				((Component)line1).GetComponent<GUIText>().text = "已找到第一个圣髑";
-				((Component)line2).GetComponent<GUIText>().text = "可放入祭坛";
+				line1.GetComponent<GUIText>().text = "已找到第一个圣髑";
+				line2.GetComponent<GUIText>().text = "可放入祭坛";
 			}
 			if (type.x == 12)
 			{
-				((Component)line1).GetComponent<GUIText>().text = "可重生一次，";
-				((Component)line2).GetComponent<GUIText>().text = "与母鹿交配后。";
+				line1.GetComponent<GUIText>().text = "可重生一次，";
+				line2.GetComponent<GUIText>().text = "与母鹿交配后。";
 			}
 			fadeIn = true;
 		}
@@ -299,17 +299,17 @@ public class tutorialManager : MonoBehaviour
 		fadeOut = false;
 		canFade = true;
 		float alpha = 0;
-		Color boxColor = ((Component)this).GetComponent<GUITexture>().color;
+		Color boxColor = GetComponent<GUITexture>().color;
 		boxColor.a = alpha;
-		((Component)this).GetComponent<GUITexture>().color = boxColor;
+		GetComponent<GUITexture>().color = boxColor;
 		alpha = 0;
-		Color line1Color = ((Component)line1).GetComponent<GUIText>().color;
+		Color line1Color = line1.GetComponent<GUIText>().color;
 		line1Color.a = alpha;
-		((Component)line1).GetComponent<GUIText>().color = line1Color;
+		line1.GetComponent<GUIText>().color = line1Color;
 		alpha = 0;
-		Color line2Color = ((Component)line2).GetComponent<GUIText>().color;
+		Color line2Color = line2.GetComponent<GUIText>().color;
 		line2Color.a = alpha;
-		((Component)line2).GetComponent<GUIText>().color = line2Color;
+		line2.GetComponent<GUIText>().color = line2Color;
 	}
 
 	public virtual void prePrepTutorial(int type)

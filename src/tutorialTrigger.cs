@@ -17,7 +17,7 @@ public class tutorialTrigger : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if (((Component)other).tag == "Player" || ((Component)other).tag == "invisible")
+		if (other.tag == "Player" || other.tag == "invisible")
 		{
 			GameObject tutorialManager = GameObject.Find("tutorialBox");
 			if (tutorialManager != null)
@@ -25,7 +25,7 @@ public class tutorialTrigger : MonoBehaviour
 				tutorialManager.SendMessage("setTutorial", (object)new Vector2((float)tutorialType, delay), SendMessageOptions.DontRequireReceiver);
 				// The zone is destroyed only when the box exists. Otherwise it stays and fires
 				// again on the next entry.
-				UnityEngine.Object.Destroy(((Component)this).gameObject);
+				UnityEngine.Object.Destroy(gameObject);
 			}
 		}
 	}

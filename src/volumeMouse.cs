@@ -35,22 +35,22 @@ public class volumeMouse : MonoBehaviour
 		if (draggingVolume)
 		{
 			float mouseX = Input.mousePosition.x / Screen.width;
-			Vector3 pos = ((Component)this).transform.position;
+			Vector3 pos = transform.position;
 			pos.x = mouseX;
-			((Component)this).transform.position = pos;
+			transform.position = pos;
 			// The knob is first set to the raw pointer position, then clamped, so it never stays
 			// outside the track.
 			if (Input.mousePosition.x / Screen.width < 0.3875f)
 			{
-				pos = ((Component)this).transform.position;
+				pos = transform.position;
 				pos.x = 0.3875f;
-				((Component)this).transform.position = pos;
+				transform.position = pos;
 			}
 			if (Input.mousePosition.x / Screen.width > 0.6125f)
 			{
-				pos = ((Component)this).transform.position;
+				pos = transform.position;
 				pos.x = 0.6125f;
-				((Component)this).transform.position = pos;
+				transform.position = pos;
 			}
 		}
 	}
