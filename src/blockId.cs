@@ -37,11 +37,11 @@ public class blockId : MonoBehaviour {
    // With the saved block at 5 and aee at 6, checkBlock receives 9.
    if((playerBlockId<aee))
    {
-    generator.BroadcastMessage("checkBlock", ((int)(aee+3)), SendMessageOptions.DontRequireReceiver);
+    generator.BroadcastMessage("checkBlock", aee+3, SendMessageOptions.DontRequireReceiver);
    }
    if((playerBlockId > aee))
    {
-    generator.BroadcastMessage("checkPreviousBlock", ((int)(aee-3)), SendMessageOptions.DontRequireReceiver);
+    generator.BroadcastMessage("checkPreviousBlock", aee-3, SendMessageOptions.DontRequireReceiver);
    }
    // The new block is saved before siblings run checkForDestroy, because that method reads the
    // saved value back.
@@ -74,11 +74,11 @@ public class blockId : MonoBehaviour {
      {
       if((playerBlockId<aee))
       {
-       generator.BroadcastMessage("checkBlock", ((int)(aee+3)), SendMessageOptions.DontRequireReceiver);
+       generator.BroadcastMessage("checkBlock", aee+3, SendMessageOptions.DontRequireReceiver);
       }
       if((playerBlockId > aee))
       {
-       generator.BroadcastMessage("checkPreviousBlock", ((int)(aee-3)), SendMessageOptions.DontRequireReceiver);
+       generator.BroadcastMessage("checkPreviousBlock", aee-3, SendMessageOptions.DontRequireReceiver);
       }
       playerBlockId = aee;
       PlayerPrefs.SetInt((("playerBlock") + saveNum), aee);
@@ -93,11 +93,11 @@ public class blockId : MonoBehaviour {
       {
        // This branch offsets from aee, as the host branch does. With clientId 4 and aee 5,
        // checkBlock receives 8.
-       generator.BroadcastMessage("checkBlock", ((int)(aee+3)), SendMessageOptions.DontRequireReceiver);
+       generator.BroadcastMessage("checkBlock", aee+3, SendMessageOptions.DontRequireReceiver);
       }
       if((clientId > aee))
       {
-       generator.BroadcastMessage("checkPreviousBlock", ((int)(aee-3)), SendMessageOptions.DontRequireReceiver);
+       generator.BroadcastMessage("checkPreviousBlock", aee-3, SendMessageOptions.DontRequireReceiver);
       }
       clientId = aee;
       PlayerPrefs.SetInt((("clientId") + saveNum), aee);
