@@ -472,18 +472,18 @@ public class mainTerrain : MonoBehaviour {
 						// uniform roll exceeds it. With dark 3 and light 1 the share is 0.25, so
 						// the dark statue is picked about 75% of the time. The equal case sets 0.5
 						// and covers 0/0 when both are 0.
-						float darkMinusLight=lightKarma/(darkKarma+lightKarma);
+						float lightShare=lightKarma/(darkKarma+lightKarma);
 						if (darkKarma==0 && lightKarma!=0) {
-							darkMinusLight=1;
+							lightShare=1;
 						}
 						if (darkKarma!=0 && lightKarma==0) {
-							darkMinusLight=0;
+							lightShare=0;
 						}
 						if (darkKarma==lightKarma) {
-							darkMinusLight=0.5f;
+							lightShare=0.5f;
 						}
 						float chosenOne=Random.Range(0, 1f);
-						if (darkMinusLight<chosenOne) {
+						if (lightShare<chosenOne) {
 							powerPuzzleObj=checkForDarkPower((int)darkPowerRank);
 							if (powerPuzzleObj!=null) {
 								if (!isMultiplayer) {

@@ -104,13 +104,11 @@ private Vector3 idleDir;
 		 	}
 		 }
 
-		// The name carries over from the owl script; it holds the distance from the piranha to its
-		// target.
-		float owlDiff = Vector3.Distance(target.transform.position, transform.position);	
+		float targetDistance = Vector3.Distance(target.transform.position, transform.position);	
 		attackCounter += Time.deltaTime;
 		// A lunge needs the target within 5 units, no more than 1 unit below, the piranha in
 		// water, and at least 1.5 seconds since the last lunge.
-		if(owlDiff < 5)
+		if(targetDistance < 5)
 			if(target.transform.position.y > transform.position.y - 1)
 			if(inWater == true)
 			if(attackCounter > 1.5f)
