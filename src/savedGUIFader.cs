@@ -30,13 +30,11 @@ public class savedGUIFader : MonoBehaviour
 	{
 		float num = 0f;
 		Color color = GetComponent<GUIText>().color;
-		float num2;
-		num2 = (color.a = num);
+		color.a = num;
 		GetComponent<GUIText>().color = color;
 		num = 0f;
 		Color color4 = blackText.color;
-		float num3;
-		num3 = (color4.a = num);
+		color4.a = num;
 		blackText.color = color4;
 	}
 
@@ -55,16 +53,14 @@ public class savedGUIFader : MonoBehaviour
 			Color color5 = GetComponent<GUIText>().color;
 			num = color5.a + Time.deltaTime * 2f;
 			color = GetComponent<GUIText>().color;
-			float num5;
-			num5 = (color.a = num);
+			color.a = num;
 			GetComponent<GUIText>().color = color;
 			Color color8 = GetComponent<GUIText>().color;
 			// The companion alpha is doubled, so it is fully opaque when the main text reaches
 			// 0.5.
 			num2 = color8.a * 2f;
 			color2 = blackText.GetComponent<GUIText>().color;
-			float num6;
-			num6 = (color2.a = num2);
+			color2.a = num2;
 			blackText.GetComponent<GUIText>().color = color2;
 			Color color11 = GetComponent<GUIText>().color;
 			if (!(color11.a < 1f))
@@ -80,14 +76,12 @@ public class savedGUIFader : MonoBehaviour
 			Color color12 = GetComponent<GUIText>().color;
 			num3 = color12.a - Time.deltaTime * 2f;
 			color3 = GetComponent<GUIText>().color;
-			float num7;
-			num7 = (color3.a = num3);
+			color3.a = num3;
 			GetComponent<GUIText>().color = color3;
 			Color color15 = GetComponent<GUIText>().color;
 			num4 = color15.a * 2f;
 			color4 = blackText.GetComponent<GUIText>().color;
-			float num8;
-			num8 = (color4.a = num4);
+			color4.a = num4;
 			blackText.GetComponent<GUIText>().color = color4;
 			if (!(GetComponent<GUIText>().color.a > 0))
 			{

@@ -50,8 +50,7 @@ public class sceneFader : MonoBehaviour
 				Color color = GetComponent<GUITexture>().color;
 				float num = color.a - Time.deltaTime / 5f;
 				Color color2 = GetComponent<GUITexture>().color;
-				float num2;
-				num2 = (color2.a = num);
+				color2.a = num;
 				GetComponent<GUITexture>().color = color2;
 				Color color5 = GetComponent<GUITexture>().color;
 				if (!(color5.a > 0f))
@@ -67,8 +66,7 @@ public class sceneFader : MonoBehaviour
 			// Darkens over about 4.5 seconds, reaching alpha 0.5 at a rate of 1/9 per second.
 			float num3 = color6.a + Time.deltaTime / 9f;
 			Color color7 = GetComponent<GUITexture>().color;
-			float num4;
-			num4 = (color7.a = num3);
+			color7.a = num3;
 			GetComponent<GUITexture>().color = color7;
 			if (!(GetComponent<GUITexture>().color.a < 0.5f))
 			{
