@@ -88,12 +88,12 @@ public class animalPlayerAnimator : MonoBehaviour
 					{
 						float scaleX = 0f - xScale;
 						Vector3 localScale = transform.localScale;
-						scaleX = (localScale.x = scaleX);
-						Vector3 newScale = (transform.localScale = localScale);
+						localScale.x = scaleX;
+						transform.localScale = localScale;
 						int splashDirection = -1;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashDirection = (int)(splashScale.x = (int)splashDirection);
-						Vector3 newSplashScale = (waterSplash.transform.localScale = splashScale);
+						waterSplash.transform.localScale = splashScale;
 					}
 				}
 				if (controller.velocity.x > 0)
@@ -102,12 +102,12 @@ public class animalPlayerAnimator : MonoBehaviour
 					{
 						float scaleX = xScale;
 						Vector3 localScale = transform.localScale;
-						scaleX = (localScale.x = scaleX);
-						Vector3 newScale = (transform.localScale = localScale);
+						localScale.x = scaleX;
+						transform.localScale = localScale;
 						int splashDirection = 1;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashDirection = (int)(splashScale.x = (int)splashDirection);
-						Vector3 newSplashScale = (waterSplash.transform.localScale = splashScale);
+						waterSplash.transform.localScale = splashScale;
 					}
 				}
 			}
@@ -122,12 +122,12 @@ public class animalPlayerAnimator : MonoBehaviour
 					{
 						float scaleX = 0f - xScale / transform.parent.transform.localScale.x;
 						Vector3 localScale = transform.localScale;
-						scaleX = (localScale.x = scaleX);
-						Vector3 newScale = (transform.localScale = localScale);
+						localScale.x = scaleX;
+						transform.localScale = localScale;
 						int splashDirection = -1;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashDirection = (int)(splashScale.x = (int)splashDirection);
-						Vector3 newSplashScale = (waterSplash.transform.localScale = splashScale);
+						waterSplash.transform.localScale = splashScale;
 					}
 				}
 				if (controller.velocity.x > 0)
@@ -136,12 +136,12 @@ public class animalPlayerAnimator : MonoBehaviour
 					{
 						float scaleX = xScale / transform.parent.transform.localScale.x;
 						Vector3 localScale = transform.localScale;
-						scaleX = (localScale.x = scaleX);
-						Vector3 newScale = (transform.localScale = localScale);
+						localScale.x = scaleX;
+						transform.localScale = localScale;
 						int splashDirection = 1;
 						Vector3 splashScale = waterSplash.transform.localScale;
 						splashDirection = (int)(splashScale.x = (int)splashDirection);
-						Vector3 newSplashScale = (waterSplash.transform.localScale = splashScale);
+						waterSplash.transform.localScale = splashScale;
 					}
 				}
 			}
@@ -309,8 +309,8 @@ public class animalPlayerAnimator : MonoBehaviour
 			onRamp = true;
 			int angle = -10;
 			Vector3 eulerAngles = transform.eulerAngles;
-			float appliedZ = (eulerAngles.z = angle);
-			Vector3 newAngles = (transform.eulerAngles = eulerAngles);
+			eulerAngles.z = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 	}
 
@@ -338,13 +338,13 @@ public class animalPlayerAnimator : MonoBehaviour
 			// height of -0.6.
 			int splashY = -1;
 			Vector3 splashPosition = waterSplash.transform.localPosition;
-			float appliedY = (splashPosition.y = splashY);
-			Vector3 newPosition = (waterSplash.transform.localPosition = splashPosition);
+			splashPosition.y = splashY;
+			waterSplash.transform.localPosition = splashPosition;
 			waterSplash.GetComponent<ParticleSystem>().Emit(100);
 			float restY = -0.6f;
 			Vector3 restPosition = waterSplash.transform.localPosition;
-			float appliedRestY = (restPosition.y = restY);
-			Vector3 newRestPosition = (waterSplash.transform.localPosition = restPosition);
+			restPosition.y = restY;
+			waterSplash.transform.localPosition = restPosition;
 			doSplashSound();
 			canSplash = false;
 		}
@@ -353,8 +353,8 @@ public class animalPlayerAnimator : MonoBehaviour
 			onRamp = false;
 			int angle = 0;
 			Vector3 eulerAngles = transform.eulerAngles;
-			float appliedZ = (eulerAngles.z = angle);
-			Vector3 newAngles = (transform.eulerAngles = eulerAngles);
+			eulerAngles.z = angle;
+			transform.eulerAngles = eulerAngles;
 		}
 		if (other.tag == "pushabletrigger")
 		{

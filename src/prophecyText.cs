@@ -20,7 +20,7 @@ public class prophecyText : MonoBehaviour
 		// Rises 1/14 screen unit per second in GUI viewport space. At timeScale 0 it stops.
 		float num = transform.position.y + Time.deltaTime / 14f;
 		Vector3 position = transform.position;
-		float num2 = (position.y = num);
-		Vector3 vector2 = (transform.position = position);
+		position.y = num;
+		transform.position = position;
 	}
 }
