@@ -264,7 +264,7 @@ public class animalPlayerControls : MonoBehaviour {
 		}
 
 		// for mobil
-		if (!connected) {
+		if (!connected && canControl) {
 			if (Input.touchCount > 0) {
 				for (int i = 0; i < Input.touches.Length; i++) {
 					// The joystick zone is the lower-left area, left of 40% of the width and below
@@ -335,7 +335,7 @@ public class animalPlayerControls : MonoBehaviour {
 							jumpColor.a = 0.25f;
 							jumpButton.GetComponent<GUITexture>().color = jumpColor;
 
-							if (canSecondJump || underwaterHeight != 1) {
+							if (canDoubleJump && canSecondJump || underwaterHeight != 1) {
 								jump();
 								canSecondJump = false;
 								BroadcastMessage("resetJump");

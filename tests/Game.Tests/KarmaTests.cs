@@ -205,7 +205,9 @@ public class KarmaTests
 	{
 		Host.Reset();
 		Level();
+		PlayerPrefs.SetInt("luck1", 3);
 		GameObject animal = Reincarnate(10f, 0.5f);
+		Assert.Equal(0, PlayerPrefs.GetInt("luck1"));
 		Assert.Null(GameObject.Find("Deer"));
 		Assert.Equal(10f, animal.transform.position.x);
 		Assert.InRange(animal.transform.position.y, 0.5f, 0.75f);
@@ -242,6 +244,32 @@ public class KarmaTests
 		Assert.True(enemy == null);
 		Assert.Equal(3, PlayerPrefs.GetInt("lastKill1"));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("lightKarma1"));
+		Scene.NoErrors();
+	}
+
+	[Fact]
+	public void OnTouchTheAnimalWaitsForControlAndHasNoSecondJumpWithoutTheSkill()
+	{
+		Host.Reset();
+		Level();
+		GameObject animal = Reincarnate(10f, 0.5f);
+		Input.SetJoystickNames();
+		Host.Run(2.1f);
+		Input.SetTouches(new Touch(new Vector2(100f, 100f), TouchPhase.Began));
+		Host.Frame();
+		Input.SetTouches(new Touch(new Vector2(60f, 100f), TouchPhase.Moved));
+		Host.Run(0.5f);
+		Input.SetTouches();
+		Assert.Equal(10f, animal.transform.position.x, 2);
+		Host.Run(2.5f);
+		Input.SetTouches(new Touch(new Vector2(1200f, 50f), TouchPhase.Began));
+		Host.Frame();
+		Input.SetTouches();
+		Host.Run(0.3f);
+		Input.SetTouches(new Touch(new Vector2(1200f, 50f), TouchPhase.Began));
+		Host.Frame();
+		Input.SetTouches();
+		Assert.Equal(1, Scene.CountNamed("dust(Clone)"));
 		Scene.NoErrors();
 	}
 
